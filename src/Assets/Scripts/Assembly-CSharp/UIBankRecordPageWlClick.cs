@@ -1,0 +1,53 @@
+using System;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHandler, IEventSystemHandler
+{
+	private UIBankRecordPageWlClick.PageType pageType;
+
+	internal void SetPageType(UIBankRecordPageWlClick.PageType type)
+	{
+		this.pageType = type;
+	}
+
+	public void OnPointerClick(PointerEventData pointerEventData)
+	{
+		if (pointerEventData.pointerEnter != null)
+		{
+			string text = base.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
+			LMMonoSingleton<SoundManager>.GetInstance().cbb(SOUND_TYPE_ENUM.BTN_COMMON_CLICK);
+			text = text.Split(new char[]
+			{
+				' '
+			})[0];
+			switch (this.pageType)
+			{
+			case UIBankRecordPageWlClick.PageType.Lobby:
+				LMMonoSingleton<LobbyManager>.GetInstance().bpc(67, text, 1);
+				break;
+			case UIBankRecordPageWlClick.PageType.NumberGame:
+				Debug.Log("cur is number game 。。。。 ");
+				LMMonoSingleton<LobbyManager>.GetInstance().bpd(88, text, 1);
+				break;
+			}
+		}
+	}
+
+	internal void AssignPageType(UIBankRecordPageWlClick.PageType type)
+	{
+		SetPageType(type);
+	}
+
+	public void HandlePointerClick(PointerEventData pointerEventData)
+	{
+		OnPointerClick(pointerEventData);
+	}
+
+	internal enum PageType
+	{
+		Lobby,
+		NumberGame
+	}
+}

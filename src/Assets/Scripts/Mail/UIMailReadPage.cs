@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class UIMailReadPage : MonoBehaviour
+{
+    void Update()
+    {
+    }
+
+    void Start()
+    {
+    }
+
+}

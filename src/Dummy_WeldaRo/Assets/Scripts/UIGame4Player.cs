@@ -1,0 +1,1097 @@
+using UnityEngine;
+using UnityEngine.UI;
+public class UIGame4Player : MonoBehaviour {
+	[SerializeField]
+	private UIGame4PlayerPoker mUIGame4PlayerPokerGame;
+	[SerializeField]
+	private UIGame4PlayerPoker mUIGame4PlayerPokerWatch;
+	[SerializeField]
+	private GameObject mPokerRootObj;
+	[SerializeField]
+	private GameObject mInviteRootObj;
+	[SerializeField]
+	private GameObject mSitdownRootObj;
+	[SerializeField]
+	private Button mInviteButton;
+	[SerializeField]
+	private Button mSitdownButton;
+	[SerializeField]
+	private UIGame4Talk mTalk;
+	[SerializeField]
+	private UIGame4PlayerChip mPlayerStartUpChip;
+	private on mMode;
+	private string mRoomID;
+	private bool mIsPlaying;
+	public Transform lje(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llx();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llx();
+			}
+		}
+		return null;
+	}
+	public int lit(){
+		return mChairID;
+	}
+	public void bjsu(bool isPlaying){
+		mIsPlaying = isPlaying;
+	}
+	public void bjtr(int[] cards, bool flag){
+		if(lkm()){
+			Debug.LogError("该Player是0的玩家:" + mChairID + ":" + mID + ":");
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llv(cards,flag);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llv(cards,flag);
+			}
+		}
+	}
+	public void lkd(TexaspokerProto.CmpPlayer player,int[] cards){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lma(player,cards);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lma(player,cards);
+			}
+		}
+	}
+	private void ResetInfo(){
+		mID = string.Empty;
+		mName = string.Empty;
+		mTurnAllChip = 0L;
+		mIsPlaying = false;
+	}
+	public void lir(TexaspokerProto.hisMemberInfo info,bool flag){
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+		}
+		if(info.bIsSet){
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(true);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			mUIGame4PlayerPokerGame.lla(info,flag);
+		}else{
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(false);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(true);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			mUIGame4PlayerPokerGame.lmc();
+		}
+	}
+	public UIGame4SendCardAnimation ljr(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llo();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llo();
+			}
+		}
+		return null;
+	}
+	public void liw(){
+		mPlayerStartUpChip.Init();
+	}
+	public void ljk(int betState){
+		mBetState = betState;
+	}
+	public void lix(){
+		liw();
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.lky();
+		}
+		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.lky();
+		}
+		lke();
+	}
+	public void liy(on mode,bool active){
+		ResetInfo();
+		mMode = mode;
+		this.gameObject.SetActive(active);
+	}
+	public void liz(long chips){
+		Debug.LogError("SetChips:" + lit() + ":" + chips);
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lkx(chips);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lkx(chips);
+			}
+		}
+	}
+	private string mID = string.Empty;
+	private string mName = string.Empty;
+	public bool ljg(){
+		return mIsPlaying;
+	}
+	public void bjss(bool canSit){
+		if(canSit){
+			if(mInviteRootObj != null && mInviteRootObj.gameObject.activeSelf){
+				mInviteRootObj.gameObject.SetActive(false);
+				if(mSitdownRootObj != null){
+					liv();
+				}
+			}
+		}else{
+			if(mSitdownRootObj != null && mSitdownRootObj.gameObject.activeSelf){
+				mSitdownRootObj.gameObject.SetActive(false);
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(true);
+				}
+			}
+		}
+	}
+	public void lka(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llf();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llf();
+			}
+		}
+	}
+	public void ljd(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lle(true);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lle(true);
+			}
+		}
+	}
+	void Start(){
+	}
+	public void bjtx(long valueA, long valueB, long valueC){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lmb(valueA,valueB,valueC);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lmb(valueA,valueB,valueC);
+			}
+		}
+	}
+	public bool bjsy(){
+		return mIsPlaying;
+	}
+	public void bjsn(){
+		if(mSitdownRootObj != null){
+			mSitdownRootObj.gameObject.SetActive(true);
+			if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < (UIGame4Root.lpp().lqf() * 2)){
+				mSitdownButton.enabled = true;
+				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
+			}else{
+				mSitdownButton.enabled = true;
+				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(true);
+			}
+		}
+	}
+	public void ljw(){
+		if(mPlayerStartUpChip.transform.localScale.y == 1f){
+			mPlayerStartUpChip.lkt();
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lls();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lls();
+			}
+		}
+	}
+	public void bjtf(long chips){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lkz(chips,mIsPlaying);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lkz(chips,mIsPlaying);
+			}
+		}
+	}
+	public void bjsq(on mode,bool active){
+		ResetInfo();
+		mMode = mode;
+		this.gameObject.SetActive(active);
+	}
+	public void bjuc(float delay = 0f){
+		if(mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.llk(delay);
+		}else if(mMode == on.enPlayerMode_Watch){
+			mUIGame4PlayerPokerWatch.llk(delay);
+		}
+	}
+	public void bjtv(TexaspokerProto.CmpPlayer player, int[] cards){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lma(player,cards);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lma(player,cards);
+			}
+		}
+	}
+	public void ljn(long chips){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lkz(chips,mIsPlaying);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lkz(chips,mIsPlaying);
+			}
+		}
+	}
+	public void lji(){
+		mBetState = 0;
+	}
+	public void bjst(ClientProto.RoomMember member, int chairId, string roomId){
+		mChairID = chairId;
+		mRoomID = roomId;
+		lix();
+		if(member != null){
+			mID = member.id;
+			mName = member.name;
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(true);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			if(mMode == on.enPlayerMode_Game){
+				if(mUIGame4PlayerPokerWatch != null){
+					mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+				}
+				if(mUIGame4PlayerPokerGame != null){
+					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+					mUIGame4PlayerPokerGame.llb(member);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mUIGame4PlayerPokerGame != null){
+					mUIGame4PlayerPokerGame.gameObject.SetActive(false);
+				}
+				if(mUIGame4PlayerPokerWatch != null){
+					mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
+					mUIGame4PlayerPokerWatch.llb(member);
+				}
+			}
+		}else{
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(false);
+			}
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+			}
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+			}
+			if(mMode == on.enPlayerMode_Game){
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(true);
+				}
+				if(mSitdownRootObj != null){
+					mSitdownRootObj.gameObject.SetActive(false);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(false);
+				}
+				if(mSitdownRootObj != null){
+					liv();
+				}
+			}
+		}
+	}
+	private int mBetState;
+	public void ljh(){
+		Debug.LogError("clearTurnChip");
+		mTurnAllChip = 0L;
+	}
+	public void bjtm(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llq();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llq();
+			}
+		}
+	}
+	public void bjsr(long chips){
+		Debug.LogError("SetChips:" + lit() + ":" + chips);
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lkx(chips);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lkx(chips);
+			}
+		}
+	}
+	public int bjte(){
+		return mBetState;
+	}
+	private int mChairID = -1;
+	public string lkh(){
+		return mID;
+	}
+	public void bjtq(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llp();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llp();
+			}
+		}
+	}
+	public void ljx(){
+		UIGame4SendCardAnimation sendCardAnimation = ljr();
+		if(sendCardAnimation != null){
+			sendCardAnimation.lhc();
+		}
+	}
+	public void bjso(){
+		mPlayerStartUpChip.Init();
+	}
+	public void bjsj(TexaspokerProto.hisMemberInfo info, bool flag){
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+		}
+		if(info.bIsSet){
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(true);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			mUIGame4PlayerPokerGame.lla(info,flag);
+		}else{
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(false);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(true);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			mUIGame4PlayerPokerGame.lmc();
+		}
+	}
+	public void lke(){
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.llw();
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.llw();
+		}
+	}
+	public void bjub(int[] cards, bool flag = false, float delay = 0f){
+		if(!lkm()){
+			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
+		}
+		if(mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.lll(cards,flag,delay);
+		}else if(mMode == on.enPlayerMode_Watch){
+			mUIGame4PlayerPokerWatch.lll(cards,flag,delay);
+		}
+	}
+	public void bjsv(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lle(true);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lle(true);
+			}
+		}
+	}
+	public void ljc(bool isPlaying){
+		mIsPlaying = isPlaying;
+	}
+	public void lkg(bool show, string text, Sprite[] sprites){
+		mTalk.lmm(show,text,sprites);
+	}
+	public void ljz(int[] cards,bool flag){
+		if(lkm()){
+			Debug.LogError("该Player是0的玩家:" + mChairID + ":" + mID + ":");
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llv(cards,flag);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llv(cards,flag);
+			}
+		}
+	}
+	public void bjsx(bool flag){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llg(flag);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llg(flag);
+			}
+		}
+	}
+	public bool ljq(){
+		return false;
+	}
+	public void bjts(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llf();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llf();
+			}
+		}
+	}
+	public void bjta(){
+		mBetState = 0;
+	}
+	public void lkk(float delay = 0f){
+		if(mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.llk(delay);
+		}else if(mMode == on.enPlayerMode_Watch){
+			mUIGame4PlayerPokerWatch.llk(delay);
+		}
+	}
+	public void lkl(string text, float duration){
+		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.llj(text,duration);
+		}
+	}
+	public bool lkm(){
+		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame){
+			return true;
+		}
+		return false;
+	}
+	public void bjtp(){
+		UIGame4SendCardAnimation sendCardAnimation = ljr();
+		if(sendCardAnimation != null){
+			sendCardAnimation.lhc();
+		}
+	}
+	public void lja(bool canSit){
+		if(canSit){
+			if(mInviteRootObj != null && mInviteRootObj.gameObject.activeSelf){
+				mInviteRootObj.gameObject.SetActive(false);
+				if(mSitdownRootObj != null){
+					liv();
+				}
+			}
+		}else{
+			if(mSitdownRootObj != null && mSitdownRootObj.gameObject.activeSelf){
+				mSitdownRootObj.gameObject.SetActive(false);
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(true);
+				}
+			}
+		}
+	}
+	public void bjsm(long turnChip){
+		mIsPlaying = false;
+		if(mPokerRootObj != null){
+			mPokerRootObj.gameObject.SetActive(false);
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(true);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				liv();
+			}
+		}
+		lke();
+		ResetInfo();
+		Debug.LogError("iTurnJetton:" + turnChip);
+		if(turnChip > 0L){
+			mPlayerStartUpChip.lkr(oo.FOLD,turnChip,true);
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.lky();
+		}
+		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch){
+			mUIGame4PlayerPokerGame.lky();
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+	}
+	public void bjsz(){
+		Debug.LogError("clearTurnChip");
+		mTurnAllChip = 0L;
+	}
+	private long mTurnAllChip;
+	public long ljl(){
+		return mTurnAllChip;
+	}
+	public void bjtc(int betState){
+		mBetState = betState;
+	}
+	public void lkc(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llz();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llz();
+			}
+		}
+	}
+	public int bjsl(){
+		return mChairID;
+	}
+	private void OnDestroy(){
+		mUIGame4PlayerPokerGame = null;
+		mUIGame4PlayerPokerWatch = null;
+		mPokerRootObj = null;
+		mInviteRootObj = null;
+		mSitdownRootObj = null;
+		mInviteButton = null;
+		mSitdownButton = null;
+	}
+	public DG.Tweening.Tween ljp(bool show, Transform target, bool flag = false){
+		if(show){
+			if(mMode == on.enPlayerMode_Game){
+				if(mUIGame4PlayerPokerGame != null){
+					return mUIGame4PlayerPokerGame.lly(true,target,flag);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mUIGame4PlayerPokerWatch != null){
+					return mUIGame4PlayerPokerWatch.lly(true,target,flag);
+				}
+			}
+		}else{
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lly(false,null,false);
+			}
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lly(false,null,false);
+			}
+		}
+		return null;
+	}
+	public void bjtw(){
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.llw();
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.llw();
+		}
+	}
+	public void bjtn(mf betType, long chips){
+		bool flag = true;
+		if(mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf){
+			flag = false;
+		}
+		if(mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf){
+			flag = false;
+		}
+		if(flag && chips > 0L){
+			mPlayerStartUpChip.lkr(oo.FOLD,chips,false);
+		}
+		Debug.LogError("AddTurnChip：" + chips);
+		mTurnAllChip += chips;
+		mBetState = (int)betType;
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llr(betType,mTurnAllChip);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llr(betType,mTurnAllChip);
+			}
+		}
+	}
+	public bool bjti(){
+		return false;
+	}
+	void OnEnable(){
+		if(mInviteButton != null){
+			mInviteButton.onClick.AddListener(OnInviteClick);
+		}
+		if(mSitdownButton != null){
+			mSitdownButton.onClick.AddListener(OnSitdownClick);
+		}
+	}
+	public void ljb(ClientProto.RoomMember member, int chairId, string roomId){
+		mChairID = chairId;
+		mRoomID = roomId;
+		lix();
+		if(member != null){
+			mID = member.id;
+			mName = member.name;
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(true);
+			}
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+			if(mMode == on.enPlayerMode_Game){
+				if(mUIGame4PlayerPokerWatch != null){
+					mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+				}
+				if(mUIGame4PlayerPokerGame != null){
+					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+					mUIGame4PlayerPokerGame.llb(member);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mUIGame4PlayerPokerGame != null){
+					mUIGame4PlayerPokerGame.gameObject.SetActive(false);
+				}
+				if(mUIGame4PlayerPokerWatch != null){
+					mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
+					mUIGame4PlayerPokerWatch.llb(member);
+				}
+			}
+		}else{
+			if(mPokerRootObj != null){
+				mPokerRootObj.gameObject.SetActive(false);
+			}
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.gameObject.SetActive(true);
+			}
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+			}
+			if(mMode == on.enPlayerMode_Game){
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(true);
+				}
+				if(mSitdownRootObj != null){
+					mSitdownRootObj.gameObject.SetActive(false);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mInviteRootObj != null){
+					mInviteRootObj.gameObject.SetActive(false);
+				}
+				if(mSitdownRootObj != null){
+					liv();
+				}
+			}
+		}
+	}
+	public void ljy(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llp();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llp();
+			}
+		}
+	}
+	public void bjsp(){
+		liw();
+		if(mUIGame4PlayerPokerGame != null){
+			mUIGame4PlayerPokerGame.lky();
+		}
+		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.lky();
+		}
+		lke();
+	}
+	public bool ljo(){
+		bool flag = false;
+		if(this.gameObject.activeSelf && mIsPlaying){
+			flag = true;
+		}
+		return flag;
+	}
+	public Transform bjsw(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llx();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llx();
+			}
+		}
+		return null;
+	}
+	public void lju(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llq();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llq();
+			}
+		}
+	}
+	public void liu(long turnChip){
+		mIsPlaying = false;
+		if(mPokerRootObj != null){
+			mPokerRootObj.gameObject.SetActive(false);
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(true);
+			}
+			if(mSitdownRootObj != null){
+				mSitdownRootObj.gameObject.SetActive(false);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mInviteRootObj != null){
+				mInviteRootObj.gameObject.SetActive(false);
+			}
+			if(mSitdownRootObj != null){
+				liv();
+			}
+		}
+		lke();
+		ResetInfo();
+		Debug.LogError("iTurnJetton:" + turnChip);
+		if(turnChip > 0L){
+			mPlayerStartUpChip.lkr(oo.FOLD,turnChip,true);
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.lky();
+		}
+		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch){
+			mUIGame4PlayerPokerGame.lky();
+		}
+		if(mUIGame4PlayerPokerWatch != null){
+			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
+		}
+	}
+	public void ljf(bool flag){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llg(flag);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llg(flag);
+			}
+		}
+	}
+	public void lkf(long valueA, long valueB, long valueC){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lmb(valueA,valueB,valueC);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lmb(valueA,valueB,valueC);
+			}
+		}
+	}
+	public void lkj(int[] cards, bool flag = false, float delay = 0f){
+		if(!lkm()){
+			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
+		}
+		if(mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.lll(cards,flag,delay);
+		}else if(mMode == on.enPlayerMode_Watch){
+			mUIGame4PlayerPokerWatch.lll(cards,flag,delay);
+		}
+	}
+	public void liv(){
+		if(mSitdownRootObj != null){
+			mSitdownRootObj.gameObject.SetActive(true);
+			if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < (UIGame4Root.lpp().lqf() * 2)){
+				mSitdownButton.enabled = true;
+				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
+			}else{
+				mSitdownButton.enabled = true;
+				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(true);
+			}
+		}
+	}
+	public void bjty(bool show, string text, Sprite[] sprites){
+		mTalk.lmm(show,text,sprites);
+	}
+	public void ljj(long chips){
+		Debug.LogError("SetTurnChip：" + chips);
+		mTurnAllChip = chips;
+	}
+	public string bjtz(){
+		return mID;
+	}
+	private void OnSitdownClick(){
+		ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+		ClientProto.FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(roomEnter.roomInfo.fixRoomPrivate);
+		if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < fixRoomTexasInfo.minGold){
+			UIGame4Root.lpp().lsh(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+			return;
+		}
+		Debug.Log("坐下:" + mChairID);
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		long coin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
+		GameObject gameObject = mn.bax(mn.bac(), false);
+		if(gameObject != null){
+			UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
+			if(component != null){
+				component.cef(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnter.gameid, mRoomID, 1, mChairID, true, 0L);
+			}
+		}
+	}
+	public UIGame4SendCardAnimation bjtj(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llo();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llo();
+			}
+		}
+		return null;
+	}
+	public void bjtk(int valueA, int valueB){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lln(valueA,valueB);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lln(valueA,valueB);
+			}
+		}
+	}
+	public int ljm(){
+		return mBetState;
+	}
+	public void ljv(mf betType, long chips){
+		bool flag = true;
+		if(mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf){
+			flag = false;
+		}
+		if(mUIGame4PlayerPokerWatch != null && mUIGame4PlayerPokerWatch.gameObject.activeSelf){
+			flag = false;
+		}
+		if(flag && chips > 0L){
+			mPlayerStartUpChip.lkr(oo.FOLD,chips,false);
+		}
+		Debug.LogError("AddTurnChip：" + chips);
+		mTurnAllChip += chips;
+		mBetState = (int)betType;
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llr(betType,mTurnAllChip);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llr(betType,mTurnAllChip);
+			}
+		}
+	}
+	public void bjto(){
+		if(mPlayerStartUpChip.transform.localScale.y == 1f){
+			mPlayerStartUpChip.lkt();
+		}
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lls();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lls();
+			}
+		}
+	}
+	public DG.Tweening.Tween bjth(bool show, Transform target, bool flag = false){
+		if(show){
+			if(mMode == on.enPlayerMode_Game){
+				if(mUIGame4PlayerPokerGame != null){
+					return mUIGame4PlayerPokerGame.lly(true,target,flag);
+				}
+			}else if(mMode == on.enPlayerMode_Watch){
+				if(mUIGame4PlayerPokerWatch != null){
+					return mUIGame4PlayerPokerWatch.lly(true,target,flag);
+				}
+			}
+		}else{
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lly(false,null,false);
+			}
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lly(false,null,false);
+			}
+		}
+		return null;
+	}
+	public void ljs(int valueA, int valueB){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.lln(valueA,valueB);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.lln(valueA,valueB);
+			}
+		}
+	}
+	public void bjtb(long chips){
+		Debug.LogError("SetTurnChip：" + chips);
+		mTurnAllChip = chips;
+	}
+	public void bjtt(TexaspokerProto.PotCmpRes result){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llu(result);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llu(result);
+			}
+		}
+	}
+	public void bjtu(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llz();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llz();
+			}
+		}
+	}
+	public string lki(){
+		return mName;
+	}
+	public long bjtl(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llh();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llh();
+			}
+		}
+		return 0L;
+	}
+	public string bjua(){
+		return mName;
+	}
+	public long ljt(){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				return mUIGame4PlayerPokerGame.llh();
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				return mUIGame4PlayerPokerWatch.llh();
+			}
+		}
+		return 0L;
+	}
+	private void OnInviteClick(){
+		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		Debug.Log("邀请好友");
+	}
+	public void bjud(string text, float duration){
+		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == on.enPlayerMode_Game){
+			mUIGame4PlayerPokerGame.llj(text,duration);
+		}
+	}
+	public long bjtd(){
+		return mTurnAllChip;
+	}
+	public void lkb(TexaspokerProto.PotCmpRes result){
+		if(mMode == on.enPlayerMode_Game){
+			if(mUIGame4PlayerPokerGame != null){
+				mUIGame4PlayerPokerGame.llu(result);
+			}
+		}else if(mMode == on.enPlayerMode_Watch){
+			if(mUIGame4PlayerPokerWatch != null){
+				mUIGame4PlayerPokerWatch.llu(result);
+			}
+		}
+	}
+	public bool bjue(){
+		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame){
+			return true;
+		}
+		return false;
+	}
+	void OnDisable(){
+		if(mInviteButton != null){
+			mInviteButton.onClick.RemoveListener(OnInviteClick);
+		}
+		if(mSitdownButton != null){
+			mSitdownButton.onClick.RemoveListener(OnSitdownClick);
+		}
+	}
+	public bool bjtg(){
+		bool flag = false;
+		if(this.gameObject.activeSelf && mIsPlaying){
+			flag = true;
+		}
+		return flag;
+	}
+}

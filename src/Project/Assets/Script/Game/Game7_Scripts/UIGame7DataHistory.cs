@@ -1,0 +1,123 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game7
+{
+    public class UIGame7DataHistory : UIGame7DataBase
+    {
+        [SerializeField]
+        private GameObject mContentH;
+        [SerializeField]
+        private GameObject mContentV;
+        [SerializeField]
+        private GameObject mItemPrefabH;
+        [SerializeField]
+        private GameObject mItemPrefabV;
+        private readonly string STR_FORMAT_WIN = "{WIN}";
+        private readonly string STR_FORMAT_NUM = "{NUM}";
+
+
+
+        private void OnDestroy()
+        {
+            this.mContentH = (GameObject)null;
+            this.mContentV = (GameObject)null;
+            this.mItemPrefabH = (GameObject)null;
+            this.mItemPrefabV = (GameObject)null;
+        }
+
+
+        public void RemoveAllItems()
+        {
+            this.ClearAllChild();
+        }
+
+        public void ClearData()
+        {
+            this.ClearAllChild();
+        }
+
+        private void WriteData(GameObject parent, GameObject prefab, HistoryData data)
+        {
+            if (!string.IsNullOrEmpty(data.periode))
+            {
+                try
+                {
+                    GameObject item = Object.Instantiate<GameObject>(prefab, parent.transform);
+                    item.SetActive(true);
+                    item.GetComponentsInChildren<Text>()[0].text = data.game;
+                    item.GetComponentsInChildren<Text>()[1].text = data.periode;
+                    item.GetComponentsInChildren<Text>()[2].text = data.type;
+                    item.GetComponentsInChildren<Text>()[3].text = GeneralHelper.GetInsertString(data.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = GeneralHelper.GetInsertString(data.balance);
+                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
+                    UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
+                    item.name = data.roomId.ToString();
+                    parent.transform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
+                    item.GetComponent<Button>().onClick.AddListener((() => this.HandleWinLoseClick(item.gameObject)));
+                    UIGame7Root.Instance.AddXiahuaxian(item.GetComponentsInChildren<Text>()[2]);
+                }
+                catch (System.Exception ex)
+                {
+                    Debug.LogError((object)("history write data error" + ex.Message));
+                }
+            }
+        }
+
+        private void Start()
+        {
+        }
+
+
+        public void ApplyData(object data)
+        {
+            HistoryData historyData = (HistoryData)data;
+            if (!historyData.isAdd)
+                this.ClearAllChild();
+            this.WriteData(this.mContentH, this.mItemPrefabH, historyData);
+            this.WriteData(this.mContentV, this.mItemPrefabV, historyData);
+        }
+        public void SetData(object data)
+        {
+            HistoryData historyData = (HistoryData)data;
+            if (!historyData.isAdd)
+                this.ClearAllChild();
+            this.WriteData(this.mContentH, this.mItemPrefabH, historyData);
+            this.WriteData(this.mContentV, this.mItemPrefabV, historyData);
+        }
+
+
+        private void OnEnable()
+        {
+            mContentH.transform.localPosition = (Vector3)Vector2.zero;
+            mContentV.transform.localPosition = (Vector3)Vector2.zero;
+        }
+
+        private void ClearAllChild()
+        {
+            for (int index = 0; index < mContentH.transform.childCount; ++index)
+                Object.Destroy((Object)mContentH.transform.GetChild(index).gameObject);
+            for (int index = 0; index < mContentV.transform.childCount; ++index)
+                Object.Destroy((Object)mContentV.transform.GetChild(index).gameObject);
+        }
+
+        private void HandleWinLoseClick(GameObject item)
+        {
+            try
+            {
+                int result1;
+                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out result1))
+                {
+                    string text = item.transform.Find("text_type").GetComponent<Text>().text;
+                    int result2;
+                    if (int.TryParse(item.transform.name, out result2))
+                        UIGame7Root.Instance.SendHistoryDetail(result1, text, result2);
+                }
+            }
+            catch (System.Exception ex)
+            {
+                Debug.LogError((object)("win lose click error " + ex.Message));
+            }
+        }
+    }
+}

@@ -1,0 +1,747 @@
+using UnityEngine;
+using System.Text;
+using UnityEngine.UI;
+using DG.Tweening;
+
+namespace PointGame
+{
+	internal sealed class Point3DPlayerInfo : MonoBehaviour {
+
+        private int _chairId = -1;
+
+
+        #region 场景物体
+        
+        [SerializeField] Material m_HeadMaterial;       //头
+        [SerializeField] TextMesh m_NameText;           //玩家名字
+        [SerializeField] TextMesh m_ChipText;           //玩家金币
+        [SerializeField] TextMesh m_ChairText;          //玩家座位
+        [SerializeField] TextMesh m_SpecialForHistoryText;
+
+        [SerializeField] GameObject m_SitdownGo;        //坐下
+        [SerializeField] GameObject m_InviteGo;         //邀请好友
+        [SerializeField] GameObject m_HeadGo;           //头
+        [SerializeField] GameObject m_DGo;           //庄
+        [SerializeField] GameObject m_HeadBlackMaskGo;  //玩家头上的隐藏面板（ bFold==true || bReady==false ）
+        [SerializeField] GameObject m_ClickInUIRootGo;  //用于UI上的点击响应
+
+        [SerializeField] Point3DPlayerHeadMask m_HeadMaskScp;
+
+        [SerializeField] UIPointPlayerResult m_SpecialForHisResult;//回顾里显示玩家的 特殊牌型
+
+        #endregion
+
+
+        private Point3DPlayerMode _playerMode;
+        private ClientProto.RoomMember _playerInfo;
+
+        /// <summary>
+        /// 每局玩家情况
+        /// </summary>
+        /// <param name="info"></param>
+        internal void SetUIDataInRollPage(DominoProto.hisMemberInfo info)
+        {
+            OnEventHeadInfoHide();
+         
+            if (m_ChairText != null)
+            {
+                m_ChairText.text = (info.iChairId + 1).ToString();
+            }
+
+            if(info.betState == 1)
+            {
+                OnEventHeadBlackMask_Show(true);
+           
+                if (m_SpecialForHistoryText != null)
+                {
+                    m_SpecialForHistoryText.text = "FOLD";
+                }
+                
+            }
+            else
+            {
+                if (m_SpecialForHistoryText != null)
+                    m_SpecialForHistoryText.text = string.Empty;
+            }
+
+            OnEventHeadBlackMask_Show(false);
+
+            if (!info.bIsSet)
+            {
+                if (m_InviteGo != null)
+                {
+                    m_InviteGo.SetActive(true);
+                }
+                return;
+            }
+            else
+            {
+                if (m_NameText != null)
+                {
+                    m_NameText.text = info.name;
+                }
+
+                if (m_ChipText != null)
+                {
+                    StringBuilder sb = new StringBuilder();
+                    sb.Append(PointGameDataModel.GetMoneyStr(info.winJetton));
+                    if (info.feeJetton > 0)
+                    {
+                        sb.Append("\n");
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                    }
+
+                    m_ChipText.text = sb.ToString();
+                }
+
+                if (m_HeadMaterial != null)
+                {
+                    m_HeadMaterial.mainTexture = GetHeadTexture(info.icon);
+                }
+
+                if (m_HeadGo != null)
+                {
+                    m_HeadGo.SetActive(true);
+                }
+            }
+
+
+            if (m_SpecialForHisResult != null)
+            {
+                if(info.winJetton > 0)
+                {
+                    string risName = PointCard.GetCardLevelName(info.handCards);
+                    m_SpecialForHisResult.SetUIInRollPage(true, risName);
+                }
+            }
+        }
+  
+        //***********************************************
+        // Event
+        //***********************************************
+
+        void OnEventOnChairBtnClick()
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
+            DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomData.roomInfo.fixRoomPrivate);
+
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin < info.minGold)
+            {
+                RootForPointGame.GetInstance().ShowTipMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                return;
+            }
+
+            Debug.Log("坐下:" + _chairId);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+
+            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin;
+            GameObject uiBankPage = PopupManagerForPointGame.OpenUIWithIEnumerator(PopupManagerForPointGame.UITakeCoinPage, false);
+            if (uiBankPage != null)
+            {
+                UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
+                if (mouldle != null)
+                {
+                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                }
+            }
+
+
+            //保存当前操作的SitClick位置
+            if (int.TryParse(gameObject.name, out RootForPointGame.GetInstance().mCurSitNum))
+            {
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
+            }
+        }
+
+        void OnEventInfoClick()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+
+            if (PopupManagerForPointGame.UIInfoDetailPage.Equals(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop().name))
+            {
+                GameObject goPage = PopupManagerForPointGame.GetInfoPageGameObj();
+                if (goPage != null)
+                {
+                    InfoDetailForPointGame infoPanel = goPage.GetComponent<InfoDetailForPointGame>();
+                    if (infoPanel != null)
+                    {
+                        infoPanel.SetUIData();
+                    }
+                }
+            }
+            else
+            {
+                GameObject goCurPop = UGUIHelper.getGoTop(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop());
+                if (goCurPop != null)
+                {
+                    InfoDetailForPointGame[] infoPopArr = goCurPop.GetComponentsInChildren<InfoDetailForPointGame>();
+                    if (infoPopArr != null)
+                    {
+                        foreach (InfoDetailForPointGame infoPanel in infoPopArr)
+                        {
+                            if (infoPanel != null)
+                            {
+                                infoPanel.SetUIData(_playerInfo);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+        
+
+        internal void SetUIInRollState()
+        {
+            gameObject.SetActive(true);
+         
+            if (m_ClickInUIRootGo != null)
+            {
+                m_ClickInUIRootGo.SetActive(true);
+            }
+        }
+        internal void SetUIMode(Point3DPlayerMode mode)
+        {
+            _playerMode = mode;
+            SetUI(_playerInfo);
+        }
+
+        internal void Init(int number)
+        {
+            _chairId = number;
+            _playerInfo = null;
+
+            OnEventHeadInfoHide();
+            OnEventResetPostion();
+            OnEventHeadBlackMask_Show(false);
+
+            if (m_ChairText != null)
+            {
+                m_ChairText.text = (number + 1).ToString();
+            }
+
+            if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+            {
+                if (m_InviteGo != null)
+                {
+                    m_InviteGo.SetActive(true);
+                }
+            }
+            else if (_playerMode == Point3DPlayerMode.enPlayerMode_Watch)
+            {
+                if (m_SitdownGo != null)
+                {
+                    m_SitdownGo.SetActive(true);
+                }
+            }
+
+        }
+
+        internal void Init3D(int number)
+        {
+            Init(number);
+        }
+
+        internal void SetUIMode3D(Point3DPlayerMode mode)
+        {
+            _playerMode = mode;
+            SetUI(_playerInfo);
+        }
+
+        internal void OnEventResetPostion()
+        {
+            if (m_HeadMaskScp != null)
+            {
+                m_HeadMaskScp.OnEventReset();
+            }
+        }
+
+
+        //***********************************************
+        // UI
+        //***********************************************
+
+        void OnEventHeadInfoHide()
+        {
+            if (m_InviteGo != null)
+            {
+                m_InviteGo.SetActive(false);
+            }
+
+            if (m_SitdownGo != null)
+            {
+                m_SitdownGo.SetActive(false);
+            }
+
+            if (m_HeadGo != null)
+            {
+                m_HeadGo.SetActive(false);
+            }
+
+            if (m_NameText != null)
+            {
+                m_NameText.text = "-";
+            }
+            if (m_ChipText != null)
+            {
+                m_ChipText.text = "-";
+            }
+        }
+
+        internal void OnEventHeadBlackMask_Show(bool ni)
+        {
+            if (m_HeadBlackMaskGo != null)
+            {
+                m_HeadBlackMaskGo.SetActive(ni);
+            }
+        }
+
+        internal void ChangeWinMoney(long winMoney, long diffMoney, long fee)
+        {
+            if (m_ChipText != null)
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.Append(PointGameDataModel.GetMoneyStr(winMoney));
+                sb.Append("\n");
+                sb.Append("+");
+                sb.Append(PointGameDataModel.GetMoneyStr(diffMoney));
+                sb.Append("\n");
+                string feeStr = PointGameDataModel.GetMoneyStr(fee);
+                sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", feeStr));
+                m_ChipText.text = sb.ToString();
+            }
+        }
+
+        internal void ChangeCoinNumber(long before, long value, long fee)
+        {
+            if (m_ChipText != null)
+            {
+                StringBuilder sb = new StringBuilder();
+                sb.Append(PointGameDataModel.GetMoneyStr(before));
+                sb.Append("\n");
+                sb.Append("+");
+                sb.Append(PointGameDataModel.GetMoneyStr(value));
+                sb.Append("\n");
+                string feeStr = PointGameDataModel.GetMoneyStr(fee);
+                sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", feeStr));
+                m_ChipText.text = sb.ToString();
+            }
+          
+        }
+
+        internal void OnEventSetInfo(DominoProto.ChairStatus info)
+        {
+            if (info == null)
+                return;
+
+            if (m_NameText != null)
+            {
+                m_NameText.text = info.bIsSet ? info.playerNickName : "-";
+            }
+
+            if (m_ChipText != null)
+            {
+                m_ChipText.text = info.bIsSet ? PointGameDataModel.GetMoneyStr(info.totalJetton) : "-";
+            }
+
+            if (info.bIsSet)
+            {
+                OnEventHeadBlackMask_Show(!info.isPlaying);
+            }
+
+        }
+
+        internal void SetUI(DominoProto.ChairStatus info)
+        {
+            OnEventSetInfo(info);
+        }
+
+        internal void OnEventHeadShow(DominoProto.hisMemberInfo info)
+        {
+            OnEventHeadInfoHide();
+          
+            if (m_ChairText != null)
+            {
+                m_ChairText.text = (info.iChairId + 1).ToString();
+            }
+
+            if(info.betState == 1)
+            {
+                OnEventHeadBlackMask_Show(true);
+                if(m_SpecialForHistoryText != null)
+                {
+                    m_SpecialForHistoryText.text = "FOLD";
+                }
+            }
+            else
+            {
+                if (m_SpecialForHistoryText != null)
+                    m_SpecialForHistoryText.text = string.Empty;
+            }
+
+            OnEventHeadBlackMask_Show(false);
+
+            if (!info.bIsSet)
+            {
+                if (m_InviteGo != null)
+                {
+                    m_InviteGo.SetActive(true);
+                }
+                return;
+            }
+            else
+            {
+                if (m_NameText != null)
+                {
+                    m_NameText.text = info.name;
+                }
+
+                if (m_ChipText != null)
+                {
+                    StringBuilder sb = new StringBuilder();
+                    sb.Append(PointGameDataModel.GetMoneyStr(info.winJetton));
+
+                    if (info.feeJetton > 0)
+                    {
+                        sb.Append("\n");
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                    }
+
+                    m_ChipText.text = sb.ToString();
+                }
+
+                if (m_HeadMaterial != null)
+                {
+                    m_HeadMaterial.mainTexture = GetHeadTexture(info.icon);
+                }
+
+                if (m_HeadGo != null)
+                {
+                    m_HeadGo.SetActive(true);
+                }
+            }
+
+            if (m_SpecialForHisResult != null && info.winJetton > 0)
+            {
+                string levelName = PointCard.GetCardLevelName(info.handCards);
+                m_SpecialForHisResult.SetUIInRollPage(true, levelName);
+            }
+        }
+
+        internal void OnEventSetHeadUI_HideHead(bool ni)
+        {
+            if (m_HeadBlackMaskGo != null)
+            {
+                m_HeadBlackMaskGo.SetActive(ni);
+            }
+        }
+
+
+        void OnEventHeadHide()
+        {
+            if (m_InviteGo != null)
+            {
+                m_InviteGo.SetActive(false);
+            }
+
+            if (m_SitdownGo != null)
+            {
+                m_SitdownGo.SetActive(false);
+            }
+
+            if (m_HeadGo != null)
+            {
+                m_HeadGo.SetActive(false);
+            }
+
+            if (m_NameText != null)
+            {
+                m_NameText.text = "-";
+            }
+            if (m_ChipText != null)
+            {
+                m_ChipText.text = "-";
+            }
+        }
+
+
+        void OnEventSitdownBtnClick()
+        {
+            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
+            DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomData.roomInfo.fixRoomPrivate);
+
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin < info.minGold)
+            {
+                RootForPointGame.GetInstance().ShowTipMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                return;
+            }
+
+            Debug.Log("坐下:" + _chairId);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+
+            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin;
+            GameObject uiBankPage = PopupManagerForPointGame.OpenUIWithIEnumerator(PopupManagerForPointGame.UITakeCoinPage, false);
+            if (uiBankPage != null)
+            {
+                UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
+                if (mouldle != null)
+                {
+                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                }
+            }
+
+
+            //保存当前操作的SitClick位置
+            if (int.TryParse(gameObject.name, out RootForPointGame.GetInstance().mCurSitNum))
+            {
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
+            }
+
+        }
+
+        internal void OnEventResetState()
+        {
+            _playerInfo = null;
+
+            SetUIMode(_playerMode);
+        }
+
+        internal void SetUI(ClientProto.RoomMember info)
+        {
+            OnEventSetInfo(info);
+        }
+
+        internal void OnEventSetInfo(ClientProto.RoomMember info)
+        {
+            _playerInfo = info;
+            OnEventHeadInfoHide();
+
+            if (info != null)
+            {
+                _chairId = info.chair;
+
+                if (m_HeadGo != null)
+                {
+                    m_HeadGo.SetActive(true);
+                }
+
+                if (m_HeadMaterial != null)
+                {
+                    m_HeadMaterial.mainTexture = GetHeadTexture(info.icon);
+                }
+
+                if (m_NameText != null)
+                {
+                    m_NameText.text = info.name;
+                }
+
+                OnEventCoinNumber(info.jetton);
+
+                OnEventSetHeadUI_HideHead(!info.bReady);
+            }
+            else
+            {
+                if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+                {
+                    if (m_InviteGo != null)
+                    {
+                        m_InviteGo.SetActive(true);
+                    }
+                }
+                else if (_playerMode == Point3DPlayerMode.enPlayerMode_Watch)
+                {
+                    if (m_SitdownGo != null)
+                    {
+                        m_SitdownGo.SetActive(true);
+                    }
+                }
+                else
+                {
+                    if (m_SitdownGo != null)
+                    {
+                        m_SitdownGo.SetActive(true);
+                    }
+                }
+
+                OnEventSetHeadUI_HideHead(false);
+            }
+        }
+        internal void OnEventResetPostion3D()
+        {
+            if (m_HeadMaskScp != null)
+            {
+                m_HeadMaskScp.OnEventReset();
+            }
+        }
+
+        internal void ResetSpecialResult()
+        {
+            if (m_SpecialForHisResult != null)
+            {
+                m_SpecialForHisResult.ResetUI();
+            }
+        }
+
+        internal void ResetSpecialResult3D()
+        {
+            ResetSpecialResult();
+        }
+
+        void OnEventInviteBtnClick()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            Debug.Log("邀请好友");
+        }
+
+        void Start()
+        {
+        }
+
+         void Update()
+        {
+         
+        }
+
+
+        private Texture GetHeadTexture(string url)
+        {
+            return RootForPointGame.GetInstance().GetNewPlayerHeadIconful(url);
+        }
+
+        internal void OnEventCoinNumber(long coin)
+        {
+            if (m_ChipText != null)
+            {
+                m_ChipText.text = PointGameDataModel.GetMoneyStr(coin);
+            }
+        }
+
+        internal void OnEventCoinNumber3D(long coin)
+        {
+            OnEventCoinNumber(coin);
+        }
+
+        internal void OnEventResetRollState()
+        {
+            _playerInfo = null;
+
+            SetUIMode(_playerMode);
+        }
+
+        void OnEventInfoClick3D()
+        {
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+
+            if (PopupManagerForPointGame.UIInfoDetailPage.Equals(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop().name))
+            {
+                GameObject goPage = PopupManagerForPointGame.GetInfoPageGameObj();
+                if (goPage != null)
+                {
+                    InfoDetailForPointGame infoPanel = goPage.GetComponent<InfoDetailForPointGame>();
+                    if (infoPanel != null)
+                    {
+                        infoPanel.SetUIData();
+                    }
+                }
+            }
+            else
+            {
+                GameObject goCurPop = UGUIHelper.getGoTop(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop());
+                if (goCurPop != null)
+                {
+                    InfoDetailForPointGame[] infoPopArr = goCurPop.GetComponentsInChildren<InfoDetailForPointGame>();
+                    if (infoPopArr != null)
+                    {
+                        foreach (InfoDetailForPointGame infoPanel in infoPopArr)
+                        {
+                            if (infoPanel != null)
+                            {
+                                infoPanel.SetUIData(_playerInfo);
+                            }
+                        }
+                    }
+                }
+            }
+        }
+
+        internal void SetUIInRollState3D()
+        {
+            SetUIInRollState();
+        }
+
+        internal void SetUIInRollStateWithoutForStartFrom3D()
+        {
+            gameObject.SetActive(false);
+
+            if (m_ClickInUIRootGo != null)
+            {
+                m_ClickInUIRootGo.SetActive(false);
+            }
+        }
+
+        internal void SetUIOutRollState3D()
+        {
+            SetUIInRollStateWithoutForStartFrom3D();
+        }
+
+        public void OnHeadClick()
+        {
+            OnInfoClick();
+        }
+
+        public void OnInfoClick()
+        {
+            if (_playerInfo != null)
+            {
+                OnEventInfoClick();
+            }
+            else if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+            {
+                OnEventInviteBtnClick();
+            }
+            else
+            {
+                OnEventSitdownBtnClick();
+            }
+        }
+
+        internal void ShowDealer(bool show)
+        {
+            if (m_DGo != null)
+            {
+                m_DGo.SetActive(show);
+            }
+        }
+
+        internal void ShowDealer3D(bool show)
+        {
+            ShowDealer(show);
+        }
+
+        internal Vector3 GetDealerPosition()
+        {
+            if (m_DGo != null)
+            {
+                return m_DGo.transform.position;
+            }
+            return Vector3.zero;
+        }
+
+        internal Vector3 GetDealerPosition3D()
+        {
+            return GetDealerPosition();
+        }
+
+        internal void SetFillAmount(int usedTime, int totalTime)
+        {
+            if (m_HeadMaskScp != null)
+            {
+                m_HeadMaskScp.OnEventIconFillAmount(usedTime, totalTime);
+            }
+        }
+
+        internal void SetFillAmount3D(int usedTime, int totalTime)
+        {
+            SetFillAmount(usedTime, totalTime);
+        }
+    }
+}
