@@ -9,7 +9,7 @@ using System.Linq.Expressions;
 public class UGUILocText : MonoBehaviour
 {
 	public int locID;
-	public LOC_TYPE locType;
+	public LocKey locType;
 
 	void Localize ()
 	{ 
@@ -22,13 +22,13 @@ public class UGUILocText : MonoBehaviour
 
 	}
 
-	public void SetString(LOC_TYPE eLocType)
+	public void SetString(LocKey eLocType)
 	{
 		locID = (int)eLocType;
 		Init ();
 	}
 
-	public void SetTextType(LOC_TYPE eLocType)
+	public void SetTextType(LocKey eLocType)
 	{
 		locID = (int)eLocType;
 		Init ();
@@ -39,7 +39,7 @@ public class UGUILocText : MonoBehaviour
 		string strString = string.Empty;
 
 		if (locID > 0)
-			strString = LMMonoSingleton<LocManager>.GetInstance().GetText((LOC_TYPE)locID);
+			strString = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
 		else
 			strString = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 
@@ -64,7 +64,7 @@ public class UGUILocText : MonoBehaviour
 		string strString = string.Empty;
 
 		if (locID > 0)
-			strString = LMMonoSingleton<LocManager>.GetInstance().GetText((LOC_TYPE)locID);
+			strString = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
 		else
 			strString = LMMonoSingleton<LocManager>.GetInstance().GetText(locType);
 

@@ -91,9 +91,9 @@ public partial class Boot : LMMonoSingleton<Boot>
 		GameManager.GetInstance().Init();
 		CreateTargets();
         
-		NetManager2.Init();
-		NetManager2.RegisterConnectSuccessedCallBack(ConnectSuccessedCallBack);
-		NetManager2.RegisterConnectFailedCallBack(ConnectFailedCallBack);
+		NetManager.Init();
+		NetManager.ConnectResult += ConnectSuccessedCallBack;
+		NetManager.ConnectError += ConnectFailedCallBack;
 
 		Firebase.Messaging.FirebaseMessaging.TokenReceived += OnTokenReceived;
 		Firebase.Messaging.FirebaseMessaging.MessageReceived += OnMessageReceived;
@@ -117,7 +117,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 		void Update()
 		{
 			UpdateManager.Update();
-			NetManager2.UpdateSocketTimeOut();
+			NetManager.CheckHeartBeat();
 			if (needChangeCanvasScaler)
 			{
 				if (Time.frameCount % 3 != 0)
@@ -250,13 +250,13 @@ public partial class Boot : LMMonoSingleton<Boot>
 
 		private void ShowAnnouncement(string content)
 		{
-			GameObject announcementObj = Utility.FindCanvasInResourceChangerByKey(Utility.UIAnnouncement, false);
+			GameObject announcementObj = UIManager.ShowUI(UIManager.UIPageType_Announce, false);
 			if (announcementObj != null)
 			{
 				UIAnnouncementPage announcementPage = announcementObj.GetComponent<UIAnnouncementPage>();
 				if (announcementPage != null)
 				{
-					announcementPage.SetContent(content);
+					announcementPage.UpDateRulesAndNews(content);
 				}
 			}
 		}
@@ -264,14 +264,14 @@ public partial class Boot : LMMonoSingleton<Boot>
 		public void ConnectToServer(string remote, int port)
         {
 	        Debug.Log("Begin Connet : " + remote + ":" + port);
-            NetManager2.Conn(remote, port);
+            NetManager.Connect(remote, port);
         }
 
 		private void ConnectSuccessedCallBack(bool manual)
 		{
 			if (UpdateManager.CurState == "CStateLogin")
 			{
-				Utility.CloseCanvasByKey(Utility.AlertRedNote);
+				UIManager.HideUI(UIManager.AlertRedNote);
 			}
 
 			if (manual)
@@ -281,7 +281,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 				{
 					if (!LoginManager.isGetAdUrl)
 					{
-						LMMonoSingleton<LoginManager>.GetInstance().MessageGetMsg_2d_Req();
+						LMMonoSingleton<LoginManager>.GetInstance().RequestGetAdUrl();
 					}
 				}
 			}
@@ -295,13 +295,13 @@ public partial class Boot : LMMonoSingleton<Boot>
 	        }
             
 	        Debug.Log("Connected Failed : " + msg);
-            if (!NetManager2.NetDisconnected)
+            if (!NetManager.NetDisconnected)
             {
-	            if (Utility.GetCurKey() != Utility.AlertRedNote)
+	            if (UIManager.GetCurKey() != UIManager.AlertRedNote)
 	            {
-					Utility.FindCanvasInResourceChangerByKey(Utility.AlertRedNote, false);
+					UIManager.ShowUI(UIManager.AlertRedNote, false);
 	            }
-                NetManager2.SetDisconnectFlag(true);
+                NetManager.SetDisconnectFlag(true);
             }
         }
 
@@ -347,7 +347,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 				{
 					if (e.Message.Notification.Body != string.Empty)
 					{
-						GameObject notificationTipsObj = Utility.FindCanvasInResourceChangerByKey(Utility.NotificationTipsTop, false);
+						GameObject notificationTipsObj = UIManager.ShowUI(UIManager.NotificationTipsTop, false);
 						if (notificationTipsObj != null)
 						{
 							NotificationTopTipsPage notificationTipsPage = notificationTipsObj.GetComponent<NotificationTopTipsPage>();

@@ -1,7 +1,6 @@
 using System;
 using ClientProto;
 using DG.Tweening;
-using Deploy;
 using Firebase.Messaging;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -295,7 +294,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     private void OnApplicationFocus(bool focus)
     {
         Debug.LogError("applicationFocus:" + focus + ":" + focusTime + ":" + Time.realtimeSinceStartup);
-        if (focus && focusTime > 0 && Time.realtimeSinceStartup - focusTime > 200 && LMStateMachineManager.GetCurrentStateName() != "CStateLogin")
+        if (focus && focusTime > 0 && Time.realtimeSinceStartup - focusTime > 200 && UpdateManager.CurState != "CStateLogin")
         {
             UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         }
@@ -309,24 +308,24 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     #region cmd function
     private void _AddAllCMD() // 添加指令监听
     {
-        Framework.AddCMDListenerForSelf(CMD.CMD_REGISTER, _CmdRegister); // 注册响应
-        Framework.AddCMDListenerForSelf(CMD.CMD_LOGIN, _CmdLogin); // 登录响应
-        Framework.AddCMDListenerForSelf(CMD.CMD_GAMELIST, _CmdGameList); // 游戏列表
-        Framework.AddCMDListenerForSelf(CMD.CMD_SERVERLIST, _CmdServerList); // 服务器列表
-        Framework.AddCMDListenerForSelf(CMD.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom); // 查询是否在房间中
-        Framework.AddCMDListenerForSelf(CMD.CMD_ASSET_CHG, _CmdAssetChg);
-        Framework.AddCMDListenerForSelf(CMD.CMD_GET_URL_AD, _CmdGetAdUrl); //广告
+        NetManager.AddCmdCallback(il.CMD_REGISTER, _CmdRegister); // 注册响应
+        NetManager.AddCmdCallback(il.CMD_LOGIN, _CmdLogin); // 登录响应
+        NetManager.AddCmdCallback(il.CMD_GAMELIST, _CmdGameList); // 游戏列表
+        NetManager.AddCmdCallback(il.CMD_SERVERLIST, _CmdServerList); // 服务器列表
+        NetManager.AddCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom); // 查询是否在房间中
+        NetManager.AddCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
+        NetManager.AddCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl); //广告
     }
 
     private void _RemoveAllCMD() // 删除指令监听
     {
-        Framework.RmvCMDListenerForCls(CMD.CMD_REGISTER, _CmdRegister);
-        Framework.RmvCMDListenerForCls(CMD.CMD_LOGIN, _CmdLogin);
-        Framework.RmvCMDListenerForCls(CMD.CMD_GAMELIST, _CmdGameList);
-        Framework.RmvCMDListenerForCls(CMD.CMD_SERVERLIST, _CmdServerList);
-        Framework.RmvCMDListenerForCls(CMD.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom);
-        Framework.RmvCMDListenerForCls(CMD.CMD_ASSET_CHG, _CmdAssetChg);
-        Framework.RmvCMDListenerForCls(CMD.CMD_GET_URL_AD, _CmdGetAdUrl);
+        NetManager.RemoveCmdCallback(il.CMD_REGISTER, _CmdRegister);
+        NetManager.RemoveCmdCallback(il.CMD_LOGIN, _CmdLogin);
+        NetManager.RemoveCmdCallback(il.CMD_GAMELIST, _CmdGameList);
+        NetManager.RemoveCmdCallback(il.CMD_SERVERLIST, _CmdServerList);
+        NetManager.RemoveCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom);
+        NetManager.RemoveCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
+        NetManager.RemoveCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl);
     }
     #endregion
     #region EchoCommand
@@ -351,19 +350,19 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         loginReq.body.appId = Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier;
         loginReq.body.website = isDownLoadFromWebSite;
         loginReq.body.media = "android";
-        loginReq.body.language = UIDropDown.GetCurLanguage();
+        loginReq.body.language = UIDropDown.GetSystemLanguage();
         Debug.LogError("loginReq.body.deviceToken:" + loginReq.body.deviceToken);
 
         string strJsonData = JsonUtility.ToJson(loginReq);
-        Framework.SendCommand(strJsonData, false);
+        NetManager.Send(strJsonData, false);
     }
 
     // 回复登录请求
-    private void _CmdLogin(CMessage msg)
+    private void _CmdLogin(NetMessage msg)
     {
         if (msg != null)
         {
-            ClientProto.SC_CMD_LOGIN loginRes = JsonUtility.FromJson<ClientProto.SC_CMD_LOGIN>(msg.Text);
+            ClientProto.SC_CMD_LOGIN loginRes = JsonUtility.FromJson<ClientProto.SC_CMD_LOGIN>(msg.data);
 
 
             GameDownloadUrlBase = loginRes.body.gameDownloadUrlBase;
@@ -398,8 +397,8 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                             Debug.LogError("loginRes.body.updateUrl:" + loginRes.body.updateUrl);
                             mstrUpdateUrl = loginRes.body.updateUrl;
                             messageBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK,
-                                    LocManager.GetInstance().GetLoc(CKEY.KEY_NOTICE_TITLE),
-                                    LocManager.GetInstance().GetLoc(CKEY.KEY_VERSION_IS_OLD), new OnConfirmSelectedDelegate(DoSettingEventOK));
+                                    LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                                    LocManager.GetInstance().GetText(LocKey.KEY_VERSION_IS_OLD), new OnConfirmSelectedDelegate(DoSettingEventOK));
                         }
                         else
                         {
@@ -423,7 +422,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         GameManager.GetInstance().SetBack(true);
         GameManager.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_Default);
-        LMStateMachineManager.ChangeState("CStateHome", false);
+        UpdateManager.ChangeState("CStateHome", false);
         LoginManager.GetInstance().QueryCurrentFixRoom("4");
     }
 
@@ -437,14 +436,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         gameReq.body.gameid = gameId;
 
         string strJsonData = JsonUtility.ToJson(gameReq);
-        Framework.SendCommand(strJsonData, false);
+        NetManager.Send(strJsonData, false);
     }
-    private void _CmdQueryCurrentFixRoom(CMessage msg)
+    private void _CmdQueryCurrentFixRoom(NetMessage msg)
     {
-        UIManager.HideUI(UIManager.UIPageType_Loading);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
         if (msg != null)
         {
-            ClientProto.SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<ClientProto.SC_CMD_QUERY_CURRENTFIXROOM>(msg.Text);
+            ClientProto.SC_CMD_QUERY_CURRENTFIXROOM response = JsonUtility.FromJson<ClientProto.SC_CMD_QUERY_CURRENTFIXROOM>(msg.data);
 
             if (response != null && response.body != null && response.body.isInRoom)
             {
@@ -461,17 +460,17 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     }
 
     //旧的资产推送现在不对应没有信息
-    private void _CmdAssetChg(CMessage msg)
+    private void _CmdAssetChg(NetMessage msg)
     {
     }
 
 
     // 回复服务器部族列表
-    private void _CmdServerList(CMessage msg)
+    private void _CmdServerList(NetMessage msg)
     {
         if (msg != null)
         {
-            ClientProto.SC_CMD_SERVERLIST responese = JsonUtility.FromJson<ClientProto.SC_CMD_SERVERLIST>(msg.Text);
+            ClientProto.SC_CMD_SERVERLIST responese = JsonUtility.FromJson<ClientProto.SC_CMD_SERVERLIST>(msg.data);
 
             if (responese != null)
             {
@@ -485,12 +484,12 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         }
     }
     // 回复游戏列表
-    private void _CmdGameList(CMessage msg)
+    private void _CmdGameList(NetMessage msg)
     {
         UIManager.HideUI(UIManager.UIPageType_Loading);
         if (msg != null)
         {
-            ClientProto.SC_CMD_GAMELIST responese = JsonUtility.FromJson<ClientProto.SC_CMD_GAMELIST>(msg.Text);
+            ClientProto.SC_CMD_GAMELIST responese = JsonUtility.FromJson<ClientProto.SC_CMD_GAMELIST>(msg.data);
 
             if (responese != null)
             {
@@ -502,7 +501,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 {
                     if (LobbyManager.GetInstance().GetCurrentData() != null)
                     {
-                        LMStateMachineManager.ChangeState("CStateGame", false);
+                        UpdateManager.ChangeState("CStateGame", false);
                     }
                     else
                     {
@@ -513,7 +512,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 {
                     if (LobbyManager.GetInstance().GetCurrentData() != null)
                     {
-                        LMStateMachineManager.ChangeState("CStateGame", false);
+                        UpdateManager.ChangeState("CStateGame", false);
                     }
                     else
                     {
@@ -549,13 +548,13 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
             if (uiPage != null)
             {
-                uiPage.ShowAnnouncement(data);
+                uiPage.UpDateRulesAndNews(data);
             }
         }
     }
 
     // 回复注册请求
-    private void _CmdRegister(CMessage msg)
+    private void _CmdRegister(NetMessage msg)
     {
         UIManager.HideUI(UIManager.UIPageType_LockScreen);
         if (msg != null)
@@ -570,7 +569,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                     UITipsPage tipsUI = UIGameObject.GetComponent<UITipsPage>();
                     if (tipsUI != null)
                     {
-                        tipsUI.ShowMyTips(LocManager.GetInstance().GetLoc(CKEY.KEY_REGISTER_SUCCESS), 1f);
+                        tipsUI.OpenTipsPage(LocManager.GetInstance().GetText(LocKey.KEY_REGISTER_SUCCESS), 1f);
                     }
                 }
 
@@ -658,17 +657,17 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         reg.body.appid = Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier;
         reg.body.version = version;
         reg.body.media = "android";
-        reg.body.language = UIDropDown.GetCurLanguage();
+        reg.body.language = UIDropDown.GetSystemLanguage();
         string strJsonData = JsonUtility.ToJson(reg);
-        Framework.SendCommand(strJsonData, false);
+        NetManager.Send(strJsonData, false);
     }
 
-    private void _CmdGetAdUrl(CMessage msg)
+    private void _CmdGetAdUrl(NetMessage msg)
     {
         UIManager.HideUI(UIManager.UIPageType_Loading);
         if (msg != null)
         {
-            ClientProto.SC_GET_URL_AD response = JsonUtility.FromJson<ClientProto.SC_GET_URL_AD>(msg.Text);
+            ClientProto.SC_GET_URL_AD response = JsonUtility.FromJson<ClientProto.SC_GET_URL_AD>(msg.data);
             isGetAdUrl = true;
             if (response.isShow && response.url != null && response.url != string.Empty)
             {
@@ -694,7 +693,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         req.cmd = 83;
 
         string strJsonData = JsonUtility.ToJson(req);
-        Framework.SendCommand(strJsonData, false);
+        NetManager.Send(strJsonData, false);
     }
 
     public void RequestLanguageChoose()
@@ -702,9 +701,9 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         ClientProto.CS_LANGUAGE_CHOOSE req = new ClientProto.CS_LANGUAGE_CHOOSE
         {
             cmd = 102,
-            language = UIDropDown.GetCurLanguage()
+            language = UIDropDown.GetSystemLanguage()
         };
         string strJsonData = JsonUtility.ToJson(req);
-        Framework.SendCommand(strJsonData, false);
+        NetManager.Send(strJsonData, false);
     }
 }

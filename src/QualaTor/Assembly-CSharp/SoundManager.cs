@@ -86,16 +86,16 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		if (customBgmMode == -1)
 		{
 			customBgmMode = 1;
-			if (LMMonoSingleton<LoginManager>.GetInstance().bwj())
+			if (LMMonoSingleton<LoginManager>.GetInstance().IsChildrenGame)
 			{
 				customBgmMode = 0;
 			}
 		}
 		if (customBgmMode == 0 || UnityEngine.Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			audioClip = ((!useDefault) ? LMMonoSingleton<LoginManager>.GetInstance().bvy() : null);
+			audioClip = ((!useDefault) ? LMMonoSingleton<LoginManager>.GetInstance().WelcomeAudio : null);
 		}
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 		if (audioClip != null)
 		{
 			sources[0].clip = audioClip;
@@ -129,16 +129,16 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		if (customBgmMode == -1)
 		{
 			customBgmMode = 1;
-			if (LMMonoSingleton<LoginManager>.GetInstance().bwj())
+			if (LMMonoSingleton<LoginManager>.GetInstance().IsChildrenGame)
 			{
 				customBgmMode = 0;
 			}
 		}
 		if (customBgmMode == 0 || UnityEngine.Application.platform == RuntimePlatform.WindowsEditor)
 		{
-			audioClip = ((!useDefault) ? LMMonoSingleton<LoginManager>.GetInstance().bvy() : null);
+			audioClip = ((!useDefault) ? LMMonoSingleton<LoginManager>.GetInstance().WelcomeAudio : null);
 		}
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 		if (audioClip != null)
 		{
 			sources[0].clip = audioClip;
@@ -188,13 +188,13 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void RefreshBgmMute()
 	{
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 		sources[0].mute = ((@int != 0) ? true : false);
 	}
 
 	public void RefreshMusicMute()
 	{
-		int @int = PlayerPrefs.GetInt(mr.wu, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 		sources[0].mute = ((@int != 0) ? true : false);
 	}
 
@@ -262,7 +262,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlayEffectOn(AudioSource source, string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -281,7 +281,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlaySoundOn(AudioSource source, string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -300,7 +300,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlayEffect(string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -329,7 +329,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlaySound(string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -358,7 +358,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlayLoopEffect(string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -389,7 +389,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void PlayLoopSound(string soundName)
 	{
-		int @int = PlayerPrefs.GetInt(mr.wt, 0);
+		int @int = PlayerPrefs.GetInt(PrefsKey.SOUND_OFF, 0);
 		if (@int == 0)
 		{
 			if (clips.ContainsKey(soundName))
@@ -481,7 +481,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
-	internal void UnloadSounds(mr.a group, Type keyType)
+	internal void UnloadSounds(PrefsKey.a group, Type keyType)
 	{
 		try
 		{
@@ -506,7 +506,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
-	internal void RemoveSounds(mr.a group, Type keyType)
+	internal void RemoveSounds(PrefsKey.a group, Type keyType)
 	{
 		try
 		{
@@ -533,7 +533,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	private bool HasTag(string tag)
 	{
-		string[] array = LMMonoSingleton<GameManager>.GetInstance().bfy();
+		string[] array = LMMonoSingleton<GameManager>.GetInstance().GetTags();
 		bool result = false;
 		if (array != null)
 		{
@@ -551,7 +551,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	private bool ContainsTag(string tag)
 	{
-		string[] array = LMMonoSingleton<GameManager>.GetInstance().bfy();
+		string[] array = LMMonoSingleton<GameManager>.GetInstance().GetTags();
 		bool result = false;
 		if (array != null)
 		{
@@ -608,7 +608,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		if (!string.IsNullOrEmpty(bgName) && clips.ContainsKey(bgName) && !(sources[0].clip == clips[bgName]))
 		{
 			bool isPlaying = sources[0].isPlaying;
-			int @int = PlayerPrefs.GetInt(mr.wu, 0);
+			int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 			sources[0].clip = clips[bgName];
 			sources[0].loop = true;
 			sources[0].mute = ((@int != 0) ? true : false);
@@ -629,7 +629,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		if (!string.IsNullOrEmpty(bgName) && clips.ContainsKey(bgName) && !(sources[0].clip == clips[bgName]))
 		{
 			bool isPlaying = sources[0].isPlaying;
-			int @int = PlayerPrefs.GetInt(mr.wu, 0);
+			int @int = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
 			sources[0].clip = clips[bgName];
 			sources[0].loop = true;
 			sources[0].mute = ((@int != 0) ? true : false);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Threading;
 
 public static class SocketMessenger
@@ -380,6 +381,23 @@ public static class SocketMessenger
 					}
 				}
 			}
+		}
+	}
+
+	public static void Connect(string url, bool binary)
+	{
+		Close();
+		binaryMode = binary;
+		socket = new vv(new Uri(url));
+		URUtil.Coroutiner.StartCor(ConnectRoutine(socket));
+	}
+
+	private static IEnumerator ConnectRoutine(vv connecting)
+	{
+		yield return connecting.Connect();
+		if (connecting == socket && connected != null)
+		{
+			connected(connecting.error);
 		}
 	}
 

@@ -64,7 +64,7 @@ public class UIDropDown : MonoBehaviour
     }
     public static string GetSystemLanguage()
     {
-        string systemLanguage = PlayerPrefs.GetString(PlayerPrefsKey.SELECT_LANGUAGE, string.Empty);
+        string systemLanguage = PlayerPrefs.GetString(PrefsKey.SELECT_LANGUAGE, string.Empty);
         if (string.IsNullOrEmpty(systemLanguage))
         {
             if (Application.systemLanguage == SystemLanguage.Indonesian)

@@ -5,7 +5,7 @@ public class UGUIGame30LocText : MonoBehaviour
 {
 	// Fields
 	public int locID;
-	public eLocIdx locType;
+	public LocKey locType;
 
 	private void OnEnable()
 	{
@@ -28,7 +28,7 @@ public class UGUIGame30LocText : MonoBehaviour
 		string text = string.Empty;
 		if (locID > 0)
 		{
-			text = LMMonoSingleton<LocManager>.GetInstance().GetText((eLocIdx)locID);
+			text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)locID);
 		}
 		else
 		{
@@ -44,7 +44,7 @@ public class UGUIGame30LocText : MonoBehaviour
 		}
 	}
 
-	public void SetLocIDWithType(eLocIdx kidx)
+	public void SetLocIDWithType(LocKey kidx)
 	{
 		locID = (int)kidx;
 		UpdateContent();

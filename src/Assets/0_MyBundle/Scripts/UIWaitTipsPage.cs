@@ -15,7 +15,7 @@ public class UIWaitTipsPage : MonoBehaviour
     {
         if (Time.time - mStartPlayTime > 8)
         {
-            PageManager.OpenPage(PageManager.LastPageType);
+            UIManager.HideUI(UIManager.UIPageType_Loading);
         }
     }
 

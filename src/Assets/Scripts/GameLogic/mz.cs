@@ -22,13 +22,13 @@ public static partial class NetManager
 
     private static System.Func<int> heartBeatFunc;
 
-    private static nb.a connectCallback;
+    private static SocketMessenger.ConnectHandler connectCallback;
 
-    private static nb.d errorCallback;
+    private static SocketMessenger.ErrorHandler errorCallback;
 
-    private static nb.b bytesCallback;
+    private static SocketMessenger.BinaryHandler bytesCallback;
 
-    private static nb.c stringCallback;
+    private static SocketMessenger.TextHandler stringCallback;
 
     /// <summary>
     /// 开始重连
@@ -57,21 +57,21 @@ public static partial class NetManager
         ClientProto.CS_HEARTBEAT cS_HEARTBEAT = new ClientProto.CS_HEARTBEAT();
         cS_HEARTBEAT.cmd = 50;
         int num = -1;
-        if (mm.yw() == "CStateLogin") // login page
+        if (UpdateManager.CurState == "CStateLogin") // login page
         {
             num = -1000;
         }
-        else if (UIGame4Root.lpp() != null)
+        else if (UIGame4Root.GetInstance() != null)
         {
-            num = UIGame4Root.lpp().lqg();
+            num = UIGame4Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame5Root.gdn() != null)
         {
             num = UIGame5Root.gdn().gek();
         }
-        else if (UIGame6Root.css() != null)
+        else if (UIGame6Root.GetInstance() != null)
         {
-            num = UIGame6Root.css().ctr();
+            num = UIGame6Root.GetInstance().GetLogicSeq();
         }
         else if (Game7.UIGame7Root.Instance != null)
         {
@@ -93,17 +93,17 @@ public static partial class NetManager
         {
             num = UIGame11Root.dxb().dyw();
         }
-        else if (Game12.UIGame12Root.eug() != null)
+        else if (Game12.UIGame12Root.GetInstance() != null)
         {
-            num = Game12.UIGame12Root.eug().evo();
+            num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
         }
         else if (Game13.UIGame13Root.ffy() != null)
         {
             num = Game13.UIGame13Root.ffy().fhh();
         }
-        else if (UIGame14Root.ehq() != null)
+        else if (UIGame14Root.GetInstance() != null)
         {
-            num = UIGame14Root.ehq().ejp();
+            num = UIGame14Root.GetInstance().GetLogicSeq();
         }
         else if (Evrolia.UIGame17Root.idm() != null)
         {
@@ -121,9 +121,9 @@ public static partial class NetManager
         {
             num = Game20.UIGame20Root.kuw().kul();
         }
-        else if (Game21.UIGame21Root.jon() != null)
+        else if (Game21.UIGame21Root.Instance != null)
         {
-            num = Game21.UIGame21Root.jon().jop();
+            num = Game21.UIGame21Root.Instance.LogicSeq;
         }
         else if (UIGame25Root.hrs() != null)
         {
@@ -133,13 +133,13 @@ public static partial class NetManager
         {
             num = UIGame30Root.ciw().cla();
         }
-        else if (UIGame40Root.hjm() != null)
+        else if (UIGame40Root.GetInstance() != null)
         {
-            num = UIGame40Root.hjm().hkg();
+            num = UIGame40Root.GetInstance().GetLogicSeq();
         }
-        else if (RootForPointGame.oll() != null)
+        else if (RootForPointGame.GetInstance() != null)
         {
-            num = RootForPointGame.oll().omi();
+            num = RootForPointGame.GetInstance().GetLogicSeq();
         }
         else if (NetManager.heartBeatFunc != null)
         {
@@ -150,8 +150,8 @@ public static partial class NetManager
             num = -1;
         }
         cS_HEARTBEAT.logicSeq = num;
-        cS_HEARTBEAT.isInRoom = ((mm.yw() == "CStateGame") ? 1 : 0);
-        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.lpp()));
+        cS_HEARTBEAT.isInRoom = ((UpdateManager.CurState == "CStateGame") ? 1 : 0);
+        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance()));
         string json = JsonUtility.ToJson(cS_HEARTBEAT);
         NetManager.Send(json, false);
     }
@@ -180,24 +180,24 @@ public static partial class NetManager
             NetManager.inited = true;
             if (NetManager.connectCallback == null)
             {
-                NetManager.connectCallback = new nb.a(NetManager.OnConnect);
+                NetManager.connectCallback = new SocketMessenger.ConnectHandler(NetManager.OnConnect);
             }
-            nb.bzk(NetManager.connectCallback);
+            SocketMessenger.AddConnectHandler(NetManager.connectCallback);
             if (NetManager.errorCallback == null)
             {
-                NetManager.errorCallback = new nb.d(NetManager.OnError);
+                NetManager.errorCallback = new SocketMessenger.ErrorHandler(NetManager.OnError);
             }
-            nb.bzq(NetManager.errorCallback);
+            SocketMessenger.AddErrorHandler(NetManager.errorCallback);
             if (NetManager.bytesCallback == null)
             {
-                NetManager.bytesCallback = new nb.b(NetManager.OnReceiveBytes);
+                NetManager.bytesCallback = new SocketMessenger.BinaryHandler(NetManager.OnReceiveBytes);
             }
-            nb.bzm(NetManager.bytesCallback);
+            SocketMessenger.AddBinaryHandler(NetManager.bytesCallback);
             if (NetManager.stringCallback == null)
             {
-                NetManager.stringCallback = new nb.c(NetManager.OnReceiveString);
+                NetManager.stringCallback = new SocketMessenger.TextHandler(NetManager.OnReceiveString);
             }
-            nb.bzo(NetManager.stringCallback);
+            SocketMessenger.AddTextHandler(NetManager.stringCallback);
         }
     }
 
@@ -217,11 +217,11 @@ public static partial class NetManager
             if (bInBase64Format)
             {
                 byte[] bytes = System.Text.Encoding.Default.GetBytes(data);
-                nb.bzv(bytes);
+                SocketMessenger.SendBinary(bytes);
             }
             else
             {
-                nb.bzw(data);
+                SocketMessenger.SendText(data);
             }
         }
         catch (System.Exception ex)
@@ -233,7 +233,7 @@ public static partial class NetManager
     public static void Disconnect()
     {
         NetManager.connectStatus = my.enConnectStatus_DisConnected;
-        nb.bzt();
+        SocketMessenger.Close();
     }
 
     private static void OnConnect(string error)
@@ -249,15 +249,15 @@ public static partial class NetManager
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
                 NetManager.connectStatus = my.enConnectStatus_Connected;
-                if ((mm.yw() == "CStateGame") || (mm.yw() == "CStateHome"))
+                if ((UpdateManager.CurState == "CStateGame") || (UpdateManager.CurState == "CStateHome"))
                 {
                     if (NetManager.isReconnecting)
                     {
                         NetManager.SendReconnectLogin();
                     }
-                    if (mm.yw() == "CStateHome")
+                    if (UpdateManager.CurState == "CStateHome")
                     {
-                        mn.bas(mn.sm);
+                        UIManager.HideUI(UIManager.UIPageType_Network);
                     }
                 }
                 NetManager.isReconnecting = false;
@@ -268,15 +268,15 @@ public static partial class NetManager
             }
             NetManager.ConnectResult(flag);
         }
-        else if (mm.yw() == "CStateLogin")
+        else if (UpdateManager.CurState == "CStateLogin")
         {
-            GameObject gameObject = mn.bax(mn.zx(), false);
+            GameObject gameObject = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (gameObject != null)
             {
                 UITipsPage component = gameObject.GetComponent<UITipsPage>();
                 if (component != null)
                 {
-                    component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                 }
             }
         }
@@ -306,18 +306,18 @@ public static partial class NetManager
 
     public static void CheckHeartBeat()
     {
-        nb.bzx();
+        SocketMessenger.Poll();
         if (NetManager.waitReconnectLogin)
         {
             NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
-            if (mm.yw() != "CStateLogin")
+            if (UpdateManager.CurState != "CStateLogin")
             {
                 if (UnityEngine.Time.realtimeSinceStartup > NetManager.reconnectLoginDeadline)
                 {
                     UnityEngine.Debug.LogError((object)("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup));
                     NetManager.waitReconnectLogin = false;
-                    mn.bas(mn.sm);
-                    mm.yn("CStateLogin", false);
+                    UIManager.HideUI(UIManager.UIPageType_Network);
+                    UpdateManager.ChangeState("CStateLogin", false);
                     return;
                 }
                 return;
@@ -334,11 +334,11 @@ public static partial class NetManager
                 NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
                 if (NetManager.reconnectCount > 2)
                 {
-                    if (mm.yw() != "CStateLogin")
+                    if (UpdateManager.CurState != "CStateLogin")
                     {
-                        mn.bas(mn.sm);
-                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
-                        mm.yn("CStateLogin", false);
+                        UIManager.HideUI(UIManager.UIPageType_Network);
+                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+                        UpdateManager.ChangeState("CStateLogin", false);
                         return;
                     }
                 }
@@ -352,11 +352,11 @@ public static partial class NetManager
         }
         else
         {
-            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && mm.yw() != "CStateLogin")
+            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && UpdateManager.CurState != "CStateLogin")
             {
-                if (mn.bau() != mn.sm)
+                if (UIManager.GetCurKey() != UIManager.UIPageType_Network)
                 {
-                    mn.bax(mn.sm, false);
+                    UIManager.ShowUI(UIManager.UIPageType_Network, false);
                 }
                 UnityEngine.Debug.Log((object)("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup));
                 NetManager.StartReconnect(true);
@@ -386,7 +386,7 @@ public static partial class NetManager
         {
             NetManager.Close();
             string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
-            nb.bzs(text, false);
+            SocketMessenger.Connect(text, false);
             NetManager.connectStatus = my.enConnectStatus_Connecting;
             return;
         }
@@ -398,7 +398,7 @@ public static partial class NetManager
         {
             NetManager.Close();
             string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
-            nb.bzs(text, false);
+            SocketMessenger.Connect(text, false);
             NetManager.connectStatus = my.enConnectStatus_Connecting;
             return;
         }
@@ -412,8 +412,8 @@ public static partial class NetManager
         cs_CMD_RECONNECT_LOGIN.cmd = 52;
         cs_CMD_RECONNECT_LOGIN.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         cs_CMD_RECONNECT_LOGIN.body.gameid = "4";
-        cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
-        cs_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
+        cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+        cs_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().token;
 
         string text = JsonUtility.ToJson(cs_CMD_RECONNECT_LOGIN);
 
@@ -457,11 +457,11 @@ public static partial class NetManager
             if (inBase64Format)
             {
                 byte[] bytes = System.Text.Encoding.Default.GetBytes(data);
-                nb.bzv(bytes);
+                SocketMessenger.SendBinary(bytes);
             }
             else
             {
-                nb.bzw(data);
+                SocketMessenger.SendText(data);
             }
         }
         catch (System.Exception ex)
@@ -475,21 +475,21 @@ public static partial class NetManager
         ClientProto.CS_HEARTBEAT cS_HEARTBEAT = new ClientProto.CS_HEARTBEAT();
         cS_HEARTBEAT.cmd = 50;
         int num = -1;
-        if (mm.yw() == "CStateLogin") // login page
+        if (UpdateManager.CurState == "CStateLogin") // login page
         {
             num = -1000;
         }
-        else if (UIGame4Root.lpp() != null)
+        else if (UIGame4Root.GetInstance() != null)
         {
-            num = UIGame4Root.lpp().lqg();
+            num = UIGame4Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame5Root.gdn() != null)
         {
             num = UIGame5Root.gdn().gek();
         }
-        else if (UIGame6Root.css() != null)
+        else if (UIGame6Root.GetInstance() != null)
         {
-            num = UIGame6Root.css().ctr();
+            num = UIGame6Root.GetInstance().GetLogicSeq();
         }
         else if (Game7.UIGame7Root.Instance != null)
         {
@@ -511,17 +511,17 @@ public static partial class NetManager
         {
             num = UIGame11Root.dxb().dyw();
         }
-        else if (Game12.UIGame12Root.eug() != null)
+        else if (Game12.UIGame12Root.GetInstance() != null)
         {
-            num = Game12.UIGame12Root.eug().evo();
+            num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
         }
         else if (Game13.UIGame13Root.ffy() != null)
         {
             num = Game13.UIGame13Root.ffy().fhh();
         }
-        else if (UIGame14Root.ehq() != null)
+        else if (UIGame14Root.GetInstance() != null)
         {
-            num = UIGame14Root.ehq().ejp();
+            num = UIGame14Root.GetInstance().GetLogicSeq();
         }
         else if (Evrolia.UIGame17Root.idm() != null)
         {
@@ -539,9 +539,9 @@ public static partial class NetManager
         {
             num = Game20.UIGame20Root.kuw().kul();
         }
-        else if (Game21.UIGame21Root.jon() != null)
+        else if (Game21.UIGame21Root.Instance != null)
         {
-            num = Game21.UIGame21Root.jon().jop();
+            num = Game21.UIGame21Root.Instance.LogicSeq;
         }
         else if (UIGame25Root.hrs() != null)
         {
@@ -551,13 +551,13 @@ public static partial class NetManager
         {
             num = UIGame30Root.ciw().cla();
         }
-        else if (UIGame40Root.hjm() != null)
+        else if (UIGame40Root.GetInstance() != null)
         {
-            num = UIGame40Root.hjm().hkg();
+            num = UIGame40Root.GetInstance().GetLogicSeq();
         }
-        else if (RootForPointGame.oll() != null)
+        else if (RootForPointGame.GetInstance() != null)
         {
-            num = RootForPointGame.oll().omi();
+            num = RootForPointGame.GetInstance().GetLogicSeq();
         }
         else if (NetManager.heartBeatFunc != null)
         {
@@ -568,8 +568,8 @@ public static partial class NetManager
             num = -1;
         }
         cS_HEARTBEAT.logicSeq = num;
-        cS_HEARTBEAT.isInRoom = ((mm.yw() == "CStateGame") ? 1 : 0);
-        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.lpp()));
+        cS_HEARTBEAT.isInRoom = ((UpdateManager.CurState == "CStateGame") ? 1 : 0);
+        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance()));
         string json = UnityEngine.JsonUtility.ToJson(cS_HEARTBEAT);
         NetManager.Send(json, false);
     }
@@ -599,7 +599,7 @@ public static partial class NetManager
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
         UnityEngine.Debug.LogError((object)("strUrl:" + text));
 
-        nb.bzs(text, false);
+        SocketMessenger.Connect(text, false);
         NetManager.connectStatus = my.enConnectStatus_Connecting;
     }
 
@@ -620,7 +620,7 @@ public static partial class NetManager
 
     public static void BackToBoot()
     {
-        Boot.sb().sh();
+        Boot.Install.ReconnectHandle();
     }
 
     public static void RequestReconnectLogin()
@@ -631,8 +631,8 @@ public static partial class NetManager
         cs_CMD_RECONNECT_LOGIN.cmd = 52;
         cs_CMD_RECONNECT_LOGIN.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         cs_CMD_RECONNECT_LOGIN.body.gameid = "4";
-        cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().bxj().id;
-        cs_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().bxj().token;
+        cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
+        cs_CMD_RECONNECT_LOGIN.body.token = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().token;
 
         string text = JsonUtility.ToJson(cs_CMD_RECONNECT_LOGIN);
 
@@ -650,18 +650,18 @@ public static partial class NetManager
 
     public static void UpdateHeartBeat()
     {
-        nb.bzx();
+        SocketMessenger.Poll();
         if (NetManager.waitReconnectLogin)
         {
             NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
-            if (mm.yw() != "CStateLogin")
+            if (UpdateManager.CurState != "CStateLogin")
             {
                 if (UnityEngine.Time.realtimeSinceStartup > NetManager.reconnectLoginDeadline)
                 {
                     UnityEngine.Debug.LogError((object)("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup));
                     NetManager.waitReconnectLogin = false;
-                    mn.bas(mn.sm);
-                    mm.yn("CStateLogin", false);
+                    UIManager.HideUI(UIManager.UIPageType_Network);
+                    UpdateManager.ChangeState("CStateLogin", false);
                     return;
                 }
                 return;
@@ -678,11 +678,11 @@ public static partial class NetManager
                 NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
                 if (NetManager.reconnectCount > 2)
                 {
-                    if (mm.yw() != "CStateLogin")
+                    if (UpdateManager.CurState != "CStateLogin")
                     {
-                        mn.bas(mn.sm);
-                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
-                        mm.yn("CStateLogin", false);
+                        UIManager.HideUI(UIManager.UIPageType_Network);
+                        LMMonoSingleton<LoginManager>.GetInstance().mBackLoginReason = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_RECONNECT_FAIL_TO_LOGIN_PAGE);
+                        UpdateManager.ChangeState("CStateLogin", false);
                         return;
                     }
                 }
@@ -696,11 +696,11 @@ public static partial class NetManager
         }
         else
         {
-            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && mm.yw() != "CStateLogin")
+            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && UpdateManager.CurState != "CStateLogin")
             {
-                if (mn.bau() != mn.sm)
+                if (UIManager.GetCurKey() != UIManager.UIPageType_Network)
                 {
-                    mn.bax(mn.sm, false);
+                    UIManager.ShowUI(UIManager.UIPageType_Network, false);
                 }
                 UnityEngine.Debug.Log((object)("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup));
                 NetManager.StartReconnect(true);
@@ -741,15 +741,15 @@ public static partial class NetManager
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
                 NetManager.connectStatus = my.enConnectStatus_Connected;
-                if ((mm.yw() == "CStateGame") || (mm.yw() == "CStateHome"))
+                if ((UpdateManager.CurState == "CStateGame") || (UpdateManager.CurState == "CStateHome"))
                 {
                     if (NetManager.isReconnecting)
                     {
                         NetManager.SendReconnectLogin();
                     }
-                    if (mm.yw() == "CStateHome")
+                    if (UpdateManager.CurState == "CStateHome")
                     {
-                        mn.bas(mn.sm);
+                        UIManager.HideUI(UIManager.UIPageType_Network);
                     }
                 }
                 NetManager.isReconnecting = false;
@@ -760,15 +760,15 @@ public static partial class NetManager
             }
             NetManager.ConnectResult(flag);
         }
-        else if (mm.yw() == "CStateLogin")
+        else if (UpdateManager.CurState == "CStateLogin")
         {
-            GameObject gameObject = mn.bax(mn.zx(), false);
+            GameObject gameObject = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (gameObject != null)
             {
                 UITipsPage component = gameObject.GetComponent<UITipsPage>();
                 if (component != null)
                 {
-                    component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                 }
             }
         }
@@ -858,7 +858,7 @@ public static partial class NetManager
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
         UnityEngine.Debug.LogError((object)("strUrl:" + text));
 
-        nb.bzs(text, false);
+        SocketMessenger.Connect(text, false);
         NetManager.connectStatus = my.enConnectStatus_Connecting;
     }
 
@@ -907,25 +907,25 @@ public static partial class NetManager
     public static void Close()
     {
         NetManager.connectStatus = my.enConnectStatus_DisConnected;
-        nb.bzt();
+        SocketMessenger.Close();
     }
 
     public static void RestartBoot()
     {
-        Boot.sb().sh();
+        Boot.Install.ReconnectHandle();
     }
 
     private static void HandleError(string error)
     {
-        if (mm.yw() == "CStateLogin")
+        if (UpdateManager.CurState == "CStateLogin")
         {
-            GameObject gameObject = mn.bax(mn.zx(), false);
+            GameObject gameObject = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (gameObject != null)
             {
                 UITipsPage component = gameObject.GetComponent<UITipsPage>();
                 if (component != null)
                 {
-                    component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                 }
             }
         }
@@ -943,38 +943,38 @@ public static partial class NetManager
             NetManager.inited = true;
             if (NetManager.connectCallback == null)
             {
-                NetManager.connectCallback = new nb.a(NetManager.OnConnect);
+                NetManager.connectCallback = new SocketMessenger.ConnectHandler(NetManager.OnConnect);
             }
-            nb.bzk(NetManager.connectCallback);
+            SocketMessenger.AddConnectHandler(NetManager.connectCallback);
             if (NetManager.errorCallback == null)
             {
-                NetManager.errorCallback = new nb.d(NetManager.OnError);
+                NetManager.errorCallback = new SocketMessenger.ErrorHandler(NetManager.OnError);
             }
-            nb.bzq(NetManager.errorCallback);
+            SocketMessenger.AddErrorHandler(NetManager.errorCallback);
             if (NetManager.bytesCallback == null)
             {
-                NetManager.bytesCallback = new nb.b(NetManager.OnReceiveBytes);
+                NetManager.bytesCallback = new SocketMessenger.BinaryHandler(NetManager.OnReceiveBytes);
             }
-            nb.bzm(NetManager.bytesCallback);
+            SocketMessenger.AddBinaryHandler(NetManager.bytesCallback);
             if (NetManager.stringCallback == null)
             {
-                NetManager.stringCallback = new nb.c(NetManager.OnReceiveString);
+                NetManager.stringCallback = new SocketMessenger.TextHandler(NetManager.OnReceiveString);
             }
-            nb.bzo(NetManager.stringCallback);
+            SocketMessenger.AddTextHandler(NetManager.stringCallback);
         }
     }
 
     private static void OnError(string error)
     {
-        if (mm.yw() == "CStateLogin")
+        if (UpdateManager.CurState == "CStateLogin")
         {
-            GameObject gameObject = mn.bax(mn.zx(), false);
+            GameObject gameObject = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (gameObject != null)
             {
                 UITipsPage component = gameObject.GetComponent<UITipsPage>();
                 if (component != null)
                 {
-                    component.ceo(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
+                    component.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_LOGINPAGE_CONNECT_ERROR), 1f);
                 }
             }
         }

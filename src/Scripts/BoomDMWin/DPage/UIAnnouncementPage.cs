@@ -20,7 +20,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
     private void OnDestroy()
     {
-        SocketTool.GetInstance().RemoveListener(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
+        NetManager.RemoveCmdCallback(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
         mYesButton = null;
         mCloseButton = null;
         mContentText = null;
@@ -52,30 +52,30 @@ public class UIAnnouncementPage : MonoBehaviour
     private void OnClickClose()
     {
         Debug.Log("关闭公告");
-        SoundManager.getInstance().playSoundByIdx((int)SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
-        UIManager.getInstance().popView(UIViewID.EUI_ANNOUNCEMENT_PAGE);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+        UIManager.HideUI(UIManager.UIPageType_Announce);
     }
 
     void OnClickYes()
     {
         Debug.Log("关闭公告");
-        SoundManager.getInstance().playSoundByIdx((int)SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
-        UIManager.getInstance().popView(UIViewID.EUI_ANNOUNCEMENT_PAGE);
-        UIManager.getInstance().blockUI(UIViewID.EUI_GLOBAL_BLOCK_INPUT, false);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+        UIManager.HideUI(UIManager.UIPageType_Announce);
+        UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         //判断如果当前状态时游戏状态，则直接弹GameEndPage，否则请求重连
-        if(LobbyManager.getInstance().getCurrentGameId()!=null)
+        if(LobbyManager.GetInstance().GetCurrentData() != null)
         {
-            GameManager.getInstance().ChangeGameState("CStateGame", false);
+            UpdateManager.ChangeState("CStateGame", false);
         }
         else
         {
-            LoginManager.getInstance().UpDateToPageLook();
+            LoginManager.GetInstance().GotoGameScene();
         }
     }
 
-    public void RequestNewsRule(SocketProto proto)
+    public void RequestNewsRule(NetMessage proto)
     {
-        UIManager.getInstance().popView(UIViewID.EUI_GLOBAL_BLOCK_INPUT);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
         if (proto != null)
         {
             ClientProto.SC_CMD_RULES_NEWS msg = proto.Parse<ClientProto.SC_CMD_RULES_NEWS>();
@@ -98,7 +98,7 @@ public class UIAnnouncementPage : MonoBehaviour
     //邮件服务器访问规则和新闻
     public void UpDateRulesAndNews(string iRulesAndNewsLable)
     {
-        SocketTool.GetInstance().RegisterListener(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
+        NetManager.AddCmdCallback(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
         mCloseButton.gameObject.SetActive(false);
         mYesButton.gameObject.SetActive(false);
         showCloseButtonTime = Time.time + 5;
@@ -107,13 +107,13 @@ public class UIAnnouncementPage : MonoBehaviour
 
     public void RequestRulesAndNews()
     {
-        UIManager.getInstance().blockUI(UIViewID.EUI_GLOBAL_BLOCK_INPUT, false);
+        UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         ClientProto.CS_CMD_RULES_NEWS cs_RulesAndNews = new ClientProto.CS_CMD_RULES_NEWS();
         cs_RulesAndNews.cmd = 66;
         cs_RulesAndNews.body = new ClientProto.CS_CMD_RULES_NEWS_body();
         cs_RulesAndNews.body.isRules = true;
         string jsonValue = JsonUtility.ToJson(cs_RulesAndNews);
-        SocketTool.GetInstance().WaitForResponse(jsonValue, false);
+        NetManager.Send(jsonValue, false);
     }
     private float showCloseButtonTime = -1;
 }

@@ -16,17 +16,17 @@ public class UILogin : MonoBehaviour
 	// Use this for initialization
 	void Start ()
     {
-        LoginManager.getInstance().InitLoginWindowMusicClip(mLobbyBGMClip, mGameBGMClip);
+        LoginManager.GetInstance().SetBackground(mLobbyBGMClip, mGameBGMClip);
 
-        int musicIndex = PlayerPrefs.GetInt(AppGlobal.L_PREFS_MUSIC_ON, 0);
+        int musicIndex = PlayerPrefs.GetInt(PrefsKey.MUSIC_OFF, 0);
         if (musicIndex == 0)
-             SoundManager.getInstance().playMusicByIdx((int)MUSIC_IDX_LIST.MUSIC_LOGIN, false);
+             SoundManager.GetInstance().PlayMusicByKey(MUSIC_IDX_LIST.MUSIC_LOGIN, false);
 
         RequestLoginServer();
     }
 
     void RequestLoginServer() {
-        JosnConfigData data = GameManager.getInstance().GetConfigData();
+        JosnConfigData data = GameManager.GetInstance().GetConfigData();
         if (data != null)
         {
             List<IPData> dataIp = data.ip_data;
@@ -41,14 +41,14 @@ public class UILogin : MonoBehaviour
                 {
                     showTestWord.text = string.Empty;
                 }
-                UIManager.getInstance().blockUI(UIViewID.EUI_GLOBAL_BLOCK_INPUT, false);
+                UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
                 if (dataView.ip != null && dataView.ip != string.Empty)
                 {
-                    Boot.getInstance().LinkTo(dataView.ip,dataView.port);
+                    Boot.GetInstance().ConnectToServer(dataView.ip,dataView.port);
                 }
                 else
                 {
-                    SocketTool.GetInstance().ConnectToServer();
+                    NetManager.RestartBoot();
                 }
             }
         }

@@ -29,7 +29,7 @@ public class UITipsPage : MonoBehaviour
     {
         if (Time.time - mStartPlayTime > mCloseCD)
         {
-            PageManager.OpenPage(PageManager.GetPrevPageType());
+            UIManager.HideUI(UIManager.GetTipsPageType());
         }
     }
 

@@ -40,7 +40,7 @@ public class UINetPing : MonoBehaviour
 
     private void OnEnable()
     {
-        JosnConfigData config = GameManager.GetInstance().GetIpOr();
+        JosnConfigData config = GameManager.GetInstance().GetConfigData();
         if (config != null)
         {
 			List<IPData> listData = config.ip_data;
@@ -71,7 +71,7 @@ public class UINetPing : MonoBehaviour
 
     private void setPing()
     {
-        JosnConfigData config = GameManager.GetInstance().GetIpOr();
+        JosnConfigData config = GameManager.GetInstance().GetConfigData();
         if (config != null)
         {
 			List<IPData> listData = config.ip_data;

@@ -44,7 +44,7 @@ public class UITutorialPage : MonoBehaviour
 
     public void PopGameList() 
     {
-        ClientProto.SC_CMD_GAMELIST_body gameList = LoginManager.getInstance().GetGameList();
+        ClientProto.SC_CMD_GAMELIST_body gameList = LoginManager.GetInstance().GetGameList();
         if (gameList != null && gameList.gamelist != null)
         {
             for (int i = 0; i < gameList.gamelist.Length; i++)
@@ -58,13 +58,13 @@ public class UITutorialPage : MonoBehaviour
     void closeHandle() 
     {
         Debug.Log("关闭邮件");
-        SoundManager.getInstance().playSoundByIdx((int)SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
-        UIManager.getInstance().popView(UIViewID.EUI_TUTORIAL_PAGE);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+        UIManager.HideUI(UIManager.UIPageType_Tutorial);
     }
 
     void OpenURLHandle() 
     {
-        SoundManager.getInstance().playSoundByIdx((int)SOUND_IDX_LIST.SND_UI_GAME_ANNONCE);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_GAME_ANNONCE);
         Debug.Log("打开教程链接");
         Application.OpenURL("https://youtu.be/FEnRBKoZjcc");
     }

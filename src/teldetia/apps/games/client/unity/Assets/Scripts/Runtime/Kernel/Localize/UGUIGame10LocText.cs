@@ -4,12 +4,12 @@ using System;
 
 public class UGUIGame10LocText : MonoBehaviour {
     public int locID = 0;// 同时存在时优先选择使用locID
-    public d locType;
+    public LocKey locType;
     public void ydd(int id) {
         this.locID = id;
         dft();
     }
-    public void dfv(d type) {
+    public void dfv(LocKey type) {
         this.locID = (int)type;
         dft();
     }
@@ -26,7 +26,7 @@ public class UGUIGame10LocText : MonoBehaviour {
     private void Start() {
         dft();
     }
-    public void yde(d type) {
+    public void yde(LocKey type) {
         locID = (int)type;
         dft();
     }
@@ -39,9 +39,9 @@ public class UGUIGame10LocText : MonoBehaviour {
     public void dft() {
         string str = String.Empty;
         if (locID > 0) {
-            str = LocManager.GetInstance().buc((d)locID);
+            str = LocManager.GetInstance().GetText((LocKey)locID);
         } else {
-            str = LocManager.GetInstance().buc(locType);
+            str = LocManager.GetInstance().GetText(locType);
         }
 
         if (str != null && str.Length > 0) {

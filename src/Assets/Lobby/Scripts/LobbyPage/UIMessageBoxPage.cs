@@ -1,0 +1,57 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public enum enMessageBoxType
+{
+    enMessageBoxType_OK,
+    enMessageBoxType_YesNo,
+}
+
+public enum enConfirmSelected
+{
+    enConfirmSelected_Yes,
+    enConfirmSelected_No,
+}
+
+public delegate void OnConfirmSelectedDelegate(enConfirmSelected selected);
+
+// The message box: a title, a text, and OK (or Yes and No) that hand the choice to the caller.
+public class UIMessageBoxPage : MonoBehaviour
+{
+    [SerializeField]
+    private Text mTitleText;
+    [SerializeField]
+    private Text mContentText;
+    [SerializeField]
+    private Button mYesButton;
+    [SerializeField]
+    private Button mNoButton;
+
+    private OnConfirmSelectedDelegate mOnConfirm;
+
+    private void Awake()
+    {
+        mYesButton.onClick.AddListener(() => Choose(enConfirmSelected.enConfirmSelected_Yes));
+        mNoButton.onClick.AddListener(() => Choose(enConfirmSelected.enConfirmSelected_No));
+    }
+
+    public void InitMessageBoxPage(enMessageBoxType type, string title, string content, OnConfirmSelectedDelegate onConfirm)
+    {
+        mTitleText.text = title;
+        mContentText.text = content;
+        mNoButton.gameObject.SetActive(type == enMessageBoxType.enMessageBoxType_YesNo);
+        mOnConfirm = onConfirm;
+    }
+
+    private void Choose(enConfirmSelected selected)
+    {
+        if (mOnConfirm != null)
+        {
+            mOnConfirm(selected);
+        }
+        else
+        {
+            UIManager.HideUI(UIManager.GetMessageBoxPageType());
+        }
+    }
+}

@@ -1,0 +1,25 @@
+// The server command ids (NetMessage.cmd); JsonUtility writes them as numbers.
+public enum il
+{
+    CMD_LOGIN = 1,
+    CMD_REGISTER = 2,
+    CMD_GAMELIST = 3,
+    CMD_SERVERLIST = 4,
+    CMD_ASSET_CHG = 5,
+    CMD_GAME_MESSAGE = 9,
+    CMD_ROOM_ENTER = 28,
+    CMD_ROOM_SITDOWN = 29,
+    CMD_ROOM_BACKLOBBY = 32,
+    CMD_QUERY_MAILBOX = 39,
+    CMD_READ_MAIL = 40,
+    CMD_QUERY_CURRENTFIXROOM = 46,
+    CMD_QUERY_GAMEHISTORY = 49,
+    CMD_HEARTBEAT = 50,
+    CMD_REVERT_GAME = 51,
+    CMD_RECONNECT_LOGIN = 52,
+    CMD_QUERY_RULES_NEWS = 66,
+    CMD_GET_URL_AD = 83,
+    CMD_OPEN_INPUT_MONEY = 87,
+    CMD_SUBS_ADD_CHIPS = 96,
+    CMD_LANGUAGE_CHOOSE = 102,
+}

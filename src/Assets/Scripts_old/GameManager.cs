@@ -1,0 +1,82 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+[Serializable]
+public class IPData
+{
+    public string ip;
+    public int port;
+}
+
+// The program's settings (Resources/Settings.json): the servers (a configured test server, or an empty address
+// until the server list from serverListUrl fills them) and the address of the server list.
+[Serializable]
+public class JosnConfigData
+{
+    public List<IPData> ip_data = new List<IPData>();
+    public string serverListUrl;
+}
+
+public enum enEnterGameAction
+{
+    enFunc_Default,
+}
+
+public class GameManager : LMMonoSingleton<GameManager>
+{
+    public enum enTipsType
+    {
+        enType_Box,
+        enType_Tips,
+    }
+
+    private JosnConfigData mConfigData;
+    private bool mBack;
+    private enEnterGameAction mEnterGameAction;
+    private readonly List<string> mTags = new List<string>();
+
+    public void Init()
+    {
+        TextAsset settings = Resources.Load<TextAsset>("Settings");
+        mConfigData = JsonUtility.FromJson<JosnConfigData>(settings.text);
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
+        LMMonoSingleton<LoginManager>.GetInstance().Init();
+    }
+
+    // Shows the server's error: its text in a box, or as a tip.
+    public static void ShowMessageTipsWithErrorCode(string code, enTipsType type, string title)
+    {
+        if (type == enTipsType.enType_Box)
+        {
+            GameObject box = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
+            box.GetComponent<UIMessageBoxPage>().InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK,
+                string.IsNullOrEmpty(title) ? LocManager.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE) : title, code, null);
+        }
+        else
+        {
+            UIManager.ShowUI(UIManager.GetTipsPageType(), false).GetComponent<UITipsPage>().OpenTipsPage(code, 2f);
+        }
+    }
+
+    public void SetBack(bool back)
+    {
+        mBack = back;
+    }
+
+    public void SetEnterGameAction(enEnterGameAction action)
+    {
+        mEnterGameAction = action;
+    }
+
+    public string[] GetTags()
+    {
+        return mTags.ToArray();
+    }
+
+    public JosnConfigData GetConfigData()
+    {
+        return mConfigData;
+    }
+}

@@ -1,0 +1,4 @@
+// Game40, the lottery: the table.
+public class UIGame40Root : TableRoot<UIGame40Root>
+{
+}

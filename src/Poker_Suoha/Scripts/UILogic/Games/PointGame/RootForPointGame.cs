@@ -1,0 +1,4 @@
+// The domino point game: the table.
+public class RootForPointGame : TableRoot<RootForPointGame>
+{
+}

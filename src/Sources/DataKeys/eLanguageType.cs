@@ -1,0 +1,7 @@
+// The languages of the texts.
+public enum eLanguageType
+{
+    enLanguage_EN,
+    enLanguage_TH,
+    enLanguage_IN,
+}
