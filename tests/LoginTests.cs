@@ -117,4 +117,18 @@ public class LoginTests
             Assert.Equal("The connection was lost, please log in again", LoginManager.GetInstance().mBackLoginReason);
         }
     }
+
+    [Fact]
+    public void TheLanguageDropdownChangesTheTextsAndTheLanguageSent()
+    {
+        using (var client = new Client("on 50 reply {\"cmd\":50}\n"))
+        {
+            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            Client.Click("mLanguageDropDown/mDropDownBtn");
+            Assert.Equal("TH", Client.Text("mListViewGo/1/Item_Text"));
+            Client.Click("mListViewGo/1");
+            Assert.Equal("เข้าสู่ระบบ", Client.Text("mLoginButton/Label"));
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":102,\"language\":\"TH\"}"));
+        }
+    }
 }

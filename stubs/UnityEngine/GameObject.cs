@@ -91,7 +91,7 @@ namespace UnityEngine
         }
         static void Walk(Transform t, Type type, bool includeInactive, List<Component> into, bool first)
         {
-            if (!includeInactive && !(first ? t.gameObject.activeInHierarchy : t.gameObject.activeSelf)) return;
+            if (!includeInactive && !first && !t.gameObject.activeSelf) return;
             into.AddRange(t.gameObject.components.Where(c => type.IsInstanceOfType(c) && !c.destroyed));
             foreach (Transform c in t.children.ToArray()) Walk(c, type, includeInactive, into, false);
         }
