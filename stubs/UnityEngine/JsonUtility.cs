@@ -115,20 +115,26 @@ namespace UnityEngine
             if (IsList(t, out Type elem))
             {
                 var items = v.ValueKind == JsonValueKind.Array ? v.EnumerateArray().Select(e => FromElement(e, elem)).ToList() : new List<object>();
-                if (t.IsArray)
-                {
-                    Array arr = Array.CreateInstance(elem, items.Count);
-                    for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
-                    return arr;
-                }
-                var list = (IList)Activator.CreateInstance(t);
-                foreach (object o in items) list.Add(o);
-                return list;
+                return MakeList(t, elem, items);
             }
             if (v.ValueKind != JsonValueKind.Object) return t.IsValueType ? Activator.CreateInstance(t) : null;
             object obj = Activator.CreateInstance(t, true);
             Fill(obj, v);
             return obj;
+        }
+
+        /// <summary>An array or List of type t holding the items.</summary>
+        internal static object MakeList(Type t, Type elem, List<object> items)
+        {
+            if (t.IsArray)
+            {
+                Array arr = Array.CreateInstance(elem, items.Count);
+                for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
+                return arr;
+            }
+            var list = (IList)Activator.CreateInstance(t);
+            foreach (object o in items) list.Add(o);
+            return list;
         }
 
         static object Number(JsonElement v)

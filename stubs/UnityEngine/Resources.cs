@@ -183,15 +183,7 @@ namespace UnityEngine
                     for (int i = 0; i < v.GetInt32(); i++) items.Add(NewChild(owner, fieldName + i, elem, 1));
                 else
                     foreach (JsonElement e in v.EnumerateArray()) items.Add(Value(elem, e, root, owner, fieldName));
-                if (t.IsArray)
-                {
-                    Array arr = Array.CreateInstance(elem, items.Count);
-                    for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
-                    return arr;
-                }
-                var list = (IList)Activator.CreateInstance(t);
-                foreach (object o in items) list.Add(o);
-                return list;
+                return JsonUtility.MakeList(t, elem, items);
             }
             return JsonUtility.FromElement(v, t);
         }
