@@ -89,14 +89,15 @@ public class LoginTests
         using (var client = new Client("after 0.5 send {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":3,\"body\":{\"privatedata\":\"x\"}}\n"))
         {
             NetMessage byCmd = null, bySub = null, other = null;
-            NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, m => byCmd = m);
+            NetManager.MessageHandler gameMessages = m => byCmd = m;
+            NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, gameMessages);
             NetManager.AddCmdCallback("6", 3, m => bySub = m);
             NetManager.AddCmdCallback("6", 4, m => other = m);
             client.RunUntil(() => bySub != null);
             Assert.Equal(il.CMD_GAME_MESSAGE, byCmd.cmd);
             Assert.Contains("\"privatedata\":\"x\"", bySub.data);
             Assert.Null(other);
-            NetManager.RemoveCmdCallback(il.CMD_GAME_MESSAGE, byCmd == null ? null : (NetManager.MessageHandler)(m => { }));
+            NetManager.RemoveCmdCallback(il.CMD_GAME_MESSAGE, gameMessages);
         }
     }
 

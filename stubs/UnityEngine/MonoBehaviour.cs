@@ -88,7 +88,8 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            var e = Engine.Method(GetType(), methodName)?.Invoke(this, Engine.Method(GetType(), methodName).GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
+            var m = Engine.Method(GetType(), methodName);
+            var e = m?.Invoke(this, m.GetParameters().Length == 0 ? null : new[] { value }) as IEnumerator;
             if (e == null) return null;
             Coroutine co = StartCoroutine(e);
             if (co != null) co.methodName = methodName;
