@@ -241,4 +241,74 @@ namespace ClientProto
         public string roomid;
         public long coin;
     }
+
+    [Serializable]
+    public class FixRoomInfo
+    {
+        public string roomId;
+        public string fixRoomPrivate;
+    }
+
+    [Serializable]
+    public class RoomMember
+    {
+        public string id;
+        public string name;
+        public int icon;
+        public long jetton;
+        public int chair;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_ENTER
+    {
+        public SC_CMD_ROOM_ENTER_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_ENTER_body
+    {
+        public bool result;
+        public string errmsg;
+        public string gameid;
+        public string roomid;
+        public bool isReconnect;
+        public FixRoomInfo roomInfo;
+        public RoomMember[] memberlist;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_BACKLOBBY
+    {
+        public int cmd;
+    }
+
+    [Serializable]
+    public class SC_CMD_GAME_MESSAGE
+    {
+        public string gameid;
+        public int subcmd;
+        public SC_CMD_GAME_MESSAGE_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_GAME_MESSAGE_body
+    {
+        public string privatedata;
+    }
+
+    [Serializable]
+    public class CS_CMD_GAME_MESSAGE
+    {
+        public int cmd;
+        public string gameid;
+        public int subcmd;
+        public CS_CMD_GAME_MESSAGE_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_GAME_MESSAGE_body
+    {
+        public string privatedata;
+    }
 }

@@ -38,7 +38,7 @@ public class LocManager : LMMonoSingleton<LocManager>
         {
             return;
         }
-        foreach (JsonProperty p in JsonDocument.Parse(table.text).RootElement.EnumerateObject())
+        foreach (JsonProperty p in JsonDocument.Parse(table.text, new JsonDocumentOptions { AllowTrailingCommas = true }).RootElement.EnumerateObject())
         {
             mTexts[p.Name] = p.Value.GetString();
         }

@@ -43,6 +43,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
+        LobbyManager.GetInstance().Init();
     }
 
     // Shows the server's error: its text in a box, or as a tip.

@@ -7,6 +7,7 @@ using UnityEngine.UI;
 public static class UIManager
 {
     public const string UIPageType_Login = "UILoginPage";
+    public const string UIPageType_Home = "UIHomePage";
     public const string UIPageType_Loading = "UIWaitTipsPage";
     public const string UIPageType_LockScreen = "UILockScreenPage";
     public const string UIPageType_Announce = "UIAnnouncementPage";
@@ -100,6 +101,18 @@ public static class UIManager
     {
         mPages.RemoveAll(p => p.Value == null);
         return mPages.Count == 0 ? string.Empty : mPages[mPages.Count - 1].Key;
+    }
+
+    // Sends a game message: the table's request (json) to its game on the server, under its sub-command.
+    public static void SendGameMessage(il cmd, string gameId, int subCmd, string json)
+    {
+        ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
+        msg.cmd = (int)cmd;
+        msg.gameid = gameId;
+        msg.subcmd = subCmd;
+        msg.body = new ClientProto.CS_CMD_GAME_MESSAGE_body();
+        msg.body.privatedata = json;
+        NetManager.Send(JsonUtility.ToJson(msg), false);
     }
 
     public static GameObject GetPage(string key)

@@ -74,8 +74,30 @@ public class CStateLogin : CState
 
 public class CStateHome : CState
 {
+    public override void Enter()
+    {
+        UIManager.ShowUI(UIManager.UIPageType_Home, true);
+    }
+
+    public override void Exit()
+    {
+        UIManager.HideUI(UIManager.UIPageType_Home);
+    }
 }
 
+// At a table: the page of the entered room's game.
 public class CStateGame : CState
 {
+    private string mTableKey;
+
+    public override void Enter()
+    {
+        mTableKey = LobbyManager.GetTableKey(LobbyManager.GetInstance().mEnterRes.gameid);
+        UIManager.ShowUI(mTableKey, true);
+    }
+
+    public override void Exit()
+    {
+        UIManager.HideUI(mTableKey);
+    }
 }

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+// The lobby's home page: its buttons open the lobby's pages and the games' room lists, or ask to enter a game.
+public class UIHomePage : MonoBehaviour
+{
+    public void OpenPage(string key)
+    {
+        UIManager.ShowUI(key, false);
+    }
+
+    public void EnterGame(string gameId)
+    {
+        LobbyManager.GetInstance().EnterGameSceneFixRoom(gameId, string.Empty, -1L);
+    }
+}
