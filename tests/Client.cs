@@ -78,7 +78,10 @@ public sealed class Client : IDisposable
     {
         GameObject go = Find(path);
         Assert.NotNull(go);
-        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        var data = new PointerEventData(EventSystem.current);
+        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
+        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
+        ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
     }
 
     public static void Type(string path, string text) { Find(path).GetComponent<InputField>().EnterText(text); }

@@ -1,4 +1,4 @@
-// Interim: the game roots whose own files (UIGame6Root.cs, Game7's and Game21's UIGame7Root.cs / UIGame21Root.cs)
+// Interim: the game roots whose own files (UIGame6Root.cs, Game7's UIGame7Root.cs)
 // do not build yet. Each declaration here goes when its file is brought into the build.
 public class UIGame6Root : UnityEngine.MonoBehaviour
 {
@@ -12,14 +12,5 @@ namespace Game7
     {
         public static UIGame7Root Instance { get; private set; }
         public int LogicSeq { get; private set; }
-    }
-}
-
-namespace Game21
-{
-    class UIGame21Root : UnityEngine.MonoBehaviour
-    {
-        internal static UIGame21Root Instance { get; private set; }
-        internal int LogicSeq { get; private set; }
     }
 }

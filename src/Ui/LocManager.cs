@@ -19,6 +19,12 @@ public class LocManager : LMMonoSingleton<LocManager>
         return mTexts.TryGetValue(key.ToString(), out text) ? text : key.ToString();
     }
 
+    // The name of a sound: its key's name (Resources/AudioClip/<name>).
+    public string GetSoundName(System.Enum key)
+    {
+        return key.ToString();
+    }
+
     public void SetLanguage(string language)
     {
         PlayerPrefs.SetString(PrefsKey.SELECT_LANGUAGE, language);

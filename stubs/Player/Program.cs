@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
+// line, from standard input: click NAME, hold NAME SECONDS (a long press), type NAME TEXT, set NAME VALUE,
+// wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -47,6 +48,7 @@ public static class Player
             last = now;
             if (now >= waitUntil)
             {
+                if (held != null) Release();
                 if (input.TryTake(out string line))
                 {
                     double wait = Run(line.Trim());
@@ -62,6 +64,15 @@ public static class Player
         return 0;
     }
 
+    /// <summary>The object that a hold presses until its time is over.</summary>
+    static GameObject held;
+
+    static void Release()
+    {
+        ExecuteEvents.ExecuteHierarchy(held, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
+        held = null;
+    }
+
     /// <summary>Runs one command; gives the seconds to wait before the next one, or -1 to quit.</summary>
     public static double Run(string line)
     {
@@ -75,6 +86,10 @@ public static class Player
                 case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
                 case "screen": Console.Write(Screen()); return 0;
                 case "click": Click(Find(line.Substring(6).Trim())); return 0;
+                case "hold":
+                    held = Find(words[1]);
+                    ExecuteEvents.ExecuteHierarchy(held, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
+                    return double.Parse(words[2], CultureInfo.InvariantCulture);
                 case "type":
                     {
                         GameObject go = Find(words[1]);

@@ -23,12 +23,27 @@ public enum enEnterGameAction
     enFunc_Default,
 }
 
+// The lobby's functions that a player leaves for a game, and comes back to.
+public enum enumFunctionIcon
+{
+    enFunc_None,
+    enFunc_SlotMachine,
+    enFunc_FiveDragon,
+    enFunc_CashCove,
+    enFunc_SDDeluxe,
+    enFunc_SuperDragon,
+    enFunc_BirdParty,
+    enFunc_NostrumGems,
+}
+
 public class GameManager : LMMonoSingleton<GameManager>
 {
+    public enumFunctionIcon CurFunctionEnum { get; private set; }
+
     public enum enTipsType
     {
         enType_Box,
-        enType_Tips,
+        enType_Tip,
     }
 
     private JosnConfigData mConfigData;
@@ -42,6 +57,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         mConfigData = JsonUtility.FromJson<JosnConfigData>(settings.text);
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(SoundConfigure));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
         LobbyManager.GetInstance().Init();
     }
@@ -59,6 +75,18 @@ public class GameManager : LMMonoSingleton<GameManager>
         {
             UIManager.ShowUI(UIManager.GetTipsPageType(), false).GetComponent<UITipsPage>().OpenTipsPage(code, 2f);
         }
+    }
+
+    public void SetLastFunctionOpenEnum(enumFunctionIcon function)
+    {
+        CurFunctionEnum = function;
+    }
+
+    // The text of the reason the server gives for sending the player back to the lobby.
+    public static string GetLobbyBackReason(string reason)
+    {
+        LocKey key;
+        return System.Enum.TryParse(reason, out key) ? LocManager.GetInstance().GetText(key) : reason;
     }
 
     public void SetBack(bool back)

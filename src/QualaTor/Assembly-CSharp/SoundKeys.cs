@@ -9,3 +9,18 @@ public enum MUSIC_IDX_LIST
 {
     MUSIC_LOGIN,
 }
+
+// The games' sounds; a level's music has the level's number.
+public enum SoundConfigure
+{
+    BIRDSPARTY_BG_LEVEL1 = 1,
+    BIRDSPARTY_BG_LEVEL2 = 2,
+    BIRDSPARTY_BG_LEVEL3 = 3,
+    BIRDSPARTY_BUTTON_SPIN,
+    BIRDSPARTY_BET,
+    BIRDSPARTY_BG_FREE,
+    BIRDSPARTY_BET_ADD,
+    BIRDSPARTY_LEVEL_CHANGE,
+    BIRDSPARTY_WIN_FREE,
+    BIRDSPARTY_COIN_RAINING,
+}

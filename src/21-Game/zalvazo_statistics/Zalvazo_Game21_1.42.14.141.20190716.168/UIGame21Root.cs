@@ -227,13 +227,13 @@ namespace Game21
         /// </summary>
         internal void ExitGame()
         {
-            LMMonoSingleton<GameManager>.GetInstance().LeaveFunc(EnFuncType.enFunc_BirdParty);
-            UIManager.ShowUI(UIManager.WaitingPageId, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetLastFunctionOpenEnum(enumFunctionIcon.enFunc_BirdParty);
+            UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             var msgData = new CS_CMD_ROOM_BACKLOBBY();
             msgData.cmd = 32;
             var sMsgData = JsonUtility.ToJson(msgData);
 
-            CMDGameServer.SendCSMessage(sMsgData, false);
+            NetManager.Send(sMsgData, false);
         }
 
         /// <summary>
@@ -242,12 +242,12 @@ namespace Game21
         /// <param name="tips"></param>
         internal void ShowTips(string tips)
         {
-            var tipsObj = UIManager.ShowUI(UIManager.GetTipsWindowId(), false);
+            var tipsObj = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (tipsObj != null)
             {
                 var tipsPage = tipsObj.GetComponent<UITipsPage>();
                 if (tipsPage != null)
-                    tipsPage.ShowTips(tips, 1f);
+                    tipsPage.OpenTipsPage(tips, 1f);
             }
         }
 
@@ -259,23 +259,23 @@ namespace Game21
             if (_bIsPlayByMyself && _curGameStatus == EnGameStatus.enGameState_In_SmallGame)
             {
                 ShowTips(LMMonoSingleton<LocManager>.GetInstance()
-                    .GetGameString(LocGameKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
+                    .GetText(LocKey.KEY_EVROLIA_FREEGAME_LEAVE_LIMIT));
                 return;
             }
 
             if (_gTuichuBox != null)
             {
-                UIManager.CloseUIThenDelete(UIManager.GetMessageBoxWindowId());
+                UIManager.HideUI(UIManager.GetMessageBoxPageType());
                 _gTuichuBox = null;
             }
             else
             {
-                _gTuichuBox = UIManager.ShowUI(UIManager.GetMessageBoxWindowId(), false);
+                _gTuichuBox = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
                 var messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
                 if (messageBox != null)
-                    messageBox.ShowMessageBox(EnMessageBoxType.enMessageBoxType_OK_CACNEL,
-                        LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_NOTICE_TITLE),
-                        LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
+                    messageBox.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK_CACNEL,
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
+                        LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
                         slot_ExchangeCallBack);
             }
         }
@@ -289,7 +289,7 @@ namespace Game21
             var msgData = new CS_SUBS_BROAD_CHANGE_BET { bet = _iBetArray[rank] };
             var sMsgData = JsonUtility.ToJson(msgData);
             var subCmd = 10;
-            UIManager.SendGameMessage(EnMessageMainId.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 
@@ -343,8 +343,8 @@ namespace Game21
                 if (ReqStartGameMethed())
                 {
                     LMMonoSingleton<SoundManager>.GetInstance()
-                        .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                            .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_BUTTON_SPIN));
+                        .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                            .GetSoundName(SoundConfigure.BIRDSPARTY_BUTTON_SPIN));
                     m_SpinButtonScp.SetStatus(UIGame21SpinButton.EnSpinStatus.CanNotClick);
                     m_SpinButtonScpV.SetStatus(UIGame21SpinButton.EnSpinStatus.CanNotClick);
                 }
@@ -463,13 +463,13 @@ namespace Game21
                 _fAutoNextTime = Time.time + Game21Const.SpinBtnInterval;
         }
 
-        private void slot_ExchangeCallBack(EnMessageBoxClickType type)
+        private void slot_ExchangeCallBack(enConfirmSelected type)
         {
-            if (type == EnMessageBoxClickType.enMessageBoxType_OK)
+            if (type == enConfirmSelected.enMessageBoxType_OK)
                 ExitGame();
             else
             {
-                UIManager.CloseUIThenDelete(UIManager.GetMessageBoxWindowId());
+                UIManager.HideUI(UIManager.GetMessageBoxPageType());
                 _gTuichuBox = null;
             }
         }
@@ -481,6 +481,11 @@ namespace Game21
         private void Awake()
         {
             Instance = this;
+        }
+
+        private void Start()
+        {
+            MyStart();
         }
 
         private void Update()
@@ -544,10 +549,10 @@ namespace Game21
         /// </summary>
         private void BackToHome()
         {
-            if (StateManager.GetCurStateName() == "CStateGame")
+            if (UpdateManager.CurState == "CStateGame")
             {
-                StateManager.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetKnickReason(GameManager.GetKnickReasonText(_sKnickReason));
+                UpdateManager.ChangeState("CStateHome", false);
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.GetLobbyBackReason(_sKnickReason));
             }
         }
 
@@ -556,7 +561,7 @@ namespace Game21
         /// </summary>
         private void InitRoom()
         {
-            var enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
+            var enterBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             if (enterBody == null)
                 return;
 
@@ -588,7 +593,7 @@ namespace Game21
             {
                 m_PlayerInfoScp.SetPlayerInfo(enterBody.memberlist[0].icon, enterBody.memberlist[0].jetton,
                     enterBody.memberlist[0].name);
-                _bIsPlayByMyself = enterBody.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().GetUserInfo().id);
+                _bIsPlayByMyself = enterBody.memberlist[0].id.Equals(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id);
             }
             SetPlayByMyself(_bIsPlayByMyself);
             m_UIScp.SetPeriode(tableInfo.gameUniqueId);
@@ -604,15 +609,15 @@ namespace Game21
             ReverceLastGame(tableInfo.lastSubMessage);
             RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
 
-            var tipsObj = UIManager.ShowUI(UIManager.GetTipsWindowId(), false);
+            var tipsObj = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (tipsObj != null)
             {
                 var tipsPage = tipsObj.GetComponent<UITipsPage>();
                 if (tipsPage != null)
                 {
                     var tips = string.Format(LMMonoSingleton<LocManager>.GetInstance()
-                        .GetGameString(LocGameKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, PortMoney);
-                    tipsPage.ShowTips(tips, 2f);
+                        .GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), 1, PortMoney);
+                    tipsPage.OpenTipsPage(tips, 2f);
                 }
             }
         }
@@ -622,7 +627,7 @@ namespace Game21
         /// </summary>
         private void OnReconnect(int eventId, object data)
         {
-            var enterBody = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomEnterInfo();
+            var enterBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             if (enterBody == null)
                 return;
 
@@ -681,8 +686,8 @@ namespace Game21
             {
                 Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + LogicSeq);
                 LogicSeq = -1;
-                CMDGameServer.SetReconnectTime(Time.realtimeSinceStartup + 2f);
-                CMDGameServer.Reconnect();
+                NetManager.UpdateSendTimeTogetHeartbeat(Time.realtimeSinceStartup + 2f);
+                NetManager.RequestRevertGame();
                 return true;
             }
             LogicSeq = logicSeq;
@@ -746,7 +751,7 @@ namespace Game21
             m_UIScp.SetPeriode(startMsg.periode);
             m_UIScp.SetFreeGameOverride(startMsg.freeGameOverride);
             m_PlayerInfoScp.SetPlayerPortMacMoney(startMsg.curJetton);
-            m_PlayerInfoScp.PlayerGameWin(_curBetCount * PortMoney);
+            m_PlayerInfoScp.PlayerTotalBet(_curBetCount * PortMoney);
             m_MidSpriteScp.SetShowData(GetShowData(startMsg.allSymbol));
             FixDelSymbolPos(startMsg.delInfo);
             m_MidSpriteScp.StartDrop(startMsg.delInfo, startMsg.iTotalWinScore, _curGameSymbol, 0L, _curBetCount);
@@ -784,7 +789,7 @@ namespace Game21
         /// </summary>
         private void RecSubsResultLeaveMsg(SC_SUBS_LEAVE leaveMsg)
         {
-            if (leaveMsg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetUserInfo().id) != 0)
+            if (leaveMsg.levelPlayerId.CompareTo(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id) != 0)
             {
                 SetPlayerStatus(EnPlayerStatus.enPlayerState_Init, string.Empty);
                 m_UIScp.BetWinChange(0L);
@@ -793,13 +798,13 @@ namespace Game21
                 return;
             }
 
-            UIManager.CloseUIThenDelete(UIManager.GetMessageBoxWindowId());
+            UIManager.HideUI(UIManager.GetMessageBoxPageType());
             _gTuichuBox = null;
-            UIManager.CloseUIThenDelete(UIManager.WaitingPageId);
+            UIManager.HideUI(UIManager.UIPageType_Loading);
             if (leaveMsg.result)
             {
                 if (leaveMsg.jetton > -999999999L)
-                    LMMonoSingleton<LoginManager>.GetInstance().SetJetton(leaveMsg.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(leaveMsg.jetton);
                 _sKnickReason = leaveMsg.reason;
                 if (!_bIsPlayByMyself)
                     BackToHome();
@@ -813,7 +818,7 @@ namespace Game21
             }
             else
             {
-                GameManager.ShowMessage(leaveMsg.reason, GameManager.EnMessageType.enType_Tip, string.Empty);
+                GameManager.ShowMessageTipsWithErrorCode(leaveMsg.reason, GameManager.enTipsType.enType_Tip, string.Empty);
             }
         }
 
@@ -823,8 +828,8 @@ namespace Game21
         private void RecChangeBetMessage(SC_SUBS_BROAD_CHANGE_BET changeBet)
         {
             LMMonoSingleton<SoundManager>.GetInstance()
-                .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                    .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_BET));
+                .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                    .GetSoundName(SoundConfigure.BIRDSPARTY_BET));
             _curBetCount = changeBet.bet;
             m_UIScp.SetBetCount(_curBetCount);
             m_UIScp.RefreshBetMenu();
@@ -890,16 +895,16 @@ namespace Game21
                 m_SpinButtonScp.gameObject.SetActive(false);
                 m_SpinButtonScpV.gameObject.SetActive(false);
                 LMMonoSingleton<SoundManager>.GetInstance()
-                    .PlayBackgroundMusic(LMMonoSingleton<LocManager>.GetInstance()
-                        .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_BG_FREE), true);
+                    .PlayMusic(LMMonoSingleton<LocManager>.GetInstance()
+                        .GetSoundName(SoundConfigure.BIRDSPARTY_BG_FREE), true);
             }
             else
             {
                 m_SpinButtonScp.gameObject.SetActive(_bIsPlayByMyself);
                 m_SpinButtonScpV.gameObject.SetActive(_bIsPlayByMyself);
                 LMMonoSingleton<SoundManager>.GetInstance()
-                    .PlayBackgroundMusic(LMMonoSingleton<LocManager>.GetInstance()
-                        .GetSharedSoundClipsValueByID((SoundConfigure)_curGameLevel), true);
+                    .PlayMusic(LMMonoSingleton<LocManager>.GetInstance()
+                        .GetSoundName((SoundConfigure)_curGameLevel), true);
             }
         }
 
@@ -930,7 +935,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START { LineCount = 0, iBet = _curBetCount, bIsAuto = false };
             var subCmd = 1;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(EnMessageMainId.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
             _fAutoNextTime = -1f;
             return true;
@@ -947,7 +952,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START();
             var subCmd = 2;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(EnMessageMainId.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 
@@ -1017,8 +1022,8 @@ namespace Game21
                 m_PlayerInfoScp.RefreshPlayerMoney(true);
                 if (_curTotalWin > 0L)
                     LMMonoSingleton<SoundManager>.GetInstance()
-                        .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                            .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_BET_ADD));
+                        .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                            .GetSoundName(SoundConfigure.BIRDSPARTY_BET_ADD));
                 if (_bKnickFromServerForGetoutAfterScroll)
                 {
                     BackToHome();
@@ -1221,8 +1226,8 @@ namespace Game21
             yield return new WaitForSeconds(Game21Const.WaitTime);
 
             LMMonoSingleton<SoundManager>.GetInstance()
-                .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                    .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_LEVEL_CHANGE));
+                .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                    .GetSoundName(SoundConfigure.BIRDSPARTY_LEVEL_CHANGE));
             var clearTime = m_MidSpriteScp.GetDropInterval();
             clearTime = Game21Const.GetColumnCount(_curGameLevel) * clearTime;
             yield return m_UIScp.PlayLevelClear(_curGameLevel, clearTime);
@@ -1253,8 +1258,8 @@ namespace Game21
             yield return new WaitForSeconds(Game21Const.WaitTime);
 
             LMMonoSingleton<SoundManager>.GetInstance()
-                .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                    .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_WIN_FREE));
+                .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                    .GetSoundName(SoundConfigure.BIRDSPARTY_WIN_FREE));
             var flyPos = m_MidSpriteScp.GetFreeGameFlyPos();
             yield return m_UIScp.PlayFreeGameStart(_freeGameOverride, flyPos.Item1, flyPos.Item2);
 
@@ -1277,8 +1282,8 @@ namespace Game21
             yield return new WaitForSeconds(Game21Const.WaitTime);
 
             LMMonoSingleton<SoundManager>.GetInstance()
-                .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                    .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_COIN_RAINING));
+                .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                    .GetSoundName(SoundConfigure.BIRDSPARTY_COIN_RAINING));
             yield return m_UIScp.PlayFreeGameSettlement(_curTotalWin);
 
             CalcuLevel(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
@@ -1289,8 +1294,8 @@ namespace Game21
             m_PlayerInfoScp.RefreshPlayerMoney(true);
             if (_curTotalWin > 0L)
                 LMMonoSingleton<SoundManager>.GetInstance()
-                    .PlayShortEffect(LMMonoSingleton<LocManager>.GetInstance()
-                        .GetSharedSoundClipsValueByID(SoundConfigure.BIRDSPARTY_BET_ADD));
+                    .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
+                        .GetSoundName(SoundConfigure.BIRDSPARTY_BET_ADD));
             CalcuLevel(ref _willGameLevel, ref _willGameSymbolCount, _willGameSymbolTotal);
             if (_curGameLevel != _willGameLevel)
             {

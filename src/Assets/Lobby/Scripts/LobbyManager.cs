@@ -10,6 +10,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public const int EVENT_ROOM_REVERT = 14;
 
     private object mCurrentData;
+    private string mBackReason;
+    private readonly System.Collections.Generic.List<NetMessage> mGameMessageCache = new System.Collections.Generic.List<NetMessage>();
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
 
     public void Init()
@@ -27,6 +29,18 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public object GetCurrentData()
     {
         return mCurrentData;
+    }
+
+    // Why the player was sent back to the lobby.
+    public void SetBackReason(string reason)
+    {
+        mBackReason = reason;
+    }
+
+    // The game messages received since the table last cleared them.
+    public System.Collections.Generic.List<NetMessage> GetGameMessageCache()
+    {
+        return mGameMessageCache;
     }
 
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
@@ -70,6 +84,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
 
     private void OnGameMessage(NetMessage msg)
     {
+        mGameMessageCache.Add(msg);
         ClientProto.SC_CMD_GAME_MESSAGE res = msg.Parse<ClientProto.SC_CMD_GAME_MESSAGE>();
         object data = ParseGameMessage(res);
         if (data != null)
@@ -83,6 +98,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         switch (res.gameid)
         {
+            case "21":
+                return BirdsPartyProto.MessageDetail.FromGameMessage(res);
             default:
                 return res;
         }

@@ -4,13 +4,13 @@ using UnityEngine.UI;
 public enum enMessageBoxType
 {
     enMessageBoxType_OK,
-    enMessageBoxType_YesNo,
+    enMessageBoxType_OK_CACNEL,
 }
 
 public enum enConfirmSelected
 {
-    enConfirmSelected_Yes,
-    enConfirmSelected_No,
+    enMessageBoxType_OK,
+    enMessageBoxType_Cancel,
 }
 
 public delegate void OnConfirmSelectedDelegate(enConfirmSelected selected);
@@ -31,15 +31,15 @@ public class UIMessageBoxPage : MonoBehaviour
 
     private void Awake()
     {
-        mYesButton.onClick.AddListener(() => Choose(enConfirmSelected.enConfirmSelected_Yes));
-        mNoButton.onClick.AddListener(() => Choose(enConfirmSelected.enConfirmSelected_No));
+        mYesButton.onClick.AddListener(() => Choose(enConfirmSelected.enMessageBoxType_OK));
+        mNoButton.onClick.AddListener(() => Choose(enConfirmSelected.enMessageBoxType_Cancel));
     }
 
     public void InitMessageBoxPage(enMessageBoxType type, string title, string content, OnConfirmSelectedDelegate onConfirm)
     {
         mTitleText.text = title;
         mContentText.text = content;
-        mNoButton.gameObject.SetActive(type == enMessageBoxType.enMessageBoxType_YesNo);
+        mNoButton.gameObject.SetActive(type == enMessageBoxType.enMessageBoxType_OK_CACNEL);
         mOnConfirm = onConfirm;
     }
 
