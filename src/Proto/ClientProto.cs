@@ -311,4 +311,109 @@ namespace ClientProto
     {
         public string privatedata;
     }
+
+    [Serializable]
+    public class CS_SUBS_ADD_CHIPS
+    {
+        public int cmd;
+        public string productId;
+        public string receipt;
+        public string transactionID;
+    }
+
+    // The server's reply to CS_SUBS_ADD_CHIPS: the chips it credited.
+    [Serializable]
+    public class ep
+    {
+        public long Money;
+        public long TotalHistoryRechargeMoney;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUICKSEAT_INFO
+    {
+        public int cmd;
+        public string gameid;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUICKSEAT_INFO
+    {
+        public SC_CMD_QUICKSEAT_INFO_body body;
+    }
+
+    // The tables open for quick seat: each room type with its number of players and speed.
+    [Serializable]
+    public class SC_CMD_QUICKSEAT_INFO_body
+    {
+        public OpenThing[] openThings;
+    }
+
+    [Serializable]
+    public class OpenThing
+    {
+        public int roomType;
+        public int maxPlayer;
+        public bool isFast;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUICKSEAT
+    {
+        public int cmd;
+        public string gameid;
+        public int roomType;
+        public int maxPlayer;
+        public bool isFast;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_JACKPOT_WINLIST
+    {
+        public int cmd;
+        public string gameid;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_JACKPOT_WINLIST
+    {
+        public SC_CMD_QUERY_JACKPOT_WINLIST_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_JACKPOT_WINLIST_body
+    {
+        public JackPotGroup[] jackpotGroupList;
+    }
+
+    // The winners of one prize, kept in a ring: the newest is before nextSaveIndex.
+    [Serializable]
+    public class JackPotGroup
+    {
+        public int jackPotType;
+        public int nextSaveIndex;
+        public JackPotItem[] itemList;
+    }
+
+    [Serializable]
+    public class JackPotItem
+    {
+        public string date;
+        public string name;
+        public long win;
+        public int roomId;
+    }
+
+    // The typed reply that an event hands to its page.
+    public class MsgPacket
+    {
+        public SC_CMD_QUERY_JACKPOT_WINLIST SC_CMD_QUERY_JACKPOT_WINLIST;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_GAMEHISTORY
+    {
+        public int cmd;
+        public string gameid;
+    }
 }

@@ -613,6 +613,25 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         return mAccountBaseInfo;
     }
+    // The App Store's review build: on the iPhone, with the cashier hidden by the server.
+    public bool IsAppStoreAudit()
+    {
+        return Application.platform == RuntimePlatform.IPhonePlayer && !mbIsShowCashier;
+    }
+    // No setting or reply of this client names an audit payment environment.
+    public static bool IsAuditPayEnv()
+    {
+        return false;
+    }
+    // The channel written into the bundle: this bundle carries none.
+    public string GetBundleInnerChannel()
+    {
+        return string.Empty;
+    }
+    public void ShowTotalHistoryRechargeMoney(long money)
+    {
+        Debug.Log("TotalHistoryRechargeMoney:" + money);
+    }
     public ClientProto.SC_CMD_GAMELIST_body GetGameList()
     {
         return mGameListBody;

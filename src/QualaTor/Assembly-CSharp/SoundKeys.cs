@@ -3,6 +3,7 @@ public enum SOUND_IDX_LIST
 {
     SND_UI_COMMON_BUTTON1,
     SND_UI_GAME_ANNONCE,
+    SND_UI_COMMON_CLOSE,
 }
 
 public enum MUSIC_IDX_LIST

@@ -33,3 +33,8 @@ public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
         }
     }
 }
+
+public enum GlobalEventNotifyEnum
+{
+    QUICKSEAT_INFO_RESP = 45,
+}

@@ -8,8 +8,11 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public const int EVENT_GAME_MESSAGE = 9;
     public const int EVENT_HISTORY = 11;
     public const int EVENT_ROOM_REVERT = 14;
+    public const int EVENT_SUBS_ADD_CHIPS = 27;
 
     private object mCurrentData;
+    private string mQuickSeatGameId = string.Empty;
+    private ClientProto.SC_CMD_QUICKSEAT_INFO_body mQuickSeatInfo;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
 
     public void Init()
@@ -17,6 +20,10 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         NetManager.AddCmdCallback(il.CMD_ROOM_ENTER, OnRoomEnter);
         NetManager.AddCmdCallback(il.CMD_ROOM_BACKLOBBY, OnBackLobby);
         NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, OnGameMessage);
+        NetManager.AddCmdCallback(il.CMD_SUBS_ADD_CHIPS, OnSubsAddChips);
+        NetManager.AddCmdCallback(il.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
+        NetManager.AddCmdCallback(il.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
+        NetManager.AddCmdCallback(il.CMD_QUERY_GAMEHISTORY, OnGameHistory);
     }
 
     public void SetCurrentData(object data)
@@ -86,5 +93,76 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
             default:
                 return res;
         }
+    }
+
+    // The server credited a purchase's chips.
+    private void OnSubsAddChips(NetMessage msg)
+    {
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_SUBS_ADD_CHIPS, msg.Parse<ClientProto.ep>());
+    }
+
+    // Quick seat: the open tables of a game, kept until another game asks for them, and the request for a seat,
+    // which the server answers by entering a room.
+    public ClientProto.SC_CMD_QUICKSEAT_INFO_body GetQuickSeetInfo()
+    {
+        return mQuickSeatInfo;
+    }
+
+    public void GetQuickSeetInfo(string gameId)
+    {
+        mQuickSeatGameId = gameId;
+        mQuickSeatInfo = null;
+    }
+
+    public string GetQuickSeetGameId()
+    {
+        return mQuickSeatGameId;
+    }
+
+    public void RequestOpenRommInfo(string gameId)
+    {
+        ClientProto.CS_CMD_QUICKSEAT_INFO req = new ClientProto.CS_CMD_QUICKSEAT_INFO();
+        req.cmd = (int)il.CMD_QUICKSEAT_INFO;
+        req.gameid = gameId;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    private void OnQuickSeatInfo(NetMessage msg)
+    {
+        mQuickSeatInfo = msg.Parse<ClientProto.SC_CMD_QUICKSEAT_INFO>().body;
+        GlobalEventNotify.GetInstance().DispatchEvent((int)GlobalEventNotifyEnum.QUICKSEAT_INFO_RESP, mQuickSeatInfo);
+    }
+
+    public void RequestQuickseatGameRoom(string gameId, int roomType, int maxPlayer, int speed)
+    {
+        ClientProto.CS_CMD_QUICKSEAT req = new ClientProto.CS_CMD_QUICKSEAT();
+        req.cmd = (int)il.CMD_QUICKSEAT;
+        req.gameid = gameId;
+        req.roomType = roomType;
+        req.maxPlayer = maxPlayer;
+        req.isFast = speed == 1;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    public void QueryJackpotWinList(string gameId)
+    {
+        ClientProto.CS_CMD_QUERY_JACKPOT_WINLIST req = new ClientProto.CS_CMD_QUERY_JACKPOT_WINLIST();
+        req.cmd = (int)il.CMD_QUERY_JACKPOT_WINLIST;
+        req.gameid = gameId;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    private void OnJackpotWinList(NetMessage msg)
+    {
+        ClientProto.MsgPacket packet = new ClientProto.MsgPacket();
+        packet.SC_CMD_QUERY_JACKPOT_WINLIST = msg.Parse<ClientProto.SC_CMD_QUERY_JACKPOT_WINLIST>();
+        GlobalEventNotify.GetInstance().DispatchEvent((int)il.CMD_QUERY_JACKPOT_WINLIST, packet);
+    }
+
+    // The past hands: the wait page that the request opened closes.
+    private void OnGameHistory(NetMessage msg)
+    {
+        UIManager.HideUI(UIManager.UIPageType_Loading);
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_HISTORY, msg.Parse<ev>());
     }
 }

@@ -41,7 +41,7 @@ public class UIJackpotPage : MonoBehaviour
 
     private void OnTexasClick(GameObject _item)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(GlobalConfig.eSoundEffect.Button_Click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         updateSelectMark(_item);
         mWaitCircle.gameObject.SetActive(true);
 
@@ -187,22 +187,22 @@ public class UIJackpotPage : MonoBehaviour
         switch (mENCurGame)
         {
             case EN_CurGame.TEXAS:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
             case EN_CurGame.DOMINO:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game5Define.KEY_GAME5_WIN_TYPE_SIX_GOD);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game5Define.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game5Define.KEY_GAME5_WIN_TYPE_BIG_SERIES);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game5Define.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SIX_GOD);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_TWIN_SERIES);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_BIG_SERIES);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_WIN_TYPE_SMALL_SERIES);
                 break;
             default:
-                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
-                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
-                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_4KIND);
-                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_GAME4_CARDTYPE_FULL_HOUSE);
+                mWinTypeStrs[0] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_ROYAL_FLUSH);
+                mWinTypeStrs[1] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_STRAIGHT_FLUSH);
+                mWinTypeStrs[2] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_4KIND);
+                mWinTypeStrs[3] = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_CARDTYPE_FULL_HOUSE);
                 break;
         }
     }
@@ -210,8 +210,8 @@ public class UIJackpotPage : MonoBehaviour
     private void OnCloseJackpot()
     {
         Debug.Log("关闭 Jackpot");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(GlobalConfig.eSoundEffect.UI_Dialogbox_Disappear);
-        UIManager.PopPanel(GlobalConfig.PageJackpotPage);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_CLOSE);
+        UIManager.HideUI("UIJackpotPage");
     }
     void OnDisable()
     {
@@ -233,9 +233,9 @@ public class UIJackpotPage : MonoBehaviour
 
     void Awake()
     {
-        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game4Define.KEY_TITLE);
-        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game5Define.KEY_TITLE);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(ClientProto.MsgId.SC_CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_HOME_GAME4);
+        mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_HOME_GAME5);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)il.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
         mTapBar[0].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx0);
         mTapBar[1].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx1);
         mTapBar[2].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx2);
@@ -252,7 +252,7 @@ public class UIJackpotPage : MonoBehaviour
     void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(ClientProto.MsgId.SC_CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)il.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
     }
 
     void OnClickDomino()
@@ -261,7 +261,7 @@ public class UIJackpotPage : MonoBehaviour
     }
     void OnDominoClick(GameObject _item)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(GlobalConfig.eSoundEffect.Button_Click);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         updateSelectMark(_item);
         mWaitCircle.gameObject.SetActive(true);
 

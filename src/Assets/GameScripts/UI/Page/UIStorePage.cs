@@ -166,7 +166,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
         Debug.Log("start initiialize now");
         //订阅筹码添加成功消息
-        GlobalEventNotify.GetInstanceWithoutCreate().AddEvent(27, PurchaseSubsAddChipOk);
+        GlobalEventNotify.GetInstance().AddEventListener(27, PurchaseSubsAddChipOk);
     }
 
     private void ShowProducts(Product[] products)
@@ -184,7 +184,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             item.transform.SetParent(m_ProductContent.transform, false);
             item.SetActive(true);
             var storeItem = item.GetComponent<UIStorePageItem>();
-            storeItem.InitProduct(_realProductNamesForShow[i], products[i], PurchaseButtonClick,
+            storeItem.init(_realProductNamesForShow[i], products[i], PurchaseButtonClick,
                 m_ChipsImageSprites[(i < m_ChipsImageSprites.Length ? i : (m_ChipsImageSprites.Length - 1))]);
             m_ProductItemsDic[products[i].definition.id] = storeItem;
         }
@@ -209,35 +209,35 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         ShowMessageBox(enMessageBoxType.enMessageBoxType_OK, "Purchase Success",
             string.Format("Purchase {0} success.", CommonHelper.CalcGoldShow(pkg.Money)), result =>
             {
-                GlobalEventNotify.GetInstance().SendEvent(18, null);
-                UIManager.CloseUI(UIManager.GetMessageBoxPageName());
+                GlobalEventNotify.GetInstance().DispatchEvent(18, null);
+                UIManager.HideUI(UIManager.GetMessageBoxPageType());
             });
         m_Controller.ConfirmPendingPurchase(m_ProductWaitServer);
         m_ProductWaitServer = null;
     }
 
-    private void ShowMessageBox(enMessageBoxType type, string title, string content, MessageBoxCallback callback)
+    private void ShowMessageBox(enMessageBoxType type, string title, string content, OnConfirmSelectedDelegate callback)
     {
-        GameObject page = UIManager.OpenUI(UIManager.GetMessageBoxPageName(), false);
+        GameObject page = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
         if (page)
         {
             UIMessageBoxPage messageBox = page.GetComponent<UIMessageBoxPage>();
             if (messageBox != null)
             {
-                messageBox.ShowMessage(type, title, content, callback);
+                messageBox.InitMessageBoxPage(type, title, content, callback);
             }
         }
     }
 
     private void ShowTips(string text)
     {
-        GameObject page = UIManager.OpenUI(UIManager.GetTipsPageName(), false);
+        GameObject page = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
         if (page)
         {
             UITipsPage tipsPage = page.GetComponent<UITipsPage>();
             if (tipsPage != null)
             {
-                tipsPage.ShowTips(text, 1f);
+                tipsPage.OpenTipsPage(text, 1f);
             }
         }
     }
@@ -327,7 +327,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         string sendMsg = JsonUtility.ToJson(cs);
 
         //To notify the server payout.
-        NetworkHelper.CreateString(sendMsg, false); //list发送
+        NetManager.Send(sendMsg, false); //list发送
         m_ProductWaitServer = null;
 
         return PurchaseProcessingResult.Complete;
@@ -350,7 +350,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         }
 
         ShowMessageBox(enMessageBoxType.enMessageBoxType_OK, "Purchase Failed",
-            string.Format("Purchase failed"), result => UIManager.CloseUI(UIManager.GetMessageBoxPageName()));
+            string.Format("Purchase failed"), result => UIManager.HideUI(UIManager.GetMessageBoxPageType()));
         m_PurchaseInProgress = false;
         m_ProductWaitServer = null;
     }
@@ -359,7 +359,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEvent(27, PurchaseSubsAddChipOk);
+        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(27, PurchaseSubsAddChipOk);
     }
 
     private void OnCloseButtonClick()
@@ -371,7 +371,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         if (focus)
         {
-            NetworkHelper.CheckSocketStatus(); //有时弹窗后 断开
+            NetManager.CheckHeartBeat(); //有时弹窗后 断开
         }
     }
     /// <summary>
@@ -405,7 +405,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         if (m_ProductWaitServer != null)
         {
             ShowMessageBox(enMessageBoxType.enMessageBoxType_OK, "Purchasing",
-                String.Format("Please wait. Purchasing is in progress."), result => UIManager.CloseUI(UIManager.GetMessageBoxPageName()));
+                String.Format("Please wait. Purchasing is in progress."), result => UIManager.HideUI(UIManager.GetMessageBoxPageType()));
             return;
         }
 
@@ -438,11 +438,11 @@ public class UIStorePage : MonoBehaviour, IStoreListener
             }
         }
 
-        ShowMessageBox(enMessageBoxType.enMessageBoxType_OK_CACNEL, "BUY",
+        ShowMessageBox(enMessageBoxType.enMessageBoxType_YesNo, "BUY",
             String.Format("Do you want to buy {0} chips ?", needShowName), result =>
             {
-                UIManager.CloseUI(UIManager.GetMessageBoxPageName());
-                if (result == enMessageBoxResult.OK)
+                UIManager.HideUI(UIManager.GetMessageBoxPageType());
+                if (result == enConfirmSelected.enConfirmSelected_Yes)
                 {
                     m_PurchaseInProgress = true;
                     m_Controller.InitiatePurchase(m_Controller.products.WithID(productId), "developerPayload"); //这里面developerPayload是服务器发的透传字段

@@ -1,15 +1,12 @@
 using UnityEngine;
 using System;
 using UnityEngine.UI;
-using ClientProto.Lobby;
 using DG.Tweening;
 using Spine;
 using Spine.Unity;
 using ClientProto;
-using game.mahjong;
 using AnimationState = Spine.AnimationState;
 using UnityEngine.SceneManagement;
-using DialogBoxUIView = MessageBox.DialogBoxUIView;
 
 
 public class UIQuickSeatPage : MonoBehaviour
@@ -42,7 +39,7 @@ public class UIQuickSeatPage : MonoBehaviour
     private void OnTableLimitTap(int tableLimit)
     {
         Debug.LogError("onClick:" + tableLimit);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(101);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         sTableLimitIndex = tableLimit;
         UpdateTableLimitTabState();
         OnSeatOptionChange();
@@ -51,7 +48,7 @@ public class UIQuickSeatPage : MonoBehaviour
     private void OnPlayerLimitTap(int playerLimit)
     {
         Debug.LogError("onClick:" + playerLimit);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(101);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         sPlayerLimitIndex = playerLimit;
         UpdatePlayerLimitTabState();
         OnSeatOptionChange();
@@ -60,7 +57,7 @@ public class UIQuickSeatPage : MonoBehaviour
     private void OnSpeedLimitTap(int speedLimitIndex)
     {
         Debug.LogError("onClick:" + speedLimitIndex);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(101);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         sSpeedLimitIndex = speedLimitIndex;
         UpdateSpeedLimitTabState();
     }
@@ -109,7 +106,7 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         mGameId = gameId;
 
-        GlobalEventNotify.GetInstance().RegustCallback(GlobalEventNotifyEnum.QUICKSEAT_INFO_RESP,OnQuickseatInfoResp);
+        GlobalEventNotify.GetInstance().AddEventListener((int)GlobalEventNotifyEnum.QUICKSEAT_INFO_RESP,OnQuickseatInfoResp);
 
 
         for (int i = 0; i < mTableLimitTapBar.Length; ++i)
@@ -291,7 +288,7 @@ public class UIQuickSeatPage : MonoBehaviour
 	{
 		mSearchBtn.enabled = false;
 		mNextShowSearchButtonTime = Time.realtimeSinceStartup + 1f;
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(101);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         LMMonoSingleton<LobbyManager>.GetInstance().RequestQuickseatGameRoom(mGameId, sTableLimitIndex + 2, sPlayerLimitIndex + 2,sSpeedLimitIndex);
     }
 
@@ -299,19 +296,19 @@ public class UIQuickSeatPage : MonoBehaviour
     {
         if (null != LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
         {
-            GlobalEventNotify.GetInstance().UnRegustCallback(GlobalEventNotifyEnum.QUICKSEAT_INFO_RESP, OnQuickseatInfoResp);
+            GlobalEventNotify.GetInstance().RemoveEventListener((int)GlobalEventNotifyEnum.QUICKSEAT_INFO_RESP, OnQuickseatInfoResp);
         }
     }
     void OnCloseButtonTap()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(102);
-        UIManager.GetInstance().DestroyWindow(UIConstant.UIQUICKSEAT_STR);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_CLOSE);
+        UIManager.HideUI("UIQuickSeatPage");
     }
 
     void OnSpeedTap(int speedTap)
     {
         Debug.LogError("onClick:" + speedTap);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySE(101);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         sSpeedLimitIndex = speedTap;
         UpdateSpeedLimitTabState();
     }

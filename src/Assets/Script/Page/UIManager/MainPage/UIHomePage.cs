@@ -8,6 +8,17 @@ public class UIHomePage : MonoBehaviour
         UIManager.ShowUI(key, false);
     }
 
+    // The pages that ask for their data when they open.
+    public void OpenQuickSeat(string gameId)
+    {
+        UIManager.ShowUI("UIQuickSeatPage", false).GetComponent<UIQuickSeatPage>().OpenQuickSeatPage(gameId);
+    }
+
+    public void OpenJackpot()
+    {
+        UIManager.ShowUI("UIJackpotPage", false).GetComponent<UIJackpotPage>().PopUI();
+    }
+
     public void EnterGame(string gameId)
     {
         LobbyManager.GetInstance().EnterGameSceneFixRoom(gameId, string.Empty, -1L);

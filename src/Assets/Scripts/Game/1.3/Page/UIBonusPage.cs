@@ -14,7 +14,7 @@ public class UIBonusPage : MonoBehaviour
 
     private void OnShareClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         Debug.Log("分享");
     }
 
@@ -37,8 +37,8 @@ public class UIBonusPage : MonoBehaviour
     private void OnBackClick()
     {
         Debug.Log("关闭Bonus");
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-        mn.bas(mn.sp);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_CLOSE);
+        UIManager.HideUI("UIBonusPage");
     }
 
     private void OnDestroy()
