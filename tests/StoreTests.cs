@@ -125,6 +125,38 @@ public class StoreTests
         }
     }
 
+    static string Hand(string id, int jackpot, int time, string cards) =>
+        ("{'uniqueId':'" + id + "','roomId':5,'roomType':2,'mxPlayer':6,'smallBlindCount':500,'bigBlindCount':1500000,'JackPot':" + jackpot +
+        ",'publicCardList':[" + cards + "],'selfChair':1,'Button':0,'time':" + time + ",'memList':[{'iChairId':0,'name':'ace','bIsSet':true," +
+        "'bIsPlay':true,'handCards':[49,33],'winJetton':-1000},{'iChairId':1,'name':'player1','bIsSet':true,'bIsPlay':true,'handCards':[2,3]," +
+        "'winJetton':1000}]}").Replace("'", "\\\"");
+
+    [Fact]
+    public void TheHandHistoryShowsTheNewestHandAndAChosenOne()
+    {
+        string reply = "on 49 reply {\"cmd\":49,\"nb\":[\"" + Hand("H-1", 0, 1714600000, "1,18,35") + "\",\"" + Hand("H-2", 2000, 1714603600, "4,20,36,52,13") + "\"]}\n";
+        using (var client = AtHome(reply))
+        {
+            Client.Click("UIHomePage/Pages/History");
+            client.RunUntil(() => Client.Find("UIHistoryPage/mRightRoot") != null);
+            Assert.True(client.Server.Has("recv: {\"cmd\":49,\"gameid\":\"4\"}"));
+            Assert.Null(Client.Find("UIWaitTipsPage"));
+            Assert.Equal("2024-05-02  05:46", Client.Text("mLeftRoot/0/mDateText"));
+            Assert.Equal("Hand ID: H-2", Client.Text("mGameUniqueId"));
+            Assert.Equal("Table Small 005", Client.Text("mRoomInfoIDText"));
+            Assert.Equal("500/1.5m", Client.Text("mRoomInfoValueText"));
+            Assert.Equal("Bought Jackpot : 2000", Client.Text("mJackpotValue"));
+            Assert.Equal("13D", Client.Find("mRightRoot/Cards/4").GetComponent<Image>().sprite.name);
+            Assert.Equal("player1", Client.Text("mRightRoot/Seats/0/mNameText"));
+            Assert.Equal("ace", Client.Text("mRightRoot/Seats/8/mNameText"));
+            Assert.Null(Client.Find("mRightRoot/Seats/2"));
+            Client.Click("UIHistoryPage/mLeftRoot/1");
+            Assert.Equal("Hand ID: H-1", Client.Text("mGameUniqueId"));
+            Assert.Null(Client.Find("mRightRoot/mJackpotValue"));
+            Assert.Null(Client.Find("mRightRoot/Cards/3"));
+        }
+    }
+
     [Fact]
     public void TheBonusPageOpensWithItsTitleAndItsBackButtonClosesIt()
     {

@@ -40,7 +40,7 @@ public class UIHistoryPage : MonoBehaviour
         mBackButton.onClick.RemoveListener(OnBackClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            EventTriggerListener.sx(mHistoryPageItemArray[i].gameObject).onClick -= OnHistoryItemClick;
+            EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick -= OnHistoryItemClick;
         }
     }
 
@@ -79,7 +79,7 @@ public class UIHistoryPage : MonoBehaviour
 
     private void ShowHistory(GameHistory history)
     {
-        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_GAME4_HISTORY_ROOMID_PRE) + history.uniqueId;
+        mGameUniqueId.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_HISTORY_ROOMID_PRE) + history.uniqueId;
         var roomId = history.roomId;
         var roomType = history.roomType;
         var maxPlayer = history.mxPlayer;
@@ -96,7 +96,7 @@ public class UIHistoryPage : MonoBehaviour
         {
             rooomId = id.ToString();
         }
-        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_GAME4_TABLE) + GetRoomTypeName((iq) roomType) + " " + rooomId;
+        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + GetRoomTypeName((iq) roomType) + " " + rooomId;
         mRoomInfoValueText.text = FormatChips(history.smallBlindCount) + "/" + FormatChips(history.bigBlindCount);
         if (history.JackPot > 0)
         {
@@ -116,7 +116,7 @@ public class UIHistoryPage : MonoBehaviour
         for (int i = 0; i < publicCards.Length; i++)
         {
             mPublicPokerArray[i].gameObject.SetActive(true);
-            mPublicPokerArray[i].sprite = om.lgm(publicCards[i]);
+            mPublicPokerArray[i].sprite = MyTool.GetPokerSpriteByPokerInt(publicCards[i]);
         }
 
         List<UIGame4Player> playerList = new List<UIGame4Player>();
@@ -196,19 +196,19 @@ public class UIHistoryPage : MonoBehaviour
         switch (roomType)
         {
             case iq.enRoomType_Smallest:
-                str = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_ROOMLIST_TAP_SAMLLEST);
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
             case iq.enRoomType_Small:
-                str = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_ROOMLIST_TAP_SAMLL);
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
                 break;
             case iq.enRoomType_Medium:
-                str = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_ROOMLIST_TAP_MEDIUM);
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
             case iq.enRoomType_Large:
-                str = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_ROOMLIST_TAP_LARGE);
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
                 break;
             case iq.enRoomType_VIP:
-                str = LMMonoSingleton<LocManager>.GetInstance().btu(global::a.KEY_ROOMLIST_TAP_VIP);
+                str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
 
@@ -245,7 +245,7 @@ public class UIHistoryPage : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().td(11, HandleQueryHistoryEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(11, HandleQueryHistoryEvent);
         }
 
         mBackButton = null;
@@ -310,7 +310,7 @@ public class UIHistoryPage : MonoBehaviour
         mBackButton.onClick.AddListener(OnBackClick);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            EventTriggerListener.sx(mHistoryPageItemArray[i].gameObject).onClick += OnHistoryItemClick;
+            EventTriggerListener.Get(mHistoryPageItemArray[i].gameObject).onClick += OnHistoryItemClick;
         }
     }
 
@@ -333,8 +333,8 @@ public class UIHistoryPage : MonoBehaviour
     {
         Debug.Log("关闭历史");
 
-        LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xu);
-        mn.bas(mn.sr);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_CLOSE);
+        UIManager.HideUI("UIHistoryPage");
     }
 
     public void bkkt()
@@ -343,15 +343,15 @@ public class UIHistoryPage : MonoBehaviour
         mLeftRoot.SetActive(false);
         mRightRoot.SetActive(false);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().td( 11, HandleQueryHistoryEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().tc( 11, HandleQueryHistoryEvent);
-        mn.bax(mn.sm, false);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener( 11, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener( 11, HandleQueryHistoryEvent);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         string json = JsonUtility.ToJson(new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
                         {
                             cmd = 49,
                             gameid = "4"
                         });
-        mz.byu(json, false);
+        NetManager.Send(json, false);
     }
 
     public void lwp()
@@ -361,14 +361,14 @@ public class UIHistoryPage : MonoBehaviour
         mRightRoot.SetActive(false);
 
         GlobalEventNotify notify = LMMonoSingleton<GlobalEventNotify>.GetInstance();
-        notify.td(11, HandleQueryHistoryEvent);
-        notify.tc(11, HandleQueryHistoryEvent);
-        mn.bax(mn.sm, false);
+        notify.RemoveEventListener(11, HandleQueryHistoryEvent);
+        notify.AddEventListener(11, HandleQueryHistoryEvent);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         var request = new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
         {
             cmd = 49,
             gameid = "4"
         };
-        mz.byu(JsonUtility.ToJson(request), false);
+        NetManager.Send(JsonUtility.ToJson(request), false);
     }
 }

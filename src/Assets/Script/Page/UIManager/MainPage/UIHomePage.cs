@@ -19,6 +19,11 @@ public class UIHomePage : MonoBehaviour
         UIManager.ShowUI("UIJackpotPage", false).GetComponent<UIJackpotPage>().PopUI();
     }
 
+    public void OpenHistory()
+    {
+        UIManager.ShowUI("UIHistoryPage", false).GetComponent<UIHistoryPage>().bkkt();
+    }
+
     public void EnterGame(string gameId)
     {
         LobbyManager.GetInstance().EnterGameSceneFixRoom(gameId, string.Empty, -1L);
