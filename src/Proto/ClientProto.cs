@@ -254,7 +254,7 @@ namespace ClientProto
     {
         public string id;
         public string name;
-        public int icon;
+        public string icon;
         public long jetton;
         public int chair;
     }
@@ -310,5 +310,29 @@ namespace ClientProto
     public class CS_CMD_GAME_MESSAGE_body
     {
         public string privatedata;
+    }
+
+    // A Texas hold'em room's settings (SC_CMD_ROOM_ENTER's roomInfo.fixRoomPrivate): the buy-in range and the seats.
+    [Serializable]
+    public class FixRoomTexasInfo
+    {
+        public long minGold;
+        public long maxGold;
+        public int maxPlayer;
+    }
+
+    // The server's answer to a sit-down (cmd 29), sent to everyone in the room: the member who sat down.
+    [Serializable]
+    public class SC_CMD_ROOM_SITDOWN
+    {
+        public SC_CMD_ROOM_SITDOWN_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_SITDOWN_body
+    {
+        public bool result;
+        public string errmsg;
+        public RoomMember member;
     }
 }

@@ -267,4 +267,11 @@ namespace UnityEngine
         public void UnPause() { paused = false; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
+
+    /// <summary>Has no clips: it keeps the state last played.</summary>
+    public class Animator : Behaviour
+    {
+        [NonSerialized] public string stateName = string.Empty;
+        public void Play(string stateName, int layer, float normalizedTime) { this.stateName = stateName; }
+    }
 }

@@ -83,6 +83,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         switch (res.gameid)
         {
+            case "4":
+                return new TexaspokerProto.GameMessage(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }

@@ -25,11 +25,11 @@ public class UIGame4Player : MonoBehaviour {
 	public Transform lje(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llx();
+				return mUIGame4PlayerPokerGame.GetZhuangJiaTransform();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llx();
+				return mUIGame4PlayerPokerWatch.GetZhuangJiaTransform();
 			}
 		}
 		return null;
@@ -46,22 +46,22 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llv(cards,flag);
+				mUIGame4PlayerPokerGame.SetSelfHandCardUi(cards,flag);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llv(cards,flag);
+				mUIGame4PlayerPokerWatch.SetSelfHandCardUi(cards,flag);
 			}
 		}
 	}
 	public void lkd(TexaspokerProto.CmpPlayer player,int[] cards){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lma(player,cards);
+				mUIGame4PlayerPokerGame.SetCardMask(player,cards);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lma(player,cards);
+				mUIGame4PlayerPokerWatch.SetCardMask(player,cards);
 			}
 		}
 	}
@@ -88,7 +88,7 @@ public class UIGame4Player : MonoBehaviour {
 			if(mSitdownRootObj != null){
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.lla(info,flag);
+			mUIGame4PlayerPokerGame.SetHisMemberInfo(info,flag);
 		}else{
 			if(mPokerRootObj != null){
 				mPokerRootObj.gameObject.SetActive(false);
@@ -99,17 +99,17 @@ public class UIGame4Player : MonoBehaviour {
 			if(mSitdownRootObj != null){
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.lmc();
+			mUIGame4PlayerPokerGame.ShowResult();
 		}
 	}
 	public UIGame4SendCardAnimation ljr(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llo();
+				return mUIGame4PlayerPokerGame.GetSendCardAni();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llo();
+				return mUIGame4PlayerPokerWatch.GetSendCardAni();
 			}
 		}
 		return null;
@@ -123,10 +123,10 @@ public class UIGame4Player : MonoBehaviour {
 	public void lix(){
 		liw();
 		if(mUIGame4PlayerPokerGame != null){
-			mUIGame4PlayerPokerGame.lky();
+			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.lky();
+			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
 		lke();
 	}
@@ -139,11 +139,11 @@ public class UIGame4Player : MonoBehaviour {
 		Debug.LogError("SetChips:" + lit() + ":" + chips);
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lkx(chips);
+				mUIGame4PlayerPokerGame.SetChipsText(chips);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lkx(chips);
+				mUIGame4PlayerPokerWatch.SetChipsText(chips);
 			}
 		}
 	}
@@ -172,22 +172,22 @@ public class UIGame4Player : MonoBehaviour {
 	public void lka(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llf();
+				mUIGame4PlayerPokerGame.CardMask();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llf();
+				mUIGame4PlayerPokerWatch.CardMask();
 			}
 		}
 	}
 	public void ljd(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lle(true);
+				mUIGame4PlayerPokerGame.SetMask(true);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lle(true);
+				mUIGame4PlayerPokerWatch.SetMask(true);
 			}
 		}
 	}
@@ -196,11 +196,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtx(long valueA, long valueB, long valueC){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lmb(valueA,valueB,valueC);
+				mUIGame4PlayerPokerGame.ShowWinAni(valueA,valueB,valueC);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lmb(valueA,valueB,valueC);
+				mUIGame4PlayerPokerWatch.ShowWinAni(valueA,valueB,valueC);
 			}
 		}
 	}
@@ -210,7 +210,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjsn(){
 		if(mSitdownRootObj != null){
 			mSitdownRootObj.gameObject.SetActive(true);
-			if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < (UIGame4Root.lpp().lqf() * 2)){
+			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().lqf() * 2)){
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}else{
@@ -221,26 +221,26 @@ public class UIGame4Player : MonoBehaviour {
 	}
 	public void ljw(){
 		if(mPlayerStartUpChip.transform.localScale.y == 1f){
-			mPlayerStartUpChip.lkt();
+			mPlayerStartUpChip.DoAction();
 		}
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lls();
+				mUIGame4PlayerPokerGame.ShowAction();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lls();
+				mUIGame4PlayerPokerWatch.ShowAction();
 			}
 		}
 	}
 	public void bjtf(long chips){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lkz(chips,mIsPlaying);
+				mUIGame4PlayerPokerGame.UpdateChips(chips,mIsPlaying);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lkz(chips,mIsPlaying);
+				mUIGame4PlayerPokerWatch.UpdateChips(chips,mIsPlaying);
 			}
 		}
 	}
@@ -251,30 +251,30 @@ public class UIGame4Player : MonoBehaviour {
 	}
 	public void bjuc(float delay = 0f){
 		if(mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.llk(delay);
+			mUIGame4PlayerPokerGame.ShowHandCard(delay);
 		}else if(mMode == on.enPlayerMode_Watch){
-			mUIGame4PlayerPokerWatch.llk(delay);
+			mUIGame4PlayerPokerWatch.ShowHandCard(delay);
 		}
 	}
 	public void bjtv(TexaspokerProto.CmpPlayer player, int[] cards){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lma(player,cards);
+				mUIGame4PlayerPokerGame.SetCardMask(player,cards);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lma(player,cards);
+				mUIGame4PlayerPokerWatch.SetCardMask(player,cards);
 			}
 		}
 	}
 	public void ljn(long chips){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lkz(chips,mIsPlaying);
+				mUIGame4PlayerPokerGame.UpdateChips(chips,mIsPlaying);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lkz(chips,mIsPlaying);
+				mUIGame4PlayerPokerWatch.UpdateChips(chips,mIsPlaying);
 			}
 		}
 	}
@@ -303,7 +303,7 @@ public class UIGame4Player : MonoBehaviour {
 				}
 				if(mUIGame4PlayerPokerGame != null){
 					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-					mUIGame4PlayerPokerGame.llb(member);
+					mUIGame4PlayerPokerGame.SetRoomMemberEntered(member);
 				}
 			}else if(mMode == on.enPlayerMode_Watch){
 				if(mUIGame4PlayerPokerGame != null){
@@ -311,7 +311,7 @@ public class UIGame4Player : MonoBehaviour {
 				}
 				if(mUIGame4PlayerPokerWatch != null){
 					mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-					mUIGame4PlayerPokerWatch.llb(member);
+					mUIGame4PlayerPokerWatch.SetRoomMemberEntered(member);
 				}
 			}
 		}else{
@@ -349,11 +349,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtm(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llq();
+				mUIGame4PlayerPokerGame.ShowCardAni();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llq();
+				mUIGame4PlayerPokerWatch.ShowCardAni();
 			}
 		}
 	}
@@ -361,11 +361,11 @@ public class UIGame4Player : MonoBehaviour {
 		Debug.LogError("SetChips:" + lit() + ":" + chips);
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lkx(chips);
+				mUIGame4PlayerPokerGame.SetChipsText(chips);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lkx(chips);
+				mUIGame4PlayerPokerWatch.SetChipsText(chips);
 			}
 		}
 	}
@@ -379,11 +379,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtq(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llp();
+				mUIGame4PlayerPokerGame.HideSelfCard();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llp();
+				mUIGame4PlayerPokerWatch.HideSelfCard();
 			}
 		}
 	}
@@ -413,7 +413,7 @@ public class UIGame4Player : MonoBehaviour {
 			if(mSitdownRootObj != null){
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.lla(info,flag);
+			mUIGame4PlayerPokerGame.SetHisMemberInfo(info,flag);
 		}else{
 			if(mPokerRootObj != null){
 				mPokerRootObj.gameObject.SetActive(false);
@@ -424,15 +424,15 @@ public class UIGame4Player : MonoBehaviour {
 			if(mSitdownRootObj != null){
 				mSitdownRootObj.gameObject.SetActive(false);
 			}
-			mUIGame4PlayerPokerGame.lmc();
+			mUIGame4PlayerPokerGame.ShowResult();
 		}
 	}
 	public void lke(){
 		if(mUIGame4PlayerPokerGame != null){
-			mUIGame4PlayerPokerGame.llw();
+			mUIGame4PlayerPokerGame.StopTimeCutdown();
 		}
 		if(mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.llw();
+			mUIGame4PlayerPokerWatch.StopTimeCutdown();
 		}
 	}
 	public void bjub(int[] cards, bool flag = false, float delay = 0f){
@@ -440,19 +440,19 @@ public class UIGame4Player : MonoBehaviour {
 			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.lll(cards,flag,delay);
+			mUIGame4PlayerPokerGame.SetSelfHandCardUi(cards,flag,delay);
 		}else if(mMode == on.enPlayerMode_Watch){
-			mUIGame4PlayerPokerWatch.lll(cards,flag,delay);
+			mUIGame4PlayerPokerWatch.SetSelfHandCardUi(cards,flag,delay);
 		}
 	}
 	public void bjsv(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lle(true);
+				mUIGame4PlayerPokerGame.SetMask(true);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lle(true);
+				mUIGame4PlayerPokerWatch.SetMask(true);
 			}
 		}
 	}
@@ -468,22 +468,22 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llv(cards,flag);
+				mUIGame4PlayerPokerGame.SetSelfHandCardUi(cards,flag);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llv(cards,flag);
+				mUIGame4PlayerPokerWatch.SetSelfHandCardUi(cards,flag);
 			}
 		}
 	}
 	public void bjsx(bool flag){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llg(flag);
+				mUIGame4PlayerPokerGame.ShowWait(flag);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llg(flag);
+				mUIGame4PlayerPokerWatch.ShowWait(flag);
 			}
 		}
 	}
@@ -493,11 +493,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjts(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llf();
+				mUIGame4PlayerPokerGame.CardMask();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llf();
+				mUIGame4PlayerPokerWatch.CardMask();
 			}
 		}
 	}
@@ -506,14 +506,14 @@ public class UIGame4Player : MonoBehaviour {
 	}
 	public void lkk(float delay = 0f){
 		if(mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.llk(delay);
+			mUIGame4PlayerPokerGame.ShowHandCard(delay);
 		}else if(mMode == on.enPlayerMode_Watch){
-			mUIGame4PlayerPokerWatch.llk(delay);
+			mUIGame4PlayerPokerWatch.ShowHandCard(delay);
 		}
 	}
 	public void lkl(string text, float duration){
 		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.llj(text,duration);
+			mUIGame4PlayerPokerGame.SetCardTypeAndFee(text,duration);
 		}
 	}
 	public bool lkm(){
@@ -569,13 +569,13 @@ public class UIGame4Player : MonoBehaviour {
 		ResetInfo();
 		Debug.LogError("iTurnJetton:" + turnChip);
 		if(turnChip > 0L){
-			mPlayerStartUpChip.lkr(oo.FOLD,turnChip,true);
+			mPlayerStartUpChip.UpdateInfo(PlayerState.FOLD,turnChip,true);
 		}
 		if(mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.lky();
+			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch){
-			mUIGame4PlayerPokerGame.lky();
+			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != null){
 			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
@@ -595,11 +595,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void lkc(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llz();
+				mUIGame4PlayerPokerGame.SetCardMask();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llz();
+				mUIGame4PlayerPokerWatch.SetCardMask();
 			}
 		}
 	}
@@ -619,32 +619,32 @@ public class UIGame4Player : MonoBehaviour {
 		if(show){
 			if(mMode == on.enPlayerMode_Game){
 				if(mUIGame4PlayerPokerGame != null){
-					return mUIGame4PlayerPokerGame.lly(true,target,flag);
+					return mUIGame4PlayerPokerGame.SetDealerTransform(true,target,flag);
 				}
 			}else if(mMode == on.enPlayerMode_Watch){
 				if(mUIGame4PlayerPokerWatch != null){
-					return mUIGame4PlayerPokerWatch.lly(true,target,flag);
+					return mUIGame4PlayerPokerWatch.SetDealerTransform(true,target,flag);
 				}
 			}
 		}else{
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lly(false,null,false);
+				mUIGame4PlayerPokerGame.SetDealerTransform(false,null,false);
 			}
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lly(false,null,false);
+				mUIGame4PlayerPokerWatch.SetDealerTransform(false,null,false);
 			}
 		}
 		return null;
 	}
 	public void bjtw(){
 		if(mUIGame4PlayerPokerGame != null){
-			mUIGame4PlayerPokerGame.llw();
+			mUIGame4PlayerPokerGame.StopTimeCutdown();
 		}
 		if(mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.llw();
+			mUIGame4PlayerPokerWatch.StopTimeCutdown();
 		}
 	}
-	public void bjtn(mf betType, long chips){
+	public void bjtn(TexaspokerProto.eTPBetState betType, long chips){
 		bool flag = true;
 		if(mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf){
 			flag = false;
@@ -653,18 +653,18 @@ public class UIGame4Player : MonoBehaviour {
 			flag = false;
 		}
 		if(flag && chips > 0L){
-			mPlayerStartUpChip.lkr(oo.FOLD,chips,false);
+			mPlayerStartUpChip.UpdateInfo(PlayerState.FOLD,chips,false);
 		}
 		Debug.LogError("AddTurnChip：" + chips);
 		mTurnAllChip += chips;
 		mBetState = (int)betType;
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llr(betType,mTurnAllChip);
+				mUIGame4PlayerPokerGame.SetPlayerActionState(betType,mTurnAllChip);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llr(betType,mTurnAllChip);
+				mUIGame4PlayerPokerWatch.SetPlayerActionState(betType,mTurnAllChip);
 			}
 		}
 	}
@@ -701,7 +701,7 @@ public class UIGame4Player : MonoBehaviour {
 				}
 				if(mUIGame4PlayerPokerGame != null){
 					mUIGame4PlayerPokerGame.gameObject.SetActive(true);
-					mUIGame4PlayerPokerGame.llb(member);
+					mUIGame4PlayerPokerGame.SetRoomMemberEntered(member);
 				}
 			}else if(mMode == on.enPlayerMode_Watch){
 				if(mUIGame4PlayerPokerGame != null){
@@ -709,7 +709,7 @@ public class UIGame4Player : MonoBehaviour {
 				}
 				if(mUIGame4PlayerPokerWatch != null){
 					mUIGame4PlayerPokerWatch.gameObject.SetActive(true);
-					mUIGame4PlayerPokerWatch.llb(member);
+					mUIGame4PlayerPokerWatch.SetRoomMemberEntered(member);
 				}
 			}
 		}else{
@@ -742,21 +742,21 @@ public class UIGame4Player : MonoBehaviour {
 	public void ljy(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llp();
+				mUIGame4PlayerPokerGame.HideSelfCard();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llp();
+				mUIGame4PlayerPokerWatch.HideSelfCard();
 			}
 		}
 	}
 	public void bjsp(){
 		liw();
 		if(mUIGame4PlayerPokerGame != null){
-			mUIGame4PlayerPokerGame.lky();
+			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.lky();
+			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
 		lke();
 	}
@@ -770,11 +770,11 @@ public class UIGame4Player : MonoBehaviour {
 	public Transform bjsw(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llx();
+				return mUIGame4PlayerPokerGame.GetZhuangJiaTransform();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llx();
+				return mUIGame4PlayerPokerWatch.GetZhuangJiaTransform();
 			}
 		}
 		return null;
@@ -782,11 +782,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void lju(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llq();
+				mUIGame4PlayerPokerGame.ShowCardAni();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llq();
+				mUIGame4PlayerPokerWatch.ShowCardAni();
 			}
 		}
 	}
@@ -814,13 +814,13 @@ public class UIGame4Player : MonoBehaviour {
 		ResetInfo();
 		Debug.LogError("iTurnJetton:" + turnChip);
 		if(turnChip > 0L){
-			mPlayerStartUpChip.lkr(oo.FOLD,turnChip,true);
+			mPlayerStartUpChip.UpdateInfo(PlayerState.FOLD,turnChip,true);
 		}
 		if(mUIGame4PlayerPokerWatch != null){
-			mUIGame4PlayerPokerWatch.lky();
+			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch){
-			mUIGame4PlayerPokerGame.lky();
+			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != null){
 			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
@@ -829,22 +829,22 @@ public class UIGame4Player : MonoBehaviour {
 	public void ljf(bool flag){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llg(flag);
+				mUIGame4PlayerPokerGame.ShowWait(flag);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llg(flag);
+				mUIGame4PlayerPokerWatch.ShowWait(flag);
 			}
 		}
 	}
 	public void lkf(long valueA, long valueB, long valueC){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lmb(valueA,valueB,valueC);
+				mUIGame4PlayerPokerGame.ShowWinAni(valueA,valueB,valueC);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lmb(valueA,valueB,valueC);
+				mUIGame4PlayerPokerWatch.ShowWinAni(valueA,valueB,valueC);
 			}
 		}
 	}
@@ -853,15 +853,15 @@ public class UIGame4Player : MonoBehaviour {
 			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.lll(cards,flag,delay);
+			mUIGame4PlayerPokerGame.SetSelfHandCardUi(cards,flag,delay);
 		}else if(mMode == on.enPlayerMode_Watch){
-			mUIGame4PlayerPokerWatch.lll(cards,flag,delay);
+			mUIGame4PlayerPokerWatch.SetSelfHandCardUi(cards,flag,delay);
 		}
 	}
 	public void liv(){
 		if(mSitdownRootObj != null){
 			mSitdownRootObj.gameObject.SetActive(true);
-			if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < (UIGame4Root.lpp().lqf() * 2)){
+			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().lqf() * 2)){
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}else{
@@ -881,31 +881,31 @@ public class UIGame4Player : MonoBehaviour {
 		return mID;
 	}
 	private void OnSitdownClick(){
-		ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LMMonoSingleton<LobbyManager>.GetInstance().bjy();
+		ClientProto.SC_CMD_ROOM_ENTER_body roomEnter = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
 		ClientProto.FixRoomTexasInfo fixRoomTexasInfo = JsonUtility.FromJson<ClientProto.FixRoomTexasInfo>(roomEnter.roomInfo.fixRoomPrivate);
-		if(LMMonoSingleton<LoginManager>.GetInstance().bxj().coin < fixRoomTexasInfo.minGold){
-			UIGame4Root.lpp().lsh(LMMonoSingleton<LocManager>.GetInstance().btu(a.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
+		if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixRoomTexasInfo.minGold){
+			UIGame4Root.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_SITDOWN_MONEY_NOT_ENOUGH));
 			return;
 		}
 		Debug.Log("坐下:" + mChairID);
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
-		long coin = LMMonoSingleton<LoginManager>.GetInstance().bxj().coin;
-		GameObject gameObject = mn.bax(mn.bac(), false);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+		long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+		GameObject gameObject = UIManager.ShowUI("UITakeCoinPage", false);
 		if(gameObject != null){
 			UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
 			if(component != null){
-				component.cef(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnter.gameid, mRoomID, 1, mChairID, true, 0L);
+				component.InitCarryMoney(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnter.gameid, mRoomID, 1, mChairID, true, 0L);
 			}
 		}
 	}
 	public UIGame4SendCardAnimation bjtj(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llo();
+				return mUIGame4PlayerPokerGame.GetSendCardAni();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llo();
+				return mUIGame4PlayerPokerWatch.GetSendCardAni();
 			}
 		}
 		return null;
@@ -913,18 +913,18 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtk(int valueA, int valueB){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lln(valueA,valueB);
+				mUIGame4PlayerPokerGame.SetTimeCutdown(valueA,valueB);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lln(valueA,valueB);
+				mUIGame4PlayerPokerWatch.SetTimeCutdown(valueA,valueB);
 			}
 		}
 	}
 	public int ljm(){
 		return mBetState;
 	}
-	public void ljv(mf betType, long chips){
+	public void ljv(TexaspokerProto.eTPBetState betType, long chips){
 		bool flag = true;
 		if(mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf){
 			flag = false;
@@ -933,32 +933,32 @@ public class UIGame4Player : MonoBehaviour {
 			flag = false;
 		}
 		if(flag && chips > 0L){
-			mPlayerStartUpChip.lkr(oo.FOLD,chips,false);
+			mPlayerStartUpChip.UpdateInfo(PlayerState.FOLD,chips,false);
 		}
 		Debug.LogError("AddTurnChip：" + chips);
 		mTurnAllChip += chips;
 		mBetState = (int)betType;
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llr(betType,mTurnAllChip);
+				mUIGame4PlayerPokerGame.SetPlayerActionState(betType,mTurnAllChip);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llr(betType,mTurnAllChip);
+				mUIGame4PlayerPokerWatch.SetPlayerActionState(betType,mTurnAllChip);
 			}
 		}
 	}
 	public void bjto(){
 		if(mPlayerStartUpChip.transform.localScale.y == 1f){
-			mPlayerStartUpChip.lkt();
+			mPlayerStartUpChip.DoAction();
 		}
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lls();
+				mUIGame4PlayerPokerGame.ShowAction();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lls();
+				mUIGame4PlayerPokerWatch.ShowAction();
 			}
 		}
 	}
@@ -966,19 +966,19 @@ public class UIGame4Player : MonoBehaviour {
 		if(show){
 			if(mMode == on.enPlayerMode_Game){
 				if(mUIGame4PlayerPokerGame != null){
-					return mUIGame4PlayerPokerGame.lly(true,target,flag);
+					return mUIGame4PlayerPokerGame.SetDealerTransform(true,target,flag);
 				}
 			}else if(mMode == on.enPlayerMode_Watch){
 				if(mUIGame4PlayerPokerWatch != null){
-					return mUIGame4PlayerPokerWatch.lly(true,target,flag);
+					return mUIGame4PlayerPokerWatch.SetDealerTransform(true,target,flag);
 				}
 			}
 		}else{
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lly(false,null,false);
+				mUIGame4PlayerPokerGame.SetDealerTransform(false,null,false);
 			}
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lly(false,null,false);
+				mUIGame4PlayerPokerWatch.SetDealerTransform(false,null,false);
 			}
 		}
 		return null;
@@ -986,11 +986,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void ljs(int valueA, int valueB){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.lln(valueA,valueB);
+				mUIGame4PlayerPokerGame.SetTimeCutdown(valueA,valueB);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.lln(valueA,valueB);
+				mUIGame4PlayerPokerWatch.SetTimeCutdown(valueA,valueB);
 			}
 		}
 	}
@@ -1001,22 +1001,22 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtt(TexaspokerProto.PotCmpRes result){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llu(result);
+				mUIGame4PlayerPokerGame.ShowResult(result);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llu(result);
+				mUIGame4PlayerPokerWatch.ShowResult(result);
 			}
 		}
 	}
 	public void bjtu(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llz();
+				mUIGame4PlayerPokerGame.SetCardMask();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llz();
+				mUIGame4PlayerPokerWatch.SetCardMask();
 			}
 		}
 	}
@@ -1026,11 +1026,11 @@ public class UIGame4Player : MonoBehaviour {
 	public long bjtl(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llh();
+				return mUIGame4PlayerPokerGame.GetJetton();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llh();
+				return mUIGame4PlayerPokerWatch.GetJetton();
 			}
 		}
 		return 0L;
@@ -1041,22 +1041,22 @@ public class UIGame4Player : MonoBehaviour {
 	public long ljt(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.llh();
+				return mUIGame4PlayerPokerGame.GetJetton();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.llh();
+				return mUIGame4PlayerPokerWatch.GetJetton();
 			}
 		}
 		return 0L;
 	}
 	private void OnInviteClick(){
-		LMMonoSingleton<SoundManager>.GetInstance().cbb(mt.xs);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 		Debug.Log("邀请好友");
 	}
 	public void bjud(string text, float duration){
 		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == on.enPlayerMode_Game){
-			mUIGame4PlayerPokerGame.llj(text,duration);
+			mUIGame4PlayerPokerGame.SetCardTypeAndFee(text,duration);
 		}
 	}
 	public long bjtd(){
@@ -1065,11 +1065,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void lkb(TexaspokerProto.PotCmpRes result){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.llu(result);
+				mUIGame4PlayerPokerGame.ShowResult(result);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.llu(result);
+				mUIGame4PlayerPokerWatch.ShowResult(result);
 			}
 		}
 	}

@@ -260,7 +260,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetChipsText(amount);
             if (bAllIn && amount == 0)
             {
-                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(global::KEY.KEY_GAME4_USER_GOLD_ALLIN);
+                mChipsText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_USER_GOLD_ALLIN);
                 MyHeadShowAllIn();
                 mHeadImage.transform.Find("touxiang").gameObject.SetActive(true);
             }
@@ -295,7 +295,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             SetCardTypeAndFee(string.Empty);
 
             if(info.feeJetton>0) 
-                SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(global::KEY.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
 
             //显示谁赢了
             mPlayerResult.SetWinFlag(winJetton>0);
@@ -409,7 +409,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     private void OnClickHeadButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayABSound(SoundConfig.SOUND_CLICK_TITLE);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         if(UserManager.GetMyData().Equals(UserManager.GetCurrentClickUserId()))
         {
             GameObject obj = UserManager.GetCurrentClickObj();
@@ -606,7 +606,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             mGetChipsAnimation.Play(amount, winNoticeType, this);
         }
 
-        SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetLocalizedString(global::KEY.KEY_GAME4_FEE).Replace("{MONEY}", feeAmount.ToString()), 1.5f);
+        SetCardTypeAndFee(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_FEE).Replace("{MONEY}", feeAmount.ToString()), 1.5f);
     }
 
     public long GetJetton()
