@@ -147,8 +147,8 @@ public class StoreTests
             Assert.Equal("500/1.5m", Client.Text("mRoomInfoValueText"));
             Assert.Equal("Bought Jackpot : 2000", Client.Text("mJackpotValue"));
             Assert.Equal("13D", Client.Find("mRightRoot/Cards/4").GetComponent<Image>().sprite.name);
-            Assert.Equal("player1", Client.Text("mRightRoot/Seats/0/mNameText"));
-            Assert.Equal("ace", Client.Text("mRightRoot/Seats/8/mNameText"));
+            Assert.Equal("player1", Client.Text("mRightRoot/Seats/0/mPokerRootObj/Game/mNickName"));
+            Assert.Equal("ace", Client.Text("mRightRoot/Seats/8/mPokerRootObj/Game/mNickName"));
             Assert.Null(Client.Find("mRightRoot/Seats/2"));
             Client.Click("UIHistoryPage/mLeftRoot/1");
             Assert.Equal("Hand ID: H-1", Client.Text("mGameUniqueId"));

@@ -19,7 +19,7 @@ namespace Game21
 
         private long mMoney;
 
-        internal void SetPlayerInfo(int icon, long jetton, string name)
+        internal void SetPlayerInfo(string icon, long jetton, string name)
         {
             mNameText.text = name;
             mHeadImage.sprite = Resources.Load<Sprite>("Head/head_" + icon);

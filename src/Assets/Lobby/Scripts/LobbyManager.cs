@@ -107,6 +107,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         {
             case "21":
                 return BirdsPartyProto.MessageDetail.FromGameMessage(res);
+            case "4":
+                return new TexaspokerProto.GameMessage(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }
