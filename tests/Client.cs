@@ -72,7 +72,7 @@ public sealed class Client : IDisposable
     }
     static string Path(Transform t) { return t.parent == null ? t.name : Path(t.parent) + "/" + t.name; }
 
-    public static string Text(string path) { return Find(path).GetComponent<Text>().text; }
+    public static string Text(string path) { return Find(path)?.GetComponent<Text>()?.text; }
 
     public static void Click(string path)
     {
