@@ -1,11 +1,5 @@
-// Interim: the game roots whose own files (UIGame6Root.cs, Game7's and Game21's UIGame7Root.cs / UIGame21Root.cs)
+// Interim: the game roots whose own files (Game7's and Game21's UIGame7Root.cs / UIGame21Root.cs)
 // do not build yet. Each declaration here goes when its file is brought into the build.
-public class UIGame6Root : UnityEngine.MonoBehaviour
-{
-    public static UIGame6Root GetInstance() { return null; }
-    public int GetLogicSeq() { return 0; }
-}
-
 namespace Game7
 {
     public class UIGame7Root : UnityEngine.MonoBehaviour
@@ -22,4 +16,11 @@ namespace Game21
         internal static UIGame21Root Instance { get; private set; }
         internal int LogicSeq { get; private set; }
     }
+}
+
+// The lobby's bank page, which the Game6 table's cashier opens; it goes when the lobby brings
+// Assets/GameResources/Scripts/UILobby/UIBankGartaroPage.cs into the build.
+public class UIBankGartaroPage : UnityEngine.MonoBehaviour
+{
+    public virtual void OpenBankPage(bool isEsWithdraw, bool isLobby_t = true, string tbcode_t = "") { }
 }

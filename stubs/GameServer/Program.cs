@@ -1,6 +1,7 @@
 // A plain stand-in for the game's server: it does no game logic. It serves
 // GET /server.dat over plain HTTP and, on a WebSocket upgrade, answers JSON
 // messages by the rules in a script file ("on CMD[:SUB] reply JSON",
+// "on CMD[:SUB]#N reply JSON" for the N-th such message only,
 // "send JSON", "after SECONDS send JSON"). Every line sent and received is
 // printed to standard output.
 //
@@ -23,6 +24,7 @@ static class Program
     static int port;
     static readonly Dictionary<string, List<string>> replies = new Dictionary<string, List<string>>();
     static readonly List<string> onConnect = new List<string>();
+    static readonly Dictionary<string, int> received = new Dictionary<string, int>();
     static readonly List<(double Seconds, string Json)> delayed = new List<(double, string)>();
 
     static int Main(string[] args)
@@ -72,12 +74,15 @@ static class Program
         string json;
         if (p[0] == "on" && p.Length == 4 && p[2] == "reply")
         {
-            string[] key = p[1].Split(':');
-            int sub = 0;
+            string[] nth = p[1].Split('#');
+            string[] key = nth[0].Split(':');
+            int sub = 0, n = 0;
             if (key.Length > 2 || !int.TryParse(key[0], out int cmd) || (key.Length == 2 && !int.TryParse(key[1], out sub)))
                 return "bad CMD or CMD:SUB";
+            if (nth.Length > 2 || (nth.Length == 2 && (!int.TryParse(nth[1], out n) || n < 1)))
+                return "bad #N";
             if ((json = CheckJson(p[3])) == null) return "bad JSON";
-            string k = key.Length == 2 ? cmd + ":" + sub : cmd.ToString();
+            string k = (key.Length == 2 ? cmd + ":" + sub : cmd.ToString()) + (nth.Length == 2 ? "#" + n : "");
             if (!replies.TryGetValue(k, out var list)) replies[k] = list = new List<string>();
             list.Add(json);
             return null;
@@ -235,8 +240,13 @@ static class Program
         }
         catch (JsonException) { return Array.Empty<string>(); }
         if (cmd == null) return Array.Empty<string>();
-        if (sub != null && replies.TryGetValue(cmd + ":" + sub, out var specific)) return specific;
-        return replies.TryGetValue(cmd.ToString(), out var general) ? general : Array.Empty<string>();
+        foreach (string k in sub != null ? new[] { cmd + ":" + sub, cmd.ToString() } : new[] { cmd.ToString() })
+        {
+            received[k] = received.TryGetValue(k, out int n) ? n + 1 : 1;
+            if (replies.TryGetValue(k + "#" + received[k], out var nth)) return nth;
+            if (replies.TryGetValue(k, out var all)) return all;
+        }
+        return Array.Empty<string>();
     }
 
     // Accepts 3 or "3".

@@ -267,4 +267,17 @@ namespace UnityEngine
         public void UnPause() { paused = false; }
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
+    public enum KeyCode { None = 0, Escape = 27 }
+    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
+
+    /// <summary>The player has no keyboard or motion sensor: no key goes down, the device lies flat.</summary>
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.FaceUp; } }
+        public static Vector3 acceleration { get { return new Vector3(0f, 0f, -1f); } }
+    }
+
+    /// <summary>Animations are not played: an Animator only holds its place.</summary>
+    public class Animator : Behaviour { }
 }

@@ -133,12 +133,25 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
+        // As in Unity, the whole tree is still there while its OnDestroy messages run (a parent's before its children's).
         static void DestroyTree(Transform t)
         {
-            foreach (Transform child in t.children.ToArray()) DestroyTree(child);
+            CallOnDestroy(t);
+            MarkDestroyed(t);
+        }
+
+        static void CallOnDestroy(Transform t)
+        {
+            foreach (Component c in t.gameObject.components.ToArray())
+                if (c is MonoBehaviour mb && mb.awoken) CallMessage(mb, "OnDestroy", null);
+            foreach (Transform child in t.children.ToArray()) CallOnDestroy(child);
+        }
+
+        static void MarkDestroyed(Transform t)
+        {
+            foreach (Transform child in t.children.ToArray()) MarkDestroyed(child);
             foreach (Component c in t.gameObject.components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.awoken) CallMessage(mb, "OnDestroy", null);
                 c.destroyed = true;
                 if (c is MonoBehaviour b) behaviours.Remove(b);
             }

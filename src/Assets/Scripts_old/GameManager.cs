@@ -21,6 +21,7 @@ public class JosnConfigData
 public enum enEnterGameAction
 {
     enFunc_Default,
+    enFunc_SevenPage,
 }
 
 public class GameManager : LMMonoSingleton<GameManager>
@@ -34,6 +35,7 @@ public class GameManager : LMMonoSingleton<GameManager>
     private JosnConfigData mConfigData;
     private bool mBack;
     private enEnterGameAction mEnterGameAction;
+    private string mEnterGameId;
     private readonly List<string> mTags = new List<string>();
 
     public void Init()
@@ -69,6 +71,17 @@ public class GameManager : LMMonoSingleton<GameManager>
     public void SetEnterGameAction(enEnterGameAction action)
     {
         mEnterGameAction = action;
+    }
+
+    public void SetValueTwo(string gameId)
+    {
+        mEnterGameId = gameId;
+    }
+
+    // The text of the reason the server gives for sending the player back to the lobby.
+    public static string GetLobbyBackReason(string reason)
+    {
+        return reason ?? string.Empty;
     }
 
     public string[] GetTags()

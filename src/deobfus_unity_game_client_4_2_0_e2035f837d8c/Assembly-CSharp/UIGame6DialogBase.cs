@@ -34,7 +34,7 @@ namespace Game6
 			if (this != null)
 			{
 				GameObject root = transform.Find("Root").gameObject;
-				float angle = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == ePositionType.Horizontal ? 0 : 90;
+				float angle = LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.HorizontalScreen ? 0 : 90;
 				if (!bTween)
 				{
 					root.GetComponent<RectTransform>().localRotation = Quaternion.Euler(0f, 0f, angle);

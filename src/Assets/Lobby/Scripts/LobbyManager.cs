@@ -11,6 +11,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
 
     private object mCurrentData;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
+    public string backReason;
+    public readonly System.Collections.Generic.List<object> SendCenterEnterList = new System.Collections.Generic.List<object>();
 
     public void Init()
     {
@@ -83,6 +85,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         switch (res.gameid)
         {
+            case "6":
+                return Poker7Proto.GameMessageData.Parse(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }

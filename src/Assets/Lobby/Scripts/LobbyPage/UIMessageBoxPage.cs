@@ -5,6 +5,7 @@ public enum enMessageBoxType
 {
     enMessageBoxType_OK,
     enMessageBoxType_YesNo,
+    enMessageBoxType_OK_NO_CLOSE,
 }
 
 public enum enConfirmSelected

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
 using System.Collections.Generic;
-using com.syvara.slot;
 using System;
 using DG.Tweening;
 using Poker7Proto;
@@ -120,7 +119,7 @@ namespace Game6
             mJappyPointText.color = new Color(mJappyPointText.color.r, mJappyPointText.color.g, mJappyPointText.color.b, 0);
             if (isResetChips)
             {
-                SetChipsCount(GameState.enGameState_noStart, false, null);
+                SetChipsCount(GameStateType.enGameState_Null, false, null);
             }
             ResetColor();
         }
@@ -143,7 +142,7 @@ namespace Game6
 		/// <param name="gameState"></param>
 		/// <param name="isTween"></param>
 		/// <param name="betLists"></param>
-        public void SetChipsCount(GameState gameState, bool isTween, int[] betLists)
+        public void SetChipsCount(GameStateType gameState, bool isTween, int[] betLists)
         {
             int totalBet = 0;
             int lastBet = 0;
@@ -158,18 +157,18 @@ namespace Game6
             totalBet *= 10;
             switch (gameState)
             {
-                case GameState.enGameState_sendCard_1:
-                case GameState.enGameState_waitBet_2:
+                case GameStateType.enGameState_sendCard_1:
+                case GameStateType.enGameState_waitBet_2:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(totalBet, isTween, 0f);
                     SetJappyValue(betLists.Length, enJoppyType.FourOfKind, isTween, lastBet);
                     break;
-                case GameState.enGameState_sendCard_2:
-                case GameState.enGameState_waitBet_3:
-                case GameState.enGameState_sendCard_3:
-                case GameState.enGameState_waitBet_4:
-                case GameState.enGameState_sendCard_4:
-                case GameState.enGameState_waitCompareCard:
+                case GameStateType.enGameState_sendCard_2:
+                case GameStateType.enGameState_waitBet_3:
+                case GameStateType.enGameState_sendCard_3:
+                case GameStateType.enGameState_waitBet_4:
+                case GameStateType.enGameState_sendCard_4:
+                case GameStateType.enGameState_waitCompareCard:
                     SetChipsShow(betLists, mChipsValueTexts, true);
                     SetBonus(totalBet, isTween, 0f);
                     SetJappyValue(betLists.Length, enJoppyType.FullHouse, isTween, lastBet);
@@ -208,7 +207,7 @@ namespace Game6
 		/// <param name="bet"></param>
         public void SetJappyValue(int count, enJoppyType jappyType, bool isTween, int bet)
         {
-            int[] rates = UIGame6Root.Instance.GetJappyRates();
+            int[] rates = UIGame6Root.GetInstance().CurWinChips;
             int[] values = new int[rates.Length];
             int multiple = count == -1 ? 1 : bet * count;
             for (int i = 0; i < values.Length; i++)
@@ -320,7 +319,7 @@ namespace Game6
             mJappyTween[2] = ControlTextFlashing(lastJappyImg.transform.GetChild(0).GetComponent<Text>());
             mJappyTween[3] = null;
             mJappyTween[4] = null;
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundKey.SevenPoker_JIPPY_LOOP));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_JIPPY_LOOP);
 			bool isEnd = false;
             for (int i = 0; i <= UIGame6Config.TWEEN_JAPPY_COUNT; i++)
             {
@@ -380,13 +379,13 @@ namespace Game6
                 Color tempColor = lastJappyValue.color;
                 lastJappyValue.color = Color.red;
                 LetNumberJump(jappyCount, lastJappyValue, true, false, null, 0f);
-				LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundKey.SevenPoker_JIPPY_WIN));
+				LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_JIPPY_WIN);
 				if (soundAction != null)
                 {
                     soundAction();
                 }
             }
-            UIGame6Root.Instance.SetRestartMask();
+            UIGame6Root.GetInstance().SetRestartMask();
 		}
 		/// <summary>
 		/// 設置欣
@@ -544,7 +543,7 @@ namespace Game6
 		{
 			if (!string.IsNullOrEmpty(value))
 			{
-				mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_TEXT_FUL) + " " + value;
+				mTFFULText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_FUL) + " " + value;
 			}
 			else
 			{
@@ -557,7 +556,7 @@ namespace Game6
 		/// <param name="value"></param>
 		public void SetTFBetValue(string value)
 		{
-			mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KET_GAME6_TEXT_BET);
+			mTFBetText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KET_GAME6_TEXT_BET);
 			mTFBetText.GetComponentsInChildren<Text>()[1].text = string.IsNullOrEmpty(value) ? "error" : value + "X";
 		}
 		/// <summary>
@@ -576,7 +575,7 @@ namespace Game6
 			{
 				value += long.Parse(mTFCrditText.GetComponentsInChildren<Text>()[1].text.Replace(",", string.Empty));
 			}
-			mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_TEXT_CRDIT);
+			mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
 			Text valueText = mTFCrditText.GetComponentsInChildren<Text>()[1];
 			if (isShow)
 			{
@@ -673,7 +672,7 @@ namespace Game6
         {
             long count = long.Parse(mChipsCountTexts[idx].text.Replace(",", string.Empty));
             count = count - totalTime < 0 ? 0 : count - totalTime;
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             return OnlyWinTextJump(count, mChipsCountTexts[idx], true, false); ;
         }
 		/// <summary>
@@ -685,7 +684,7 @@ namespace Game6
         {
             long count = long.Parse(mJappyValueTexts[idx].text.Replace(",", string.Empty));
             count = count - totalTime < 0 ? 0 : count - totalTime;
-            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_GAME6_TEXT_CRDIT);
+            mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             mJappyValueTexts[idx].color = Color.red;
             return OnlyWinTextJump(count, mJappyValueTexts[idx], true, false);
         }
@@ -894,7 +893,7 @@ namespace Game6
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma, bool isAddLeftZero,
             UIGame6Config.CountJumpDelegate onCountJumpEvent=null, float tweenDelay=0, float overrideTotalTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayLoopSfx(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundKey.SevenPoker_CHIPS_MOVETO_TABLE));
+            LMMonoSingleton<SoundManager>.GetInstance().PlayLoopSoundByKey(PokerSound.SevenPoker_CHIPS_MOVETO_TABLE);
 
             var overridedTotalTime = 0f;
             long selectCount = -1;
@@ -985,7 +984,7 @@ namespace Game6
                     .OnComplete(() =>
                 {
                     SetTextFormat(targetCount, targetText, isAddComma, isAddLeftZero, strs);
-                    LMMonoSingleton<SoundManager>.GetInstance().StopSfx();
+                    LMMonoSingleton<SoundManager>.GetInstance().StopLoopSound();
                 });
                 mCountJumpTweenLst.Add(addListTween);
             }

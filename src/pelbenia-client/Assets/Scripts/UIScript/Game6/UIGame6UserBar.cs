@@ -4,7 +4,6 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using System.Linq;
-using AlreRenLibary.Script.Common;
 namespace Game6
 {
     public class UIGame6UserBar : MonoBehaviour
@@ -42,9 +41,9 @@ namespace Game6
 
         void HandleConvertEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CHIPS_REDEEM));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CHIPS_REDEEM);
 
-            UIGame6Root.Instance.ShowCoinPopUpView(1);
+            UIGame6Root.GetInstance().OnCallButton(1);
         }
 
         private void RemoveButtonListener()
@@ -119,9 +118,9 @@ namespace Game6
 
         void HandleCoinOutEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.ShowCoinPopUpView(2);
+            UIGame6Root.GetInstance().OnCallButton(2);
         }
 
         void Update()
@@ -140,14 +139,14 @@ namespace Game6
             mCrditAsCoinButton.onClick.AddListener(HandleConvertEvent);
             mCoinOutButton.onClick.AddListener(HandleCoinOutEvent);
             mLogoAsBetButton.onClick.AddListener(HandleBetEvent);
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.Instance.HandleRefreshEvent);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().SendRefreshBalance);
         }
 
         void HandleSaveEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.saveBet();
+            UIGame6Root.GetInstance().SendSave();
         }
 
         void DestoryAnimator()
@@ -188,25 +187,25 @@ namespace Game6
         }
 
         //入口--状态
-        public void Init(UIGame6Root.UserEnumState state, bool cashAndBetActive = true)
+        public void Init(UIGame6Root.GameState state, bool cashAndBetActive = true)
         {
             StopAllTween(true);
-            mBetButton.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mFoldButton.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mCoinBtnRoot.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mFullCahRoot.SetActive(state != UIGame6Root.UserEnumState.Watcher);
+            mBetButton.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
+            mFoldButton.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
+            mCoinBtnRoot.SetActive(state != UIGame6Root.GameState.Watcher);
+            mFullCahRoot.SetActive(state != UIGame6Root.GameState.Watcher);
             if (cashAndBetActive)
             {
-                mCashText.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
+                mCashText.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
             }
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
         }
 
         void HandleFullHouseOpenEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.ShowFullPageView();
+            UIGame6Root.GetInstance().ShowEditFULPage();
         }
 
         private void HideUserButton(bool complete = true)
@@ -231,28 +230,28 @@ namespace Game6
 
         public void ShowBFButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
             ShowBetFoldButton(false, true, true, IsShowFold);
             ChangeBetButtonEvent(true);
         }
 
         void HandleFlodEvent()
         {
-            if (UIGame6Root.Instance.ShowFoldChipsWhetherEnoughInfo(1))
+            if (UIGame6Root.GetInstance().SendBetType(1))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_GAME_FOLD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_FOLD);
             }
             else
             {
-                UIGame6Root.Instance.ShowInfoDeskTopPanel(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
         void HandleCoinInEvent()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.ShowCoinPopUpView(2);
+            UIGame6Root.GetInstance().OnCallButton(2);
         }
 
         public void ShowBetFoldButtonAfterSendCard()
@@ -385,7 +384,7 @@ namespace Game6
             mCrditAsCoinButton.onClick.AddListener(HandleConvertEvent);
             mCoinOutButton.onClick.AddListener(HandleCoinOutEvent);
             mLogoAsBetButton.onClick.AddListener(HandleBetEvent);
-            mCashRefreshButton.onClick.AddListener(UIGame6Root.Instance.HandleRefreshEvent);
+            mCashRefreshButton.onClick.AddListener(UIGame6Root.GetInstance().SendRefreshBalance);
         }
         public void HideBetButton()
         {
@@ -410,9 +409,9 @@ namespace Game6
 
         void HandleSaveClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.saveBet();
+            UIGame6Root.GetInstance().SendSave();
         }
 
         void OnStart()
@@ -428,16 +427,16 @@ namespace Game6
 
         void HandleRedeemClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CHIPS_REDEEM));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CHIPS_REDEEM);
 
-            UIGame6Root.Instance.ShowCoinPopUpView(1);
+            UIGame6Root.GetInstance().OnCallButton(1);
         }
 
         void HandleFullHouseClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-            UIGame6Root.Instance.ShowFullPageView();
+            UIGame6Root.GetInstance().ShowEditFULPage();
         }
 
         void SetCardAsBetBtnClick(UnityEngine.Events.UnityAction action)
@@ -483,18 +482,18 @@ namespace Game6
             }
         }
 
-        public void SetUserState(UIGame6Root.UserEnumState state, bool cashAndBetActive = true)
+        public void SetUserState(UIGame6Root.GameState state, bool cashAndBetActive = true)
         {
             StopAllTween(true);
-            mBetButton.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mFoldButton.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mCoinBtnRoot.SetActive(state != UIGame6Root.UserEnumState.Watcher);
-            mFullCahRoot.SetActive(state != UIGame6Root.UserEnumState.Watcher);
+            mBetButton.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
+            mFoldButton.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
+            mCoinBtnRoot.SetActive(state != UIGame6Root.GameState.Watcher);
+            mFullCahRoot.SetActive(state != UIGame6Root.GameState.Watcher);
             if (cashAndBetActive)
             {
-                mCashText.gameObject.SetActive(state != UIGame6Root.UserEnumState.Watcher);
+                mCashText.gameObject.SetActive(state != UIGame6Root.GameState.Watcher);
             }
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
         }
 
         //跑Tween顺便在tween的回调时设置其位置，不知道并没有直接开启效果由当前数值决定
@@ -751,26 +750,26 @@ namespace Game6
 
         void HandleBetEvent()
         {
-            if (UIGame6Root.Instance.ShowChipsWhetherEnoughInfo(5))
+            if (UIGame6Root.GetInstance().SendBet(5))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_GAME_BET));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_BET);
             }
             else
             {
-                UIGame6Root.Instance.ShowInfoDeskTopPanel(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
         public void ShowSaveButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_SAVE);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_SAVE);
             ShowBetFoldButton(false, false, true, false);
             ChangeBetButtonEvent(false);
         }
 
         public void SwitchToSaveButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_SAVE);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_SAVE);
             ShowBetFoldButton(false, false, true, false);
             ChangeBetButtonEvent(false);
         }
@@ -778,32 +777,32 @@ namespace Game6
 
         void HandleBetClick()
         {
-            if (UIGame6Root.Instance.ShowChipsWhetherEnoughInfo(5))
+            if (UIGame6Root.GetInstance().SendBet(5))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_GAME_BET));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_BET);
             }
             else
             {
-                UIGame6Root.Instance.ShowInfoDeskTopPanel(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
 
         public void SwitchToBetButton()
         {
-            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_BUTTON_BET);
+            mBetButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_BUTTON_BET);
             ShowBetFoldButton(false, true, true, IsShowFold);
             ChangeBetButtonEvent(true);
         }
 
         void HandleFoldClick()
         {
-            if (UIGame6Root.Instance.ShowFoldChipsWhetherEnoughInfo(1))
+            if (UIGame6Root.GetInstance().SendBetType(1))
             {
-                LMMonoSingleton<SoundManager>.GetInstance().GameClipPlay(LMMonoSingleton<LocManager>.GetInstance().GetClipByKey(GameSoundKey.SevenPoker_GAME_FOLD));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_FOLD);
             }
             else
             {
-                UIGame6Root.Instance.ShowInfoDeskTopPanel(LMMonoSingleton<LocManager>.GetInstance().GetTextValueByKey(GameTextKey.KEY_GAME6_INFO_NOCHIPS));
+                UIGame6Root.GetInstance().ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_NOCHIPS));
             }
         }
     }

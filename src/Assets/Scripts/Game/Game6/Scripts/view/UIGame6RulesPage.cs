@@ -61,8 +61,8 @@ namespace Game6
 
 		private void Close()
 		{
-			SoundManager.GetInstance().Play(LocManager.GetInstance().GetAudioClip(AudioID.SevenPoker_CLICK));
-			UIGame6Manager.CloseWindow(UIGame6Config.S_GAME6_RULERPAGE);
+			SoundManager.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
+			UIManager.HideUI(UIGame6Config.S_GAME6_RULERPAGE);
 		}
 
 		private void P3ToP2()
@@ -76,7 +76,7 @@ namespace Game6
 
 		void SetPgAct(bool pg1,bool pg2,bool pg3,bool pg4)
 		{
-			SoundManager.GetInstance().Play(LocManager.GetInstance().GetAudioClip(AudioID.SevenPoker_CLICK));
+			SoundManager.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 			mPg1.SetActive(pg1);
 			mPg2.SetActive(pg2);
 			mPg3.SetActive(pg3);

@@ -34,7 +34,7 @@ namespace Game6
 		{
 			if (Time.time - mStartPlayTime > mCloseCD)
 			{
-				UIGame6Manager.CloseWindow(UIGame6Config.S_GAME6_TIPSPAGE);
+				UIManager.HideUI(UIGame6Config.S_GAME6_TIPSPAGE);
 			}
 		}
 

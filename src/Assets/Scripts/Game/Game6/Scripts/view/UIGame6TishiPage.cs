@@ -13,14 +13,14 @@ namespace Game6
         [SerializeField] private Text mTitleText;
         [SerializeField] private Text mContentText;
 
-        public MessageBoxCallback mCallback;
+        public OnConfirmSelectedDelegate mCallback;
 
         private void HandleOkEvent()
         {
-            SoundManager.GetInstance().Play(AudioID.SensorZhongnei);
+            SoundManager.GetInstance().PlaySoundByKey(PokerSound.SensorZhongnei);
             if (mCallback != null)
             {
-                mCallback(MessageReturnType.OK);
+                mCallback(enConfirmSelected.enConfirmSelected_Yes);
             }
         }
 
@@ -41,26 +41,26 @@ namespace Game6
         /// <summary>  
         /// 打开消息框界面
         /// </summary>  
-        public void OpenMessageBox(MessageBoxType type, string title, string content, MessageBoxCallback Callback)
+        public void OpenMessageBox(enMessageBoxType type, string title, string content, OnConfirmSelectedDelegate Callback)
         {
             mCallback = Callback;
 
             mTitleText.text = title;
             mContentText.text = content;
 
-            if (type == MessageBoxType.enMessageBoxType_OK)
+            if (type == enMessageBoxType.enMessageBoxType_OK)
             {
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
             }
-            else if (type == MessageBoxType.enMessageBoxType_OK_CANCEL)
+            else if (type == enMessageBoxType.enMessageBoxType_YesNo)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
                 mSingleOkButton.gameObject.SetActive(false);
             }
-            else if (type == MessageBoxType.enMessageBoxType_OK_NO_CLOSE)
+            else if (type == enMessageBoxType.enMessageBoxType_OK_NO_CLOSE)
             {
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);
@@ -83,8 +83,8 @@ namespace Game6
 
         private void HandleCloseEvent()
         {
-            SoundManager.GetInstance().Play(AudioID.SensorZhongnei);
-            UIGame6Manager.CloseWindow(UIGame6Config.S_GAME6_TISHIPAGE);
+            SoundManager.GetInstance().PlaySoundByKey(PokerSound.SensorZhongnei);
+            UIManager.HideUI(UIGame6Config.S_GAME6_TISHIPAGE);
         }
 
         private void OnEnable()
@@ -97,19 +97,19 @@ namespace Game6
 
         private void HandleSingleOkEvent()
         {
-            SoundManager.GetInstance().Play(AudioID.SensorZhongnei);
+            SoundManager.GetInstance().PlaySoundByKey(PokerSound.SensorZhongnei);
             if (mCallback != null)
             {
-                mCallback(MessageReturnType.OK);
+                mCallback(enConfirmSelected.enConfirmSelected_Yes);
             }
         }
 
         private void HandleCancelEvent()
         {
-            SoundManager.GetInstance().Play(AudioID.SensorZhongnei);
+            SoundManager.GetInstance().PlaySoundByKey(PokerSound.SensorZhongnei);
             if (mCallback != null)
             {
-                mCallback(MessageReturnType.CANCEL);
+                mCallback(enConfirmSelected.enConfirmSelected_No);
             }
         }
     }

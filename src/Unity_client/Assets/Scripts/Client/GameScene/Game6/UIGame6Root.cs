@@ -30,6 +30,9 @@ public class UIGame6Root : MonoBehaviour
     Button mStopWinButoon;
 
     [SerializeField]
+    Button mHistoryButton;
+
+    [SerializeField]
     Text mRoomIdText;
 
     [SerializeField]
@@ -270,8 +273,8 @@ public class UIGame6Root : MonoBehaviour
     {
         if (!m.result)
         {
-            MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Waitting);
-            GameManager.ShowFloatTipsPage(m.reason, GameManager.enTipsType.enType_Tip, string.Empty);
+            UIManager.HideUI(UIManager.UIPageType_Loading);
+            GameManager.ShowMessageTipsWithErrorCode(m.reason, GameManager.enTipsType.enType_Tips, string.Empty);
         }
         else
         {
@@ -279,12 +282,12 @@ public class UIGame6Root : MonoBehaviour
             {
                 if (m.jetton > -999999999)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().uCoin = m.jetton;
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(m.jetton);
                 }
 
-                if (ClientStateManager.CurClientState == "CStateGame")
+                if (UpdateManager.CurState == "CStateGame")
                 {
-                    ClientStateManager.PopEnableState("CStateHome", false);
+                    UpdateManager.ChangeState("CStateHome", false);
 
                     LMMonoSingleton<LobbyManager>.GetInstance().backReason = "";
                     LMMonoSingleton<LobbyManager>.GetInstance().backReason = GameManager.GetLobbyBackReason(m.reason);
@@ -305,7 +308,7 @@ public class UIGame6Root : MonoBehaviour
                     }
 
                 }
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_GAME_OUT));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_OUT);
             }
         }
     }
@@ -322,7 +325,7 @@ public class UIGame6Root : MonoBehaviour
         mSprotPoker.StopCardAnimator();
         mGameChips.Init(false);
         IsStart = false;
-        MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Waitting);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
 
 
         if (m.betType == 5) //下押
@@ -338,7 +341,7 @@ public class UIGame6Root : MonoBehaviour
 
     void HandleFulGold(long a)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_FUL_GOLD));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_FUL_GOLD);
         mCardPoker.ShowFulWin();
         mSprotPoker.ShowFulWin();
         mGameChips.SetFullWin(a);
@@ -578,7 +581,7 @@ public class UIGame6Root : MonoBehaviour
         mTishiText.gameObject.SetActive(false);
         mViewModeText.gameObject.SetActive(false);
 
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomid;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomid;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(CurGameUniqid);
 
@@ -599,7 +602,7 @@ public class UIGame6Root : MonoBehaviour
             mGameChips.HideCash();
             mCurGameState = GameState.Watcher;
             mViewModeText.gameObject.SetActive(true);
-            ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_PALYING));
+            ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_PALYING));
         }
 
         mCardPoker.Init(CurPlayerInfo.holeCards, false);
@@ -661,7 +664,7 @@ public class UIGame6Root : MonoBehaviour
 
         if (res.isReconnect)
         {
-            ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_REVERT_OVER));
+            ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_REVERT_OVER));
             res.isReconnect = false;
         }
 
@@ -677,8 +680,8 @@ public class UIGame6Root : MonoBehaviour
 
     void HandleAutoValue(Poker7Proto.SC_SUBS_SET_FULL a)
     {
-        MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Waitting);
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
+        UIManager.HideUI(UIGame6Config.S_GAME6_EDITFULPAGE);
         mChangeFullCard(a.card);
     }
 
@@ -735,7 +738,7 @@ public class UIGame6Root : MonoBehaviour
     {
         mUserBar.HideBFButton();
         CurLogicSeq = CurLogicSeq + 1;
-        NetManager.SetNextSyncTime(Time.realtimeSinceStartup);
+        NetManager.SetHeartBeatSendTime(Time.realtimeSinceStartup);
     }
 
     void HandleCallout(Poker7Proto.SC_SUBS_CALL_IN a)
@@ -743,7 +746,7 @@ public class UIGame6Root : MonoBehaviour
 
         if (a.nowCoin == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CHIPS_TAKEOUT));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CHIPS_TAKEOUT);
         }
         else
         {
@@ -752,7 +755,7 @@ public class UIGame6Root : MonoBehaviour
                 mUserBar.ShowBFButton();
             }
         }
-        MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Waitting);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
         CurJetton = a.nowCoin;
         CurCoin = a.allPacketJetton;
         mGameChips.SetTFCrditValue(a.nowCoin, true, true, false, 0f, -1f, false);
@@ -791,7 +794,7 @@ public class UIGame6Root : MonoBehaviour
         }
         StopGameCor(true);
         CloseAllPage();
-        LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSounds();
         mUserBar.ShowFulButton(false);
         IsStart = false;
         long sendValue = a.nowPlayer.jpWin + a.nowPlayer.murniWin + a.nowPlayer.winJetton + a.nowPlayer.fullWin + a.nowPlayer.shadowWin;
@@ -828,7 +831,7 @@ public class UIGame6Root : MonoBehaviour
         {
             mGameChips.SetValueRed(10 - a.cardType, a.nowPlayer.winJetton);
         }
-        LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSounds();
         PlayWinSound(sendValue);
         EndWinCor = StartCoroutine(DrawGame(a));
 
@@ -852,6 +855,11 @@ public class UIGame6Root : MonoBehaviour
         }
     }
 
+    void Start()
+    {
+        MyStart();
+    }
+
     public void MyStart()
     {
         IsPlayBGEffectSound = true;
@@ -861,12 +869,13 @@ public class UIGame6Root : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortraitUpsideDown = false;
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlayBackGroundMusic(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_BG), true);
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_GAME_IN));
+        LMMonoSingleton<SoundManager>.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(PokerSound));
+        LMMonoSingleton<SoundManager>.GetInstance().PlayMusicByKey(PokerSound.SevenPoker_BG, true);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_IN);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterEvent(6, HandleBaseMsgEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterEvent(9, HandleGameMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RegisterEvent(14, HandleEnterRoomEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, HandleBaseMsgEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, HandleGameMessageEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, HandleEnterRoomEvent);
 
         RegisterEvent();
 
@@ -878,9 +887,9 @@ public class UIGame6Root : MonoBehaviour
         mGameResulet.OnShowCard = AddShowCardFun;
         mGameResulet.mShadowWin = ShadowWin;
 
-        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsCashier());
+        mCashierButton.gameObject.SetActive(LMMonoSingleton<LoginManager>.GetInstance().IsShowCashier());
 
-        if (LMMonoSingleton<LoginManager>.GetInstance().IsFreeMode())
+        if (LMMonoSingleton<LoginManager>.GetInstance().IsChips)
         {
             mCashierButton.gameObject.SetActive(false);
         }
@@ -888,7 +897,7 @@ public class UIGame6Root : MonoBehaviour
         RefreshGameUi();
 
         LMMonoSingleton<LobbyManager>.GetInstance().SendCenterEnterList.Clear();
-        ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CurChipRate.ToString()).Replace(INFO_CHIPS, "1"));
+        ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_SCALE).Replace(INFO_CASH, CurChipRate.ToString()).Replace(INFO_CHIPS, "1"));
         CurGameType = GameType.SPROT;
         OnSpotButton();
     }
@@ -919,13 +928,13 @@ public class UIGame6Root : MonoBehaviour
     {
         if (LMMonoSingleton<SoundManager>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().ResumeBackGroundMusic();
+            LMMonoSingleton<SoundManager>.GetInstance().ResumeMusic();
         }
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UnRegisterEvent(6, HandleBaseMsgEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UnRegisterEvent(9, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().UnRegisterEvent(14, HandleEnterRoomEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(6, HandleBaseMsgEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(9, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(14, HandleEnterRoomEvent);
         }
         UnRegisterEvent();
         ClearTextRefs();
@@ -942,24 +951,24 @@ public class UIGame6Root : MonoBehaviour
         {
             if (mEffectAudioSource.isPlaying)
             {
-                if (LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBackGroundMusic())
+                if (LMMonoSingleton<SoundManager>.GetInstance().IsMusicPlaying())
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().PauseBackGroundMusic();
+                    LMMonoSingleton<SoundManager>.GetInstance().PauseMusic();
                 }
             }
             else
             {
-                if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBackGroundMusic())
+                if (!LMMonoSingleton<SoundManager>.GetInstance().IsMusicPlaying())
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().ResumeBackGroundMusic();
+                    LMMonoSingleton<SoundManager>.GetInstance().ResumeMusic();
                 }
             }
         }
         else
         {
-            if (!LMMonoSingleton<SoundManager>.GetInstance().IsPlayingBackGroundMusic())
+            if (!LMMonoSingleton<SoundManager>.GetInstance().IsMusicPlaying())
             {
-                LMMonoSingleton<SoundManager>.GetInstance().ResumeBackGroundMusic();
+                LMMonoSingleton<SoundManager>.GetInstance().ResumeMusic();
             }
         }
     }
@@ -968,10 +977,10 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void CloseAllPage()
     {
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_TIPSPAGE);
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_EDITFULPAGE);
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_CHIPSPAGE);
-        MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Waitting);
+        UIManager.HideUI(UIGame6Config.S_GAME6_TIPSPAGE);
+        UIManager.HideUI(UIGame6Config.S_GAME6_EDITFULPAGE);
+        UIManager.HideUI(UIGame6Config.S_GAME6_CHIPSPAGE);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
     }
 
     void ClearTextRefs()
@@ -988,7 +997,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void StartGame()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSounds();
         OnStart();
         ShowWaitAni();
         mUserBar.ShowCoinButton(false, false, 1);
@@ -1009,7 +1018,7 @@ public class UIGame6Root : MonoBehaviour
 
         CurCard = CurPlayerInfo.holeCards;
 
-        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(Game6LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomid;
+        mRoomIdText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_INFO_ROOM) + " " + CurRoomid;
         mPlayerNameText.text = CurPlayerInfo.playerNickName;
         mUniqueIdText.text = UIGame6Config.GetPeriodeStr(CurGameUniqid);
 
@@ -1054,7 +1063,7 @@ public class UIGame6Root : MonoBehaviour
     /// </summary>
     void ShowGameStart()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().StopSound();
+        LMMonoSingleton<SoundManager>.GetInstance().StopAllSounds();
         OnStart();
         mGameChips.SetTFCrditValue(CurJetton, false, true, false, 0f, -1f, false);
         mUserBar.SetGameStart();
@@ -1092,6 +1101,15 @@ public class UIGame6Root : MonoBehaviour
     public void ShowSaveButton()
     {
         mUserBar.ShowSaveButton();
+    }
+
+    // The jackpot's lights have run: the player may save the win.
+    public void SetRestartMask()
+    {
+        if (mCurGameState == GameState.Player)
+        {
+            ShowSaveButton();
+        }
     }
 
     public int GetLogicSeq()
@@ -1157,6 +1175,7 @@ public class UIGame6Root : MonoBehaviour
         mExitButton.onClick.AddListener(OnExitButton);
         mCashierButton.onClick.AddListener(mCashierButton_onClick);
         mStopWinButoon.onClick.AddListener(mStopWin);
+        mHistoryButton.onClick.AddListener(OnHistoryButton);
     }
 
     void UnRegisterEvent()
@@ -1173,6 +1192,7 @@ public class UIGame6Root : MonoBehaviour
         mCashierButton = null;
         mStopWinButoon.onClick.RemoveListener(mStopWin);
         mStopWinButoon = null;
+        mHistoryButton.onClick.RemoveListener(OnHistoryButton);
     }
 
     public void ShowEditFULPage()
@@ -1181,7 +1201,7 @@ public class UIGame6Root : MonoBehaviour
     }
     void OpenEditFULPage()
     {
-        GameObject newItemobj = MessageBoxPage.ActiveBox(UIGame6Config.S_GAME6_EDITFULPAGE, false);
+        GameObject newItemobj = UIManager.ShowUI(UIGame6Config.S_GAME6_EDITFULPAGE, false);
         if (newItemobj != null)
         {
             UIGame6EditFULPage page = newItemobj.GetComponent<UIGame6EditFULPage>();
@@ -1194,8 +1214,8 @@ public class UIGame6Root : MonoBehaviour
 
     public void ShowTips(string tips)
     {
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_TIPSPAGE);
-        GameObject newItemobj = MessageBoxPage.ActiveBox(UIGame6Config.S_GAME6_TIPSPAGE, false);
+        UIManager.HideUI(UIGame6Config.S_GAME6_TIPSPAGE);
+        GameObject newItemobj = UIManager.ShowUI(UIGame6Config.S_GAME6_TIPSPAGE, false);
         if (newItemobj != null)
         {
             UIGame6TipsPage page = newItemobj.GetComponent<UIGame6TipsPage>();
@@ -1206,34 +1226,34 @@ public class UIGame6Root : MonoBehaviour
         }
     }
 
-    void OnShowMessageTips(messageType type)
+    void OnShowMessageTips(enConfirmSelected type)
     {
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (type == messageType.Tips_OK)
+        UIManager.HideUI(UIGame6Config.S_GAME6_TISHIPAGE);
+        if (type == enConfirmSelected.enConfirmSelected_Yes)
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetStackEnableTwo(enFuncType.enFunc_SevenPage);
+            LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SevenPage);
             LMMonoSingleton<GameManager>.GetInstance().SetValueTwo(CurGameid);
-            MessageBoxPage.ActiveBox(MessageBoxPage.MsgBoxType_Waitting, false);
+            UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             string str = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY()
             {
                 cmd = 32
             });
-            NetManager.SendMsgToLobby(str, false);
+            NetManager.Send(str, false);
         }
     }
 
-    void OnCallinCallback(messageType type)
+    void OnCallinCallback(enConfirmSelected type)
     {
-        MessageBoxPage.Close(UIGame6Config.S_GAME6_TISHIPAGE);
-        if (type == messageType.Tips_OK)
+        UIManager.HideUI(UIGame6Config.S_GAME6_TISHIPAGE);
+        if (type == enConfirmSelected.enConfirmSelected_Yes)
         {
             SendCallOut(1);
         }
     }
 
-    void OnShowMessageBox(MessageBoxType theId, string title, string content, boxCallback callBack)
+    void OnShowMessageBox(enMessageBoxType theId, string title, string content, OnConfirmSelectedDelegate callBack)
     {
-        GameObject newItemobj = MessageBoxPage.ActiveBox(UIGame6Config.S_GAME6_TISHIPAGE, false);
+        GameObject newItemobj = UIManager.ShowUI(UIGame6Config.S_GAME6_TISHIPAGE, false);
         UIGame6TishiPage a1 = newItemobj.GetComponent<UIGame6TishiPage>();
         if (a1 != null)
         {
@@ -1244,7 +1264,12 @@ public class UIGame6Root : MonoBehaviour
     #region 按键点击
     void OnRulerButton()
     {
-        MessageBoxPage.ActiveBox(UIGame6Config.S_GAME6_RULERPAGE, false);
+        UIManager.ShowUI(UIGame6Config.S_GAME6_RULERPAGE, false);
+    }
+
+    void OnHistoryButton()
+    {
+        UIManager.ShowUI(UIGame6Config.S_GAME6_HISTORYPAGE, false);
     }
 
     void mStopWin()
@@ -1253,7 +1278,7 @@ public class UIGame6Root : MonoBehaviour
         {
             Poker7Proto.CS_SUBS_SET_FULL a = new Poker7Proto.CS_SUBS_SET_FULL();
             string str = JsonUtility.ToJson(a);
-            MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 14, str);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 14, str);
         }
     }
 
@@ -1287,7 +1312,7 @@ public class UIGame6Root : MonoBehaviour
             mEffectAudioSource.mute = true;
             if (mEffectAudioSource.isPlaying)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().ResumeBackGroundMusic();
+                LMMonoSingleton<SoundManager>.GetInstance().ResumeMusic();
             }
         }
         else
@@ -1297,7 +1322,7 @@ public class UIGame6Root : MonoBehaviour
             mEffectAudioSource.mute = false;
             if (mEffectAudioSource.isPlaying)
             {
-                LMMonoSingleton<SoundManager>.GetInstance().PauseBackGroundMusic();
+                LMMonoSingleton<SoundManager>.GetInstance().PauseMusic();
             }
         }
 
@@ -1305,34 +1330,34 @@ public class UIGame6Root : MonoBehaviour
     }
     void OnExitButton()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
-        LMMonoSingleton<GameManager>.GetInstance().SetStackEnableTwo(enFuncType.enFunc_SevenPage);
+        LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SevenPage);
         LMMonoSingleton<GameManager>.GetInstance().SetValueTwo(CurGameid);
-        OnShowMessageBox(MessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetString(LocKey.KEY_ESCAPE_TABLE), OnShowMessageTips);
+        OnShowMessageBox(enMessageBoxType.enMessageBoxType_YesNo, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_TABLE), OnShowMessageTips);
     }
 
     void mCashierButton_onClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CLICK));
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
         print("cashier button click");
         if (Application.identifier != LoginManager.NORMAL_APP_LIVE_ID
             || Application.platform == RuntimePlatform.WindowsPlayer)
         {
-            GameObject dlgPrefab = MessageBoxPage.ActiveBox(MessageBoxPage.GetBankPageName(), false);
+            GameObject dlgPrefab = UIManager.ShowUI("UIBankGartaroPage", false);
             if (dlgPrefab != null)
             {
                 if (LoginManager.IsBankRequireRule)
                 {
-                    UIBankPageForVertical page = dlgPrefab.GetComponent<UIBankPageForVertical>();
+                    UIBankGartaroPage page = dlgPrefab.GetComponent<UIBankGartaroPage>();
                     if (page != null)
                     {
-                        page.OpenBankPage(true, false, CurRoomid, false);
+                        page.OpenBankPage(true, false, CurRoomid);
                     }
                 }
                 else
                 {
-                    UIBankPage page = dlgPrefab.GetComponent<UIBankPage>();
+                    UIBankGartaroPage page = dlgPrefab.GetComponent<UIBankGartaroPage>();
                     if (page != null)
                     {
                         page.OpenBankPage(true, false, CurRoomid);
@@ -1342,7 +1367,7 @@ public class UIGame6Root : MonoBehaviour
         }
         else
         {
-            GameObject dlgPrefab = MessageBoxPage.ActiveBox(MessageBoxPage.GetBankGartaroPageName(), false);
+            GameObject dlgPrefab = UIManager.ShowUI("UIBankGartaroPage", false);
             if (dlgPrefab != null)
             {
                 UIBankGartaroPage a = dlgPrefab.GetComponent<UIBankGartaroPage>();
@@ -1364,14 +1389,14 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_SET_FULL a = new Poker7Proto.CS_SUBS_SET_FULL() { card = card };
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 3, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 3, str);
     }
 
     public void SendCallOut(int count)
     {
         Poker7Proto.CS_SUBS_CALL_IN a = new Poker7Proto.CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 2, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 2, str);
         print("call out + " + str);
     }
 
@@ -1379,7 +1404,7 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_CALL_IN a = new Poker7Proto.CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 1, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 1, str);
         print("call in + " + str);
     }
 
@@ -1387,7 +1412,7 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET() { betType = betType };
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 4, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 4, str);
         OnSendBet();
         return true;
     }
@@ -1401,7 +1426,7 @@ public class UIGame6Root : MonoBehaviour
         print(System.DateTime.Now.Second + ":" + System.DateTime.Now.Millisecond + ":-----------------------send bet----------------------------------");
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET() { betType = betType };
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 4, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 4, str);
         OnSendBet();
         return true;
     }
@@ -1411,15 +1436,15 @@ public class UIGame6Root : MonoBehaviour
         print("----------------------------send save-----------------------------");
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET();
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 8, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 8, str);
     }
 
     public void SendRefreshBalance()
     {
-        MessageBoxPage.ActiveBox(MessageBoxPage.MsgBoxType_Loading, false);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         Poker7Proto.SC_SUBS_REFRESH_BALANCE a = new Poker7Proto.SC_SUBS_REFRESH_BALANCE();
         string str = JsonUtility.ToJson(a);
-        MessageBoxPage.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 15, str);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 15, str);
     }
 
     public void OnCallButton(int type)
@@ -1558,7 +1583,7 @@ public class UIGame6Root : MonoBehaviour
 
     void HandlePushCashResponse(Poker7Proto.SC_SUBS_REFRESH_BALANCE a)
     {
-        MessageBoxPage.Close(MessageBoxPage.MsgBoxType_Loading);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
         CurCoin = a.allPacketJetton;
         mGameChips.SetCash(a.allPacketJetton, false);
     }
@@ -1575,8 +1600,8 @@ public class UIGame6Root : MonoBehaviour
         {
             UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + ISeq + ":" + CurLogicSeq);
             CurLogicSeq = -1;
-            NetManager.SetNextSyncTime(Time.realtimeSinceStartup + 2f);
-            NetManager.InitNum();
+            NetManager.SetHeartBeatSendTime(Time.realtimeSinceStartup + 2f);
+            NetManager.SendRevertGame();
             return true;
         }
         CurLogicSeq = ISeq;
@@ -1593,11 +1618,11 @@ public class UIGame6Root : MonoBehaviour
         bool isBig = mValue > 100000;
         if (isBig)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_GAME_WIN_BIG));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_WIN_BIG);
         }
         else
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_GAME_WIN));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_WIN);
         }
     }
 
@@ -1606,7 +1631,7 @@ public class UIGame6Root : MonoBehaviour
         PokerSound item = PokerSound.SevenPoker_GAME_IN;
         while (true)
         {
-            string sound = LMMonoSingleton<LocManager>.GetInstance().GetSoundName(item);
+            string sound = item.ToString();
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(sound);
             print("cur sound is " + sound);
             yield return new WaitForSeconds(5f);
@@ -1648,19 +1673,19 @@ public class UIGame6Root : MonoBehaviour
     {
         if (10 - cardType == 0)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CARDTYPE_ROYALFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CARDTYPE_ROYALFLUSH);
         }
         else if (10 - cardType == 1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CARDTYPE_5OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CARDTYPE_5OFKIND);
         }
         else if (10 - cardType == 2)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CARDTYPE_STRAIGHTFLUSH));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CARDTYPE_STRAIGHTFLUSH);
         }
         else if (10 - cardType == 3)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(PokerSound.SevenPoker_CARDTYPE_4OFKIND));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CARDTYPE_4OFKIND);
         }
         PlayJoppyEffect((UIGame6Chips.enJoppyType)(10 - cardType));
         mGameChips.SetOnlyWin(value, cardType);
@@ -1719,7 +1744,7 @@ public class UIGame6Root : MonoBehaviour
     {
         if (IsPlayBGEffectSound)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PauseBackGroundMusic();
+            LMMonoSingleton<SoundManager>.GetInstance().PauseMusic();
         }
         mEffectAudioSource.clip = clip;
         mEffectAudioSource.Play();
@@ -1727,7 +1752,7 @@ public class UIGame6Root : MonoBehaviour
 
     void StopEffectAudio()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().ResumeBackGroundMusic();
+        LMMonoSingleton<SoundManager>.GetInstance().ResumeMusic();
         mEffectAudioSource.Stop();
         mEffectAudioSource.clip = null;
     }

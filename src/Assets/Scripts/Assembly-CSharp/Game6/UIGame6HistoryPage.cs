@@ -1,0 +1,21 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Game6
+{
+    // Game6's hand history page; its rows are UIGame6HistoryPageItem.
+    public class UIGame6HistoryPage : MonoBehaviour
+    {
+        public class HistoryItem
+        {
+            public int[] Card;
+        }
+
+        [SerializeField] private Button mCloseButton;
+
+        private void Start()
+        {
+            mCloseButton.onClick.AddListener(() => UIManager.HideUI(UIGame6Config.S_GAME6_HISTORYPAGE));
+        }
+    }
+}
