@@ -135,7 +135,7 @@ public class Game4Tests
             "\"pots\":[{\"winChair\":4,\"winJetton\":1425,\"feeJetton\":75,\"winNoticeType\":1,\"bestCards\":[49,1,42,7,5]}]}");
         using (var client = AtTable(Room(50000) + SitMe + Start + result))
         {
-            client.RunUntil(() => Client.Text(Poker(0, "mGetChipsAnimation/mWinText")) != "");
+            client.RunUntil(() => !string.IsNullOrEmpty(Client.Text(Poker(0, "mGetChipsAnimation/mWinText"))));
             Assert.Equal("10D", Sprite(Poker(5, "mHandCardRoot/Poker0")));
             Assert.Equal("11H", Sprite(Poker(5, "mHandCardRoot/Poker1")));
             Assert.Equal("+1,425", Client.Text(Poker(0, "mGetChipsAnimation/mWinText")));

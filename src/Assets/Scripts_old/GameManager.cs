@@ -21,6 +21,7 @@ public class JosnConfigData
 public enum enEnterGameAction
 {
     enFunc_Default,
+    enFunc_SevenPage,
 }
 
 // The lobby's functions that a player leaves for a game, and comes back to.
@@ -49,6 +50,7 @@ public class GameManager : LMMonoSingleton<GameManager>
     private JosnConfigData mConfigData;
     private bool mBack;
     private enEnterGameAction mEnterGameAction;
+    private string mEnterGameId;
     private readonly List<string> mTags = new List<string>();
 
     public void Init()
@@ -97,6 +99,11 @@ public class GameManager : LMMonoSingleton<GameManager>
     public void SetEnterGameAction(enEnterGameAction action)
     {
         mEnterGameAction = action;
+    }
+
+    public void SetValueTwo(string gameId)
+    {
+        mEnterGameId = gameId;
     }
 
     public string[] GetTags()

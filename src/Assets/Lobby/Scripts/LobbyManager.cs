@@ -11,11 +11,12 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public const int EVENT_SUBS_ADD_CHIPS = 27;
 
     private object mCurrentData;
-    private string mBackReason;
     private readonly System.Collections.Generic.List<NetMessage> mGameMessageCache = new System.Collections.Generic.List<NetMessage>();
     private string mQuickSeatGameId = string.Empty;
     private ClientProto.SC_CMD_QUICKSEAT_INFO_body mQuickSeatInfo;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
+    public string backReason;
+    public readonly System.Collections.Generic.List<object> SendCenterEnterList = new System.Collections.Generic.List<object>();
 
     public void Init()
     {
@@ -41,7 +42,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     // Why the player was sent back to the lobby.
     public void SetBackReason(string reason)
     {
-        mBackReason = reason;
+        backReason = reason;
     }
 
     // The game messages received since the table last cleared them.
@@ -109,6 +110,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
                 return BirdsPartyProto.MessageDetail.FromGameMessage(res);
             case "4":
                 return new TexaspokerProto.GameMessage(res.subcmd, res.body.privatedata);
+            case "6":
+                return Poker7Proto.GameMessageData.Parse(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }
