@@ -311,4 +311,32 @@ namespace ClientProto
     {
         public string privatedata;
     }
+
+    [Serializable]
+    public class CS_CMD_QUERY_ROOMLIST
+    {
+        public int cmd;
+    }
+
+    // The rooms' states (cmd 35): one entry a game; privateData is the game's own JSON.
+    [Serializable]
+    public class M2C_RoomListInfo
+    {
+        public SoltUnitInfo[] gamelist;
+    }
+
+    [Serializable]
+    public class SoltUnitInfo
+    {
+        public string gameId;
+        public int playerCnt;
+        public string privateData;
+    }
+
+    [Serializable]
+    public class Dragon5SoltInfo
+    {
+        public long grandJackpot;
+        public long majorJackPot;
+    }
 }

@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
+// line, from standard input: click NAME, type NAME TEXT, set NAME VALUE, drag NAME DX [DY], wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -84,6 +84,12 @@ public static class Player
                         return 0;
                     }
                 case "set": Set(Find(words[1]), words.Length > 2 ? words[2] : ""); return 0;
+                case "drag":
+                    {
+                        string[] d = (words.Length > 2 ? words[2] : "0").Split(' ');
+                        Drag(Find(words[1]), new Vector2(float.Parse(d[0], CultureInfo.InvariantCulture), d.Length > 1 ? float.Parse(d[1], CultureInfo.InvariantCulture) : 0));
+                        return 0;
+                    }
                 default: Console.WriteLine("player: unknown command: " + line); return 0;
             }
         }
@@ -123,6 +129,16 @@ public static class Player
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+    }
+
+    /// <summary>A swipe on NAME by the distance given: the drag begins, moves and ends on the object that handles drags.</summary>
+    public static void Drag(GameObject go, Vector2 distance)
+    {
+        GameObject target = ExecuteEvents.GetEventHandler<IDragHandler>(go) ?? throw new InvalidOperationException(go.name + " cannot be dragged");
+        var data = new PointerEventData(EventSystem.current) { pointerDrag = target, delta = distance };
+        ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
     }
 
     public static void Set(GameObject go, string value)

@@ -535,7 +535,7 @@ namespace UnityEngine.UI
         public virtual void OnPointerClick(PointerEventData eventData) { Show(); }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IDragHandler
     {
         [Serializable] public class ScrollRectEvent : UnityEvent<Vector2> { }
         public enum MovementType { Unrestricted, Elastic, Clamped }
@@ -557,6 +557,13 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get { return m_NormalizedPosition.y; } set { normalizedPosition = new Vector2(m_NormalizedPosition.x, value); } }
         public void StopMovement() { velocity = Vector2.zero; }
         public RectTransform viewRect { get { return viewport ?? (RectTransform)transform; } }
+        /// <summary>A drag moves the content with the pointer: the position goes by the drag over the content's hidden length.</summary>
+        public void OnDrag(PointerEventData eventData)
+        {
+            float hiddenX = content.rect.width - viewRect.rect.width, hiddenY = content.rect.height - viewRect.rect.height;
+            if (horizontal && hiddenX > 0) horizontalNormalizedPosition -= eventData.delta.x / hiddenX;
+            if (vertical && hiddenY > 0) verticalNormalizedPosition -= eventData.delta.y / hiddenY;
+        }
     }
 
     public class Mask : UIBehaviour { public bool showMaskGraphic = true; }

@@ -21,6 +21,13 @@ public class JosnConfigData
 public enum enEnterGameAction
 {
     enFunc_Default,
+    enFunc_SlotMachine,
+    enFunc_FiveDragon,
+    enFunc_CashCove,
+    enFunc_SDDeluxe,
+    enFunc_SuperDragon,
+    enFunc_BirdParty,
+    enFunc_NostrumGems,
 }
 
 public class GameManager : LMMonoSingleton<GameManager>
@@ -42,6 +49,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         mConfigData = JsonUtility.FromJson<JosnConfigData>(settings.text);
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(LocKeySound));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
         LobbyManager.GetInstance().Init();
     }
@@ -70,6 +78,14 @@ public class GameManager : LMMonoSingleton<GameManager>
     {
         mEnterGameAction = action;
     }
+
+    // The lobby function the player was last in (a slot game's room reopens it), and the game id to open after an update.
+    public enEnterGameAction CurFunctionEnum
+    {
+        get { return mEnterGameAction; }
+    }
+
+    public string CurFunOpenVal { get; set; }
 
     public string[] GetTags()
     {

@@ -9,3 +9,10 @@ public enum MUSIC_IDX_LIST
 {
     MUSIC_LOGIN,
 }
+
+// The slot room's sounds.
+public enum LocKeySound
+{
+    FIVEDRAGON_CLICK,
+    FIVEDRAGON_BG_LOBBY,
+}

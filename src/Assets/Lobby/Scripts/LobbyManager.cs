@@ -8,6 +8,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public const int EVENT_GAME_MESSAGE = 9;
     public const int EVENT_HISTORY = 11;
     public const int EVENT_ROOM_REVERT = 14;
+    public const int EVENT_ROOM_LIST = 35;
 
     private object mCurrentData;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
@@ -17,6 +18,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         NetManager.AddCmdCallback(il.CMD_ROOM_ENTER, OnRoomEnter);
         NetManager.AddCmdCallback(il.CMD_ROOM_BACKLOBBY, OnBackLobby);
         NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, OnGameMessage);
+        NetManager.AddCmdCallback(il.CMD_QUERY_ROOMLIST, OnRoomList);
     }
 
     public void SetCurrentData(object data)
@@ -38,6 +40,19 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         req.body.roomid = roomId;
         req.body.coin = coin;
         NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    // Asks for the rooms' states (the slot machines, the Game6 machines); the reply is event 35.
+    public void RequestGamesList()
+    {
+        ClientProto.CS_CMD_QUERY_ROOMLIST req = new ClientProto.CS_CMD_QUERY_ROOMLIST();
+        req.cmd = (int)il.CMD_QUERY_ROOMLIST;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    private void OnRoomList(NetMessage msg)
+    {
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_ROOM_LIST, msg.Parse<ClientProto.M2C_RoomListInfo>());
     }
 
     // The key of a game's table page.

@@ -134,18 +134,18 @@ public class UIRoomFivePageItem : MonoBehaviour
 	private void OnClickJoinButton()
 	{
 		print("enter room : " + name);
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(eSoundIdx.SevenPoker_CLICK));
-		LMMonoSingleton<LobbyManager>.GetInstance().EnterGameRoom(mGameId.ToString(), mRoomId.ToString(), -1L);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
+		LMMonoSingleton<LobbyManager>.GetInstance().EnterGameSceneFixRoom(mGameId.ToString(), mRoomId.ToString(), -1L);
 	}
 
 	private void OnClickHistoryGift()
 	{
-		LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(eSoundIdx.SevenPoker_CLICK));
-		GameObject page = UIPageManager.ShowPage(UIPageManager.S_HISTORYPAGE, UIPageLayer.Popup);
-		UIPageManager.SetPageActive(UIPageManager.S_ROOMPAGE, false);
+		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
+		GameObject page = UIManager.ShowUI("Prefabs/Game6/Game6HistoryPage", false);
+		UIManager.GetPage("UIRoomFivePage").SetActive(false);
 		if (page != null)
 		{
-			UIGame30HistoryPage historyPage = page.GetComponent<UIGame30HistoryPage>();
+			UIGame6HistoryPage historyPage = page.GetComponent<UIGame6HistoryPage>();
 			if (historyPage != null)
 			{
 				historyPage.ShowRoomHistory(mRoomId);
@@ -161,17 +161,17 @@ public class UIRoomFivePageItem : MonoBehaviour
 		mNoText.text = item.roomId.ToString();
 		if (string.IsNullOrEmpty(item.playerName))
 		{
-			mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_PLAY);
+			mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_PLAY);
 			mJoinButton.GetComponent<Image>().sprite = mBtnRedSprite;
 			mNameText.text = string.Empty;
 		}
 		else
 		{
-			mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME6_VIEW);
+			mJoinButton.GetComponentInChildren<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_VIEW);
 			mJoinButton.GetComponent<Image>().sprite = mBtnGraySprite;
 			mNameText.text = item.playerName;
 		}
-		mMoneyText.text = NumberUtil.FormatMoney(item.money);
+		mMoneyText.text = NumberUtil.FormatComma(item.money);
 		string cardText = string.Empty;
 		string firstText = string.Empty;
 		string secondText = string.Empty;

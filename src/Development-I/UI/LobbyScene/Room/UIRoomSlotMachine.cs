@@ -64,7 +64,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private void OnEnable()
     {
-        PageManager.RemovePage(PageManager.SlotMachineResPageName);
+        UIManager.HideUI("UISlotMachineResPage");
         _slotGameList.Clear();
         RefreshUI();
 
@@ -88,12 +88,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             {
                 if (!string.IsNullOrEmpty(_pageOpenByGameIDStr))
                 {
-                    PageManager.RemovePage(_pageOpenByGameIDStr);
+                    UIManager.HideUI(_pageOpenByGameIDStr);
                 }
             }
             // 判断资源是否已经下载
 
-            if (CheckIsNewGameByID(((GameListUtils.GameID17)gamevalue).ToString(), LM.Get(LocKeyEvrolia.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(gameID)))
+            if (CheckIsNewGameByID(((GameListUtils.GameID17)gamevalue).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(gameID)))
             {
                 return false;
             }
@@ -102,7 +102,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
 
             //游戏资源是否加载完成，如果加载完成直接显示
-            GameObject pageGO = PageManager.GetPageByName(pageName, ((GameListUtils.GameID17)gamevalue).ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(gameID, string.Empty, -1L);
+            GameObject pageGO = UIManager.GetPage(pageName);
             if (pageGO != null && pageGO.activeSelf)
             {
                 _pageOpenByGameIDStr = pageName;
@@ -125,14 +126,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         List<GameObject> itemGos = new List<GameObject>();
         foreach (var item in m_SlotMachineItemArray)
         {
-            if (item.GetGameId() == gameId)
+            if (item.id == gameId)
             {
                 itemGos.Add(item.gameObject);
             }
         }
         foreach (var item in m_SlotMachineItemArrayV)
         {
-            if (item.GetGameId() == gameId)
+            if (item.id == gameId)
             {
                 itemGos.Add(item.gameObject);
             }
@@ -152,8 +153,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void OpenBankPage()
     {
-        SoundManager.GetInstance().PlayEffect(LM.Get(LocKeySound.FIVEDRAGON_CLICK));
-        UIBankUtils.OpenBankPage(false);
+        SoundManager.GetInstance().PlaySoundByKey(LocKeySound.FIVEDRAGON_CLICK);
+        UIManager.ShowUI("UIBankGartaroPage", false);
     }
 
     private void RefreshForceUpdateInfo()
@@ -179,11 +180,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             SoltUnitInfo slotInfo;
             if (_slotGameList.TryGetValue(item.name, out slotInfo))
             {
-                item.RefreshSlotInfo(slotInfo);
+                item.SetSlotInfo(slotInfo);
             }
             else
             {
-                item.ResetSlotInfo();
+                item.ShowNoGame();
             }
         }
     }
@@ -198,11 +199,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         for (int i = 0; i < newItems.Count; i++)
         {
-            if (items[i].GetGameId() == GameDragonId)
+            if (items[i].id == GameDragonId)
             {
                 newItems[i] = ReplaceForceUpdateItem(items[i], dragonIds, dragonEnabled);
             }
-            else if (items[i].GetGameId() == GameCashCoveId)
+            else if (items[i].id == GameCashCoveId)
             {
                 newItems[i] = ReplaceForceUpdateItem(items[i], cashCoveIds, cashCoveEnabled);
             }
@@ -235,9 +236,9 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void BankRecordClick()
     {
-        SoundManager.GetInstance().PlayEffect(LM.Get(LocKeySound.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlaySoundByKey(LocKeySound.FIVEDRAGON_CLICK);
 
-        GameObject sourceGo = UIManager.GetPage(UIManager.PageType.UIBankRecordPage);
+        GameObject sourceGo = UIManager.GetPage("UIBankGartaroPage");
 
         if (sourceGo != null)
         {
@@ -246,7 +247,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
             if (bankPageScript != null)
             {
-                bankPageScript.SetClickEvent(UIBankRecordPageWlClick.ClickWayEnum.Lobby);
+                bankPageScript.SetClickEvent(UIBankRecordPageWlClick.PageType.Lobby);
 
             }
 
@@ -255,9 +256,9 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     void Start()
     {
-        SoundManager.GetInstance().StopEffect();
+        SoundManager.GetInstance().StopAllEffects();
 
-        SoundManager.GetInstance().PlayMusic(LM.Get(LocKeySound.FIVEDRAGON_BG_LOBBY), true);
+        SoundManager.GetInstance().PlayMusicByKey(LocKeySound.FIVEDRAGON_BG_LOBBY, true);
         if (m_CloseButton != null)
         {
             m_CloseButton.onClick.AddListener(CloseSlotMachineGames);
@@ -270,13 +271,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         if (m_DragonScroll != null)
         {
             m_DragonScroll.MyStart();
-            m_DragonScroll.AdjustItemsPosition(1);
+            m_DragonScroll.JumpToPage(1);
         }
 
         if (m_DragonScrollV != null)
         {
             m_DragonScrollV.MyStart();
-            m_DragonScrollV.AdjustItemsPosition(1);
+            m_DragonScrollV.JumpToPage(1);
         }
 
         if (m_BankButton != null)
@@ -287,15 +288,16 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         {
             m_BankButtonV.onClick.AddListener(OpenBankPage);
         }
+        OnMessageBackHandle_Start();
     }
 
     internal void CloseSlotMachineGames()
     {
-        SoundManager.GetInstance().PlayEffect(LM.Get(LocKeySound.FIVEDRAGON_CLICK));
+        SoundManager.GetInstance().PlaySoundByKey(LocKeySound.FIVEDRAGON_CLICK);
 
-        if (UILobbyForVerticalReal.Instance != null)
+        if (UIManager.GetPage(UIManager.UIPageType_Home) != null)
         {
-            UILobbyForVerticalReal.Instance.CloseSlotCacheRoomUI();
+            UIManager.HideUI("UIRoomSlotMachine");
         }
     }
 
@@ -346,7 +348,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         if (SoundManager.GetInstanceWithoutCreate() != null)
         {
-            SoundManager.GetInstanceWithoutCreate().PlayMusic(SoundPath.LobbyMusic, true);
+            SoundManager.GetInstanceWithoutCreate().PlayMusicByKey(MUSIC_IDX_LIST.MUSIC_LOGIN, true);
         }
     }
 
@@ -363,7 +365,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         DestoryAllGames();
         RefreshUI();
-        GameManager.GetInstance().SetLastFunctionOpenEnum(enumFunctionIcon.enFunc_SlotMachine);
+        GameManager.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SlotMachine);
         _enCurGameStatus = EnCurGameStatus.None;
         LobbyManager.GetInstance().RequestGamesList();
         _nextRequreTime = Time.time;
@@ -399,27 +401,27 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
         }
 
-        if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_FiveDragon)
+        if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_FiveDragon)
         {
             OpenDragonPage();
         }
-        else if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_CashCove)
+        else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_CashCove)
         {
             OpenCashcovePage();
         }
-        else if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_SDDeluxe)
+        else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_SDDeluxe)
         {
             OpenSuperDragonDeluxePage();
         }
-        else if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_SuperDragon)
+        else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_SuperDragon)
         {
             OpenSuperDragonPage();
         }
-        else if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_BirdParty)
+        else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_BirdParty)
         {
             OpenBirdpartyPage();
         }
-        else if (GameManager.GetInstance().CurFunctionEnum == enumFunctionIcon.enFunc_NostrumGems)
+        else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_NostrumGems)
         {
             OpenNostrumGemsPage();
         }
@@ -429,14 +431,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            GameObject searchPage = UIManager.GetPage(UIManager.PageType.UITipsPage);
+            GameObject searchPage = UIManager.GetPage(UIManager.GetTipsPageType());
             if (searchPage != null)
             {
                 UITipsPage component = searchPage.GetComponent<UITipsPage>();
                 if (component != null)
                 {
-                    string rangeStr = string.Format(LM.Get(LocKeyEvrolia.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
-                    component.ShowTipsPageFromTracking(rangeStr, 2f);
+                    string rangeStr = string.Format(LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_OPEN_ROOM_TIPS), _showTipsLeft, _showTipsRight);
+                    component.OpenTipsPage(rangeStr, 2f);
                 }
             }
         }
@@ -451,38 +453,38 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         if (_dragonPageGo != null)
         {
-            PageManager.RemovePage(PageManager.FiveDragonPageName);
+            UIManager.HideUI(LobbyManager.GetTableKey(GameDragonId));
             _dragonPageGo = null;
         }
         if (_cashcovePageGo != null)
         {
-            PageManager.RemovePage(PageManager.CashCovePageName);
+            UIManager.HideUI(LobbyManager.GetTableKey(GameCashCoveId));
             _cashcovePageGo = null;
         }
         if (_sdDeluxePageGo != null)
         {
-            PageManager.RemovePage(PageManager.SuperDragonDeluxePageName);
+            UIManager.HideUI(LobbyManager.GetTableKey(GameSuperDragonDeluxeId));
             _sdDeluxePageGo = null;
         }
         if (_superDragonPageGo != null)
         {
-            PageManager.RemovePage(PageManager.SuperDragonPageName);
+            UIManager.HideUI(LobbyManager.GetTableKey(GameSuperDragonId));
             _superDragonPageGo = null;
         }
         if (_birdpartyPageGo != null)
         {
-            PageManager.RemovePage(PageManager.BirdsPartyPageName);
+            UIManager.HideUI(LobbyManager.GetTableKey("21"));
             _birdpartyPageGo = null;
         }
         if (_NostrumGemsPageGo != null)
         {
-            PageManager.RemovePage(PageManager.NostrumGemsPageName);
+            UIManager.HideUI(LobbyManager.GetTableKey(GameNostrumGemsID));
             _NostrumGemsPageGo = null;
         }
 
         if (_pageOpenByGameIDStr != null)
         {
-            PageManager.RemovePage(_pageOpenByGameIDStr);
+            UIManager.HideUI(_pageOpenByGameIDStr);
             _pageOpenByGameIDStr = null;
         }
     }
@@ -521,7 +523,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private bool OpenNostrumGemsPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.NostrumGemsName, LM.Get(LocKeyEvrolia.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameNostrumGemsID)))
+        if (CheckIsNewGameByID(GameListUtils.NostrumGemsName, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameNostrumGemsID)))
         {
             return false;
         }
@@ -531,7 +533,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _NostrumGemsPageGo = PageManager.GetPageByName(PageManager.NostrumGemsPageName, GameListUtils.GameID17.NostrumGems.ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(GameNostrumGemsID, string.Empty, -1L);
 
         }
         return _NostrumGemsPageGo != null && _NostrumGemsPageGo.activeSelf == true;
@@ -540,7 +542,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     // 猫庄，active为false时，判断是否下载请求资源；true时，更新页面
     private bool OpenCashcovePage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.CashCove.ToString(), LM.Get(LocKeyGame18.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameCashCoveId)))
+        if (CheckIsNewGameByID(GameListUtils.GameID17.CashCove.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameCashCoveId)))
         {
             return false;
         }
@@ -551,7 +553,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _cashcovePageGo = PageManager.GetPageByName(PageManager.CashCovePageName, GameListUtils.GameID17.CashCove.ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(GameCashCoveId, string.Empty, -1L);
         }
         return _cashcovePageGo != null && _cashcovePageGo.activeSelf == true;
     }
@@ -559,7 +561,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     // 如果页面active为false，判断需要下载请求资源且更新active属性
     private bool OpenDragonPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.FiveDragonName, LM.Get(LocKeyEvrolia.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetItemGameObjectsByGameId(GameDragonId)))
+        if (CheckIsNewGameByID(GameListUtils.FiveDragonName, LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT_5DRAGON), GetItemGameObjectsByGameId(GameDragonId)))
         {
             return false;
         }
@@ -569,7 +571,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _dragonPageGo = PageManager.GetPageByName(PageManager.FiveDragonPageName, GameListUtils.FiveDragonName);
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(GameDragonId, string.Empty, -1L);
 
         }
         return _dragonPageGo != null && _dragonPageGo.activeSelf == true;
@@ -577,7 +579,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private bool OpenSuperDragonDeluxePage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragonDeluxe.ToString(), LM.Get(LocKeyGame20.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonDeluxeId)))
+        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonDeluxeId)))
         {
             return false;
         }
@@ -587,14 +589,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _sdDeluxePageGo = PageManager.GetPageByName(PageManager.SuperDragonDeluxePageName, GameListUtils.GameID17.SuperDragonDeluxe.ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(GameSuperDragonDeluxeId, string.Empty, -1L);
         }
         return _sdDeluxePageGo != null && _sdDeluxePageGo.activeSelf == true;
     }
 
     private bool OpenSuperDragonPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragon.ToString(), LM.Get(LocKeyGame19.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonId)))
+        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonId)))
         {
             return false;
         }
@@ -604,14 +606,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _superDragonPageGo = PageManager.GetPageByName(PageManager.SuperDragonPageName, GameListUtils.GameID17.SuperDragon.ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom(GameSuperDragonId, string.Empty, -1L);
         }
         return _superDragonPageGo != null && _superDragonPageGo.activeSelf == true;
     }
 
     private bool OpenBirdpartyPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.BirdsParty.ToString(), LM.Get(LocKeyEvrolia.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId("21")))
+        if (CheckIsNewGameByID(GameListUtils.GameID17.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId("21")))
         {
             return false;
         }
@@ -621,7 +623,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else
         {
-            _birdpartyPageGo = PageManager.GetPageByName(PageManager.BirdsPartyPageName, GameListUtils.GameID17.BirdsParty.ToString());
+            LobbyManager.GetInstance().EnterGameSceneFixRoom("21", string.Empty, -1L);
         }
         return _birdpartyPageGo != null && _birdpartyPageGo.activeSelf == true;
 
@@ -638,7 +640,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         if (_nextRequreTime != -1 && Time.time >= _nextRequreTime && _enCurGameStatus == EnCurGameStatus.None)
         {
-            LobbyManager.GetInstance().OnMessageHandle();
+            LobbyManager.GetInstance().RequestGamesList();
 
             _nextRequreTime = Time.time + _messageWaiteTime;
         }
@@ -648,13 +650,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private void OnMessageNotifyHandle(int EventId, object data)
     {
         ClientProto.M2C_RoomListInfo notifyData = (ClientProto.M2C_RoomListInfo)data;
-        if (LoginManager.GetInstance().curGames != null && LoginManager.GetInstance().curGames.Length > 0)
+        if (LoginManager.GetInstance().GetGameList().gamelist != null && LoginManager.GetInstance().GetGameList().gamelist.Length > 0)
         {
             if (tempCurGameIdFromServer.Count == 0)
             {
-                for (int i = 0; i < LoginManager.GetInstance().curGames.Length; i++)
+                for (int i = 0; i < LoginManager.GetInstance().GetGameList().gamelist.Length; i++)
                 {
-                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().curGames[i].ToString());
+                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().GetGameList().gamelist[i].gameid);
                 }
             }
         }

@@ -274,7 +274,7 @@ namespace Evrolia {
                 _isDragEnd = true;
             } else {
                 if (UIRoomSlotMachine.GetInstance() != null) {
-                    UIRoomSlotMachine.GetInstance().EnterGame(index);
+                    UIRoomSlotMachine.GetInstance().RefreshItemList(index);
                 }
             }
         }

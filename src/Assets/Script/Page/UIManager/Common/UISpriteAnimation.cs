@@ -197,7 +197,7 @@ public class UISpriteAnimation : MonoBehaviour
 
 			if (_currIndex == mPlaySoundIndex)
 			{
-				SoundManager.GetInstance().PlayEffectAudio(mPlaySoundPath);
+				SoundManager.GetInstance().PlayEffect(mPlaySoundPath);
 			}
 
             if (Foward)//是否正向播放

@@ -193,7 +193,7 @@ public class UISpriteAnimationPro : MonoBehaviour
 
 			if (_currIndex == mPlaySoundIndex)
 			{
-				SoundManager.GetInstance().PlayEffectAudio(mPlaySoundPath);
+				SoundManager.GetInstance().PlayEffect(mPlaySoundPath);
 			}
 
             if (Foward) //是否正向

@@ -1,0 +1,5 @@
+// Game6's sounds: each name is its clip's (Resources/AudioClip/<name>).
+public enum PokerSound
+{
+    SevenPoker_CLICK,
+}

@@ -1,0 +1,190 @@
+using System.Collections.Generic;
+using Evrolia;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// The slot room with its dragons carousel, the Game6 machine list, and the sprite widgets that pages carry.
+public class SlotsTests
+{
+    const string Login = "on 50 reply {\"cmd\":50}\n" +
+        "on 1 reply {\"cmd\":1,\"body\":{\"result\":true,\"errmsg\":\"\",\"data\":{\"id\":\"1001\",\"token\":\"t\",\"name\":\"player1\",\"coin\":50000}}}\n" +
+        "on 46 reply {\"cmd\":46,\"body\":{\"isInRoom\":false}}\n";
+    const string Rooms = "on 35 reply {\"cmd\":35,\"gamelist\":[" +
+        "{\"gameId\":\"17\",\"playerCnt\":12,\"privateData\":\"{\\\"grandJackpot\\\":1000,\\\"majorJackPot\\\":500}\"}," +
+        "{\"gameId\":\"21\",\"playerCnt\":3,\"privateData\":\"\"}," +
+        "{\"gameId\":\"6\",\"playerCnt\":1,\"privateData\":\"{\\\"rooms\\\":[{\\\"roomId\\\":101,\\\"playerName\\\":\\\"\\\",\\\"money\\\":1500000,\\\"records\\\":[{\\\"t\\\":0,\\\"c\\\":6},{\\\"t\\\":2,\\\"c\\\":8},{\\\"t\\\":1,\\\"c\\\":10}]}," +
+        "{\\\"roomId\\\":102,\\\"playerName\\\":\\\"lucky7\\\",\\\"money\\\":250000,\\\"records\\\":[]}]}\"}]}\n";
+    const string AllGames = "on 1 reply {\"cmd\":3,\"body\":{\"gamelist\":[{\"gameid\":\"6\"},{\"gameid\":\"17\"},{\"gameid\":\"18\"},{\"gameid\":\"21\"}]}}\n";
+
+    static Client AtHome(string games, string page)
+    {
+        var client = new Client(Login + games + Rooms);
+        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        Client.Type("mAccountInput", "player1");
+        Client.Type("mPasswordInput", "secret");
+        Client.Click("mLoginButton");
+        client.RunUntil(() => UpdateManager.CurState == "CStateHome");
+        client.Run(0.2f);
+        Client.Click(page);
+        return client;
+    }
+
+    static bool Opened(string card) { return Client.Find("List/Carousel/Content/" + card + "/Open") != null; }
+
+    static bool Centre(string card) { return Client.Find("List/Carousel/Content/" + card + "/Mask") == null; }
+
+    [Fact]
+    public void TheSlotRoomAsksForTheMachinesAndShowsEachOnesState()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17") && Client.Text("List/Carousel/Content/17/Open/MajorJackpot") == "500");
+            Assert.True(client.Server.Has("recv: {\"cmd\":35}"));
+            Assert.Equal("12", Client.Text("List/Carousel/Content/17/Open/Players"));
+            Assert.Equal("3", Client.Text("ListV/CarouselV/Content/21/Open/Players"));
+            Assert.NotNull(Client.Find("List/Carousel/Content/18/Closed"));
+            Assert.Null(Client.Find("List/Carousel/Content/18/Open"));
+        }
+    }
+
+    [Fact]
+    public void AGameOutsideTheAccountsGameListStaysClosed()
+    {
+        using (var client = AtHome("on 1 reply {\"cmd\":3,\"body\":{\"gamelist\":[{\"gameid\":\"17\"}]}}\n", "Slots"))
+        {
+            client.RunUntil(() => Opened("17"));
+            Assert.NotNull(Client.Find("List/Carousel/Content/21/Closed"));
+        }
+    }
+
+    [Fact]
+    public void ASwipeMovesTheCarouselToTheNextCardAndBack()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17") && Centre("18"));
+            Swipe(-60);
+            client.RunUntil(() => Centre("21") && !Centre("18"));
+            Swipe(130);
+            client.RunUntil(() => Centre("17"));
+        }
+    }
+
+    static void Swipe(float dx)
+    {
+        GameObject carousel = Client.Find("List/Carousel");
+        var data = new PointerEventData(EventSystem.current) { delta = new Vector2(dx, 0) };
+        ExecuteEvents.Execute(carousel, data, ExecuteEvents.beginDragHandler);
+        ExecuteEvents.Execute(carousel, data, ExecuteEvents.dragHandler);
+        ExecuteEvents.Execute(carousel, data, ExecuteEvents.endDragHandler);
+    }
+
+    [Fact]
+    public void ASideCardComesToTheCentreAndTheCentreCardEntersItsGame()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17"));
+            Client.Click("List/Carousel/Content/17/Title");
+            client.RunUntil(() => Centre("17"));
+            Assert.False(client.Server.Has("recv: {\"cmd\":28"));
+            Client.Click("List/Carousel/Content/17/Title");
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":28,\"body\":{\"gameid\":\"17\",\"roomid\":\"\",\"coin\":-1}}"));
+        }
+    }
+
+    [Fact]
+    public void AClosedMachineDoesNotOpen()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17"));
+            Client.Click("List/Carousel/Content/18/Title");
+            client.Run(0.5f);
+            Assert.False(client.Server.Has("recv: {\"cmd\":28"));
+        }
+    }
+
+    [Fact]
+    public void TheGame6ListShowsPlayOrViewAndJoiningAsksToEnter()
+    {
+        using (var client = AtHome(AllGames, "SevenPoker"))
+        {
+            client.RunUntil(() => Client.Find("Room102") != null);
+            Assert.Equal("PLAY", Client.Text("Room101/Join/Text"));
+            Assert.Equal("VIEW", Client.Text("Room102/Join/Text"));
+            Assert.Equal("lucky7", Client.Text("Room102/Name"));
+            Assert.Equal("1,500,000", Client.Text("Room101/Money"));
+            Assert.Equal("FUL  / <color=#FF0000FF>5K </color>", Client.Text("Room101/History/Text"));
+            client.Run(0.1f);
+            Client.Click("Room101/Join");
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":28,\"body\":{\"gameid\":\"6\",\"roomid\":\"101\""));
+        }
+    }
+
+    static List<Sprite> Frames(int n)
+    {
+        var frames = new List<Sprite>();
+        for (int i = 0; i < n; i++) frames.Add(Resources.Load<Sprite>("Frame" + i));
+        return frames;
+    }
+
+    static List<string> Shown(Image image, int count)
+    {
+        var shown = new List<string>();
+        for (int i = 0; i < 300 && shown.Count < count; i++)
+        {
+            Engine.Tick(1f / 30);
+            if (image.sprite != null && (shown.Count == 0 || shown[shown.Count - 1] != image.sprite.name)) shown.Add(image.sprite.name);
+        }
+        return shown;
+    }
+
+    [Fact]
+    public void ASpriteAnimationShowsItsFramesInOrderAndLoops()
+    {
+        using (new Client())
+        {
+            var go = new GameObject("Anim");
+            var anim = go.AddComponent<UISpriteAnimation>();
+            anim.SpriteFrames = Frames(3);
+            anim.FPS = 10;
+            anim.Loop = true;
+            anim.AutoPlay = true;
+            Assert.Equal(new[] { "Frame1", "Frame2", "Frame0", "Frame1" }, Shown(go.GetComponent<Image>(), 4));
+        }
+    }
+
+    [Fact]
+    public void AYoyoAnimationTurnsBackAtItsLastFrame()
+    {
+        using (new Client())
+        {
+            var go = new GameObject("Anim");
+            var anim = go.AddComponent<UISpriteAnimationPro>();
+            anim.SpriteFrames = Frames(3);
+            anim.FPS = 10;
+            anim.Yoyo = true;
+            anim.AutoPlay = true;
+            Assert.Equal(new[] { "Frame1", "Frame2", "Frame1", "Frame0", "Frame1" }, Shown(go.GetComponent<Image>(), 5));
+        }
+    }
+
+    [Fact]
+    public void TheRotationAdvancesADegreeAFrameAndTheHeightFollowsTheScreen()
+    {
+        using (new Client())
+        {
+            var spinner = new GameObject("Spinner").AddComponent<UIRotate>();
+            var parent = new GameObject("Parent");
+            var sprite = new GameObject("Sprite").AddComponent<UISpriteAutoLength>();
+            sprite.transform.SetParent(parent.transform);
+            sprite.transform.localScale = new Vector3(2, 1, 1);
+            for (int i = 0; i < 10; i++) Engine.Tick(1f / 30);
+            Assert.Equal(10f, spinner.transform.localEulerAngles.z, 3);
+            Assert.Equal(2f * Screen.height / Screen.width, sprite.transform.localScale.y, 3);
+        }
+    }
+}
