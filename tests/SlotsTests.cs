@@ -72,6 +72,36 @@ public class SlotsTests
         }
     }
 
+    [Fact]
+    public void ThePageButtonsAndDotsMoveTheCarousel()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17") && Centre("18"));
+            Client.Click("List/Right");
+            client.RunUntil(() => Centre("21"));
+            Client.Click("List/Dots/0");
+            client.RunUntil(() => Centre("17"));
+        }
+    }
+
+    [Fact]
+    public void TheRoomAsksAgainFortySecondsAfterAReply()
+    {
+        using (var client = AtHome(AllGames, "Slots"))
+        {
+            client.RunUntil(() => Opened("17"));
+            client.Run(35f);
+            Assert.Equal(1, Requests(client));
+            client.RunUntil(() => Requests(client) == 2, 10f);
+        }
+    }
+
+    static int Requests(Client client)
+    {
+        lock (client.Server.Lines) return client.Server.Lines.FindAll(l => l.StartsWith("recv: {\"cmd\":35}")).Count;
+    }
+
     static void Swipe(float dx)
     {
         GameObject carousel = Client.Find("List/Carousel");
