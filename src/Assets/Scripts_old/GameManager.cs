@@ -22,12 +22,6 @@ public enum enEnterGameAction
 {
     enFunc_Default,
     enFunc_SevenPage,
-}
-
-// The lobby's functions that a player leaves for a game, and comes back to.
-public enum enumFunctionIcon
-{
-    enFunc_None,
     enFunc_SlotMachine,
     enFunc_FiveDragon,
     enFunc_CashCove,
@@ -39,8 +33,6 @@ public enum enumFunctionIcon
 
 public class GameManager : LMMonoSingleton<GameManager>
 {
-    public enumFunctionIcon CurFunctionEnum { get; private set; }
-
     public enum enTipsType
     {
         enType_Box,
@@ -59,6 +51,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         mConfigData = JsonUtility.FromJson<JosnConfigData>(settings.text);
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(LocKeySound));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(SoundConfigure));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
         LobbyManager.GetInstance().Init();
@@ -77,11 +70,6 @@ public class GameManager : LMMonoSingleton<GameManager>
         {
             UIManager.ShowUI(UIManager.GetTipsPageType(), false).GetComponent<UITipsPage>().OpenTipsPage(code, 2f);
         }
-    }
-
-    public void SetLastFunctionOpenEnum(enumFunctionIcon function)
-    {
-        CurFunctionEnum = function;
     }
 
     // The text of the reason the server gives for sending the player back to the lobby.
@@ -105,6 +93,14 @@ public class GameManager : LMMonoSingleton<GameManager>
     {
         mEnterGameId = gameId;
     }
+
+    // The lobby function the player was last in (a slot game's room reopens it), and the game id to open after an update.
+    public enEnterGameAction CurFunctionEnum
+    {
+        get { return mEnterGameAction; }
+    }
+
+    public string CurFunOpenVal { get; set; }
 
     public string[] GetTags()
     {

@@ -25,3 +25,10 @@ public enum SoundConfigure
     BIRDSPARTY_WIN_FREE,
     BIRDSPARTY_COIN_RAINING,
 }
+
+// The slot room's sounds.
+public enum LocKeySound
+{
+    FIVEDRAGON_CLICK,
+    FIVEDRAGON_BG_LOBBY,
+}

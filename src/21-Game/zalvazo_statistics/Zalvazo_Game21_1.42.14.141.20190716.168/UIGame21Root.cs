@@ -227,7 +227,7 @@ namespace Game21
         /// </summary>
         internal void ExitGame()
         {
-            LMMonoSingleton<GameManager>.GetInstance().SetLastFunctionOpenEnum(enumFunctionIcon.enFunc_BirdParty);
+            LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_BirdParty);
             UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             var msgData = new CS_CMD_ROOM_BACKLOBBY();
             msgData.cmd = 32;

@@ -9,6 +9,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public const int EVENT_HISTORY = 11;
     public const int EVENT_ROOM_REVERT = 14;
     public const int EVENT_SUBS_ADD_CHIPS = 27;
+    public const int EVENT_ROOM_LIST = 35;
 
     private object mCurrentData;
     private readonly System.Collections.Generic.List<NetMessage> mGameMessageCache = new System.Collections.Generic.List<NetMessage>();
@@ -27,6 +28,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         NetManager.AddCmdCallback(il.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
         NetManager.AddCmdCallback(il.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
         NetManager.AddCmdCallback(il.CMD_QUERY_GAMEHISTORY, OnGameHistory);
+        NetManager.AddCmdCallback(il.CMD_QUERY_ROOMLIST, OnRoomList);
     }
 
     public void SetCurrentData(object data)
@@ -60,6 +62,19 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         req.body.roomid = roomId;
         req.body.coin = coin;
         NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    // Asks for the rooms' states (the slot machines, the Game6 machines); the reply is event 35.
+    public void RequestGamesList()
+    {
+        ClientProto.CS_CMD_QUERY_ROOMLIST req = new ClientProto.CS_CMD_QUERY_ROOMLIST();
+        req.cmd = (int)il.CMD_QUERY_ROOMLIST;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    private void OnRoomList(NetMessage msg)
+    {
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_ROOM_LIST, msg.Parse<ClientProto.M2C_RoomListInfo>());
     }
 
     // The key of a game's table page.
