@@ -6,15 +6,6 @@ public class UIGame6Root : UnityEngine.MonoBehaviour
     public int GetLogicSeq() { return 0; }
 }
 
-namespace Game7
-{
-    public class UIGame7Root : UnityEngine.MonoBehaviour
-    {
-        public static UIGame7Root Instance { get; private set; }
-        public int LogicSeq { get; private set; }
-    }
-}
-
 namespace Game21
 {
     class UIGame21Root : UnityEngine.MonoBehaviour

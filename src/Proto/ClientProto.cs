@@ -247,6 +247,7 @@ namespace ClientProto
     {
         public string roomId;
         public string fixRoomPrivate;
+        public int roomtype;
     }
 
     [Serializable]

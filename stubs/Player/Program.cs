@@ -1,6 +1,7 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
+// line, from standard input: click NAME, press NAME (held down until release NAME), type NAME TEXT, set NAME VALUE,
+// wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -75,6 +76,8 @@ public static class Player
                 case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
                 case "screen": Console.Write(Screen()); return 0;
                 case "click": Click(Find(line.Substring(6).Trim())); return 0;
+                case "press": Press(Find(line.Substring(6).Trim()), ExecuteEvents.pointerDownHandler); return 0;
+                case "release": Press(Find(line.Substring(8).Trim()), ExecuteEvents.pointerUpHandler); return 0;
                 case "type":
                     {
                         GameObject go = Find(words[1]);
@@ -125,6 +128,12 @@ public static class Player
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
     }
 
+    /// <summary>A finger going down on the object (and staying), or coming up from it.</summary>
+    public static void Press<T>(GameObject go, ExecuteEvents.EventFunction<T> handler) where T : IEventSystemHandler
+    {
+        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current) { pointerPress = go, rawPointerPress = go }, handler);
+    }
+
     public static void Set(GameObject go, string value)
     {
         if (go.GetComponent<Slider>() is Slider slider) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
@@ -155,7 +164,7 @@ public static class Player
             switch (c)
             {
                 case Text text when text.text.Length > 0: parts.Add("\"" + text.text.Replace("\n", "\\n") + "\""); break;
-                case Image image when image.sprite != null: parts.Add("[" + image.sprite.name + "]"); break;
+                case Image image when image.sprite != null && image.color.a > 0: parts.Add("[" + image.sprite.name + "]"); break;
                 case Toggle toggle: parts.Add(toggle.isOn ? "(on)" : "(off)"); break;
                 case Button button: parts.Add(button.IsInteractable() ? "<button>" : "<button disabled>"); break;
                 case InputField field: parts.Add("<input \"" + field.text + "\">"); break;

@@ -116,6 +116,15 @@ namespace UnityEngine
         public static bool autorotateToLandscapeRight { get; set; }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
     }
+    /// <summary>The device's keys and motion sensor: there are none here, so no key goes down and the device lies still.</summary>
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static Vector3 acceleration { get { return Vector3.zero; } }
+        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
+    }
+    public enum KeyCode { None = 0, Escape = 27, Q = 113, W = 119 }
+    public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
     public enum ScreenOrientation { Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
     public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 

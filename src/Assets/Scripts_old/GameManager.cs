@@ -21,6 +21,7 @@ public class JosnConfigData
 public enum enEnterGameAction
 {
     enFunc_Default,
+    enFunc_NumbergamePage,
 }
 
 public class GameManager : LMMonoSingleton<GameManager>
@@ -35,6 +36,7 @@ public class GameManager : LMMonoSingleton<GameManager>
     private bool mBack;
     private enEnterGameAction mEnterGameAction;
     private readonly List<string> mTags = new List<string>();
+    private bool mHorizontalScreen = true;
 
     public void Init()
     {
@@ -79,5 +81,16 @@ public class GameManager : LMMonoSingleton<GameManager>
     public JosnConfigData GetConfigData()
     {
         return mConfigData;
+    }
+
+    // Whether the tables are laid out for a landscape screen.
+    public bool IsHorizontalScreen()
+    {
+        return mHorizontalScreen;
+    }
+
+    public void SetHorizontalScreen(bool horizontal)
+    {
+        mHorizontalScreen = horizontal;
     }
 }

@@ -33,7 +33,7 @@ namespace Game7
 		{
 			for (int i = 0; i < mNumberButton.Length; i++)
 			{
-				EventTriggerListener.sx(mNumberButton[i].gameObject).onClick += HandNumberEvent;
+				EventTriggerListener.Get(mNumberButton[i].gameObject).onClick += HandNumberEvent;
 			}
 			mCloseBtn.onClick.AddListener(HandCloseEvent);
 			mOkBtn.onClick.AddListener(HandOKEvent);
@@ -49,7 +49,7 @@ namespace Game7
 
 		private void HandNumberEvent(GameObject go, PointerEventData eventData)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
 			if (mNumText.text.Length < 18)
 			{
 				int num = int.Parse(go.name);
@@ -66,13 +66,13 @@ namespace Game7
 			}
 			else
 			{
-				mNumText.text = mp.bds(mNowNum);
+				mNumText.text = GeneralHelper.GetInsertString(mNowNum);
 			}
 		}
 
 		private void HandOKEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
 			if (mNowNum > 0)
 			{
 				base.gameObject.SetActive(false);
@@ -83,20 +83,20 @@ namespace Game7
 			}
 			else
 			{
-				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().btx(k.KEY_GAME7_INPUT_ERROR), 2f);
+				UIGame7Root.Instance.ShowTips(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_INPUT_ERROR), 2f);
 			}
 		}
 
 		private void HandDeleteEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
 			mNowNum = mNowNum / 10;
 			SetNumShow();
 		}
 
 		private void HandCloseEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().bup(bt.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
 			base.gameObject.SetActive(false);
 			if (onInputClose != null)
 			{
@@ -115,7 +115,7 @@ namespace Game7
 			mDeleteBtn.onClick.RemoveAllListeners();
 			for (int i = 0; i < mNumberButton.Length; i++)
 			{
-				EventTriggerListener.sx(mNumberButton[i].gameObject).onClick = null;
+				EventTriggerListener.Get(mNumberButton[i].gameObject).onClick = null;
 			}
 			onInputOk = null;
 			onInputClose = null;

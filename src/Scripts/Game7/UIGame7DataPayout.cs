@@ -51,7 +51,7 @@ namespace Game7
             {
                 if (a.straight[1] != 0)
                 {
-                    CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                    CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
                 }
             }
 
@@ -59,7 +59,7 @@ namespace Game7
             {
                 if (a.redblack[1] != 0)
                 {
-                    CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                    CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
                 }
             }
 
@@ -67,7 +67,7 @@ namespace Game7
             {
                 if (a.smallbig[1] != 0)
                 {
-                    CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                    CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
                 }
             }
 
@@ -75,7 +75,7 @@ namespace Game7
             {
                 if (a.evenodd[1] != 0)
                 {
-                    CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                    CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
                 }
             }
 
@@ -83,7 +83,7 @@ namespace Game7
             {
                 if (a.dozen[1] != 0)
                 {
-                    CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                    CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
                 }
             }
 
@@ -91,7 +91,7 @@ namespace Game7
             {
                 if (a.head[1] != 0)
                 {
-                    CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                    CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
                 }
             }
 
@@ -99,7 +99,7 @@ namespace Game7
             {
                 if (a.evenoddbig[1] != 0)
                 {
-                    CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                    CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
                 }
             }
 
@@ -107,7 +107,7 @@ namespace Game7
             {
                 if (a.evenoddsmall[1] != 0)
                 {
-                    CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                    CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
                 }
             }
         }
@@ -122,7 +122,7 @@ namespace Game7
             switch (CurType)
             {
                 case PayoutOrLimit.Payout:
-                    typeValue = LMMonoSingleton<LocManager>.GetInstance().GetText(k.KEY_GAME7_PAYOUT_TYPE_VALUE);
+                    typeValue = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_VALUE);
                     typeValue = typeValue.Replace(STR_TYPE_LEFT, value[0] + string.Empty);
                     typeValue = typeValue.Replace(STR_TYPE_RIGHT, value[1] + string.Empty);
                     break;

@@ -11,6 +11,10 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
 
     private object mCurrentData;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
+    // Why the player was sent back from a table, or empty.
+    public string backReason = string.Empty;
+    // The recent balls of each number game, by game id.
+    private readonly System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists> mEachGameHistoryBalls = new System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists>();
 
     public void Init()
     {
@@ -27,6 +31,16 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public object GetCurrentData()
     {
         return mCurrentData;
+    }
+
+    public void SetBackReason(string reason)
+    {
+        backReason = reason;
+    }
+
+    public System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists> GetEachGameHistoryBalls()
+    {
+        return mEachGameHistoryBalls;
     }
 
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
@@ -83,6 +97,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         switch (res.gameid)
         {
+            case "7":
+                return Game7.SC_MSG_GAME.Parse(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }

@@ -631,9 +631,9 @@ namespace Game7
                 {
                     ts = mTableNumberChipsBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
-                ts.SetButtonIndex(index);
-                ts.SetExternalButtonFlag(false);
-                ts.SetVerticalButtonFlag(false);
+                ts.ChipsIndex = index;
+                ts.FirstFlag = false;
+                ts.SecondFlag = false;
                 ts.onTableChipsPress = HandleNumberButtonPress;
                 ts.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -647,9 +647,9 @@ namespace Game7
                 {
                     ts = mTableNumberChipsBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
-                ts.SetButtonIndex(index);
-                ts.SetExternalButtonFlag(false);
-                ts.SetVerticalButtonFlag(true);
+                ts.ChipsIndex = index;
+                ts.FirstFlag = false;
+                ts.SecondFlag = true;
                 ts.onTableChipsPress = HandleNumberButtonPress;
                 ts.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -669,9 +669,9 @@ namespace Game7
                 {
                     ts = mTableExternalBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
-                ts.SetButtonIndex(index);
-                ts.SetExternalButtonFlag(true);
-                ts.SetVerticalButtonFlag(false);
+                ts.ChipsIndex = index;
+                ts.FirstFlag = true;
+                ts.SecondFlag = false;
                 ts.onTableChipsPress = HandleExternalButtonPress;
                 ts.onTableChipsExit = HandleExternalButtonExit;
             }
@@ -690,9 +690,9 @@ namespace Game7
                 {
                     ts = mTableExternalBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
-                ts.SetButtonIndex(index);
-                ts.SetExternalButtonFlag(true);
-                ts.SetVerticalButtonFlag(true);
+                ts.ChipsIndex = index;
+                ts.FirstFlag = true;
+                ts.SecondFlag = true;
                 ts.onTableChipsPress = HandleExternalButtonPress;
                 ts.onTableChipsExit = HandleExternalButtonExit;
             }

@@ -1,7 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using LM;
 using System;
 using DG.Tweening;
 using UnityEngine.UI;
@@ -111,7 +110,7 @@ namespace Game7
         {
             RouletteProto.SC_SUBS_SEND_BET_CLEAR data = new RouletteProto.SC_SUBS_SEND_BET_CLEAR();
             string JsonStr = JsonUtility.ToJson(data);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 4, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 4, JsonStr);
         }
 
         private void Awake()
@@ -215,8 +214,8 @@ namespace Game7
             {
                 Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + this.LogicSeq);
                 LogicSeq = -1;
-                NetworkHelper.BlockUI(Time.realtimeSinceStartup + 2);
-                NetworkHelper.UpdateRevertGame();
+                NetManager.SetHeartBeatSendTime(Time.realtimeSinceStartup + 2);
+                NetManager.SendRevertGame();
                 return true;
             }
             else
@@ -425,7 +424,7 @@ namespace Game7
             {
                 RouletteProto.SC_SUBS_QUERY_ROW_HISTORY rowhis = new RouletteProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string JsonStr = JsonUtility.ToJson(rowhis);
-                SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 14, JsonStr);
+                UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 14, JsonStr);
             }
 
             if (bOpen)
@@ -754,11 +753,11 @@ namespace Game7
                 }
                 else if (item.gameId.Equals("12"))
                 {
-                    data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(Game12LocKey.KEY_GAME12_TITLE);
+                    data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_HOME_GAME12);
                 }
                 else if (item.gameId.Equals("13"))
                 {
-                    data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(Game13LocKey.KEY_GAME13_TITLE);
+                    data.game = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME13_TITLE);
                 }
 
                 mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.History, data);
@@ -887,7 +886,7 @@ namespace Game7
 
         private void HandleRoomRevertEvent(int eventid, object orgs)
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body nBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomInfo();
+            ClientProto.SC_CMD_ROOM_ENTER_body nBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             if (nBody == null)
                 return;
 
@@ -895,7 +894,7 @@ namespace Game7
             {
                 ClientProto.FixRoomInfo nRoomInfo = nBody.roomInfo;
 
-                Poker7Proto.PveRoomPoker7Info nPv = JsonUtility.FromJson<Poker7Proto.PveRoomPoker7Info>(nRoomInfo.fixRoomPrivate);
+                RouletteProto.PveRoomRouletteInfo nPv = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(nRoomInfo.fixRoomPrivate);
 
                 // 进入游戏是初始化数据 而且 下注数据相同  则不需要刷新界面
                 if (nPv.gameStatus.logicSeq != 0 && nPv.gameStatus.logicSeq == this.LogicSeq)
@@ -909,7 +908,7 @@ namespace Game7
 
         private void UpdateRoom()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body nBody = LMMonoSingleton<LobbyManager>.GetInstance().GetCurRoomInfo();
+            ClientProto.SC_CMD_ROOM_ENTER_body nBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             if (nBody == null)
                 return;
 
@@ -1196,8 +1195,8 @@ namespace Game7
             {
                 Debug.LogError("ProcessNeedRevertGame:" + seq + ":" + this.LogicSeq);
                 LogicSeq = -1;
-                NetworkHelper.BlockUI(Time.realtimeSinceStartup + 2);
-                NetworkHelper.UpdateRevertGame();
+                NetManager.SetHeartBeatSendTime(Time.realtimeSinceStartup + 2);
+                NetManager.SendRevertGame();
                 return true;
             }
             else
@@ -1218,11 +1217,9 @@ namespace Game7
 
         private void HandleLeaveRequest()
         {
-            LMMonoSingleton<GameManager>.GetInstance().ActionEnterGame(EnterGameFuncType.enFunc_NumbergamePage);
-            LMMonoSingleton<GameManager>.GetInstance().ActionEndGame(CurGameId);
-            SendNetMsg.Disconnect(SendNetMsg.GAME_SERVER_NAME, false);
-            string JsonStr = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)ClientProto.ClientSubCmd.CMD_BACKLOBBY_REQUEST });
-            NetworkHelper.SendRequest(JsonStr, false);
+            LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_NumbergamePage);
+            string JsonStr = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)il.CMD_ROOM_BACKLOBBY });
+            NetManager.Send(JsonStr, false);
         }
 
         private void ProcessLeaveGame(RouletteProto.SC_SUBS_ROOM_BACKLOBBY info)
@@ -1234,28 +1231,28 @@ namespace Game7
             {
                 if (info.jetton > -999999999)
                 {
-                    LMMonoSingleton<LoginManager>.GetInstance().SetCurUserJetton(info.jetton);
+                    LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(info.jetton);
                 }
 
-                if (StateManager.GetCurStateName() == "CStateGame")
+                if (UpdateManager.CurState == "CStateGame")
                 {
-                    StateManager.EnterState("CStateHome", false);
-                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackBriefLobbyInfo(string.Empty);
+                    UpdateManager.ChangeState("CStateHome", false);
+                    LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
 
                     if (!string.IsNullOrEmpty(info.reason) && info.reason != "0")
                     {
                         int errCode = 0;
                         if (int.TryParse(info.reason, out errCode))
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackBriefLobbyInfo(LMMonoSingleton<LocManager>.GetInstance().GetText((LocDefine.LocID)errCode));
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)errCode));
                         }
                         else
                         {
-                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackBriefLobbyInfo(info.reason);
+                            LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(info.reason);
                         }
                     }
 
-                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().GetBackBriefLobbyInfo() + ":");
+                    Debug.LogError("backReason444:" + LMMonoSingleton<LobbyManager>.GetInstance().backReason + ":");
 
                     if (LoginManager.IsVerticalMode)
                     {
@@ -1363,7 +1360,7 @@ namespace Game7
             sendData.betStart = value;
             sendData.betCount = CurOneChips;
             string JsonStr = JsonUtility.ToJson(sendData);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
         }
 
         /// <summary>
@@ -1402,7 +1399,7 @@ namespace Game7
             sendData.betStart = realIndex;
             sendData.betCount = CurOneChips;
             string JsonStr = JsonUtility.ToJson(sendData);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
         }
 
         public void SetOneChips(long chips)
@@ -1418,14 +1415,14 @@ namespace Game7
         {
             RouletteProto.SC_SUBS_SEND_BET_UNDO sendData = new RouletteProto.SC_SUBS_SEND_BET_UNDO();
             string JsonStr = JsonUtility.ToJson(sendData);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 3, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 3, JsonStr);
         }
 
         public void SendSameBet()
         {
             RouletteProto.SC_SUBS_SEND_SAME_GAME sendData = new RouletteProto.SC_SUBS_SEND_SAME_GAME();
             string JsonStr = JsonUtility.ToJson(sendData);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 5, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 5, JsonStr);
         }
 
         public void Send2XBet()
@@ -1446,7 +1443,7 @@ namespace Game7
 
             RouletteProto.SC_SUBS_SEND_BET_2X sendData = new RouletteProto.SC_SUBS_SEND_BET_2X();
             string JsonStr = JsonUtility.ToJson(sendData);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 6, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 6, JsonStr);
         }
 
         public void SendConfirmBet()
@@ -1455,7 +1452,7 @@ namespace Game7
             {
                 RouletteProto.SC_SUBS_SEND_BET_CONFIRM sendData = new RouletteProto.SC_SUBS_SEND_BET_CONFIRM();
                 string JsonStr = JsonUtility.ToJson(sendData);
-                SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 2, JsonStr);
+                UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 2, JsonStr);
             }
             else
             {
@@ -1684,8 +1681,8 @@ namespace Game7
             if (LMMonoSingleton<GameManager>.GetInstance().IsHorizontalScreen())
                 HandleSpecialOpen();
 
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Listen((int)eEventID.EID_MESSAGE, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Listen((int)eEventID.EID_REVERT, HandleRoomRevertEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleRoomRevertEvent);
 
             CurErrorOddsIndex = -1;
             IsFirst = true;
@@ -1709,8 +1706,8 @@ namespace Game7
         {
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate())
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().Remove((int)eEventID.EID_MESSAGE, HandleGameMessageEvent);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().Remove((int)eEventID.EID_REVERT, HandleRoomRevertEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleRoomRevertEvent);
             }
 
             _instance = null;
@@ -1877,7 +1874,7 @@ namespace Game7
             RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL chis = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL();
             chis.historyUniqueId = uniqueid;
             string JsonStr = JsonUtility.ToJson(chis);
-            SendNetMsg.SendGameMsg(CMD_Define.CMD_GAME_MESSAGE, CurGameId, 15, JsonStr);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 15, JsonStr);
         }
 
 

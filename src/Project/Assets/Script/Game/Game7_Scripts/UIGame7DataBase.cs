@@ -59,7 +59,7 @@ namespace Game7
 
         public void ShowDefaultPage()
         {
-            if ((Object)this.CurShowingPage == (Object)null && UIGame7Root.Instance.GetCurScenceStatus() == EnLobbyOrPlayGameEnum.lobby)
+            if ((Object)this.CurShowingPage == (Object)null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 this.CurShowingPage = (UIGame7DataBase)this.mDataPayout;
                 this.CurShowingPage.Show();
@@ -91,7 +91,7 @@ namespace Game7
 
         public void OpenDefaultPage()
         {
-            if ((Object)this.CurShowingPage == (Object)null && UIGame7Root.Instance.GetCurScenceStatus() == EnLobbyOrPlayGameEnum.lobby)
+            if ((Object)this.CurShowingPage == (Object)null && UIGame7Root.Instance.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
             {
                 this.CurShowingPage = (UIGame7DataBase)this.mDataPayout;
                 this.CurShowingPage.Show();
