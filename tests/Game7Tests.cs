@@ -29,7 +29,7 @@ public class Game7Tests
     {
         string info = ("{'blindMin':100,'blindMax':100000,'blindShow':[100,500,1000,5000,10000],'odds':[35,1,1,1,2,2,9,3,3]," +
             "'blindMinLists':[100,100,100,100,100,100,100,100,100],'blindMaxLists':[5000,50000,50000,50000,20000,20000,10000,10000,10000]," +
-            "'gameStatus':{'logicSeq':" + seq + ",'gameUniqueId':'" + round + "','curOpRemainSec':30000,'nowPlayer':{'playerNickName':'player1','playerid':'1001','jetton':" + jetton +
+            "'gameStatus':{'logicSeq':" + seq + ",'gameUniqueId':'" + round + "','curOpRemainSec':30000,'vedioAddress':'rtmp://127.0.0.1/live/7','nowPlayer':{'playerNickName':'player1','playerid':'1001','jetton':" + jetton +
             status + "}}").Replace('\'', '"');
         return "{\"cmd\":28,\"body\":{\"result\":true,\"gameid\":\"7\",\"roomid\":\"701\",\"isReconnect\":" + (reconnect ? "true" : "false") +
             ",\"roomInfo\":{\"roomId\":\"701\",\"roomtype\":" + roomtype + ",\"fixRoomPrivate\":" + JsonSerializer.Serialize(info) + "}}}";
@@ -86,6 +86,9 @@ public class Game7Tests
             Assert.Null(Client.Find(item + "/V"));
             Assert.Equal("50,000", Client.Text("TextInfo/Chips"));
             Assert.Equal("Straight|1 : 35", Row("Payout/H/Viewport/Content", 0));
+            var video = Client.Find("LiveStream/Player").GetComponent<UMP.UniversalMediaPlayer>();
+            Assert.True(video.IsPlaying);
+            Assert.Equal("rtmp://127.0.0.1/live/7", video.Path);
         }
     }
 
