@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, hold NAME SECONDS (a long press), drag NAME DX [DY], type NAME TEXT,
+// line, from standard input: click NAME, press NAME (held down until release NAME), drag NAME DX [DY], type NAME TEXT,
 // set NAME VALUE, wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
@@ -48,7 +48,6 @@ public static class Player
             last = now;
             if (now >= waitUntil)
             {
-                if (held != null) Release();
                 if (input.TryTake(out string line))
                 {
                     double wait = Run(line.Trim());
@@ -64,15 +63,6 @@ public static class Player
         return 0;
     }
 
-    /// <summary>The object that a hold presses until its time is over.</summary>
-    static GameObject held;
-
-    static void Release()
-    {
-        ExecuteEvents.ExecuteHierarchy(held, new PointerEventData(EventSystem.current), ExecuteEvents.pointerUpHandler);
-        held = null;
-    }
-
     /// <summary>Runs one command; gives the seconds to wait before the next one, or -1 to quit.</summary>
     public static double Run(string line)
     {
@@ -86,10 +76,8 @@ public static class Player
                 case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
                 case "screen": Console.Write(Screen()); return 0;
                 case "click": Click(Find(line.Substring(6).Trim())); return 0;
-                case "hold":
-                    held = Find(words[1]);
-                    ExecuteEvents.ExecuteHierarchy(held, new PointerEventData(EventSystem.current), ExecuteEvents.pointerDownHandler);
-                    return double.Parse(words[2], CultureInfo.InvariantCulture);
+                case "press": Press(Find(line.Substring(6).Trim()), ExecuteEvents.pointerDownHandler); return 0;
+                case "release": Press(Find(line.Substring(8).Trim()), ExecuteEvents.pointerUpHandler); return 0;
                 case "type":
                     {
                         GameObject go = Find(words[1]);
@@ -154,6 +142,10 @@ public static class Player
         ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
+    /// <summary>A finger going down on the object (and staying), or coming up from it.</summary>
+    public static void Press<T>(GameObject go, ExecuteEvents.EventFunction<T> handler) where T : IEventSystemHandler
+    {
+        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current) { pointerPress = go, rawPointerPress = go }, handler);
     }
 
     public static void Set(GameObject go, string value)
@@ -186,7 +178,7 @@ public static class Player
             switch (c)
             {
                 case Text text when text.text.Length > 0: parts.Add("\"" + text.text.Replace("\n", "\\n") + "\""); break;
-                case Image image when image.sprite != null: parts.Add("[" + image.sprite.name + "]"); break;
+                case Image image when image.sprite != null && image.color.a > 0: parts.Add("[" + image.sprite.name + "]"); break;
                 case Toggle toggle: parts.Add(toggle.isOn ? "(on)" : "(off)"); break;
                 case Button button: parts.Add(button.IsInteractable() ? "<button>" : "<button disabled>"); break;
                 case InputField field: parts.Add("<input \"" + field.text + "\">"); break;

@@ -29,6 +29,7 @@ public enum enEnterGameAction
     enFunc_SuperDragon,
     enFunc_BirdParty,
     enFunc_NostrumGems,
+    enFunc_NumbergamePage,
 }
 
 public class GameManager : LMMonoSingleton<GameManager>
@@ -44,6 +45,7 @@ public class GameManager : LMMonoSingleton<GameManager>
     private enEnterGameAction mEnterGameAction;
     private string mEnterGameId;
     private readonly List<string> mTags = new List<string>();
+    private bool mHorizontalScreen = true;
 
     public void Init()
     {
@@ -110,5 +112,16 @@ public class GameManager : LMMonoSingleton<GameManager>
     public JosnConfigData GetConfigData()
     {
         return mConfigData;
+    }
+
+    // Whether the tables are laid out for a landscape screen.
+    public bool IsHorizontalScreen()
+    {
+        return mHorizontalScreen;
+    }
+
+    public void SetHorizontalScreen(bool horizontal)
+    {
+        mHorizontalScreen = horizontal;
     }
 }

@@ -16,8 +16,11 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     private string mQuickSeatGameId = string.Empty;
     private ClientProto.SC_CMD_QUICKSEAT_INFO_body mQuickSeatInfo;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
-    public string backReason;
+    // Why the player was sent back from a table, or empty.
+    public string backReason = string.Empty;
     public readonly System.Collections.Generic.List<object> SendCenterEnterList = new System.Collections.Generic.List<object>();
+    // The recent balls of each number game, by game id.
+    private readonly System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists> mEachGameHistoryBalls = new System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists>();
 
     public void Init()
     {
@@ -51,6 +54,11 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public System.Collections.Generic.List<NetMessage> GetGameMessageCache()
     {
         return mGameMessageCache;
+    }
+
+    public System.Collections.Generic.Dictionary<string, RouletteProto.historyBallLists> GetEachGameHistoryBalls()
+    {
+        return mEachGameHistoryBalls;
     }
 
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
@@ -127,6 +135,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
                 return new TexaspokerProto.GameMessage(res.subcmd, res.body.privatedata);
             case "6":
                 return Poker7Proto.GameMessageData.Parse(res.subcmd, res.body.privatedata);
+            case "7":
+                return Game7.SC_MSG_GAME.Parse(res.subcmd, res.body.privatedata);
             default:
                 return res;
         }
