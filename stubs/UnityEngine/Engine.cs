@@ -133,12 +133,20 @@ namespace UnityEngine
             else obj.destroyed = true;
         }
 
+        // As in Unity, every OnDestroy of the tree runs while the whole tree still stands.
         static void DestroyTree(Transform t)
         {
-            foreach (Transform child in t.children.ToArray()) DestroyTree(child);
+            foreach (Transform x in t.GetComponentsInChildren<Transform>(true))
+                foreach (Component c in x.gameObject.components.ToArray())
+                    if (c is MonoBehaviour mb && mb.awoken) CallMessage(mb, "OnDestroy", null);
+            MarkDestroyed(t);
+        }
+
+        static void MarkDestroyed(Transform t)
+        {
+            foreach (Transform child in t.children.ToArray()) MarkDestroyed(child);
             foreach (Component c in t.gameObject.components.ToArray())
             {
-                if (c is MonoBehaviour mb && mb.awoken) CallMessage(mb, "OnDestroy", null);
                 c.destroyed = true;
                 if (c is MonoBehaviour b) behaviours.Remove(b);
             }
