@@ -37,4 +37,18 @@ public enum LocKey
     KEY_HOME_GAME14,
     KEY_HOME_GAME21,
     KEY_HOME_GAME40,
+    KEY_GAME4_REVERT_OVER,
+    // the zodiac (shio) names, at the numbers the lottery's rows give them: 43 + bet type - 501
+    KEY_SHIO_RAT = 43,
+    KEY_SHIO_OX,
+    KEY_SHIO_TIGER,
+    KEY_SHIO_RABBIT,
+    KEY_SHIO_DRAGON,
+    KEY_SHIO_SNAKE,
+    KEY_SHIO_HORSE,
+    KEY_SHIO_GOAT,
+    KEY_SHIO_MONKEY,
+    KEY_SHIO_ROOSTER,
+    KEY_SHIO_DOG,
+    KEY_SHIO_PIG,
 }

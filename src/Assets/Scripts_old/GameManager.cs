@@ -23,6 +23,13 @@ public enum enEnterGameAction
     enFunc_Default,
 }
 
+// The part of the client that the player last played in.
+public enum FuncArea
+{
+    enFunc_Default,
+    enFunc_Lottery,
+}
+
 public class GameManager : LMMonoSingleton<GameManager>
 {
     public enum enTipsType
@@ -31,6 +38,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         enType_Tips,
     }
 
+    public FuncArea CurFuncArea;
     private JosnConfigData mConfigData;
     private bool mBack;
     private enEnterGameAction mEnterGameAction;

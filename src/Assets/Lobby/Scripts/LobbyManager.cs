@@ -11,6 +11,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
 
     private object mCurrentData;
     public ClientProto.SC_CMD_ROOM_ENTER_body mEnterRes;
+    private string mBackReason = string.Empty;
 
     public void Init()
     {
@@ -27,6 +28,17 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     public object GetCurrentData()
     {
         return mCurrentData;
+    }
+
+    // Why the player was sent back from a table to the lobby.
+    public void SetBackReason(string reason)
+    {
+        mBackReason = reason;
+    }
+
+    public string GetBackReason()
+    {
+        return mBackReason;
     }
 
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
@@ -83,6 +95,18 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         switch (res.gameid)
         {
+            case "40":
+                LotteryProto.CMDNormalResponse lottery = new LotteryProto.CMDNormalResponse();
+                lottery.cmd = res.subcmd;
+                if (res.subcmd == 1)
+                {
+                    lottery.data = JsonUtility.FromJson<LotteryProto.SC_SUBS_SEND_BET>(res.body.privatedata);
+                }
+                else if (res.subcmd == 12)
+                {
+                    lottery.backLobby = JsonUtility.FromJson<LotteryProto.SC_SUBS_ROOM_BACKLOBBY>(res.body.privatedata);
+                }
+                return lottery;
             default:
                 return res;
         }

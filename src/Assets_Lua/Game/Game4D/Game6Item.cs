@@ -35,12 +35,12 @@ public class Game6Item : MonoBehaviour {
         /// <returns></returns>
         public LotteryProto.oneBet GetBetData() {
                 LotteryProto.oneBet tmpData = new LotteryProto.oneBet();
-                tmpData.countryType = UIGame40Root.Instance.curCountryId;
+                tmpData.countryType = UIGame40Root.GetInstance().curCountryId;
                 //3较大数为神算子和数字游戏
-                if (UIGame40Root.Instance.curGameId >= 4) {
-                        tmpData.roomType = UIGame40Root.Instance.curGameId;
+                if (UIGame40Root.GetInstance().curGameId >= 4) {
+                        tmpData.roomType = UIGame40Root.GetInstance().curGameId;
                 } else {
-                        tmpData.roomType = UIGame40Root.Instance.speace4D;
+                        tmpData.roomType = UIGame40Root.GetInstance().speace4D;
                 }
                 tmpData.betType = 201;
                 tmpData.betNumber = curItemId.ToString();
@@ -48,10 +48,10 @@ public class Game6Item : MonoBehaviour {
                 return tmpData;
         }
         private void ClickBet() {
-                UIGame40Root.Instance.btnData = UIGame40Root.Btn.bet;
-                UIGame40Root.Instance.SetCurrBet();
-                UIGame40Root.Instance.SetBetting();
-                UIGame40Root.Instance.SetBetTipBoard(curItemId);
+                UIGame40Root.GetInstance().btnData = UIGame40Root.Btn.bet;
+                UIGame40Root.GetInstance().InitBtnInput();
+                UIGame40Root.GetInstance().SetAllChildObjDark();
+                UIGame40Root.GetInstance().BetGameToupData(curItemId);
                 payBet.transform.Find("ImageBg").gameObject.SetActive(true);
                 payBet.transform.Find("Texth").gameObject.SetActive(false);
                 if (curBet != string.Empty) {
@@ -104,7 +104,7 @@ public class Game6Item : MonoBehaviour {
                 numType = string.Empty;
         }
         public void SetInitItemOdds(int initPic) {
-                WriteAllCoinData.Initialized(txtOdds, initPic);
+                WriteAllCoinData.WriteCoinData(txtOdds, initPic);
                 txtOdds.GetComponent<Text>().enabled = true;
                 txtOdds.transform.Find("Texth").gameObject.SetActive(false);
         }
@@ -124,9 +124,9 @@ public class Game6Item : MonoBehaviour {
                         if (curBet != string.Empty) {
                                 curBet = curBet.Substring(0, curBet.Length - 1);
                         }
-                } else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.Instance.betCount) {
+                } else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.GetInstance().betCount) {
                         curBet += a;
-                } else if (curBet != string.Empty && curBet.Length < UIGame40Root.Instance.betCount) {
+                } else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount) {
                         curBet += a;
                 }
                 if (curBet != string.Empty) {
@@ -165,8 +165,8 @@ public class Game6Item : MonoBehaviour {
 
         }
         void ShowCalculation(float curDisNum, int curBet) {
-                txtSubtotal.text = mp.convertCoin((int)((curBet * multiple) - (curBet * multiple * (curDisNum / 10000f))));
-                txtDiscount.text = mp.convertCoin((int)((curBet * multiple) * (curDisNum / 10000f)));
+                txtSubtotal.text = Game.MoneyAdd.ConvertMoney((int)((curBet * multiple) - (curBet * multiple * (curDisNum / 10000f))));
+                txtDiscount.text = Game.MoneyAdd.ConvertMoney((int)((curBet * multiple) * (curDisNum / 10000f)));
                 //没有下注时
                 if (curBet == 0) {
                         transform.Find("TextDis").GetComponent<Text>().enabled = false;

@@ -156,9 +156,10 @@ public class UIGame40RootV : MonoBehaviour
 
         LMMonoSingleton<GameManager>.GetInstance().CurFuncArea = FuncArea.enFunc_Lottery;
         speace4D = PlayerPrefs.GetInt("Special4D");
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Add(6, OnRoomEnterEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Add(9, OnNormalResponseEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().Add(14, OnReconnectEvent);
+        UIGame40Root.GetInstance().speace4D = speace4D;
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, OnRoomEnterEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnNormalResponseEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectEvent);
         Init();
     }
 
@@ -175,7 +176,7 @@ public class UIGame40RootV : MonoBehaviour
 
     private void OnReconnectEvent(int key, object value)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().RoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
         if (sC_CMD_ROOM_ENTER_body2 == null)
         {
             return;
@@ -229,7 +230,7 @@ public class UIGame40RootV : MonoBehaviour
     // 点击了数字 或者金钱的事件  处理器
     public void OnClickNum(int number)
     {
-        if (btnData == BtnState.num)
+        if (UIGame40Root.GetInstance().btnData == UIGame40Root.Btn.num)
         {
             allGame[currentItem].GetComponent<GameIDManager>().OnClickNums(number);
         }
@@ -268,9 +269,9 @@ public class UIGame40RootV : MonoBehaviour
         //销毁时需要取消页面的监听
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(6, OnRoomEnterEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(9, OnNormalResponseEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().Remove(14, OnReconnectEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(6, OnRoomEnterEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(9, OnNormalResponseEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(14, OnReconnectEvent);
         }
 
         imageMask.GetComponent<Button>().onClick.RemoveListener(OnClickImageMask);
@@ -357,8 +358,8 @@ public class UIGame40RootV : MonoBehaviour
     {
         CS_SUBS_SEND_BET cS_SUBS_SEND_BET = new CS_SUBS_SEND_BET();
         string data = JsonUtility.ToJson(cS_SUBS_SEND_BET);
-        UIManager.GetInstance().OpenWindow(UIWindowParams.WindowNameRotationMask, false);
-        LMMonoSingleton<NetBase>.GetInstance().SendMessage(Proto.CMD_GAME_MESSAGE, "40", 1, data);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
+        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "40", 1, data);
     }
 
     private bool ProcessNeedRevertGame(int clientLogicSeq)
@@ -368,8 +369,7 @@ public class UIGame40RootV : MonoBehaviour
         {
             Debug.LogError("ProcessNeedRevertGame:" + clientLogicSeq + ":" + mLogicSeq);
             mLogicSeq = -1;
-            LMMonoSingleton<NetBase>.GetInstance().timeReconnectSocket = Time.realtimeSinceStartup + 2f;
-            LMMonoSingleton<NetBase>.GetInstance().closeReconnectSocket();
+            NetManager.StartReconnect(false);
             return true;
         }
         mLogicSeq = clientLogicSeq;
@@ -381,7 +381,7 @@ public class UIGame40RootV : MonoBehaviour
         if (infos.isOk)
         {
             allGame[currentItem].GetComponent<GameIDManager>().ReSetMaskStatus();
-            GameObject g = UIManager.GetInstance().OpenWindow(UIWindowParams.WindowNameLotteryDetailPage, UILayer.Top);
+            GameObject g = UIManager.ShowUI("UILotteryDetailsPage", false);
             if (null != g)
             {
                 UILotteryDetailsPage page = g.GetComponent<UILotteryDetailsPage>();
@@ -392,7 +392,7 @@ public class UIGame40RootV : MonoBehaviour
         else
         {
             Debug.LogError("当前接收的错误信息为：" + infos.error);
-            UIGame40Root.Instance().ShowHintInfo(infos.error);
+            GameManager.ShowMessageTipsWithErrorCode(infos.error, GameManager.enTipsType.enType_Tips, string.Empty);
         }
     }
 
@@ -416,11 +416,11 @@ public class UIGame40RootV : MonoBehaviour
         {
             if (infos.jetton > -999999999)
             {
-                LMMonoSingleton<LoginManager>.GetInstance().SetMoney(infos.jetton);
+                LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(infos.jetton);
             }
-            if (LMMonoSingleton<GameManager>.GetInstance().GetCustomStateString() == "CStateGame")
+            if (UpdateManager.CurState == "CStateGame")
             {
-                LMMonoSingleton<GameManager>.GetInstance().SwitchState("CStateHome", false);
+                UpdateManager.ChangeState("CStateHome", false);
                 LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(string.Empty);
                 if (!string.IsNullOrEmpty(infos.reason) && infos.reason != "0")
                 {
@@ -555,6 +555,7 @@ public class UIGame40RootV : MonoBehaviour
             }
             currentItem = dropDown.value;
             curGameId = record[dropDown.value];
+            UIGame40Root.GetInstance().curGameId = curGameId;
             allGame[currentItem].SetActive(value: true);
         }
     }
@@ -564,24 +565,25 @@ public class UIGame40RootV : MonoBehaviour
     /// </summary>
     private void Init()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().RoomInfo();
+        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
         if (sC_CMD_ROOM_ENTER_body2 != null)
         {
             if (sC_CMD_ROOM_ENTER_body2.isReconnect)
             {
-                GameObject g = UIManager.GetInstance().OpenWindow(UIWindowParams.WindowNameTipsPage, false);
+                GameObject g = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
                 if (null != g)
                 {
                     UITipsPage page = g.GetComponent<UITipsPage>();
                     if (null != page)
-                        page.ShowTipsPageWidthTime(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
+                        page.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
                 }
             }
             gameStatus = JsonUtility.FromJson<SC_SUBS_GAME_STATUS>(sC_CMD_ROOM_ENTER_body2.roomInfo.fixRoomPrivate);
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
-            myCoin.text = MoneyAdd.ConvertMoney(LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo().coin);
-            myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountInfo().name;
+            UIGame40Root.GetInstance().curCountryId = curCountryId;
+            myCoin.text = MoneyAdd.ConvertMoney(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+            myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
             AddOption(14);
             for (int i = 0; i < gameStatus.roomLists.Length; i++)
             {
@@ -625,6 +627,7 @@ public class UIGame40RootV : MonoBehaviour
         {
             curGameId = idCode;
         }
+        UIGame40Root.GetInstance().curGameId = curGameId;
         for (int i = 0; i < record.Count; i++)
         {
             if (curGameId == record[i])
@@ -672,12 +675,12 @@ public class UIGame40RootV : MonoBehaviour
 
     public void GetErrWindow(string text)
     {
-        GameObject g = UIManager.GetInstance().OpenWindow(UIWindowParams.WindowNameTipsPage, false);
+        GameObject g = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
         if (null != g)
         {
             UITipsPage page = g.GetComponent<UITipsPage>();
             if (null != page)
-                page.ShowTipsPageWidthTime(text, 1f);
+                page.OpenTipsPage(text, 1f);
         }
     }
 

@@ -1,4 +1,4 @@
-using CardGame;
+using Game;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -89,7 +89,7 @@ public class Game9Item : MonoBehaviour
                 int num2 = enumerator.Current;
                 int num3 = num2 - 501;
                 num++;
-                this.type.options[num].text = LMMonoSingleton<LocManager>.GetInstance().getStringByKey((LocKey)(num3 + 43));
+                this.type.options[num].text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)(num3 + 43));
                 this.type.options[num].image = UIGame40Root.GetInstance().shioName[num3];
                 this.shioBt.Add(num2);
             }
@@ -98,7 +98,7 @@ public class Game9Item : MonoBehaviour
 
     private void OnClickButton()
     {
-        UIGame40Root.GetInstance().btnData = UIGame40Root.b.bet;
+        UIGame40Root.GetInstance().btnData = UIGame40Root.Btn.bet;
         UIGame40Root.GetInstance().InitBtnInput();
         UIGame40Root.GetInstance().SetAllChildObjDark();
         UIGame40Root.GetInstance().BetGameToupData(this.curItemId);
@@ -194,8 +194,8 @@ public class Game9Item : MonoBehaviour
 
     private void ChangeTxtNum(float disNum, int goldNum)
     {
-        this.txtSubtotal.text = CoinParse.MonoyParse((int)((float)(goldNum * this.multiple) - (float)(goldNum * this.multiple) * (disNum / 10000f)));
-        this.txtDiscount.text = CoinParse.MonoyParse((int)((float)(goldNum * this.multiple) * (disNum / 10000f)));
+        this.txtSubtotal.text = MoneyAdd.ConvertMoney((int)((float)(goldNum * this.multiple) - (float)(goldNum * this.multiple) * (disNum / 10000f)));
+        this.txtDiscount.text = MoneyAdd.ConvertMoney((int)((float)(goldNum * this.multiple) * (disNum / 10000f)));
         if (this.numType == 0 || goldNum == 0)
         {
             base.transform.Find("TextDis").GetComponent<Text>().enabled = false;
