@@ -31,6 +31,7 @@ public sealed class Client : IDisposable
         foreach (var (field, value) in new (string, object)[] { ("lastGetHeartBeatTime", -1f), ("lastSendHeartBeatTime", -1f), ("waitReconnectLogin", false), ("reconnectCount", 0), ("connectStatus", my.enConnectStatus_DisConnected) })
             typeof(NetManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         NetManager.SetDisconnectFlag(false);
+        LoginManager.isGetAdUrl = false;
         Debug.Sink = (type, text) => { lock (Log) Log.Add(text); };
         if (script != null) Server = new GameServer(script);
         var boot = new GameObject("Boot");
