@@ -32,6 +32,13 @@ public enum enEnterGameAction
     enFunc_NumbergamePage,
 }
 
+// The part of the client that the player last played in.
+public enum FuncArea
+{
+    enFunc_Default,
+    enFunc_Lottery,
+}
+
 public class GameManager : LMMonoSingleton<GameManager>
 {
     public enum enTipsType
@@ -40,6 +47,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         enType_Tip,
     }
 
+    public FuncArea CurFuncArea;
     private JosnConfigData mConfigData;
     private bool mBack;
     private enEnterGameAction mEnterGameAction;

@@ -61,6 +61,11 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         return mEachGameHistoryBalls;
     }
 
+    public string GetBackReason()
+    {
+        return backReason;
+    }
+
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
     {
         ClientProto.CS_CMD_ROOM_ENTER req = new ClientProto.CS_CMD_ROOM_ENTER();
@@ -137,6 +142,18 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
                 return Poker7Proto.GameMessageData.Parse(res.subcmd, res.body.privatedata);
             case "7":
                 return Game7.SC_MSG_GAME.Parse(res.subcmd, res.body.privatedata);
+            case "40":
+                LotteryProto.CMDNormalResponse lottery = new LotteryProto.CMDNormalResponse();
+                lottery.cmd = res.subcmd;
+                if (res.subcmd == 1)
+                {
+                    lottery.data = JsonUtility.FromJson<LotteryProto.SC_SUBS_SEND_BET>(res.body.privatedata);
+                }
+                else if (res.subcmd == 12)
+                {
+                    lottery.backLobby = JsonUtility.FromJson<LotteryProto.SC_SUBS_ROOM_BACKLOBBY>(res.body.privatedata);
+                }
+                return lottery;
             default:
                 return res;
         }
