@@ -34,12 +34,12 @@ public class UIBig2GameMoveItem : MonoBehaviour {
 			this.gameStart.gameObject.SetActive (false);
 
 			if (fixpowerandrange[0] == "*1") {
-				this.head.sprite = mn.baz(int.Parse(fixpowerandrange [1]));
+				this.head.sprite = GameHelper.GetHeadImageID(int.Parse(fixpowerandrange [1]));
 
 				this.playMove.text = fixpowerandrange [2];
 			}
 			else {
-				this.head.sprite = mn.baz(int.Parse(fixpowerandrange [0]));
+				this.head.sprite = GameHelper.GetHeadImageID(int.Parse(fixpowerandrange [0]));
 
 				this.playMove.text = fixpowerandrange [1];
 			}
@@ -65,13 +65,13 @@ public class UIBig2GameMoveItem : MonoBehaviour {
 
 			if (fixpowerandrange[0] == "*1") {
 
-				this.head.sprite = mn.baz(int.Parse(fixpowerandrange [1]));
+				this.head.sprite = GameHelper.GetHeadImageID(int.Parse(fixpowerandrange [1]));
 
 				this.playMove.text = fixpowerandrange [2];
 			}
 			else {
 
-				this.head.sprite = mn.baz(int.Parse(fixpowerandrange [0]));
+				this.head.sprite = GameHelper.GetHeadImageID(int.Parse(fixpowerandrange [0]));
 
 				this.playMove.text = fixpowerandrange [1];
 			}

@@ -254,7 +254,7 @@ namespace ClientProto
     {
         public string id;
         public string name;
-        public int icon;
+        public string icon;
         public long jetton;
         public int chair;
     }
@@ -310,5 +310,43 @@ namespace ClientProto
     public class CS_CMD_GAME_MESSAGE_body
     {
         public string privatedata;
+    }
+
+    [Serializable]
+    public class CS_OPEN_INPUT_MONEY
+    {
+        public int cmd;
+        public string gameid;
+        public int sitNum;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN
+    {
+        public int cmd;
+        public CS_CMD_ROOM_SITDOWN_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN_body
+    {
+        public int chair;
+        public string roomid;
+        public long takeInJetton;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_SITDOWN
+    {
+        public SC_CMD_ROOM_SITDOWN_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_ROOM_SITDOWN_body
+    {
+        public bool result;
+        public string errmsg;
+        public int chair;
+        public RoomMember member;
     }
 }

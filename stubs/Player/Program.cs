@@ -1,6 +1,6 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
+// line, from standard input: click NAME (a tap), slide NAME NAME… (a finger across them), type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -75,6 +75,7 @@ public static class Player
                 case "wait": return double.Parse(words[1], CultureInfo.InvariantCulture);
                 case "screen": Console.Write(Screen()); return 0;
                 case "click": Click(Find(line.Substring(6).Trim())); return 0;
+                case "slide": Slide(line.Substring(6).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Find).ToArray()); return 0;
                 case "type":
                     {
                         GameObject go = Find(words[1]);
@@ -123,6 +124,20 @@ public static class Player
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+        Input.QueueTouch(TouchPhase.Began, TouchPhase.Ended);
+    }
+
+    /// <summary>A finger down on the first object, moved across the others, then lifted.</summary>
+    public static void Slide(GameObject[] path)
+    {
+        var data = new PointerEventData(EventSystem.current) { pointerPress = path[0], rawPointerPress = path[0] };
+        ExecuteEvents.ExecuteHierarchy(path[0], data, ExecuteEvents.pointerDownHandler);
+        Input.QueueTouch(TouchPhase.Began, TouchPhase.Moved);
+        Engine.Tick(1f / 30);
+        Engine.Tick(1f / 30);
+        foreach (GameObject go in path.Skip(1)) ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.ExecuteHierarchy(path[path.Length - 1], data, ExecuteEvents.pointerUpHandler);
+        Input.QueueTouch(TouchPhase.Ended);
     }
 
     public static void Set(GameObject go, string value)

@@ -31,6 +31,21 @@ namespace UnityEngine
         internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
     }
 
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch { public int fingerId; public TouchPhase phase; }
+
+    // The touch screen: the player queues the phases of one finger, one a frame (a tap is Began then Ended).
+    public static class Input
+    {
+        static readonly Queue<TouchPhase> queued = new Queue<TouchPhase>();
+        static TouchPhase? current;
+        public static int touchCount { get { return current.HasValue ? 1 : 0; } }
+        public static Touch GetTouch(int index) { return new Touch { phase = current.Value }; }
+        public static void QueueTouch(params TouchPhase[] phases) { foreach (TouchPhase p in phases) queued.Enqueue(p); }
+        internal static void NextFrame() { current = queued.Count > 0 ? queued.Dequeue() : (TouchPhase?)null; }
+        internal static void Reset() { queued.Clear(); current = null; }
+    }
+
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug

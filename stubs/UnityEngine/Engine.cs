@@ -48,6 +48,7 @@ namespace UnityEngine
             toDestroy.Clear();
             lock (mainThread) mainThread.Clear();
             Time.Reset();
+            Input.Reset();
             PlayerPrefs.DeleteAll();
             Resources.ClearCache();
         }
@@ -149,6 +150,7 @@ namespace UnityEngine
         public static void Tick(float deltaTime)
         {
             Time.Advance(deltaTime);
+            Input.NextFrame();
             Action[] work;
             lock (mainThread) { work = mainThread.ToArray(); mainThread.Clear(); }
             foreach (Action a in work)

@@ -1,4 +1,5 @@
 // What the network page does when its wait runs out: reconnect, unless a reconnect is already going on.
+// A player's head picture by its number, and a coin amount as shown.
 public static class GameHelper
 {
     public enum ReconnectResean
@@ -12,5 +13,15 @@ public static class GameHelper
         {
             NetManager.StartReconnect(true);
         }
+    }
+
+    public static UnityEngine.Sprite GetHeadImageID(int headId)
+    {
+        return UnityEngine.Resources.Load<UnityEngine.Sprite>("Head/head_" + headId);
+    }
+
+    public static string GetMoneyStr(long coin)
+    {
+        return coin.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -374,11 +374,11 @@ public class CardDataManager : MonoBehaviour
 		case SelectMode.normal:
 			RefreshGroupView(cardNormal.gameObject, cardIndex);
 			ShowHiddenCards(groupCard);
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buw(bm.BigTwo_Group));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(bm.BigTwo_Group);
 			break;
 		case SelectMode.group:
 			Ungroup();
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(LMMonoSingleton<LocManager>.GetInstance().buw(bm.BigTwo_UnGroup));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(bm.BigTwo_UnGroup);
 			break;
 		}
 	}
@@ -2144,16 +2144,16 @@ public class CardDataManager : MonoBehaviour
 			switch (b[i] / 100)
 			{
 			case 1:
-				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(b[i] % 100);
+				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(b[i] % 100);
 				break;
 			case 2:
-				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(b[i] % 100 + 32);
+				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(b[i] % 100 + 32);
 				break;
 			case 3:
-				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(b[i] % 100 + 16);
+				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(b[i] % 100 + 16);
 				break;
 			case 4:
-				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(b[i] % 100 + 48);
+				a.Find("Image" + (i + 1)).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(b[i] % 100 + 48);
 				break;
 			}
 		}
@@ -2524,20 +2524,20 @@ public class CardDataManager : MonoBehaviour
 			switch (a[j] / 100)
 			{
 			case 1:
-				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100);
-				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100);
+				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100);
+				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100);
 				break;
 			case 2:
-				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 32);
-				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 32);
+				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 32);
+				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 32);
 				break;
 			case 3:
-				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 16);
-				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 16);
+				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 16);
+				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 16);
 				break;
 			case 4:
-				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 48);
-				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.ehq().ejs(a[j] % 100 + 48);
+				cardNormal.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 48);
+				cardNormalS.Find((j + 1).ToString()).gameObject.GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(a[j] % 100 + 48);
 				break;
 			}
 		}

@@ -9,7 +9,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.DisableCard(transform);
+        UIGame14Root.GetInstance().cardManager.CardDwon(transform);
 
     }
     void Start()
@@ -19,7 +19,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.EnableCard(transform);
+        UIGame14Root.GetInstance().cardManager.DragEnter(transform);
     }
 
     public void SetGameObjActive(bool a)
@@ -38,7 +38,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.DisableCard(transform);
+        UIGame14Root.GetInstance().cardManager.CardDwon(transform);
     }
     
     public void SetFlgActive(bool a)
@@ -52,7 +52,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerEnter(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.EnableCard(transform);
+        UIGame14Root.GetInstance().cardManager.DragEnter(transform);
 
     }
 

@@ -170,6 +170,7 @@ public class SelectManager : MonoBehaviour
             pList[i].DOLocalMoveY(a, 0.3f);
             pList[i].GetComponent<CardMove>().SetGameObjActive(false);
         }
+        UIGame14Root.GetInstance().OnCardsPicked(pList);
     }
     
     /// <summary>

@@ -144,10 +144,10 @@ namespace Game14
         {
             this.seatParent.SetActive(false);
             this.mCurPosition = postion;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
             this.selfSit = set;
-            this.transform.position = postion == -1 ? this.mPlayerPosition.position : UIGame14Root.Instance().GetPostionS(set).position;
+            this.transform.position = postion == -1 ? this.mPlayerPosition.position : UIGame14Root.GetInstance().GetPostionS(set).position;
             Debug.Log(postion + "    " + set);
         }
 
@@ -186,14 +186,14 @@ namespace Game14
         public void SetPositionS(int postion = -1)
         {
             this.mCurPosition = postion;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
         }
 
         public void UpdateMyPosition()
         {
             DOTween.Kill("MoveS" + this.mCurPosition, false);
-            if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+            if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 this.MoveToTargetPostionS(0f);
             }
@@ -202,7 +202,7 @@ namespace Game14
                 this.seatParent.SetActive(this.isGaming);
             }
             this.sitTableNum.transform.parent.gameObject.SetActive(!this.isHavePop);
-            this.transform.position = UIGame14Root.Instance().GetPostionS(this.mySelfSit).position;
+            this.transform.position = UIGame14Root.GetInstance().GetPostionS(this.mySelfSit).position;
             this.selfSit = this.mySelfSit;
         }
 
@@ -222,11 +222,11 @@ namespace Game14
                 for (int i = 0; i < pockers.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + pockers[i]);
-                    this.fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.Instance().GetCardSprite(pockers[i]);
+                    this.fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(pockers[i]);
                 }
                 TweenCallback tweenCallback = delegate()
                 {
-                    UIGame14Root.Instance().DoBomb();
+                    UIGame14Root.GetInstance().DoBomb();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback);
@@ -240,11 +240,11 @@ namespace Game14
                 for (int i = 0; i < pockers.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + pockers[i]);
-                    this.fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.Instance().GetCardSprite(pockers[i]);
+                    this.fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(pockers[i]);
                 }
                 TweenCallback tweenCallback2 = delegate()
                 {
-                    UIGame14Root.Instance().DoBomb();
+                    UIGame14Root.GetInstance().DoBomb();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback2);
@@ -256,7 +256,7 @@ namespace Game14
         {
             this.StopAllCoroutines();
             DOTween.Kill("Move" + this.mCurPosition, false);
-            if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+            if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 this.MoveToTargetPosition(0f);
             }
@@ -265,7 +265,7 @@ namespace Game14
                 this.seatParent.SetActive(this.isGaming);
             }
             this.sitTableNum.transform.parent.gameObject.SetActive(!this.isHavePop);
-            this.transform.position = UIGame14Root.Instance().GetPostion(this.mySelfSit).position;
+            this.transform.position = UIGame14Root.GetInstance().GetPostion(this.mySelfSit).position;
             this.selfSit = this.mySelfSit;
         }
 
@@ -287,10 +287,10 @@ namespace Game14
         {
             this.seatParent.SetActive(false);
             this.mCurPosition = postion;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
             this.selfSit = set;
-            this.transform.position = postion == -1 ? this.mPlayerPosition.position : UIGame14Root.Instance().GetPostion(set).position;
+            this.transform.position = postion == -1 ? this.mPlayerPosition.position : UIGame14Root.GetInstance().GetPostion(set).position;
             Debug.Log(postion + "    " + set);
         }
 
@@ -353,11 +353,11 @@ namespace Game14
                 for (int i = 0; i < pockers.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + pockers[i]);
-                    this.fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.Instance().GetCardSprite(pockers[i]);
+                    this.fiveCard.transform.GetChild(4 - i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(pockers[i]);
                 }
                 TweenCallback tweenCallback = delegate()
                 {
-                    UIGame14Root.Instance().DoBomb();
+                    UIGame14Root.GetInstance().DoBomb();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback);
@@ -371,11 +371,11 @@ namespace Game14
                 for (int i = 0; i < pockers.Length; i++)
                 {
                     Debug.Log("玩家出的牌：" + pockers[i]);
-                    this.fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.Instance().GetCardSprite(pockers[i]);
+                    this.fiveCard.transform.GetChild(i).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(pockers[i]);
                 }
                 TweenCallback tweenCallback2 = delegate()
                 {
-                    UIGame14Root.Instance().DoBomb();
+                    UIGame14Root.GetInstance().DoBomb();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback2);
@@ -400,7 +400,7 @@ namespace Game14
             Debug.LogError("Player:" + base.gameObject.name);
             this.head.gameObject.SetActive(true);
             this.mHead = member.icon;
-            this.head.sprite = GameObjectMgr.GetHeadIconSprite(int.Parse(member.icon));
+            this.head.sprite = GameHelper.GetHeadImageID(int.Parse(member.icon));
             this.sit.gameObject.SetActive(false);
             this.seatParent.SetActive(true);
             this.isHavePop = true;
@@ -410,7 +410,7 @@ namespace Game14
             this.mRoomMember.icon = member.icon;
             this.mRoomMember.jetton = member.jetton;
             this.mCurMoney = member.jetton;
-            this.coin.text = FunctionToos.GetCurrentShowCoin(member.jetton);
+            this.coin.text = GameHelper.GetMoneyStr(member.jetton);
             this.ShowMyData(true);
             this.sitTableNum.transform.parent.gameObject.SetActive(false);
             this.SetGameOverState(isWaiting);
@@ -438,7 +438,7 @@ namespace Game14
             {
                 for (int num = 0; num < pokers.Length; num++)
                 {
-                    this.fiveCard.transform.GetChild(num).GetComponent<Image>().sprite = UIGame14Root.Instance().GetCardSprite(pokers[num]);
+                    this.fiveCard.transform.GetChild(num).GetComponent<Image>().sprite = UIGame14Root.GetInstance().GetCardSprite(pokers[num]);
                     this.fiveCard.transform.GetChild(num).gameObject.SetActive(bShow);
                 }
             }
@@ -475,7 +475,7 @@ namespace Game14
         public void OnThisMoveSeat()
         {
             DOTween.Kill("MoveS" + this.mCurPosition, false);
-            if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+            if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
             {
                 this.MoveToTargetPostionS(0f);
             }
@@ -484,7 +484,7 @@ namespace Game14
                 this.seatParent.SetActive(this.isGaming);
             }
             this.sitTableNum.transform.parent.gameObject.SetActive(!this.isHavePop);
-            this.transform.position = UIGame14Root.Instance().GetPostionS(this.mySelfSit).position;
+            this.transform.position = UIGame14Root.GetInstance().GetPostionS(this.mySelfSit).position;
             this.selfSit = this.mySelfSit;
         }
 
@@ -518,7 +518,7 @@ namespace Game14
                 {
                     break;
                 }
-                list.Add(UIGame14Root.Instance().GetPostionS(i));
+                list.Add(UIGame14Root.GetInstance().GetPostionS(i));
                 if (list[list.Count - 1].position == this.mPlayerPosition.position)
                 {
                     flag = true;
@@ -530,7 +530,7 @@ namespace Game14
                 {
                     break;
                 }
-                list.Add(UIGame14Root.Instance().GetPostionS(i));
+                list.Add(UIGame14Root.GetInstance().GetPostionS(i));
                 if (list[list.Count - 1].position == this.mPlayerPosition.position)
                 {
                     flag = true;
@@ -554,7 +554,7 @@ namespace Game14
                             if (isLast)
                             {
                                 this.seatParent.SetActive(true);
-                                if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                                if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     this.MoveToTargetPostionS(time);
                                 }
@@ -572,7 +572,7 @@ namespace Game14
                     {
                         this.seatParent.SetActive(true);
                         this.sitTableNum.transform.parent.gameObject.SetActive(!this.isHavePop);
-                        if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                        if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             this.MoveToTargetPostionS(time - 0.1f);
                         }
@@ -587,7 +587,7 @@ namespace Game14
             {
                 this.seatParent.SetActive(true);
                 this.sitTableNum.transform.parent.gameObject.SetActive(!this.isHavePop);
-                if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     this.MoveToTargetPostionS(0.9f);
                 }
@@ -700,8 +700,8 @@ namespace Game14
 
         private void OnClickHead()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(SfxEnum.BUTTON);
-            GameObject pag = GameObjectMgr.FindUIPage(GameObjectMgr.UIProfile, GameLayerRoot.UIWindowRoot);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+            GameObject pag = UIManager.ShowUI("Game14ProfilePage", false);
             if (pag != null)
             {
                 Game14ProfilePage yw = pag.GetComponent<Game14ProfilePage>();
@@ -736,13 +736,13 @@ namespace Game14
 
         private void OnClickSit()
         {
-            SC_CMD_ROOM_ENTER_body enterRoom = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomResponse();
+            SC_CMD_ROOM_ENTER_body enterRoom = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             FixRoomInfo roomInfo = enterRoom.roomInfo;
             FixRoomBig2Info fixRoomBig2Info;
             fixRoomBig2Info = JsonUtility.FromJson<FixRoomBig2Info>(roomInfo.fixRoomPrivate);
             this.mCurMoney = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + this.mCurMoney);
-            GameObject buyIn = GameObjectMgr.FindUIPage(GameObjectMgr.UIGame14BuyIn, GameLayerRoot.UIWindowRoot);
+            GameObject buyIn = UIManager.ShowUI("UIGame14BuyIn", false);
             if (buyIn != null)
             {
                 UIGame14BuyIn pageMain = buyIn.GetComponent<UIGame14BuyIn>();
@@ -757,7 +757,7 @@ namespace Game14
                 };
                 open_INPUT_MONEY.sitNum = this.mCurPosition;
                 string data = JsonUtility.ToJson(open_INPUT_MONEY);
-                NetworkManager.SendMsg(data, false);
+                NetManager.Send(data, false);
             }
         }
 
@@ -771,7 +771,7 @@ namespace Game14
             yield return new WaitForSeconds(0.1f);
             this.ImgCoin.SetActive(isIn);
             this.myBet.transform.localPosition = new Vector3(0f, 0f, 0f);
-            this.myBet.text = FunctionToos.GetCurrentShowCoin(cointTo);
+            this.myBet.text = GameHelper.GetMoneyStr(cointTo);
             float num = this.myBet.preferredWidth;
             this.myBet.transform.localPosition = new Vector3(this.myBet.transform.localPosition.x + 20f, this.myBet.transform.localPosition.y, 0f);
             this.ImgCoin.GetComponent<RectTransform>().sizeDelta = new Vector2(num + 60f, 25f);
@@ -779,7 +779,7 @@ namespace Game14
             this.ImgCoin.transform.Find("ImgArrow").localPosition = new Vector3(-(num / 2f + 20f), 0f, 0f);
             TweenCallback t = delegate()
             {
-                UIGame14Root.Instance().ShowChangeNumberEffect(currentCoin, this.coin, false, true, null, bet, false, 0.5f);
+                UIGame14Root.GetInstance().ShowChangeNumberEffect(currentCoin, this.coin, false, true, null, bet, false, 0.5f);
             };
             ShortcutExtensions.DOLocalMoveY(this.ImgCoin.transform, 40f, 1f, false).OnComplete(t);
             yield break;
@@ -793,13 +793,13 @@ namespace Game14
         private void UpdateGameWaitBtm()
         {
             AccountBaseInfo accountBaseInfo = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo();
-            SC_CMD_ROOM_ENTER_body enterRoom = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomResponse();
+            SC_CMD_ROOM_ENTER_body enterRoom = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             FixRoomInfo roomInfo = enterRoom.roomInfo;
             FixRoomBig2Info fixRoomBig2Info;
             fixRoomBig2Info = JsonUtility.FromJson<FixRoomBig2Info>(roomInfo.fixRoomPrivate);
             SC_SUBS_GAME_STATUS gameStatus = fixRoomBig2Info.gameStatus;
             base.transform.GetComponent<RectTransform>().anchoredPosition = this.headRecive;
-            UIGame14Root.Instance().SetClientGameState(accountBaseInfo, gameStatus);
+            UIGame14Root.GetInstance().SetClientGameState(accountBaseInfo, gameStatus);
         }
 
         private void RefreshGameWaitState()
@@ -810,18 +810,18 @@ namespace Game14
         public void SetMyCoinAndHead(long myBet, long coin, string account, int headId = 0)
         {
             this.playerName.text = account;
-            this.head.sprite = GameObjectMgr.GetHeadIconSprite(headId);
-            this.myBet.text = FunctionToos.GetCurrentShowCoin(myBet);
+            this.head.sprite = GameHelper.GetHeadImageID(headId);
+            this.myBet.text = GameHelper.GetMoneyStr(myBet);
             this.ImgCoin.transform.localPosition = new Vector3(0f, 35f, 0f);
             this.ImgCoin.SetActive(true);
-            this.coin.text = FunctionToos.GetCurrentShowCoin(coin);
+            this.coin.text = GameHelper.GetMoneyStr(coin);
             if (myBet >= 0L)
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[0];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
             }
             else
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[1];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             this.seatParent.SetActive(true);
             this.head.gameObject.SetActive(true);
@@ -871,8 +871,8 @@ namespace Game14
 
         public void SetSitNumber(int index)
         {
-            this.sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[index + 1];
-            this.sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[index + 1];
+            this.sitTableNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[index + 1];
+            this.sitNameNum.transform.Find("Image").GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[index + 1];
             this.sitTableNum.gameObject.SetActive(true);
         }
 
@@ -927,11 +927,11 @@ namespace Game14
             this.mRoomMember.jetton = playerMoeny;
             if (betMoney < 0)
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[1];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             else
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[0];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 this.ShowBomb(true);
             }
             base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
@@ -990,7 +990,7 @@ namespace Game14
                 {
                     break;
                 }
-                list.Add(UIGame14Root.Instance().GetPostion(i));
+                list.Add(UIGame14Root.GetInstance().GetPostion(i));
                 if (list[list.Count - 1].position == this.mPlayerPosition.position)
                 {
                     flag = true;
@@ -1002,7 +1002,7 @@ namespace Game14
                 {
                     break;
                 }
-                list.Add(UIGame14Root.Instance().GetPostion(i));
+                list.Add(UIGame14Root.GetInstance().GetPostion(i));
                 if (list[list.Count - 1].position == this.mPlayerPosition.position)
                 {
                     flag = true;
@@ -1025,7 +1025,7 @@ namespace Game14
                             if (isLast)
                             {
                                 this.seatParent.SetActive(true);
-                                if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                                if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                                 {
                                     this.MoveToTargetPosition(time);
                                 }
@@ -1043,7 +1043,7 @@ namespace Game14
                     sequence.Append(ShortcutExtensions.DOMove(base.transform, list[1].position, time, false).SetEase(Ease.Linear)).OnComplete(delegate
                     {
                         this.seatParent.SetActive(true);
-                        if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                        if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                         {
                             this.MoveToTargetPosition(time);
                         }
@@ -1058,7 +1058,7 @@ namespace Game14
             else
             {
                 this.seatParent.SetActive(true);
-                if (this.mCurPosition == UIGame14Root.Instance().mCurSitNum)
+                if (this.mCurPosition == UIGame14Root.GetInstance().mCurSitNum)
                 {
                     this.MoveToTargetPosition(1f);
                 }
@@ -1098,18 +1098,18 @@ namespace Game14
         public void SetMyPosition(int temp = -1)
         {
             this.mCurPosition = temp;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
         }
 
         public void OnlyMoveToOtherPosition(int position = -1, int set = -1)
         {
             this.seatParent.SetActive(false);
             this.mCurPosition = position;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
             this.selfSit = set;
-            this.transform.position = position == -1 ? this.mPlayerPosition.position : UIGame14Root.Instance().GetPostionS(set).position;
+            this.transform.position = position == -1 ? this.mPlayerPosition.position : UIGame14Root.GetInstance().GetPostionS(set).position;
             Debug.Log(position + "    " + set);
         }
 
@@ -1130,11 +1130,11 @@ namespace Game14
             this.mRoomMember.jetton = playerMoeny;
             if (betMoney < 0)
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[1];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[1];
             }
             else
             {
-                this.Arrow.sprite = UIGame14Root.Instance().Arrows[0];
+                this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 this.ShowBomb(true);
             }
             base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
@@ -1145,8 +1145,8 @@ namespace Game14
             this.mCurPosition = posiiton;
             this.selfSit = posiiton;
             this.mySelfSit = posiiton;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[posiiton + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[posiiton + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[posiiton + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[posiiton + 1];
         }
 
         public void SetSelfPosition(int posiiton)
@@ -1183,7 +1183,7 @@ namespace Game14
 
         private static void OnPlayOutPokerMoved()
         {
-            UIGame14Root.Instance().DoBomb();
+            UIGame14Root.GetInstance().DoBomb();
         }
 
         private void RemoveListeners()
@@ -1242,7 +1242,7 @@ namespace Game14
             Debug.LogError("Player:" + base.gameObject.name);
             this.head.gameObject.SetActive(true);
             this.mHead = member.icon;
-            this.head.sprite = GameObjectMgr.GetHeadIconSprite(int.Parse(member.icon));
+            this.head.sprite = GameHelper.GetHeadImageID(int.Parse(member.icon));
             this.sit.gameObject.SetActive(false);
             this.seatParent.SetActive(true);
             this.isHavePop = true;
@@ -1252,7 +1252,7 @@ namespace Game14
             this.mRoomMember.icon = member.icon;
             this.mRoomMember.jetton = member.jetton;
             this.mCurMoney = member.jetton;
-            this.coin.text = FunctionToos.GetCurrentShowCoin(member.jetton);
+            this.coin.text = GameHelper.GetMoneyStr(member.jetton);
             this.ShowMyData(true);
             this.sitTableNum.transform.parent.gameObject.SetActive(false);
             this.SetGameOverState(isWaiting);
@@ -1294,10 +1294,10 @@ namespace Game14
         {
             this.seatParent.SetActive(false);
             this.mCurPosition = position;
-            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
-            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.Instance().SitNum[this.mCurPosition + 1];
+            this.sitTableNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
+            this.sitNameNum.GetComponent<Image>().sprite = UIGame14Root.GetInstance().SitNum[this.mCurPosition + 1];
             this.selfSit = set;
-            this.transform.position = position == -1 ? this.mPlayerPosition.position : UIGame14Root.Instance().GetPostion(set).position;
+            this.transform.position = position == -1 ? this.mPlayerPosition.position : UIGame14Root.GetInstance().GetPostion(set).position;
             Debug.Log(position + "    " + set);
         }
 
@@ -1315,8 +1315,8 @@ namespace Game14
 
         private void OpenPlayerPage()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySfx(SfxEnum.BUTTON);
-            GameObject pag = GameObjectMgr.FindUIPage(GameObjectMgr.UIProfile, GameLayerRoot.UIWindowRoot);
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+            GameObject pag = UIManager.ShowUI("Game14ProfilePage", false);
             if (pag != null)
             {
                 Game14ProfilePage yw = pag.GetComponent<Game14ProfilePage>();

@@ -1,0 +1,21 @@
+// Big2's combinations, in the order they beat each other among five cards (zero: none).
+public enum ni
+{
+    zero,
+    single,
+    pair,
+    triple,
+    straight,
+    flush,
+    fullHouse,
+    fourKind,
+    SFlush
+}
+
+// Big2's sounds (Resources/AudioClip/<name>), loaded while the table is open.
+public enum bm
+{
+    BigTwo_Group,
+    BigTwo_UnGroup,
+    BigTwo_OutCard
+}
