@@ -21,7 +21,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     public Sprite[] mEmotionSprites;
     [HideInInspector]
     public int mCurSitNum = -1;
-    [HideInInspector]
+    [NonSerialized]
     public SelectManager cardManager;
 
     [SerializeField]
@@ -310,6 +310,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         List<int> selection = new List<int>(mCards.cardIndex);
         foreach (Transform card in cards)
         {
+            mCards.ToggleNormalCard(card.gameObject);
             int index = int.Parse(card.name) - 1;
             if (!selection.Remove(index))
             {
