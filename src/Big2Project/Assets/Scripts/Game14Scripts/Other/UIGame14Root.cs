@@ -205,6 +205,11 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         mCards = Instantiate(Resources.Load<GameObject>("Game14/CardDataManager"), mHandParent).GetComponent<CardDataManager>();
         mCards.name = "CardDataManager";
         cardManager = mCards.GetComponent<SelectManager>();
+        foreach (Transform group in mCards.transform.Find("GroupCard"))
+        {
+            GameObject slot = group.gameObject;
+            group.GetComponent<Button>().onClick.AddListener(delegate { OnClickGroup(slot); });
+        }
     }
 
     private void OnDeal(NetMessage msg)

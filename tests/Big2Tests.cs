@@ -1,0 +1,207 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+using Xunit;
+
+// Big2 (game 14): the table against the server stand-in with the README's hand (stubs/GameServer/scripts/game14.txt),
+// then the hand's rules (CardDataManager) on hands dealt to the table.
+public class Big2Tests
+{
+    static string Script()
+    {
+        string root = AppContext.BaseDirectory;
+        while (!File.Exists(Path.Combine(root, "Program.sln"))) root = Directory.GetParent(root).FullName;
+        return File.ReadAllText(Path.Combine(root, "stubs/GameServer/scripts/game14.txt"));
+    }
+
+    // Logged in, the home page's Big2 button pressed: at the table.
+    static Client AtTable()
+    {
+        var client = new Client(Script());
+        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        Client.Type("mAccountInput", "player1");
+        Client.Type("mPasswordInput", "secret");
+        Client.Click("mLoginButton");
+        client.RunUntil(() => Client.Find("Big2") != null);
+        Client.Click("Big2");
+        client.RunUntil(() => Client.Find("Seat0/seatParent/myDataOBj/playerName") != null);
+        return client;
+    }
+
+    // Sat down on seat 1 with the buy-in page: the hand dealt, the player's turn.
+    static Client Seated()
+    {
+        var client = AtTable();
+        Client.Click("Seat1/sit");
+        Client.Click("UIGame14BuyIn/mOkButton");
+        client.RunUntil(() => Client.Find("Actions/Play") != null);
+        client.Run(0.1f);
+        return client;
+    }
+
+    static string[] Hand() { return Enumerable.Range(1, 13).Select(i => Client.Find("CardNormal/" + i)).Where(c => c != null).Select(c => c.GetComponent<Image>().sprite.name).ToArray(); }
+
+    static bool Raised(string card) { return Client.Find("CardNormal/" + card).transform.localPosition.y > 0; }
+
+    // A finger on the cards: a tap on one, or a slide across several.
+    static void Touch(Client client, params string[] cards)
+    {
+        var data = new PointerEventData(EventSystem.current);
+        ExecuteEvents.ExecuteHierarchy(Client.Find("CardNormal/" + cards[0]), data, ExecuteEvents.pointerDownHandler);
+        Input.QueueTouch(TouchPhase.Began, TouchPhase.Moved);
+        client.Run(0.07f);
+        foreach (string card in cards.Skip(1)) ExecuteEvents.ExecuteHierarchy(Client.Find("CardNormal/" + card), data, ExecuteEvents.pointerEnterHandler);
+        Input.QueueTouch(TouchPhase.Ended);
+        client.Run(0.4f);
+    }
+
+    [Fact]
+    public void SeatsFillAndTheSitButtonOpensTheBuyInSendsOpenInputMoneyThenSitsDown()
+    {
+        using (var client = AtTable())
+        {
+            Assert.Equal("lucky", Client.Text("Seat0/seatParent/myDataOBj/playerName"));
+            Assert.Equal("12,000", Client.Text("Seat2/seatParent/myDataOBj/coin"));
+            Assert.Null(Client.Find("Seat0/sit"));
+            Client.Click("Seat1/sit");
+            Assert.Equal("50,000", Client.Text("UIGame14BuyIn/mTakeText"));
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":87,\"gameid\":\"14\",\"sitNum\":1}"));
+            Client.Click("UIGame14BuyIn/mOkButton");
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":29,\"body\":{\"chair\":1,"));
+            client.RunUntil(() => Client.Find("Seat1/seatParent/myDataOBj/playerName") != null);
+            Assert.Equal("player1", Client.Text("Seat1/seatParent/myDataOBj/playerName"));
+            Assert.Null(Client.Find("Seat3/sit"));
+        }
+    }
+
+    [Fact]
+    public void ThirteenCardsAreDealtSortedAndSortLowersThePickedAndResorts()
+    {
+        using (var client = Seated())
+        {
+            Assert.Equal("3D 3H 4C 5S 7D 7H 8C 9S 10D JH QC KS 2S", string.Join(" ", Hand()));
+            Assert.Equal("n3", Client.Find("Seat0/seatParent/CardNum/doubleCard").GetComponent<Image>().sprite.name);
+            Touch(client, "13");
+            Client.Click("Sort");
+            Assert.False(Raised("13"));
+            Assert.Empty(CardDataManager.GetInstance().cardIndex);
+        }
+    }
+
+    [Fact]
+    public void ATapPicksACardAndASlidePicksTheCardsItCrosses()
+    {
+        using (var client = Seated())
+        {
+            Touch(client, "4");
+            Assert.True(Raised("4"));
+            Assert.NotNull(Client.Find("CardNormal/4/back"));
+            Touch(client, "4");
+            Touch(client, "5", "6");
+            Assert.False(Raised("4"));
+            Assert.True(Raised("5") && Raised("6"));
+            Assert.Equal(ni.pair, CardDataManager.GetInstance().handCType);
+            Assert.Equal("GROUP", Client.Text("GroupButton/Text"));
+        }
+    }
+
+    [Fact]
+    public void PlayRefusesAFirstPlayWithoutTheThreeWithItsTipAndSendsThePairOfThrees()
+    {
+        using (var client = Seated())
+        {
+            Touch(client, "3");
+            Client.Click("Play");
+            Assert.Equal("These cards cannot be played", Client.Text("UITipsPage/mContentText"));
+            Assert.False(client.Server.Has("\"subcmd\":3"));
+            Touch(client, "3");
+            Touch(client, "1", "2");
+            Client.Click("Play");
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":9,\"gameid\":\"14\",\"subcmd\":3,\"body\":{\"privatedata\":\"{\\\"cards\\\":[19,3]}\"}}"));
+            client.RunUntil(() => Hand().Length == 11);
+            Assert.Equal("4C", Hand()[0]);
+        }
+    }
+
+    [Fact]
+    public void HintCyclesThroughThePairsThatBeatTheTableAndPassIsSent()
+    {
+        using (var client = Seated())
+        {
+            Touch(client, "1", "2");
+            Client.Click("Play");
+            client.RunUntil(() => Hand().Length == 11 && Client.Find("Actions/Play") != null);
+            Client.Click("Hint");
+            Assert.True(Raised("3") && Raised("4"));
+            Assert.Equal(new[] { 107, 307 }, CardDataManager.GetInstance().GetSelectedCards().OrderBy(c => c));
+            Client.Click("Hint");
+            Assert.Null(CardDataManager.GetInstance().GetSelectedCards());
+            Client.Click("Hint");
+            Assert.True(Raised("3") && Raised("4"));
+            Client.Click("Pass");
+            client.RunUntil(() => client.Server.Has("\"subcmd\":4,"));
+        }
+    }
+
+    [Fact]
+    public void GroupTakesThePickedCardsAsideAndUngroupReturnsThem()
+    {
+        using (var client = Seated())
+        {
+            Touch(client, "5", "6");
+            Client.Click("GroupButton");
+            Assert.Equal(11, Hand().Length);
+            Assert.Equal("7H", Client.Find("GroupCard/1/Image1").GetComponent<Image>().sprite.name);
+            Client.Click("GroupCard/1");
+            Assert.Equal("UNGROUP", Client.Text("GroupButton/Text"));
+            Client.Click("GroupButton");
+            Assert.Equal("3D 3H 4C 5S 7D 7H 8C 9S 10D JH QC KS 2S", string.Join(" ", Hand()));
+            Assert.Null(Client.Find("GroupCard/1"));
+        }
+    }
+
+    [Fact]
+    public void SeatsShowTheirPlayedCardsCardsLeftTurnTimerAndTheSettlement()
+    {
+        using (var client = Seated())
+        {
+            Image timer = Client.Find("Seat1/seatParent/time").GetComponent<Image>();
+            client.Run(1.5f);
+            Assert.InRange(timer.fillAmount, 0.8f, 0.95f);
+            Touch(client, "1", "2");
+            Client.Click("Play");
+            client.RunUntil(() => Client.Find("Seat2/seatParent/fiveCard/1") != null);
+            Assert.Equal("5H", Client.Find("Seat2/seatParent/fiveCard/1").GetComponent<Image>().sprite.name);
+            Assert.Equal("n1", Client.Find("Seat2/seatParent/CardNum/doubleCard").GetComponent<Image>().sprite.name);
+            Assert.NotNull(Client.Find("Seat0/seatParent/pass"));
+            client.RunUntil(() => Client.Find("Actions/Pass") != null);
+            Client.Click("Pass");
+            client.RunUntil(() => Client.Find("Seat2/seatParent/winEffect") != null);
+            client.Run(2f);
+            Assert.Equal("12,300", Client.Text("Seat2/seatParent/myDataOBj/coin"));
+            Assert.Equal("lose", Client.Find("Seat1/seatParent/ImgCoin/ImgArrow").GetComponent<Image>().sprite.name);
+        }
+    }
+
+    [Fact]
+    public void AChatEmotionShowsAtItsSendersSeatAndTheMovesListShowsEachMove()
+    {
+        using (var client = Seated())
+        {
+            Client.Click("Chat");
+            client.Run(0.1f);
+            Client.Click("UIGame14ChatPage/Content/smile");
+            client.RunUntil(() => Client.Find("Seat1/seatParent/mTalk/mBubble/mEmotionImage") != null);
+            Assert.Equal("smile", Client.Find("mBubble/mEmotionImage").GetComponent<Image>().sprite.name);
+            Assert.Null(Client.Find("UIGame14ChatPage"));
+            Touch(client, "1", "2");
+            Client.Click("Play");
+            client.RunUntil(() => Client.Find("Moves/Content/3") != null);
+            Assert.Equal(new[] { "player1: 3D 3H", "tiger: 5D 5H", "lucky: Pass" }, Enumerable.Range(1, 3).Select(i => Client.Text("Moves/Content/" + i + "/infoParent/playMove")));
+        }
+    }
+}
