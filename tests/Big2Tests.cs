@@ -204,4 +204,124 @@ public class Big2Tests
             Assert.Equal(new[] { "player1: 3D 3H", "tiger: 5D 5H", "lucky: Pass" }, Enumerable.Range(1, 3).Select(i => Client.Text("Moves/Content/" + i + "/infoParent/playMove")));
         }
     }
+
+    // The rules: a hand dealt to a table without a server (with a 6C besides: a hand of five would not be sorted
+    // with its aces as aces), the cards picked by name.
+    static int Code(string card)
+    {
+        string rank = card.Substring(0, card.Length - 1);
+        int r = rank == "A" ? 1 : rank == "J" ? 11 : rank == "Q" ? 12 : rank == "K" ? 13 : int.Parse(rank);
+        return r + "DHCS".IndexOf(card[card.Length - 1]) * 16;
+    }
+
+    static List<int> Codes(string cards) { return cards.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Code).ToList(); }
+
+    static CardDataManager Deal(string cards)
+    {
+        LobbyManager.GetInstance().mEnterRes = new ClientProto.SC_CMD_ROOM_ENTER_body { roomInfo = new ClientProto.FixRoomInfo { fixRoomPrivate = "{}" } };
+        UIManager.ShowUI("UIGame14Root", false);
+        Engine.Tick(1f / 30);
+        CardDataManager hand = CardDataManager.GetInstance();
+        hand.SetHandCards(Codes(cards + " 6C"));
+        hand.SortHand();
+        return hand;
+    }
+
+    static void Pick(CardDataManager hand, string cards)
+    {
+        string[] names = Hand();
+        hand.SelectCards(cards.Split(' ').Select(c => Array.IndexOf(names, c)).ToList());
+    }
+
+    [Theory]
+    [InlineData("3D", ni.single)]
+    [InlineData("3D 3H", ni.pair)]
+    [InlineData("3D 4D", ni.zero)]
+    [InlineData("9D 9H 9S", ni.triple)]
+    [InlineData("3D 3H 5C 5S", ni.zero)]
+    [InlineData("3D 4C 5S 6D 7H", ni.straight)]
+    [InlineData("AD 2C 3S 4D 5H", ni.straight)]
+    [InlineData("10D JC QS KD AH", ni.straight)]
+    [InlineData("JD QC KS AD 2H", ni.zero)]
+    [InlineData("3D 5D 7D 9D JD", ni.flush)]
+    [InlineData("3S 4S 5S 6S 7S", ni.SFlush)]
+    [InlineData("3D 3H 3C 5S 5D", ni.fullHouse)]
+    [InlineData("KD KH KC AS AD", ni.fullHouse)]
+    [InlineData("4D 4H 4C 4S 9D", ni.fourKind)]
+    [InlineData("AD AH AC AS KD", ni.fourKind)]
+    public void APickIsTypedAsItsCombination(string cards, ni type)
+    {
+        using (new Client())
+        {
+            CardDataManager hand = Deal(cards);
+            Pick(hand, cards);
+            Assert.Equal(type, hand.handCType);
+            Assert.Equal(type > ni.single, Client.Find("GroupButton") != null);
+        }
+    }
+
+    [Theory]
+    [InlineData("3D 3H", ni.zero, "", false, true)]
+    [InlineData("3D 4C", ni.zero, "", false, false)]
+    [InlineData("4D", ni.single, "3S", false, true)]
+    [InlineData("3S", ni.single, "3D", false, true)]
+    [InlineData("3D", ni.single, "3S", false, false)]
+    [InlineData("2D", ni.single, "AS", false, true)]
+    [InlineData("5C 5S", ni.pair, "5D 5H", false, true)]
+    [InlineData("5D 5H", ni.pair, "5C 5S", false, false)]
+    [InlineData("3D 3H 3C", ni.pair, "5D 5H", false, false)]
+    [InlineData("3D 3H 3C 5S 5D", ni.straight, "8D 9C 10S JD QH", false, true)]
+    [InlineData("4D 4H 4C 4S 3D", ni.fullHouse, "2D 2H 2C KS KD", false, true)]
+    [InlineData("2D 2H 2C 3S 3D", ni.fullHouse, "AD AH AC KS KD", false, true)]
+    [InlineData("AD AH AC 3S 3D", ni.fullHouse, "2D 2H 2C KS KD", false, false)]
+    [InlineData("10D JC QS KD AH", ni.straight, "9D 10C JS QD KH", false, true)]
+    [InlineData("AD 2C 3S 4D 5H", ni.straight, "2D 3C 4S 5D 6H", false, false)]
+    [InlineData("10D JD QD KD AD", ni.SFlush, "9S 10S JS QS KS", false, true)]
+    [InlineData("4D", ni.zero, "", true, false)]
+    [InlineData("3D 3H", ni.zero, "", true, true)]
+    [InlineData("3D 10C", ni.zero, "", true, false)]
+    public void APlayBeatsTheTablesByTheRulesAndTheFirstHoldsTheThree(string mine, ni lastType, string last, bool first, bool beats)
+    {
+        using (new Client())
+        {
+            CardDataManager hand = Deal(mine);
+            Pick(hand, mine);
+            hand.CheckCanPlay(lastType, Codes(last), first ? hand.ConvertServerCard(Code("3D")) : 0);
+            Assert.Equal(beats, hand.isOutOfLastCard);
+        }
+    }
+
+    [Fact]
+    public void TheHintCyclesThroughThePairsAboveTheTablesThenAnEmptyPress()
+    {
+        using (new Client())
+        {
+            CardDataManager hand = Deal("3D 4H 7D 7S 9C 9H JD KD KS 2H");
+            var picks = new List<string>();
+            for (int i = 0; i < 5; i++)
+            {
+                hand.ClearSelection();
+                hand.PromptCards(ni.pair, Codes("5D 5H"), ni.pair);
+                picks.Add(string.Join(" ", Hand().Where((c, n) => hand.cardIndex.Contains(n)).ToArray()));
+            }
+            Assert.Equal(new[] { "7D 7S", "9C 9H", "KD KS", "", "7D 7S" }, picks);
+        }
+    }
+
+    [Fact]
+    public void TheFlushHintOffersEachSuitsFlush()
+    {
+        using (new Client())
+        {
+            CardDataManager hand = Deal("3D 5D 7D 9D KD 4S 6S 8S 10S QS");
+            var types = new List<ni>();
+            for (int i = 0; i < 2; i++)
+            {
+                hand.ClearSelection();
+                hand.PromptCards(ni.flush, Codes("3C 5C 7C 9C JC"), ni.flush);
+                types.Add(hand.handCType);
+            }
+            Assert.Equal(new[] { ni.flush, ni.flush }, types);
+        }
+    }
 }

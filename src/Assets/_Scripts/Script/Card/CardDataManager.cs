@@ -179,6 +179,7 @@ public class CardDataManager : MonoBehaviour
 			return true;
 		}
 		RestoreAces(cards);
+		cards.Sort(CompareRank);
 		return false;
 	}
 
@@ -701,6 +702,7 @@ public class CardDataManager : MonoBehaviour
 	{
 		if (fairType.ContainsKey(a) && fairType[a].Count >= 5)
 		{
+			copy.Clear();
 			Length = fairType[a].Count;
 			if (fairType[a].Count >= 6)
 			{
@@ -1069,7 +1071,7 @@ public class CardDataManager : MonoBehaviour
 				}
 			}
 		}
-		if (flag && b == ni.straight || b == ni.SFlush)
+		if (flag && (b == ni.straight || b == ni.SFlush))
 		{
 			for (int j = 0; j < 5; j++)
 			{
@@ -2445,6 +2447,7 @@ public class CardDataManager : MonoBehaviour
 			{
 				handCType = ni.single;
 			}
+			isOutOfLastCard = false;
 			return;
 		}
 		if (b.Count == 5)
