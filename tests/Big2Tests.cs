@@ -71,7 +71,7 @@ public class Big2Tests
             Assert.Equal("50,000", Client.Text("UIGame14BuyIn/mTakeText"));
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":87,\"gameid\":\"14\",\"sitNum\":1}"));
             Client.Click("UIGame14BuyIn/mOkButton");
-            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":29,\"body\":{\"chair\":1,"));
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":29,\"body\":{\"chair\":1,\"roomid\":\"1401\","));
             client.RunUntil(() => Client.Find("Seat1/seatParent/myDataOBj/playerName") != null);
             Assert.Equal("player1", Client.Text("Seat1/seatParent/myDataOBj/playerName"));
             Assert.Null(Client.Find("Seat3/sit"));

@@ -740,6 +740,7 @@ namespace Game14
             FixRoomInfo roomInfo = enterRoom.roomInfo;
             FixRoomBig2Info fixRoomBig2Info;
             fixRoomBig2Info = JsonUtility.FromJson<FixRoomBig2Info>(roomInfo.fixRoomPrivate);
+            this.mRoomId = int.Parse(enterRoom.roomid);
             this.mCurMoney = LMMonoSingleton<LoginManager>.GetInstance().mAccountBaseInfo.coin;
             Debug.Log("当前我的钱为++++++++++++++" + this.mCurMoney);
             GameObject buyIn = UIManager.ShowUI("UIGame14BuyIn", false);
