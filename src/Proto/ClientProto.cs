@@ -439,6 +439,7 @@ namespace ClientProto
     {
         public bool result;
         public string errmsg;
+        public int chair;
         public RoomMember member;
     }
 
@@ -468,5 +469,28 @@ namespace ClientProto
     {
         public long grandJackpot;
         public long majorJackPot;
+    }
+
+    [Serializable]
+    public class CS_OPEN_INPUT_MONEY
+    {
+        public int cmd;
+        public string gameid;
+        public int sitNum;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN
+    {
+        public int cmd;
+        public CS_CMD_ROOM_SITDOWN_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN_body
+    {
+        public int chair;
+        public string roomid;
+        public long takeInJetton;
     }
 }

@@ -1,7 +1,7 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
-// line, from standard input: click NAME, press NAME (held down until release NAME), drag NAME DX [DY], type NAME TEXT,
-// set NAME VALUE, wait SECONDS, screen, quit.
+// line, from standard input: click NAME (a tap), press NAME (held down until release NAME), slide NAME NAME… (a finger
+// across them), drag NAME DX [DY], type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -78,6 +78,7 @@ public static class Player
                 case "click": Click(Find(line.Substring(6).Trim())); return 0;
                 case "press": Press(Find(line.Substring(6).Trim()), ExecuteEvents.pointerDownHandler); return 0;
                 case "release": Press(Find(line.Substring(8).Trim()), ExecuteEvents.pointerUpHandler); return 0;
+                case "slide": Slide(line.Substring(6).Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(Find).ToArray()); return 0;
                 case "type":
                     {
                         GameObject go = Find(words[1]);
@@ -132,6 +133,20 @@ public static class Player
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);
+        Input.QueueTouch(TouchPhase.Began, TouchPhase.Ended);
+    }
+
+    /// <summary>A finger down on the first object, moved across the others, then lifted.</summary>
+    public static void Slide(GameObject[] path)
+    {
+        var data = new PointerEventData(EventSystem.current) { pointerPress = path[0], rawPointerPress = path[0] };
+        ExecuteEvents.ExecuteHierarchy(path[0], data, ExecuteEvents.pointerDownHandler);
+        Input.QueueTouch(TouchPhase.Began, TouchPhase.Moved);
+        Engine.Tick(1f / 30);
+        Engine.Tick(1f / 30);
+        foreach (GameObject go in path.Skip(1)) ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerEnterHandler);
+        ExecuteEvents.ExecuteHierarchy(path[path.Length - 1], data, ExecuteEvents.pointerUpHandler);
+        Input.QueueTouch(TouchPhase.Ended);
     }
 
     /// <summary>A swipe on NAME by the distance given: the drag begins, moves and ends on the object that handles drags.</summary>
@@ -142,6 +157,8 @@ public static class Player
         ExecuteEvents.Execute(target, data, ExecuteEvents.beginDragHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.dragHandler);
         ExecuteEvents.Execute(target, data, ExecuteEvents.endDragHandler);
+    }
+
     /// <summary>A finger going down on the object (and staying), or coming up from it.</summary>
     public static void Press<T>(GameObject go, ExecuteEvents.EventFunction<T> handler) where T : IEventSystemHandler
     {

@@ -31,6 +31,25 @@ namespace UnityEngine
         internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1f; }
     }
 
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public struct Touch { public int fingerId; public TouchPhase phase; }
+
+    // The touch screen: the player queues the phases of one finger, one a frame (a tap is Began then Ended). There are
+    // no keys and no motion sensor: no key goes down and the device lies still.
+    public static class Input
+    {
+        public static bool GetKeyDown(KeyCode key) { return false; }
+        public static Vector3 acceleration { get { return Vector3.zero; } }
+        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
+        static readonly Queue<TouchPhase> queued = new Queue<TouchPhase>();
+        static TouchPhase? current;
+        public static int touchCount { get { return current.HasValue ? 1 : 0; } }
+        public static Touch GetTouch(int index) { return new Touch { phase = current.Value }; }
+        public static void QueueTouch(params TouchPhase[] phases) { foreach (TouchPhase p in phases) queued.Enqueue(p); }
+        internal static void NextFrame() { current = queued.Count > 0 ? queued.Dequeue() : (TouchPhase?)null; }
+        internal static void Reset() { queued.Clear(); current = null; }
+    }
+
     public enum LogType { Error, Assert, Warning, Log, Exception }
 
     public static class Debug
@@ -115,13 +134,6 @@ namespace UnityEngine
         public static bool autorotateToLandscapeLeft { get; set; }
         public static bool autorotateToLandscapeRight { get; set; }
         public static void SetResolution(int w, int h, bool full) { width = w; height = h; fullScreen = full; }
-    }
-    /// <summary>The device's keys and motion sensor: there are none here, so no key goes down and the device lies still.</summary>
-    public static class Input
-    {
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
-        public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
     }
     public enum KeyCode { None = 0, Escape = 27, Q = 113, W = 119 }
     public enum DeviceOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, FaceUp, FaceDown }
