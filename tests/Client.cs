@@ -78,7 +78,7 @@ public sealed class Client : IDisposable
     {
         GameObject go = Find(path);
         Assert.NotNull(go);
-        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current), ExecuteEvents.pointerClickHandler);
+        ExecuteEvents.ExecuteHierarchy(go, new PointerEventData(EventSystem.current) { pointerEnter = go }, ExecuteEvents.pointerClickHandler);
     }
 
     public static void Type(string path, string text) { Find(path).GetComponent<InputField>().EnterText(text); }

@@ -10,7 +10,8 @@ namespace ClientProto
         public string token;
         public string name;
         public long coin;
-        public int headId;
+        public string icon;
+        public bool isTourist;
     }
 
     [Serializable]
@@ -310,5 +311,238 @@ namespace ClientProto
     public class CS_CMD_GAME_MESSAGE_body
     {
         public string privatedata;
+    }
+
+    [Serializable]
+    public class MailItem
+    {
+        public string mailid;
+        public string title;
+        public string date;
+        public string information;
+        public bool isReaded;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_MAILBOX
+    {
+        public int cmd;
+        public CS_CMD_QUERY_MAILBOX_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_MAILBOX_body
+    {
+        public bool isInBox;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_MAILBOX
+    {
+        public SC_CMD_QUERY_MAILBOX_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_MAILBOX_body
+    {
+        public bool isInBox;
+        public MailItem[] mailList;
+    }
+
+    [Serializable]
+    public class CS_CMD_READ_MAIL
+    {
+        public int cmd;
+        public CS_CMD_READ_MAIL_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_READ_MAIL_body
+    {
+        public bool isRead;
+        public string mailId;
+    }
+
+    [Serializable]
+    public class SC_CMD_READ_MAIL
+    {
+        public SC_CMD_READ_MAIL_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_READ_MAIL_body
+    {
+        public bool result;
+        public string errmsg;
+        public bool isRead;
+        public string mailId;
+    }
+
+    [Serializable]
+    public class CS_CMD_SEND_MAIL
+    {
+        public int cmd;
+        public CS_CMD_SEND_MAIL_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_SEND_MAIL_body
+    {
+        public string receiver;
+        public string title;
+        public string information;
+    }
+
+    [Serializable]
+    public class SC_CMD_SEND_MAIL
+    {
+        public SC_CMD_SEND_MAIL_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_SEND_MAIL_body
+    {
+        public bool result;
+        public string errmsg;
+    }
+
+    // The bank's queries (the balance to withdraw from, the records); a refusal comes as SC_CMD_QUERY_BANK.
+    [Serializable]
+    public class CS_CMD_QUERY_BANK
+    {
+        public int cmd;
+        public CS_CMD_QUERY_BANK_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_BANK_body
+    {
+        public bool isLobby;
+        public string tbcode;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK
+    {
+        public SC_CMD_QUERY_BANK_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK_body
+    {
+        public bool result;
+        public string errmsg;
+        public bool isShowInsertBank;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK_WITHDRAW
+    {
+        public SC_CMD_QUERY_BANK_WITHDRAW_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK_WITHDRAW_body
+    {
+        public long balance;
+    }
+
+    [Serializable]
+    public class Trans
+    {
+        public string time;
+        public string ket;
+        public string nominal;
+        public string status;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK_STATUS
+    {
+        public SC_CMD_QUERY_BANK_STATUS_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_QUERY_BANK_STATUS_body
+    {
+        public Trans[] trans;
+    }
+
+    [Serializable]
+    public class CS_CMD_INSERT_BANK
+    {
+        public int cmd;
+        public CS_CMD_INSERT_BANK_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_INSERT_BANK_body
+    {
+        public long amount;
+    }
+
+    [Serializable]
+    public class SC_CMD_INSERT_BANK
+    {
+        public SC_CMD_INSERT_BANK_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_INSERT_BANK_body
+    {
+        public bool result;
+        public string errmsg;
+    }
+
+    // A day's records (the bank's, or the number game's).
+    [Serializable]
+    public class CS_CMD_QUERY_RECORD_DAY
+    {
+        public int cmd;
+        public CS_CMD_QUERY_RECORD_DAY_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_QUERY_RECORD_DAY_body
+    {
+        public string date;
+        public int page;
+    }
+
+    [Serializable]
+    public class CS_OPEN_INPUT_MONEY
+    {
+        public int cmd;
+        public string gameid;
+        public int sitNum;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN
+    {
+        public int cmd;
+        public CS_CMD_ROOM_SITDOWN_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_ROOM_SITDOWN_body
+    {
+        public int chair;
+        public string roomid;
+        public long takeInJetton;
+    }
+
+    [Serializable]
+    public class CS_CMD_ADD_CHIPS
+    {
+        public int cmd;
+        public CS_CMD_ADD_CHIPS_body body;
+    }
+
+    [Serializable]
+    public class CS_CMD_ADD_CHIPS_body
+    {
+        public string gameid;
+        public long coin;
     }
 }

@@ -119,7 +119,7 @@ public static class Player
 
     public static void Click(GameObject go)
     {
-        var data = new PointerEventData(EventSystem.current) { pointerPress = go, rawPointerPress = go };
+        var data = new PointerEventData(EventSystem.current) { pointerPress = go, rawPointerPress = go, pointerEnter = go };
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerDownHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerUpHandler);
         ExecuteEvents.ExecuteHierarchy(go, data, ExecuteEvents.pointerClickHandler);

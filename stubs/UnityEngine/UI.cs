@@ -41,6 +41,7 @@ namespace UnityEngine.EventSystems
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
         public Vector2 position { get; set; }
         public Vector2 delta { get; set; }
+        public Vector2 scrollDelta { get; set; }
         public Vector2 pressPosition { get; set; }
         public int clickCount { get; set; } = 1;
         public float clickTime { get; set; }
@@ -487,6 +488,14 @@ namespace UnityEngine.UI
             set { float v = Mathf.Clamp01(value); if (m_Value == v) return; m_Value = v; onValueChanged.Invoke(v); }
         }
         public void SetValueWithoutNotify(float input) { m_Value = Mathf.Clamp01(input); }
+        /// <summary>Moves the handle to the pointer: the value is where the pointer stands along the bar.</summary>
+        public virtual void OnDrag(PointerEventData eventData)
+        {
+            Rect r = ((RectTransform)transform).rect;
+            float x = direction == Direction.LeftToRight || direction == Direction.RightToLeft ? eventData.position.x - transform.position.x - r.xMin : eventData.position.y - transform.position.y - r.yMin;
+            float v = x / (direction == Direction.LeftToRight || direction == Direction.RightToLeft ? r.width : r.height);
+            value = direction == Direction.RightToLeft || direction == Direction.TopToBottom ? 1 - v : v;
+        }
     }
 
     public class Dropdown : Selectable, IPointerClickHandler

@@ -613,6 +613,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         return mAccountBaseInfo;
     }
+    public bool IsLoginSuccess()
+    {
+        return mAccountBaseInfo != null;
+    }
+    public bool IsTouris()
+    {
+        return mAccountBaseInfo != null && mAccountBaseInfo.isTourist;
+    }
     public ClientProto.SC_CMD_GAMELIST_body GetGameList()
     {
         return mGameListBody;

@@ -57,14 +57,14 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     void ClickDeleteBtn()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.ClickSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         mNowNum = mNowNum / 10;
         UpdateNumText();
     }
 
     void ClickOkBtn()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.ClickSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         gameObject.SetActive(false);
         if (onInputOk != null)
         {
@@ -74,7 +74,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     void OnNumClick(GameObject go, PointerEventData eventData)
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.ClickSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         if (mNumText.text.Length < 18)
         {
             int num = int.Parse(go.name);
@@ -90,7 +90,7 @@ public class UITakeCoinInputNumPage : MonoBehaviour
 
     void ClickCloseBtn()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.CloseButtonSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         gameObject.SetActive(false);
     }
 

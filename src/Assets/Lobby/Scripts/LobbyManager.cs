@@ -2,7 +2,7 @@ using UnityEngine;
 
 // The lobby's requests and replies: entering and leaving a room (the table of its game), and the game messages,
 // which it hands to the table as the GlobalEventNotify events.
-public class LobbyManager : LMMonoSingleton<LobbyManager>
+public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 {
     public const int EVENT_ROOM_ENTER = 6;
     public const int EVENT_GAME_MESSAGE = 9;
@@ -17,6 +17,7 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         NetManager.AddCmdCallback(il.CMD_ROOM_ENTER, OnRoomEnter);
         NetManager.AddCmdCallback(il.CMD_ROOM_BACKLOBBY, OnBackLobby);
         NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, OnGameMessage);
+        InitBank();
     }
 
     public void SetCurrentData(object data)

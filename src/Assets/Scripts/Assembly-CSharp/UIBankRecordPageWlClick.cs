@@ -17,7 +17,7 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 		if (pointerEventData.pointerEnter != null)
 		{
 			string text = base.gameObject.transform.parent.Find("time").GetComponent<Text>().text;
-			LMMonoSingleton<SoundManager>.GetInstance().cbb(SOUND_TYPE_ENUM.BTN_COMMON_CLICK);
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 			text = text.Split(new char[]
 			{
 				' '
@@ -29,7 +29,7 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 				break;
 			case UIBankRecordPageWlClick.PageType.NumberGame:
 				Debug.Log("cur is number game 。。。。 ");
-				LMMonoSingleton<LobbyManager>.GetInstance().bpd(88, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().bpc(88, text, 1);
 				break;
 			}
 		}

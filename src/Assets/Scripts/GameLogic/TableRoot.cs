@@ -17,6 +17,19 @@ public class TableRoot<T> : MonoBehaviour where T : TableRoot<T>
         return mLogicSeq;
     }
 
+    // Whether a player of the room entered sits in the chair.
+    public bool CheckChairState(int chair)
+    {
+        ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().mEnterRes;
+        return room != null && room.memberlist != null && System.Array.Exists(room.memberlist, m => m.chair == chair);
+    }
+
+    // A one-line tip over the table.
+    public void AddTopTipPage(string text)
+    {
+        UIManager.ShowUI(UIManager.GetTipsPageType(), false).GetComponent<UITipsPage>().OpenTipsPage(text, 2f);
+    }
+
     protected virtual void Awake()
     {
         mInstance = (T)this;
@@ -32,7 +45,7 @@ public class TableRoot<T> : MonoBehaviour where T : TableRoot<T>
 }
 
 // The roots of the games whose tables are not part of this client.
-public class UIGame5Root : TableRoot<UIGame5Root> { public static UIGame5Root gdn() { return mInstance; } public int gek() { return mLogicSeq; } }
+public class UIGame5Root : TableRoot<UIGame5Root> { public static UIGame5Root gdn() { return mInstance; } public int gek() { return mLogicSeq; } public void ShowSitTimerCountDown(bool show) { } }
 public class UIGame8Root : TableRoot<UIGame8Root> { public static UIGame8Root dhj() { return mInstance; } public int djf() { return mLogicSeq; } }
 public class UIGame9Root : TableRoot<UIGame9Root> { public static UIGame9Root doq() { return mInstance; } public int dqk() { return mLogicSeq; } }
 public class UIGame10Root : TableRoot<UIGame10Root> { public static UIGame10Root czc() { return mInstance; } public int dax() { return mLogicSeq; } }

@@ -54,15 +54,15 @@ public class UIMailPage : MonoBehaviour
     {
         Debug.Log("关闭邮件");
 
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LocalSound.UIclose_generic);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
-        UIManager.ClosePage(UIManager.GetMailPage());
+        UIManager.HideUI("UIMailPage");
     }
 
     //发信箱按钮被点击
     void OnOutboxButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LocalSound.UIopen_generic);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
         Debug.Log("发信箱");
         mSelectedInbox = false;
@@ -77,7 +77,7 @@ public class UIMailPage : MonoBehaviour
     void OnInboxButtonClick()
     {
         Debug.Log("收信箱");
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LocalSound.UIopen_generic);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
         mSelectedInbox = true;
 
@@ -99,11 +99,11 @@ public class UIMailPage : MonoBehaviour
     //发送按钮点击
     void OnSendButtonClick()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LocalSound.UIopen_generic);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
         Debug.Log("发送");
 
-        GameObject sendPageObj = UIManager.OpenPage(UIManager.GetSendMailPage(), false);
+        GameObject sendPageObj = UIManager.ShowUI("UISendMailPage", false);
 
         if (sendPageObj != null)
         {
@@ -127,7 +127,7 @@ public class UIMailPage : MonoBehaviour
         mReadPage.gameObject.SetActive(false);
 
         ReadMail(mNowReadMail.mailid, false);
-        UIManager.OpenPage(UIManager.MessageBoxPage, false);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
     }
 
     //邮件阅读回复
@@ -162,9 +162,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        Client.buyFlowCodeEvent(ProtocolCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
-        Client.buyFlowCodeEvent(ProtocolCmd.CMD_READ_MAIL, RecvReadMail);
-        Client.buyFlowCodeEvent(ProtocolCmd.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.AddCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.AddCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
+        NetManager.AddCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.AddListener(OnCloseButtonClick);
         mInboxButton.onClick.AddListener(OnInboxButtonClick);
@@ -181,9 +181,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        Client.releasebuyFlowCodeEvent(ProtocolCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
-        Client.releasebuyFlowCodeEvent(ProtocolCmd.CMD_READ_MAIL, RecvReadMail);
-        Client.releasebuyFlowCodeEvent(ProtocolCmd.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.RemoveCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.RemoveCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
+        NetManager.RemoveCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.RemoveListener(OnCloseButtonClick);
         mInboxButton.onClick.RemoveListener(OnInboxButtonClick);
@@ -212,14 +212,14 @@ public class UIMailPage : MonoBehaviour
     //查询邮件
     private void QueryMail(bool isInbox)
     {
-        UIManager.OpenPage(UIManager.MessageBoxPage, false);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX cs = new ClientProto.CS_CMD_QUERY_MAILBOX();
         cs.cmd = 39;
         cs.body = new ClientProto.CS_CMD_QUERY_MAILBOX_body();
         cs.body.isInBox = isInbox;
         string jsonString = JsonUtility.ToJson(cs);
-        Client.SendReq(jsonString, false);
+        NetManager.Send(jsonString, false);
 
         DeletePageItem();
     }
@@ -233,13 +233,13 @@ public class UIMailPage : MonoBehaviour
         cs.body.isRead = read;
         cs.body.mailId = mailId;
         string jsonString = JsonUtility.ToJson(cs);
-        Client.SendReq(jsonString, false);
+        NetManager.Send(jsonString, false);
     }
 
     //回应查询邮箱
-    void RecvQueryMail(Skt.MsgIn msgIn)
+    void RecvQueryMail(NetMessage msgIn)
     {
-        UIManager.ClosePage(UIManager.MessageBoxPage);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
 
         if (msgIn != null)
         {
@@ -262,9 +262,9 @@ public class UIMailPage : MonoBehaviour
     }
 
     //回应读信件
-    void RecvReadMail(Skt.MsgIn msgIn)
+    void RecvReadMail(NetMessage msgIn)
     {
-        UIManager.ClosePage(UIManager.MessageBoxPage);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
 
         if (msgIn != null)
         {
@@ -300,14 +300,14 @@ public class UIMailPage : MonoBehaviour
                         }
                     }
 
-                    string tipsContent = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalizationTables.KEY_BANK_READ_DELETE_OK);
-                    GameObject tips = UIManager.OpenPage(UIManager.GetTipsPage(), false);
+                    string tipsContent = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_READ_DELETE_OK);
+                    GameObject tips = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
                     if (tips != null)
                     {
                         UITipsPage tipsPage = tips.GetComponent<UITipsPage>();
                         if (tipsPage != null)
                         {
-                            tipsPage.ShowPage(tipsContent, 1.0f);
+                            tipsPage.OpenTipsPage(tipsContent, 1.0f);
                         }
                     }
                 }
@@ -316,21 +316,21 @@ public class UIMailPage : MonoBehaviour
             {
                 if (recvMsg.body.isRead == true)
                 {
-                    GameManager.ProcessErrorMsg(recvMsg.body.errmsg, GameManager.EnMessageBoxType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetString(LocalizationTables.KEY_BANK_READ_MAIL_FAIL));
+                    GameManager.ShowMessageTipsWithErrorCode(recvMsg.body.errmsg, GameManager.enTipsType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_READ_MAIL_FAIL));
                 }
                 else
                 {
-                    GameManager.ProcessErrorMsg(recvMsg.body.errmsg, GameManager.EnMessageBoxType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetString(LocalizationTables.KEY_BANK_READ_DELETE_FAIL));
+                    GameManager.ShowMessageTipsWithErrorCode(recvMsg.body.errmsg, GameManager.enTipsType.enType_Box, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_READ_DELETE_FAIL));
                 }
             }
         }
     }
 
     //回应发邮件
-    void RecvSendMail(Skt.MsgIn msgIn)
+    void RecvSendMail(NetMessage msgIn)
     {
         Debug.LogError("sendMail");
-        UIManager.ClosePage(UIManager.MessageBoxPage);
+        UIManager.HideUI(UIManager.UIPageType_Loading);
 
         if (msgIn != null)
         {
@@ -339,15 +339,15 @@ public class UIMailPage : MonoBehaviour
             if (recvMsg.body.result)
             {
                 //关闭邮件编辑界面
-                UIManager.ClosePage(UIManager.GetSendMailPage());
-                string tipsContent = LMMonoSingleton<LocManager>.GetInstance().GetString(LocalizationTables.KEY_BANK_SEND_MAIL_OK);
-                GameObject tipsObj = UIManager.OpenPage(UIManager.GetTipsPage(), false);
+                UIManager.HideUI("UISendMailPage");
+                string tipsContent = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_SEND_MAIL_OK);
+                GameObject tipsObj = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
                 if (tipsObj != null)
                 {
                     UITipsPage tips = tipsObj.GetComponent<UITipsPage>();
                     if (tips != null)
                     {
-                        tips.ShowPage(tipsContent, 1.0f);
+                        tips.OpenTipsPage(tipsContent, 1.0f);
                     }
                 }
                 //成功后刷新
@@ -355,7 +355,7 @@ public class UIMailPage : MonoBehaviour
             }
             else
             {
-                GameManager.ProcessErrorMsg(recvMsg.body.errmsg, GameManager.EnMessageBoxType.enType_Box, string.Empty);
+                GameManager.ShowMessageTipsWithErrorCode(recvMsg.body.errmsg, GameManager.enTipsType.enType_Box, string.Empty);
             }
         }
     }

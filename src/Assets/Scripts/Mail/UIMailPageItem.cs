@@ -72,7 +72,7 @@ public class UIMailPageItem : MonoBehaviour
 
     void OnReadButtonClick()
     {
-        UIManager.OpenPage(UIManager.MessageBoxPage, false);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
@@ -80,12 +80,12 @@ public class UIMailPageItem : MonoBehaviour
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
         string jsonString = JsonUtility.ToJson(cs);
-        Client.SendReq(jsonString, false);
+        NetManager.Send(jsonString, false);
     }
 
     void OnDelButtonClick()
     {
-        UIManager.OpenPage(UIManager.MessageBoxPage, false);
+        UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
         cs.cmd = 40;
@@ -93,7 +93,7 @@ public class UIMailPageItem : MonoBehaviour
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;
         string jsonString = JsonUtility.ToJson(cs);
-        Client.SendReq(jsonString, false);
+        NetManager.Send(jsonString, false);
     }
 
     public void RefreshToRead()

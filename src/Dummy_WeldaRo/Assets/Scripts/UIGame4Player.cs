@@ -894,7 +894,7 @@ public class UIGame4Player : MonoBehaviour {
 		if(gameObject != null){
 			UITakeCoinPage component = gameObject.GetComponent<UITakeCoinPage>();
 			if(component != null){
-				component.cef(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnter.gameid, mRoomID, 1, mChairID, true, 0L);
+				component.InitCarryMoney(coin, fixRoomTexasInfo.minGold, fixRoomTexasInfo.maxGold, roomEnter.gameid, mRoomID, 1, mChairID, true, 0L);
 			}
 		}
 	}

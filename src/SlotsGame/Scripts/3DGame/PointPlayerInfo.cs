@@ -141,7 +141,7 @@ namespace PointGame
                 UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
                 if (mouldle != null)
                 {
-                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
                 }
             }
 
@@ -485,7 +485,7 @@ namespace PointGame
                 UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
                 if (mouldle != null)
                 {
-                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
                 }
             }
 

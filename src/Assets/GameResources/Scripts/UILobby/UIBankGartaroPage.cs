@@ -38,7 +38,7 @@ public class UIBankGartaroPage : MonoBehaviour
 
     protected void handQueryBankEvent(int eventid, object param)
     {
-        GameManager.SetUIMask(false);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
         _queryBankParam param_t = (_queryBankParam)param;
         Debug.LogError("handQueryBankEvent"+(param_t.px!= null)+":"+ (param_t.pu != null) + ":" + (param_t.pv != null) + ":" + (param_t.pw != null) + ":" + (param_t.pt != null));
         if (param_t.pv != null)
@@ -71,8 +71,8 @@ public class UIBankGartaroPage : MonoBehaviour
             mBankTapArray [0].transform.parent.GetComponent<Image> ().enabled = false;
             mWithdrawSubmit.gameObject.SetActive (false);
         }
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().registerEvent(eGlobalEvent.End, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().registerEvent(eGlobalEvent.EndBack, handQueryMemberBackRsp);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.End, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.EndBack, handQueryMemberBackRsp);
     }
     protected virtual void OnDisable()
     {
@@ -87,8 +87,8 @@ public class UIBankGartaroPage : MonoBehaviour
     {
         mBackButton = null;
         mBankTapArray = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().unregisterEvent(eGlobalEvent.End, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().unregisterEvent(eGlobalEvent.EndBack, handQueryMemberBackRsp);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.End, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.EndBack, handQueryMemberBackRsp);
     }  
     private bool LegalPhoneNum(string phoneNum)
     {
@@ -110,26 +110,26 @@ public class UIBankGartaroPage : MonoBehaviour
     {
     }
 
-    private void OnBtnCallback_InsertBank(MsgBoxResultType result)
+    private void OnBtnCallback_InsertBank(enConfirmSelected result)
     {
-        GameManager.SetUIMask(false);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
     }
 
     private void ShowNoticeMessage(string msg)
     {
-        string title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_NOTICE_TITLE);
-        GameObject msgBoxGameObj = WindowsUIManager.ShowMessageBox(WindowsUIManager.GetCanvasTopmost());
+        string title = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE);
+        GameObject msgBoxGameObj = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
         if (msgBoxGameObj != null)
         {
             UIMessageBoxPage msgBoxPage = msgBoxGameObj.GetComponent<UIMessageBoxPage>();
             if (msgBoxPage != null)
-                msgBoxPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK, title, msg, OnBtnCallback_InsertBank);
+                msgBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK, title, msg, OnBtnCallback_InsertBank);
         }
     }
 
     protected virtual void handQueryMemberBackRsp(int eventID, object param)
     {
-        GameManager.SetUIMask(false);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
 
         _insertBackParam insertBack = (_insertBackParam)param;
 
@@ -140,25 +140,25 @@ public class UIBankGartaroPage : MonoBehaviour
         {
             if (insertBack.pv.body.result)
             {
-                showStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_BANK_DOING_WITHDRAW_OK);
+                showStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
 
                 OnClickBankTap(mBankTapArray[1].gameObject);
             }
             else
             {
                 showStr = string.Empty;
-                GameManager.ShowMessage(insertBack.pv.body.errmsg);
+                GameManager.ShowMessageTipsWithErrorCode(insertBack.pv.body.errmsg, GameManager.enTipsType.enType_Box, string.Empty);
 			}
         }
 
         if (!string.IsNullOrEmpty(showStr))
         {
-            GameObject msgBoxGameObj = WindowsUIManager.ShowMessageBox(WindowsUIManager.GetCanvasTopmost());
+            GameObject msgBoxGameObj = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
             if (msgBoxGameObj != null)
             {
                 UIMessageBoxPage msgBoxPage = msgBoxGameObj.GetComponent<UIMessageBoxPage>();
                 if (msgBoxPage != null)
-                    msgBoxPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_NOTICE_TITLE), showStr, OnBtnCallback_InsertBank);
+                    msgBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), showStr, OnBtnCallback_InsertBank);
             }
         }
     }
@@ -176,14 +176,14 @@ public class UIBankGartaroPage : MonoBehaviour
         {
              if (getCoinNum(mWithdrawAmount.text) < 0)
             {
-                tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) +
-               LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_CHECK_STRING_MUST_NUMBER);
+                tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) +
+               LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_MUST_NUMBER);
             }
         }
         else
         {
-            tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) +
-                LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_CHECK_STRING_NOT_NULL);
+            tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) +
+                LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_CHECK_STRING_NOT_NULL);
         }
 
 
@@ -193,8 +193,8 @@ public class UIBankGartaroPage : MonoBehaviour
             long balanceValue = getCoinNum(mWithdrawAmount.text);
             if (balanceValue > mQueryWithdrawCache.body.balance)
             {
-                tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > "
-                    + LMMonoSingleton<LocManager>.GetInstance().GetText(LocalizationKey.KEY_BANK_WITHDRAW_BALANCE);
+                tMsg = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_WITHDRAWAMOUNT) + " > "
+                    + LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_WITHDRAW_BALANCE);
 
             }
             else
@@ -207,12 +207,12 @@ public class UIBankGartaroPage : MonoBehaviour
 
         if (tMsg != null)
         {
-            GameObject tipsGameObj = WindowsUIManager.ShowTip(WindowsUIManager.GetCanvasTopmost());
+            GameObject tipsGameObj = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
             if (tipsGameObj != null)
             {
                 UITipsPage tipsPage = tipsGameObj.GetComponent<UITipsPage>();
                 if (tipsPage != null)
-                    tipsPage.showTips(tMsg, 1);
+                    tipsPage.OpenTipsPage(tMsg, 1);
             }
         }
     }
@@ -252,27 +252,27 @@ public class UIBankGartaroPage : MonoBehaviour
 		else
 		{  
             string strTips = "The interval between two clicks of the button is one minute.";
-            GameObject msgBoxGameObj = WindowsUIManager.ShowMessageBox(WindowsUIManager.GetCanvasTopmost());
+            GameObject msgBoxGameObj = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
             if (msgBoxGameObj != null)
             {
                 UIMessageBoxPage msgBoxPage = msgBoxGameObj.GetComponent<UIMessageBoxPage>();
                 if (msgBoxPage != null)
-                    msgBoxPage.ShowMessageBox(MessageBoxType.enMessageBoxType_OK,"Please wait", strTips, new OnBtnCallback(ReWithdrawBtnCallback));
+                    msgBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK,"Please wait", strTips, new OnConfirmSelectedDelegate(ReWithdrawBtnCallback));
             }
 			return false;
 		}
 	}
-	private static void ReWithdrawBtnCallback (MsgBoxResultType result)
+	private static void ReWithdrawBtnCallback (enConfirmSelected result)
 	{
         
-        GameManager.SetUIMask(false);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
 	}  
     private void RspInsertBank(SC_CMD_QUERY_BANK param)
     {
         if (!param.body.result)
         {
-            GameManager.SetUIMask(false);
-            GameManager.ShowMessage(param.body.errmsg);
+            UIManager.HideUI(UIManager.UIPageType_LockScreen);
+            GameManager.ShowMessageTipsWithErrorCode(param.body.errmsg, GameManager.enTipsType.enType_Box, string.Empty);
         }
         else if (param.body.isShowInsertBank)
         {
@@ -336,8 +336,8 @@ public class UIBankGartaroPage : MonoBehaviour
     void onBtnClose()
     {
         Debug.Log("关闭银行");
-        LMMonoSingleton<SoundManager>.GetInstance().Replay(SoundName.SFX_CLICK);
-        GameManager.SetUIMask(false);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+        UIManager.HideUI(UIManager.UIPageType_LockScreen);
         LMMonoSingleton<LobbyManager>.GetInstance().closeBank();
     }
 
@@ -361,7 +361,7 @@ public class UIBankGartaroPage : MonoBehaviour
 
         mQueryWithdrawCache = param;
 
-        mWithdrawBalance.text = LMMonoSingleton<StringManager>.GetInstance().FormatCoin(param.body.balance);
+        mWithdrawBalance.text = GameHelper.GetMoneyStr(param.body.balance);
         mWithdrawPassword.text = string.Empty;
         mWithdrawAmount.text = string.Empty;
 
@@ -439,12 +439,12 @@ public class UIBankGartaroPage : MonoBehaviour
     void onClickCoinNum()
     {
         mInputNumPage.onInputOk = onInputNumCallback;
-        mInputNumPage.openPage();
+        mInputNumPage.ClearNumText();
         mInputNumPage.gameObject.SetActive(true);
     }
 
     void onInputNumCallback(long tnum)
     {
-        mWithdrawAmount.text = LMMonoSingleton<StringManager>.GetInstance().FormatCoin(tnum);
+        mWithdrawAmount.text = GameHelper.GetMoneyStr(tnum);
     }
 }

@@ -45,13 +45,10 @@ public class UIMessageBoxPage : MonoBehaviour
 
     private void Choose(enConfirmSelected selected)
     {
+        UIManager.HideUI(UIManager.GetMessageBoxPageType());
         if (mOnConfirm != null)
         {
             mOnConfirm(selected);
-        }
-        else
-        {
-            UIManager.HideUI(UIManager.GetMessageBoxPageType());
         }
     }
 }

@@ -120,7 +120,7 @@ public class UITakeCoinPage : MonoBehaviour
 
     void ClickSubBuyBtn()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.ClickSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
         if (mIsBuyNow)
         {
@@ -133,20 +133,20 @@ public class UITakeCoinPage : MonoBehaviour
                 || Application.platform == RuntimePlatform.WindowsPlayer)
                 {
 
-                    GameObject pageObj = PageManager.UnityViewToLogicViewEX(PageManager.GetBankPageType(), false);
+                    GameObject pageObj = UIManager.ShowUI("UIBankGartaroPage", false);
                     if (pageObj != null)
                     {
                         if (LoginManager.IsBankRequireRule)
                         {
-                            UIBankPageForVertical bankPageLogic = pageObj.GetComponent<UIBankPageForVertical>();
+                            UIBankGartaroPage bankPageLogic = pageObj.GetComponent<UIBankGartaroPage>();
                             if (bankPageLogic != null)
                             {
-                                bankPageLogic.OpenBankPage(true, false, mRoomId, false);
+                                bankPageLogic.OpenBankPage(true, false, mRoomId);
                             }
                         }
                         else
                         {
-                            UIBankPage bankPageLogic = pageObj.GetComponent<UIBankPage>();
+                            UIBankGartaroPage bankPageLogic = pageObj.GetComponent<UIBankGartaroPage>();
                             if (bankPageLogic != null)
                             {
                                 bankPageLogic.OpenBankPage(true, false, mRoomId);
@@ -163,8 +163,8 @@ public class UITakeCoinPage : MonoBehaviour
             if (UIGame4Root.GetInstance() != null && UIGame4Root.GetInstance().CheckChairState(mChairId))
             {
 
-                UIGame4Root.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_SEAT_HAVE_PLAYER));
-                PageManager.OpenPage(PageManager.GetNowOpenPageType());
+                UIGame4Root.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
+                UIManager.HideUI("UITakeCoinPage");
                 return;
             }
 
@@ -172,8 +172,8 @@ public class UITakeCoinPage : MonoBehaviour
             if (UIGame5Root.GetInstance() != null && UIGame5Root.GetInstance().CheckChairState(mChairId))
             {
 
-                UIGame5Root.GetInstance().AddWaitTipPage(LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_SEAT_HAVE_PLAYER));
-                PageManager.OpenPage(PageManager.GetNowOpenPageType());
+                UIGame5Root.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_SEAT_HAVE_PLAYER));
+                UIManager.HideUI("UITakeCoinPage");
                 return;
             }
 
@@ -196,21 +196,21 @@ public class UITakeCoinPage : MonoBehaviour
 
                 string jsonData = JsonUtility.ToJson(sitDown);
 
-                NetWorkManager.SendMessageToServer(jsonData, false);
+                NetManager.Send(jsonData, false);
             }
             //从大厅进入游戏
             else if (mOpenType == OPENTYPE_ENTER_ROOM)
             {
                 Debug.LogError("SendRoomEnter:" + DateTime.Now.Second + ":" + DateTime.Now.Millisecond);
 
-                LMMonoSingleton<LobbyManager>.GetInstance().SendGameRoomEnter(mGameId, mRoomId, mTakeMoney);
+                LMMonoSingleton<LobbyManager>.GetInstance().EnterGameSceneFixRoom(mGameId, mRoomId, mTakeMoney);
             }
             else if (mOpenType == OPENTYPE_ADDCHIPS)
             {
                 LMMonoSingleton<LobbyManager>.GetInstance().AddChipsInGame(mGameId, mTakeMoney);
             }
 
-            PageManager.OpenPage(PageManager.GetNowOpenPageType());
+            UIManager.HideUI("UITakeCoinPage");
         }
     }
 
@@ -298,7 +298,7 @@ public class UITakeCoinPage : MonoBehaviour
 
         
         mStepMinMoney = maxMoney / 200;
-        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_TAKEMONEY_MIN_MAX_NOTICE) + NumberUtils.GetShortageNum(minMoney,2)+"/"+ NumberUtils.GetShortageNum(maxMoney,2);
+        mMinMaxText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKEMONEY_MIN_MAX_NOTICE) + NumberUtils.GetShortageNum(minMoney,2)+"/"+ NumberUtils.GetShortageNum(maxMoney,2);
 
         mTakeMoney = allMoney > maxMoney ? maxMoney : allMoney;
 
@@ -313,7 +313,7 @@ public class UITakeCoinPage : MonoBehaviour
 
         if (mMaxMoney <= mMinMoney)
         {
-            PageManager.OpenPage(PageManager.GetNowOpenPageType());
+            UIManager.HideUI("UITakeCoinPage");
             return;
         }
 
@@ -329,7 +329,7 @@ public class UITakeCoinPage : MonoBehaviour
             moneyReq.gameid = gameId;
             moneyReq.sitNum = chairId;
             string jsonData = JsonUtility.ToJson(moneyReq);
-            NetWorkManager.SendMessageToServer(jsonData, false);
+            NetManager.Send(jsonData, false);
         }
     }
 
@@ -384,20 +384,20 @@ public class UITakeCoinPage : MonoBehaviour
             {
                 mBuyBtn.GetComponent<Image>().sprite = mBuySprite;
                 
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_TAKECOIN_BTN_BUY);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_BUY);
             }
             else
             {
                 mBuyBtn.GetComponent<Image>().sprite = mGraySprite;
 
-                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_TAKECOIN_BTN_ADD);
+                mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
             }
         }
         else
         {
             mBuyBtn.GetComponent<Image>().sprite = mAddSprite;
 
-            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetString(GameConst.KEY_TAKECOIN_BTN_ADD);
+            mBuyBtnText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_TAKECOIN_BTN_ADD);
         }
     }
 
@@ -419,8 +419,8 @@ public class UITakeCoinPage : MonoBehaviour
 
     void ClickCloseBtn()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.CloseButtonSoundName);
-        PageManager.OpenPage(PageManager.GetNowOpenPageType());
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
+        UIManager.HideUI("UITakeCoinPage");
     }
 
     public void RefreshData(long money)
@@ -450,7 +450,7 @@ public class UITakeCoinPage : MonoBehaviour
 
     void HanleShowInputPage()
     {
-        LMMonoSingleton<SoundManager>.GetInstance().PlayClickSound(GameConst.ClickSoundName);
+        LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
         mInputNumPage.ClearNumText();
         mInputNumPage.gameObject.SetActive(true);
     }

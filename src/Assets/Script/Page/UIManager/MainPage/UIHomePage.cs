@@ -8,6 +8,16 @@ public class UIHomePage : MonoBehaviour
         UIManager.ShowUI(key, false);
     }
 
+    public void OpenMailPage()
+    {
+        UIManager.ShowUI("UIMailPage", false).GetComponent<UIMailPage>().RefreshMailBox();
+    }
+
+    public void OpenBankPage()
+    {
+        UIManager.ShowUI("UIBankGartaroPage", false).GetComponent<UIBankGartaroPage>().OpenBankPage(false);
+    }
+
     public void EnterGame(string gameId)
     {
         LobbyManager.GetInstance().EnterGameSceneFixRoom(gameId, string.Empty, -1L);

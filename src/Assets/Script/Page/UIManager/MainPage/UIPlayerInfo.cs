@@ -21,7 +21,7 @@ public class UIPlayerInfo : MonoBehaviour
     void OnUpdateHeadImg(int a, object b)
     {
 		int icon_id = 0;
-        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLoginUserInfo();
+        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             string icon = account.icon;
@@ -67,9 +67,9 @@ public class UIPlayerInfo : MonoBehaviour
     {
         Debug.Log("弹出用户详情");
 
-        SoundManager.GetInstance().PlayEffectAudio((int)SoundManager.SoundEffectPageEnum.MainPage_Head);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
-        GameObject page = GameHelper.ShowPage(GameHelper.PageConfigName.UIProfilePage);
+        GameObject page = UIManager.ShowUI("UIProfilePage", false);
         if(page != null)
         {
             UIProfilePage uipage = page.GetComponent<UIProfilePage>();
@@ -84,9 +84,9 @@ public class UIPlayerInfo : MonoBehaviour
     {
         Debug.Log("弹出用户详情");
 
-        SoundManager.GetInstance().PlayEffectAudio((int)SoundManager.SoundEffectPageEnum.MainPage_Head);
+        SoundManager.GetInstance().PlaySoundByKey(SOUND_IDX_LIST.SND_UI_COMMON_BUTTON1);
 
-        GameObject page = GameHelper.ShowPage(GameHelper.PageConfigName.UIProfilePage);
+        GameObject page = UIManager.ShowUI("UIProfilePage", false);
         if (page != null)
         {
             UIProfilePage uipage = page.GetComponent<UIProfilePage>();
@@ -116,7 +116,7 @@ public class UIPlayerInfo : MonoBehaviour
 
 	private void RefreshInfo()
 	{
-		ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLoginUserInfo();
+		ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
 		if (account != null)
 		{
 			string accountName = account.name;
@@ -150,7 +150,7 @@ public class UIPlayerInfo : MonoBehaviour
 
 	void Start()
 	{
-		ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLoginUserInfo();
+		ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
 		if(account != null)
 		{
 			string accountName = account.name;
@@ -185,7 +185,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     private void OnChipsUpdated(int id, object param)
     {
-        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLoginUserInfo();
+        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long mChipsNum = account.coin;
@@ -199,7 +199,7 @@ public class UIPlayerInfo : MonoBehaviour
 
     void OnPlayerChipsUpdatePost(int a, object b)
     {
-        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetLoginUserInfo();
+        ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
         if (account != null)
         {
             long mChipsNum = account.coin;

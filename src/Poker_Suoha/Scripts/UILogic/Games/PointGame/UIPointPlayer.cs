@@ -1193,7 +1193,7 @@ namespace PointGame
                 UITakeCoinPage nFatherPanel = lastego.GetComponent<UITakeCoinPage>();
                 if (nFatherPanel != null)
                 {
-                    nFatherPanel.Init(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
+                    nFatherPanel.InitCarryMoney(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
                 }
             }
 
@@ -1987,7 +1987,7 @@ namespace PointGame
                 UITakeCoinPage nFatherPanel = lastego.GetComponent<UITakeCoinPage>();
                 if (nFatherPanel != null)
                 {
-                    nFatherPanel.Init(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
+                    nFatherPanel.InitCarryMoney(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
                 }
             }
 

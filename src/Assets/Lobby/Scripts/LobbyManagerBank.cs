@@ -1,0 +1,113 @@
+using UnityEngine;
+
+// The bank's events: End carries a query's reply, EndBack the withdrawal's.
+public enum eGlobalEvent
+{
+    End = 30,
+    EndBack = 31,
+}
+
+// A bank query's reply: the balance (pv), the records (pw) or the refusal (pt).
+public class _queryBankParam
+{
+    public object px;
+    public object pu;
+    public ClientProto.SC_CMD_QUERY_BANK_WITHDRAW pv;
+    public ClientProto.SC_CMD_QUERY_BANK_STATUS pw;
+    public ClientProto.SC_CMD_QUERY_BANK pt;
+}
+
+// The withdrawal's reply (pv).
+public class _insertBackParam
+{
+    public object pz;
+    public object pu;
+    public ClientProto.SC_CMD_INSERT_BANK pv;
+}
+
+// The lobby's bank: its queries and the withdrawal, whose replies go to the bank page as events; a day's records;
+// and the chips added at a table.
+public partial class LobbyManager
+{
+    private void InitBank()
+    {
+        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_WITHDRAW, OnQueryBank);
+        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_STATUS, OnQueryBank);
+        NetManager.AddCmdCallback(il.CMD_INSERT_BANK, OnInsertBank);
+    }
+
+    // Asks for the bank's tab: 1 the balance, 2 the records.
+    public void showBottomToggle(int type, bool isLobby, string tbcode)
+    {
+        UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
+        ClientProto.CS_CMD_QUERY_BANK req = new ClientProto.CS_CMD_QUERY_BANK();
+        req.cmd = (int)(type == 1 ? il.CMD_QUERY_BANK_WITHDRAW : il.CMD_QUERY_BANK_STATUS);
+        req.body = new ClientProto.CS_CMD_QUERY_BANK_body();
+        req.body.isLobby = isLobby;
+        req.body.tbcode = tbcode;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    // Withdraws the amount from the bank.
+    public void insertBank(long amount)
+    {
+        UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
+        ClientProto.CS_CMD_INSERT_BANK req = new ClientProto.CS_CMD_INSERT_BANK();
+        req.cmd = (int)il.CMD_INSERT_BANK;
+        req.body = new ClientProto.CS_CMD_INSERT_BANK_body();
+        req.body.amount = amount;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    public void closeBank()
+    {
+        UIManager.HideUI("UIBankGartaroPage");
+    }
+
+    // Asks for one day's records (cmd 67 the bank's, 88 the number game's).
+    public void bpc(int cmd, string date, int page)
+    {
+        ClientProto.CS_CMD_QUERY_RECORD_DAY req = new ClientProto.CS_CMD_QUERY_RECORD_DAY();
+        req.cmd = cmd;
+        req.body = new ClientProto.CS_CMD_QUERY_RECORD_DAY_body();
+        req.body.date = date;
+        req.body.page = page;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    public void AddChipsInGame(string gameId, long coin)
+    {
+        ClientProto.CS_CMD_ADD_CHIPS req = new ClientProto.CS_CMD_ADD_CHIPS();
+        req.cmd = (int)il.CMD_ROOM_ADDCHIPS;
+        req.body = new ClientProto.CS_CMD_ADD_CHIPS_body();
+        req.body.gameid = gameId;
+        req.body.coin = coin;
+        NetManager.Send(JsonUtility.ToJson(req), false);
+    }
+
+    private void OnQueryBank(NetMessage msg)
+    {
+        ClientProto.SC_CMD_QUERY_BANK res = msg.Parse<ClientProto.SC_CMD_QUERY_BANK>();
+        _queryBankParam param = new _queryBankParam();
+        if (!res.body.result)
+        {
+            param.pt = res;
+        }
+        else if (msg.cmd == il.CMD_QUERY_BANK_WITHDRAW)
+        {
+            param.pv = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_WITHDRAW>();
+        }
+        else
+        {
+            param.pw = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_STATUS>();
+        }
+        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.End, param);
+    }
+
+    private void OnInsertBank(NetMessage msg)
+    {
+        _insertBackParam param = new _insertBackParam();
+        param.pv = msg.Parse<ClientProto.SC_CMD_INSERT_BANK>();
+        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.EndBack, param);
+    }
+}
