@@ -232,7 +232,7 @@ public class UIBankGartaroPage : MonoBehaviour
         long tNum = -1;
         if (long.TryParse(tNumStr, out tNum))
             return tNum;
-        return tNum;
+        return -1;
     }
 
 	//秒为单位   比如600秒就是10分钟   
