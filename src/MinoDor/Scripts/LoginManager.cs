@@ -632,6 +632,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         Debug.Log("TotalHistoryRechargeMoney:" + money);
     }
+    public bool IsLoginSuccess()
+    {
+        return mAccountBaseInfo != null;
+    }
+    public bool IsTouris()
+    {
+        return mAccountBaseInfo != null && mAccountBaseInfo.isTourist;
+    }
     public ClientProto.SC_CMD_GAMELIST_body GetGameList()
     {
         return mGameListBody;

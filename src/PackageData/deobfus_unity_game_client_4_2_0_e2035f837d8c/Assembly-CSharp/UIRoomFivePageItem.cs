@@ -141,11 +141,11 @@ public class UIRoomFivePageItem : MonoBehaviour
 	private void OnClickHistoryGift()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
-		GameObject page = UIManager.ShowUI("Prefabs/Game6/Game6HistoryPage", false);
+		GameObject page = UIManager.ShowUI(Game6.UIGame6Config.S_GAME6_HISTORYPAGE, false);
 		UIManager.GetPage("UIRoomFivePage").SetActive(false);
 		if (page != null)
 		{
-			UIGame6HistoryPage historyPage = page.GetComponent<UIGame6HistoryPage>();
+			Game6.UIGame6HistoryPage historyPage = page.GetComponent<Game6.UIGame6HistoryPage>();
 			if (historyPage != null)
 			{
 				historyPage.ShowRoomHistory(mRoomId);

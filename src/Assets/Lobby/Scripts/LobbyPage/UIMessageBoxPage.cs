@@ -46,13 +46,10 @@ public class UIMessageBoxPage : MonoBehaviour
 
     private void Choose(enConfirmSelected selected)
     {
+        UIManager.HideUI(UIManager.GetMessageBoxPageType());
         if (mOnConfirm != null)
         {
             mOnConfirm(selected);
-        }
-        else
-        {
-            UIManager.HideUI(UIManager.GetMessageBoxPageType());
         }
     }
 }

@@ -1,5 +1,8 @@
+using System.Globalization;
+using UnityEngine;
+
 // What the network page does when its wait runs out: reconnect, unless a reconnect is already going on.
-// A player's head picture by its number, and a coin amount as shown.
+// The players' head pictures and the coins as the pages show them.
 public static class GameHelper
 {
     public enum ReconnectResean
@@ -15,13 +18,14 @@ public static class GameHelper
         }
     }
 
-    public static UnityEngine.Sprite GetHeadImageID(int headId)
+    public static Sprite GetHeadImageID(int id)
     {
-        return UnityEngine.Resources.Load<UnityEngine.Sprite>("Head/head_" + headId);
+        return Resources.Load<Sprite>("Head/head_" + id);
     }
 
-    public static string GetMoneyStr(long coin)
+    // Digits grouped by commas (the bank reads them back without the commas).
+    public static string GetMoneyStr(long money)
     {
-        return coin.ToString("N0", System.Globalization.CultureInfo.InvariantCulture);
+        return money.ToString("#,0", CultureInfo.InvariantCulture);
     }
 }

@@ -12,10 +12,17 @@ namespace Game6
         }
 
         [SerializeField] private Button mCloseButton;
+        [SerializeField] private Text mRoomText;
 
         private void Start()
         {
             mCloseButton.onClick.AddListener(() => UIManager.HideUI(UIGame6Config.S_GAME6_HISTORYPAGE));
+        }
+
+        // The history of a machine of the list: the page names the machine.
+        public void ShowRoomHistory(int roomId)
+        {
+            mRoomText.text = roomId.ToString();
         }
     }
 }

@@ -24,6 +24,16 @@ public class UIHomePage : MonoBehaviour
         UIManager.ShowUI("UIHistoryPage", false).GetComponent<UIHistoryPage>().bkkt();
     }
 
+    public void OpenMailPage()
+    {
+        UIManager.ShowUI("UIMailPage", false).GetComponent<UIMailPage>().RefreshMailBox();
+    }
+
+    public void OpenBankPage()
+    {
+        UIManager.ShowUI("UIBankGartaroPage", false).GetComponent<UIBankGartaroPage>().OpenBankPage(false);
+    }
+
     public void EnterGame(string gameId)
     {
         LobbyManager.GetInstance().EnterGameSceneFixRoom(gameId, string.Empty, -1L);
