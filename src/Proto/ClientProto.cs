@@ -257,6 +257,7 @@ namespace ClientProto
         public int icon;
         public long jetton;
         public int chair;
+        public bool bReady;
     }
 
     [Serializable]

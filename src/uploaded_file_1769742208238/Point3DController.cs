@@ -138,14 +138,14 @@ namespace PointGame
         {
             for (int i = 0; i < this.m_PlayerInfoItems.Length; i++)
             {
-                this.m_PlayerInfoItems[i].oub();
+                this.m_PlayerInfoItems[i].OnEventResetState();
             }
         }
         internal void ClearAllPlayerInfo()
         {
             for (int i = 0; i < this.m_PlayerInfoItems.Length; i++)
             {
-                this.m_PlayerInfoItems[i].oub();
+                this.m_PlayerInfoItems[i].OnEventResetState();
             }
         }
         internal void ClearAllChips()
@@ -193,7 +193,7 @@ namespace PointGame
             int num2 = 0;
             for (int num3 = 0; num3 < this.m_CardItems.Length; num3++)
             {
-                num2 = RootForPointGame.mSetOpenSet[capacity, num3];
+                num2 = UIGame4Root.mSetOpenSet[capacity, num3];
                 if (num2 == 1)
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
@@ -209,7 +209,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].opt();
-                    this.m_PlayerInfoItems[num3].otw();
+                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
                     this.m_PlayerChipsItems[num3].oqx();
                     this.m_SendChipsItems[num3].oqx();
                 }
@@ -251,7 +251,7 @@ namespace PointGame
             int num2 = 0;
             for (int num3 = 0; num3 < this.m_CardItems.Length; num3++)
             {
-                num2 = RootForPointGame.mSetOpenSet[capacity, num3];
+                num2 = UIGame4Root.mSetOpenSet[capacity, num3];
                 if (num2 == 1)
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
@@ -267,7 +267,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].opt();
-                    this.m_PlayerInfoItems[num3].otw();
+                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
                     this.m_PlayerChipsItems[num3].oqx();
                     this.m_SendChipsItems[num3].oqx();
                 }
@@ -299,7 +299,7 @@ namespace PointGame
             int num2 = 0;
             for (int num3 = 0; num3 < this.m_CardItems.Length; num3++)
             {
-                num2 = RootForPointGame.mSetOpenSet[capacity, num3];
+                num2 = UIGame4Root.mSetOpenSet[capacity, num3];
                 if (num2 == 1)
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
@@ -308,7 +308,7 @@ namespace PointGame
                     this._playerCardByChairId[num].ops();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
-                    this._playerInfo[num].otx();
+                    this._playerInfo[num].SetUIInRollState();
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
                     this._playerChips[num].Stack.oqy();
                     this._playerChips[num].Bet = this.m_SendChipsItems[num3];
@@ -319,7 +319,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].opt();
-                    this.m_PlayerInfoItems[num3].otw();
+                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
                     this.m_PlayerChipsItems[num3].oqx();
                     this.m_SendChipsItems[num3].oqx();
                 }
@@ -345,7 +345,7 @@ namespace PointGame
             int num2 = 0;
             for (int num3 = 0; num3 < this.m_CardItems.Length; num3++)
             {
-                num2 = RootForPointGame.mSetOpenSet[capacity, num3];
+                num2 = UIGame4Root.mSetOpenSet[capacity, num3];
                 if (num2 == 1)
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
@@ -354,7 +354,7 @@ namespace PointGame
                     this._playerCardByChairId[num].ops();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
-                    this._playerInfo[num].otx();
+                    this._playerInfo[num].SetUIInRollState();
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
                     this._playerChips[num].Stack.oqy();
                     this._playerChips[num].Bet = this.m_SendChipsItems[num3];
@@ -365,7 +365,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].opt();
-                    this.m_PlayerInfoItems[num3].otw();
+                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
                     this.m_PlayerChipsItems[num3].oqx();
                     this.m_SendChipsItems[num3].oqx();
                 }
@@ -381,7 +381,7 @@ namespace PointGame
             this.ClearChips();
             for (int i = 0; i < this._playerInfo.Length; i++)
             {
-                this._playerInfo[i].ouk(false);
+                this._playerInfo[i].OnEventHeadBlackMask_Show(false);
             }
         }
         internal void ClearTable(bool collectCards = true)
@@ -393,7 +393,7 @@ namespace PointGame
             this.ClearChips();
             for (int i = 0; i < this._playerInfo.Length; i++)
             {
-                this._playerInfo[i].ouk(false);
+                this._playerInfo[i].OnEventHeadBlackMask_Show(false);
             }
         }
         internal void ResetAllPlayerChips()
@@ -418,7 +418,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].ouc(status);
+            this._playerInfo[chair].SetUI(status);
         }
         internal void UpdateChairStatus(int chair, DominoProto.ChairStatus status)
         {
@@ -426,7 +426,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].ouc(status);
+            this._playerInfo[chair].SetUI(status);
         }
         private void SetDealerPosition(Vector3 position)
         {
@@ -435,18 +435,18 @@ namespace PointGame
                 this.m_DGo.transform.position = position;
             }
         }
-        internal void ApplyToAllPlayers(vp value)
+        internal void ApplyToAllPlayers(battleplayermode value)
         {
             for (int num = 0; num < this._playerInfo.Length; num++)
             {
-                this._playerInfo[num].oty(value);
+                this._playerInfo[num].SetUIMode(value);
             }
         }
-        internal void UpdateAllPlayers(vp value)
+        internal void UpdateAllPlayers(battleplayermode value)
         {
             for (int i = 0; i < this._playerInfo.Length; i++)
             {
-                this._playerInfo[i].oty(value);
+                this._playerInfo[i].SetUIMode(value);
             }
         }
         internal void ApplyMember(ClientProto.RoomMember member)
@@ -462,8 +462,8 @@ namespace PointGame
             }
             this.HidePlayerChips(num);
             this._playerChips[num].Stack.oqz();
-            this._playerChips[num].Stack.ora(vq.NONE, member.jetton);
-            this._playerInfo[num].otz(member);
+            this._playerChips[num].Stack.ora(UIPointPlayerChip.ChipType.NONE, member.jetton);
+            this._playerInfo[num].SetUI(member);
         }
         internal void SetMember(ClientProto.RoomMember member)
         {
@@ -478,8 +478,8 @@ namespace PointGame
             }
             this.HidePlayerChips(chair);
             this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(vq.NONE, member.jetton);
-            this._playerInfo[chair].otz(member);
+            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, member.jetton);
+            this._playerInfo[chair].SetUI(member);
         }
         internal void ApplyMemberHistory(DominoProto.hisMemberInfo info)
         {
@@ -492,7 +492,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[iChairId].oua(info);
+            this._playerInfo[iChairId].SetUIDataInRollPage(info);
             if (info.handCards == null || info.handCards.Length == 0 || info.betState == 1)
             {
                 this._playerCardByChairId[iChairId].oqb(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
@@ -511,7 +511,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[iChairId].oua(info);
+            this._playerInfo[iChairId].SetUIDataInRollPage(info);
             if (info.handCards == null || info.handCards.Length == 0 || info.betState == 1)
             {
                 this._playerCardByChairId[iChairId].oqb(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
@@ -525,7 +525,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].ouf(first, second);
+            this._playerInfo[chair].SetFillAmount(first, second);
         }
         internal void RefreshPlayerInfo(int chair, int first, int second)
         {
@@ -533,7 +533,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].ouf(first, second);
+            this._playerInfo[chair].SetFillAmount(first, second);
         }
         internal void ClearPlayerState(int chair)
         {
@@ -541,7 +541,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].oug();
+            this._playerInfo[chair].OnEventResetPostion();
         }
         internal void ResetPlayerState(int chair)
         {
@@ -549,12 +549,12 @@ namespace PointGame
             {
                 return;
             }
-            this._playerInfo[chair].oug();
+            this._playerInfo[chair].OnEventResetPostion();
         }
         internal void PlayerLeave(int chair, long amount)
         {
             int num = chair;
-            this.ShowBetChips(vq.NONE, chair, amount);
+            this.ShowBetChips(UIPointPlayerChip.ChipType.NONE, chair, amount);
             if (!this.TryMapChair(ref chair))
             {
                 return;
@@ -562,12 +562,12 @@ namespace PointGame
             this._playerCardByChairId[chair].oqb(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
             this._playerChips[chair].Stack.oqz();
             this._playerInfo[chair].Init(num);
-            this._playerInfo[chair].ouh();
+            this._playerInfo[chair].ResetSpecialResult();
         }
         internal void OnPlayerLeave(int chair, long amount)
         {
             int num = chair;
-            this.ShowBetChips(vq.NONE, chair, amount);
+            this.ShowBetChips(UIPointPlayerChip.ChipType.NONE, chair, amount);
             if (!this.TryMapChair(ref chair))
             {
                 return;
@@ -575,7 +575,7 @@ namespace PointGame
             this._playerCardByChairId[chair].oqb(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
             this._playerChips[chair].Stack.oqz();
             this._playerInfo[chair].Init(num);
-            this._playerInfo[chair].ouh();
+            this._playerInfo[chair].ResetSpecialResult();
         }
         internal void SetDealer(int chair, bool animate)
         {
@@ -591,7 +591,7 @@ namespace PointGame
             {
                 this._dFlyTw.Kill(false);
             }
-            Vector3 newpos = this._playerInfo[chair].ouj();
+            Vector3 newpos = this._playerInfo[chair].GetDealerPosition();
             if (animate)
             {
                 this._dFlyTw = m_DGo.transform.DOMove(newpos, 0.5F).OnComplete(() => {
@@ -619,7 +619,7 @@ namespace PointGame
             {
                 this._dFlyTw.Kill(false);
             }
-            Vector3 newpos = this._playerInfo[chair].ouj();
+            Vector3 newpos = this._playerInfo[chair].GetDealerPosition();
             if (animate)
             {
                 this._dFlyTw = m_DGo.transform.DOMove(newpos, 0.5F).OnComplete(() => {
@@ -671,7 +671,7 @@ namespace PointGame
                 num = this._curFakeCardInMidMaxCount;
             }
             int num2 = Mathf.Clamp(_curFakeCardInMidShowCount - 1, 0, _curFakeCardInMidMaxCount);
-            for (int i = num2; i < num - 1; i++)
+            for (int i = num2; i < num; i++)
             {
                 if (i >= this._curFakeCardInMidMaxCount || i < 0 || i >= m_FakeCardInMid.Length)
                 {
@@ -954,7 +954,7 @@ namespace PointGame
             }
             int index = this.GetMiddleIndex(chair);
             this._playerCardByChairId[chair].oqb(index, this.m_MidCardTF.position, animate);
-            this._playerInfo[chair].ouk(true);
+            this._playerInfo[chair].OnEventHeadBlackMask_Show(true);
         }
         internal void FoldPlayerCards(int chair, bool animate = false)
         {
@@ -964,7 +964,7 @@ namespace PointGame
             }
             int index = this.GetMiddleIndex(chair);
             this._playerCardByChairId[chair].oqb(index, this.m_MidCardTF.position, animate);
-            this._playerInfo[chair].ouk(true);
+            this._playerInfo[chair].OnEventHeadBlackMask_Show(true);
         }
         internal void ReturnAllCards(bool animate)
         {
@@ -1069,10 +1069,7 @@ namespace PointGame
                 {
                     heaps[i] = this._CHIPS_HEAP_CLIP_[i];
                 }
-                else
-                {
-                    heapCount = i + 1;
-                }
+                heapCount = i + 1;
                 rest -= heaps[i];
             }
             if (heapCount == -1)
@@ -1235,12 +1232,12 @@ namespace PointGame
         internal void RequestShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            mn.bbb(il.CMD_GAME_MESSAGE, RootForPointGame.oll().mGameID, 16, json);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
         }
         internal void SendShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            mn.bbb(il.CMD_GAME_MESSAGE, RootForPointGame.oll().mGameID, 16, json);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
         }
         internal void SetPlayerStack(int chair, long amount)
         {
@@ -1250,8 +1247,8 @@ namespace PointGame
             }
             this.HidePlayerChips(chair);
             this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(vq.NONE, amount);
-            this._playerInfo[chair].oud(amount);
+            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._playerInfo[chair].OnEventCoinNumber(amount);
         }
         internal void UpdatePlayerStack(int chair, long amount)
         {
@@ -1261,8 +1258,8 @@ namespace PointGame
             }
             this.HidePlayerChips(chair);
             this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(vq.NONE, amount);
-            this._playerInfo[chair].oud(amount);
+            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._playerInfo[chair].OnEventCoinNumber(amount);
         }
         private void HideAllChips()
         {
@@ -1295,7 +1292,7 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(index);
-            this._tableChips[index].ora(vq.NONE, amount);
+            this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
         }
         internal void SetPotChips(int index, long amount)
         {
@@ -1304,17 +1301,17 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(index);
-            this._tableChips[index].ora(vq.NONE, amount);
+            this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
         }
-        internal void ShowBetByState(ja state, int chair, long amount)
+        internal void ShowBetByState(DominoProto.eTPBetState state, int chair, long amount)
         {
             this.ShowBetChips(this.ToChipType(state), chair, amount);
         }
-        internal void SetBetByState(ja state, int chair, long amount)
+        internal void SetBetByState(DominoProto.eTPBetState state, int chair, long amount)
         {
             this.ShowBetChips(this.ToChipType(state), chair, amount);
         }
-        internal void ShowBetChips(vq type, int chair, long amount)
+        internal void ShowBetChips(UIPointPlayerChip.ChipType type, int chair, long amount)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1323,7 +1320,7 @@ namespace PointGame
             this.HidePlayerChips(chair);
             this._playerChips[chair].Bet.ora(type, amount);
         }
-        internal void SetBetChips(vq type, int chair, long amount)
+        internal void SetBetChips(UIPointPlayerChip.ChipType type, int chair, long amount)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1332,35 +1329,35 @@ namespace PointGame
             this.HidePlayerChips(chair);
             this._playerChips[chair].Bet.ora(type, amount);
         }
-        private vq ToChipType(ja state)
+        private UIPointPlayerChip.ChipType ToChipType(DominoProto.eTPBetState state)
         {
-            vq result = vq.BIG_BLIND;
+            UIPointPlayerChip.ChipType result = UIPointPlayerChip.ChipType.BIG_BLIND;
             switch (state)
             {
-                case ja.enTPBetState_BIGBLIND:
-                    result = vq.BIG_BLIND;
+                case DominoProto.eTPBetState.enTPBetState_BIGBLIND:
+                    result = UIPointPlayerChip.ChipType.BIG_BLIND;
                     break;
-                case ja.enTPBetState_SMALLBLIND:
-                    result = vq.MIN_BLIND;
+                case DominoProto.eTPBetState.enTPBetState_SMALLBLIND:
+                    result = UIPointPlayerChip.ChipType.MIN_BLIND;
                     break;
-                case ja.enTPBetState_CHECK:
-                    result = vq.CHECK;
+                case DominoProto.eTPBetState.enTPBetState_CHECK:
+                    result = UIPointPlayerChip.ChipType.CHECK;
                     break;
-                case ja.enTPBetState_CALL:
-                    result = vq.CALL;
+                case DominoProto.eTPBetState.enTPBetState_CALL:
+                    result = UIPointPlayerChip.ChipType.CALL;
                     break;
-                case ja.enTPBetState_ALLIN:
-                case ja.enTPBetState_BET:
-                case ja.enTPBetState_RAISE:
-                    result = vq.RIASE;
+                case DominoProto.eTPBetState.enTPBetState_ALLIN:
+                case DominoProto.eTPBetState.enTPBetState_BET:
+                case DominoProto.eTPBetState.enTPBetState_RAISE:
+                    result = UIPointPlayerChip.ChipType.RIASE;
                     break;
-                case ja.enTPBetState_FOLD:
-                    result = vq.FOLD;
+                case DominoProto.eTPBetState.enTPBetState_FOLD:
+                    result = UIPointPlayerChip.ChipType.FOLD;
                     break;
             }
             return result;
         }
-        internal void PlaceBet(ja state, int chair, long stack, long bet, bool animate)
+        internal void PlaceBet(DominoProto.eTPBetState state, int chair, long stack, long bet, bool animate)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1371,17 +1368,17 @@ namespace PointGame
             {
                 this._playerChips[chair].Stack.orc(stack, animate, this._playerChips[chair].Bet.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
-                    this._playerInfo[chair].oud(stack);
+                    this._playerInfo[chair].OnEventCoinNumber(stack);
                     this._playerChips[chair].Bet.orb(bet);
                 });
             }
             else
             {
                 this._playerChips[chair].Bet.ora(this.ToChipType(state), bet);
-                this._playerInfo[chair].oud(stack);
+                this._playerInfo[chair].OnEventCoinNumber(stack);
             }
         }
-        internal void PlayBet(ja state, int chair, long stack, long bet, bool animate)
+        internal void PlayBet(DominoProto.eTPBetState state, int chair, long stack, long bet, bool animate)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1392,14 +1389,14 @@ namespace PointGame
             {
                 this._playerChips[chair].Stack.orc(stack, animate, this._playerChips[chair].Bet.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
-                    this._playerInfo[chair].oud(stack);
+                    this._playerInfo[chair].OnEventCoinNumber(stack);
                     this._playerChips[chair].Bet.orb(bet);
                 });
             }
             else
             {
                 this._playerChips[chair].Bet.ora(this.ToChipType(state), bet);
-                this._playerInfo[chair].oud(stack);
+                this._playerInfo[chair].OnEventCoinNumber(stack);
             }
         }
         internal void CollectBetsToPot(int potIndex, long amount, bool animate, System.Action onComplete)
@@ -1462,7 +1459,7 @@ namespace PointGame
                 this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     this._playerChips[chair].Stack.orb(amount);
-                    this._playerInfo[chair].oue(amount, first, second);
+                    this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
                 });
             }
@@ -1479,7 +1476,7 @@ namespace PointGame
                 this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     this._playerChips[chair].Stack.orb(amount);
-                    this._playerInfo[chair].oue(amount, first, second);
+                    this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
                 });
             }

@@ -152,7 +152,8 @@ public static class Player
         else throw new InvalidOperationException(go.name + " is no slider, scrollbar or dropdown");
     }
 
-    /// <summary>What the screen shows: each active object with a text, a sprite, a toggle or a button, indented by the hierarchy.</summary>
+    /// <summary>What the screen shows: each active object with a text, a sprite, a toggle or a button, a 3D text, shape or
+    /// look, indented by the hierarchy.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -176,6 +177,11 @@ public static class Player
                 case InputField field: parts.Add("<input \"" + field.text + "\">"); break;
                 case Slider slider: parts.Add("<slider " + slider.value.ToString(CultureInfo.InvariantCulture) + ">"); break;
                 case Dropdown drop: parts.Add("<dropdown " + drop.value + ">"); break;
+                case TextMesh mesh when mesh.text.Length > 0: parts.Add("\"" + mesh.text.Replace("\n", "\\n") + "\""); break;
+                case MeshFilter filter when filter.sharedMesh != null: parts.Add("[" + filter.sharedMesh.name + "]"); break;
+                case Renderer r when r.enabled && r.sharedMaterial != null:
+                    parts.Add("[" + r.sharedMaterial.name + (r.sharedMaterial.mainTexture != null ? " " + r.sharedMaterial.mainTexture.name : "") + string.Concat(r.sharedMaterial.Floats().Select(f => " " + f.Key + "=" + f.Value.ToString("0", CultureInfo.InvariantCulture))) + "]");
+                    break;
             }
         }
         if (parts.Count > 0 || depth <= 1) sb.Append(new string(' ', depth * 2)).Append(t.name).Append(parts.Count > 0 ? " " + string.Join(" ", parts) : "").Append('\n');

@@ -213,6 +213,7 @@ namespace UnityEngine
         readonly Dictionary<string, object> props = new Dictionary<string, object>();
         public void SetFloat(string n, float v) { props[n] = v; }
         public float GetFloat(string n) { return props.TryGetValue(n, out object v) ? (float)v : 0f; }
+        public IEnumerable<KeyValuePair<string, float>> Floats() { foreach (var p in props) if (p.Value is float f) yield return new KeyValuePair<string, float>(p.Key, f); }
         public void SetColor(string n, Color v) { props[n] = v; }
         public Color GetColor(string n) { return props.TryGetValue(n, out object v) ? (Color)v : Color.white; }
         public void SetTexture(string n, Texture v) { props[n] = v; }
@@ -223,6 +224,11 @@ namespace UnityEngine
     }
     public class Shader : Object { public static Shader Find(string n) { return new Shader { name = n }; } }
     public class Mesh : Object { }
+    /// <summary>A 3D object's shape and its look; a text drawn in the 3D scene.</summary>
+    public sealed class MeshFilter : Component { public Mesh sharedMesh; public Mesh mesh { get { return sharedMesh; } set { sharedMesh = value; } } }
+    public class Renderer : Component { public bool enabled = true; public Material sharedMaterial; public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } } }
+    public sealed class MeshRenderer : Renderer { }
+    public sealed class TextMesh : Component { public string text = ""; }
     public class Font : Object { }
     public class TextAsset : Object
     {

@@ -6,7 +6,7 @@
 // array of that many fresh children; an object fills a serializable class; a UnityEvent takes a list of persistent
 // calls { "target": path, "method": name, "arg": value }. A serialized object field that the view leaves unset is
 // filled with a child named after the field holding that component (an existing child of that name first), the
-// way a prefab made in the editor has every slot filled. Sprites, textures, sounds, … are blank placeholders.
+// way a prefab made in the editor has every slot filled (one set to null stays empty). Sprites, textures, sounds, … are blank placeholders.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -115,7 +115,7 @@ namespace UnityEngine
             GameObject root = BuildNode(node, defaultName, pending);
             root.transform.MarkPrefab(true);
             foreach (var p in pending) Apply(p.c, p.spec, root.transform);
-            foreach (var p in pending) Fill(p.c, 0);
+            foreach (var p in pending) Fill(p.c, 0, p.spec);
             return root;
         }
 
@@ -211,13 +211,15 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Fills the serialized object fields that are still empty, as an editor-made prefab has them.</summary>
-        static void Fill(Component c, int depth)
+        /// <summary>Fills the serialized object fields that are still empty, as an editor-made prefab has them (a field
+        /// that the view sets to null stays empty).</summary>
+        static void Fill(Component c, int depth, JsonElement spec = default)
         {
             if (depth > 4 || c.GetType().Assembly == typeof(Object).Assembly) return;
             foreach (FieldInfo f in Copier.AllFields(c.GetType()))
             {
                 if (!Copier.IsSerialized(f) || !typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) as Object != null) continue;
+                if (spec.ValueKind == JsonValueKind.Object && spec.TryGetProperty(f.Name, out _)) continue;
                 if (f.FieldType == c.GetType() || f.FieldType.IsAssignableFrom(c.GetType()) && f.FieldType != typeof(GameObject) && f.FieldType != typeof(Transform) && f.FieldType != typeof(RectTransform)) continue;
                 f.SetValue(c, NewChild(c.gameObject, f.Name, f.FieldType, depth + 1));
             }

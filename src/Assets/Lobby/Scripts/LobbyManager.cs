@@ -61,6 +61,14 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         NetManager.Send(JsonUtility.ToJson(req), false);
     }
 
+    // The player's own chair in the room entered (-1: watching).
+    public int bkk()
+    {
+        string id = LoginManager.GetInstance().GetAccountBaseInfo().id;
+        ClientProto.RoomMember self = mEnterRes == null || mEnterRes.memberlist == null ? null : System.Array.Find(mEnterRes.memberlist, m => m.id == id);
+        return self == null ? -1 : self.chair;
+    }
+
     // The key of a game's table page.
     public static string GetTableKey(string gameId)
     {
@@ -107,6 +115,8 @@ public class LobbyManager : LMMonoSingleton<LobbyManager>
         {
             case "21":
                 return BirdsPartyProto.MessageDetail.FromGameMessage(res);
+            case "5":
+                return DominoProto.MessageDetail.FromGameMessage(res);
             default:
                 return res;
         }

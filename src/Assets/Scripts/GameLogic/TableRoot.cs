@@ -17,6 +17,12 @@ public class TableRoot<T> : MonoBehaviour where T : TableRoot<T>
         return mLogicSeq;
     }
 
+    // A one-line tip over the table.
+    public void AddTopTipPage(string text)
+    {
+        UIManager.ShowUI(UIManager.GetTipsPageType(), false).GetComponent<UITipsPage>().OpenTipsPage(text, 2f);
+    }
+
     protected virtual void Awake()
     {
         mInstance = (T)this;

@@ -75,7 +75,7 @@ namespace PointGame
                 UpdateColor();
                 if(!mIsPlayrLastThreeSound && mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime) <= 3)
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_TIME_OUT));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_TIME_OUT));
                     mIsPlayrLastThreeSound = true;
                 }
             }
@@ -195,7 +195,7 @@ namespace PointGame
                 UpdateColor();
                 if (!mIsPlayrLastThreeSound && mTotalTime - (Time.realtimeSinceStartup - mStartChangeTime) <= 3)
                 {
-                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_TIME_OUT));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_TIME_OUT));
                     mIsPlayrLastThreeSound = true;
                 }
             }

@@ -32,7 +32,7 @@ namespace PointGame
         #endregion
 
 
-        private Point3DPlayerMode _playerMode;
+        private battleplayermode _playerMode;
         private ClientProto.RoomMember _playerInfo;
 
         /// <summary>
@@ -84,7 +84,7 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(PointGameDataModel.GetMoneyStr(info.winJetton));
+                    sb.Append(GameHelper.GetMoneyStr(info.winJetton));
                     if (info.feeJetton > 0)
                     {
                         sb.Append("\n");
@@ -122,26 +122,26 @@ namespace PointGame
 
         void OnEventOnChairBtnClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
+            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomData.roomInfo.fixRoomPrivate);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin < info.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
-                RootForPointGame.GetInstance().ShowTipMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
 
             Debug.Log("坐下:" + _chairId);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin;
-            GameObject uiBankPage = PopupManagerForPointGame.OpenUIWithIEnumerator(PopupManagerForPointGame.UITakeCoinPage, false);
+            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject uiBankPage = UIManager.ShowUI("UITakeCoinPage", false);
             if (uiBankPage != null)
             {
                 UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
                 if (mouldle != null)
                 {
-                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
                 }
             }
 
@@ -155,11 +155,11 @@ namespace PointGame
 
         void OnEventInfoClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            if (PopupManagerForPointGame.UIInfoDetailPage.Equals(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop().name))
+            if ("UIPointInfoDetailPage".Equals(UIManager.GetCurKey()))
             {
-                GameObject goPage = PopupManagerForPointGame.GetInfoPageGameObj();
+                GameObject goPage = UIManager.GetPage("UIPointInfoDetailPage");
                 if (goPage != null)
                 {
                     InfoDetailForPointGame infoPanel = goPage.GetComponent<InfoDetailForPointGame>();
@@ -171,7 +171,7 @@ namespace PointGame
             }
             else
             {
-                GameObject goCurPop = UGUIHelper.getGoTop(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop());
+                GameObject goCurPop = UIManager.GetPage(UIManager.GetCurKey());
                 if (goCurPop != null)
                 {
                     InfoDetailForPointGame[] infoPopArr = goCurPop.GetComponentsInChildren<InfoDetailForPointGame>();
@@ -199,7 +199,7 @@ namespace PointGame
                 m_ClickInUIRootGo.SetActive(true);
             }
         }
-        internal void SetUIMode(Point3DPlayerMode mode)
+        internal void SetUIMode(battleplayermode mode)
         {
             _playerMode = mode;
             SetUI(_playerInfo);
@@ -219,14 +219,14 @@ namespace PointGame
                 m_ChairText.text = (number + 1).ToString();
             }
 
-            if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+            if (_playerMode == battleplayermode.enPlayerMode_Game)
             {
                 if (m_InviteGo != null)
                 {
                     m_InviteGo.SetActive(true);
                 }
             }
-            else if (_playerMode == Point3DPlayerMode.enPlayerMode_Watch)
+            else if (_playerMode == battleplayermode.enPlayerMode_Watch)
             {
                 if (m_SitdownGo != null)
                 {
@@ -241,7 +241,7 @@ namespace PointGame
             Init(number);
         }
 
-        internal void SetUIMode3D(Point3DPlayerMode mode)
+        internal void SetUIMode3D(battleplayermode mode)
         {
             _playerMode = mode;
             SetUI(_playerInfo);
@@ -300,12 +300,12 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(PointGameDataModel.GetMoneyStr(winMoney));
+                sb.Append(GameHelper.GetMoneyStr(winMoney));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(PointGameDataModel.GetMoneyStr(diffMoney));
+                sb.Append(GameHelper.GetMoneyStr(diffMoney));
                 sb.Append("\n");
-                string feeStr = PointGameDataModel.GetMoneyStr(fee);
+                string feeStr = GameHelper.GetMoneyStr(fee);
                 sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", feeStr));
                 m_ChipText.text = sb.ToString();
             }
@@ -316,12 +316,12 @@ namespace PointGame
             if (m_ChipText != null)
             {
                 StringBuilder sb = new StringBuilder();
-                sb.Append(PointGameDataModel.GetMoneyStr(before));
+                sb.Append(GameHelper.GetMoneyStr(before));
                 sb.Append("\n");
                 sb.Append("+");
-                sb.Append(PointGameDataModel.GetMoneyStr(value));
+                sb.Append(GameHelper.GetMoneyStr(value));
                 sb.Append("\n");
-                string feeStr = PointGameDataModel.GetMoneyStr(fee);
+                string feeStr = GameHelper.GetMoneyStr(fee);
                 sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", feeStr));
                 m_ChipText.text = sb.ToString();
             }
@@ -340,7 +340,7 @@ namespace PointGame
 
             if (m_ChipText != null)
             {
-                m_ChipText.text = info.bIsSet ? PointGameDataModel.GetMoneyStr(info.totalJetton) : "-";
+                m_ChipText.text = info.bIsSet ? GameHelper.GetMoneyStr(info.totalJetton) : "-";
             }
 
             if (info.bIsSet)
@@ -398,7 +398,7 @@ namespace PointGame
                 if (m_ChipText != null)
                 {
                     StringBuilder sb = new StringBuilder();
-                    sb.Append(PointGameDataModel.GetMoneyStr(info.winJetton));
+                    sb.Append(GameHelper.GetMoneyStr(info.winJetton));
 
                     if (info.feeJetton > 0)
                     {
@@ -466,26 +466,26 @@ namespace PointGame
 
         void OnEventSitdownBtnClick()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().GetRoomData();
+            ClientProto.SC_CMD_ROOM_ENTER_body roomData = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             DominoProto.FixRoomTexasInfo info = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(roomData.roomInfo.fixRoomPrivate);
 
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin < info.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < info.minGold)
             {
-                RootForPointGame.GetInstance().ShowTipMessage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
 
             Debug.Log("坐下:" + _chairId);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetLoginBody().coin;
-            GameObject uiBankPage = PopupManagerForPointGame.OpenUIWithIEnumerator(PopupManagerForPointGame.UITakeCoinPage, false);
+            long coin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject uiBankPage = UIManager.ShowUI("UITakeCoinPage", false);
             if (uiBankPage != null)
             {
                 UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
                 if (mouldle != null)
                 {
-                    mouldle.SetUIData(coin, info.minGold, info.maxGold, roomData.gameid, RootForPointGame.GetInstance().GetRoomId(), 1, _chairId, true, 0L);
+                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
                 }
             }
 
@@ -540,14 +540,14 @@ namespace PointGame
             }
             else
             {
-                if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+                if (_playerMode == battleplayermode.enPlayerMode_Game)
                 {
                     if (m_InviteGo != null)
                     {
                         m_InviteGo.SetActive(true);
                     }
                 }
-                else if (_playerMode == Point3DPlayerMode.enPlayerMode_Watch)
+                else if (_playerMode == battleplayermode.enPlayerMode_Watch)
                 {
                     if (m_SitdownGo != null)
                     {
@@ -588,7 +588,7 @@ namespace PointGame
 
         void OnEventInviteBtnClick()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
             Debug.Log("邀请好友");
         }
 
@@ -602,7 +602,7 @@ namespace PointGame
         }
 
 
-        private Texture GetHeadTexture(string url)
+        private Texture GetHeadTexture(int url)
         {
             return RootForPointGame.GetInstance().GetNewPlayerHeadIconful(url);
         }
@@ -611,7 +611,7 @@ namespace PointGame
         {
             if (m_ChipText != null)
             {
-                m_ChipText.text = PointGameDataModel.GetMoneyStr(coin);
+                m_ChipText.text = GameHelper.GetMoneyStr(coin);
             }
         }
 
@@ -629,11 +629,11 @@ namespace PointGame
 
         void OnEventInfoClick3D()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetClientSoundResPath(SoundType.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            if (PopupManagerForPointGame.UIInfoDetailPage.Equals(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop().name))
+            if ("UIPointInfoDetailPage".Equals(UIManager.GetCurKey()))
             {
-                GameObject goPage = PopupManagerForPointGame.GetInfoPageGameObj();
+                GameObject goPage = UIManager.GetPage("UIPointInfoDetailPage");
                 if (goPage != null)
                 {
                     InfoDetailForPointGame infoPanel = goPage.GetComponent<InfoDetailForPointGame>();
@@ -645,7 +645,7 @@ namespace PointGame
             }
             else
             {
-                GameObject goCurPop = UGUIHelper.getGoTop(LMMonoSingleton<UGUIHelper>.GetInstance().GetCurUIPop());
+                GameObject goCurPop = UIManager.GetPage(UIManager.GetCurKey());
                 if (goCurPop != null)
                 {
                     InfoDetailForPointGame[] infoPopArr = goCurPop.GetComponentsInChildren<InfoDetailForPointGame>();
@@ -694,7 +694,7 @@ namespace PointGame
             {
                 OnEventInfoClick();
             }
-            else if (_playerMode == Point3DPlayerMode.enPlayerMode_Game)
+            else if (_playerMode == battleplayermode.enPlayerMode_Game)
             {
                 OnEventInviteBtnClick();
             }

@@ -1,4 +1,3 @@
-using com.galbero.texas.lang;
 using DG.Tweening;
 using System;
 using System.Collections;
@@ -458,13 +457,13 @@ namespace PointGame
 
         void InviteFriendButtonHandle()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectOneShotNeedUnload(LMMonoSingleton<LocManager>.GetInstance().GetFileNameEx(FileEx.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
             Debug.Log("邀请好友");
         }
 
         private void OnInviteButton()
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectOneShotNeedUnload(LMMonoSingleton<LocManager>.GetInstance().GetFileNameEx(FileEx.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
             Debug.Log("邀请好友");
         }
 
@@ -542,7 +541,7 @@ namespace PointGame
             if (mSitdownRootObj != null)
             {
                 mSitdownRootObj.gameObject.SetActive(true);
-                if (LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin < RootForPointGame.Instance.GetChipsMinLimit() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.GetInstance().GetChipsMinLimit() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }
@@ -558,7 +557,7 @@ namespace PointGame
             if (mSitdownRootObj != null)
             {
                 mSitdownRootObj.gameObject.SetActive(true);
-                if (LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin < RootForPointGame.Instance.GetChipsMinLimit() * 2)
+                if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < RootForPointGame.GetInstance().GetChipsMinLimit() * 2)
                 {
                     mSitdownButton.enabled = true;
                 }
@@ -597,7 +596,7 @@ namespace PointGame
 
         public void SetUIPosition(int pPos = -1, int pPlayerCounts = -1)
         {
-            mCurRoomCount = pPlayerCounts == -1 ? RootForPointGame.Instance.GetGameRoomCount() : pPlayerCounts;
+            mCurRoomCount = pPlayerCounts == -1 ? RootForPointGame.GetInstance().GetGameRoomCount() : pPlayerCounts;
             mCurPosition = pPos;
             switch (mCurRoomCount)
             {
@@ -609,7 +608,7 @@ namespace PointGame
                     else
                     {
                         transform.position = pPos == -1 ?
-                    playerFivePosition.position : RootForPointGame.Instance.GetPlayerFiveMovePosition(pPos).transform.position;
+                    playerFivePosition.position : RootForPointGame.GetInstance().GetPlayerFiveMovePosition(pPos).transform.position;
                     }
                     break;
                 case 7:
@@ -621,7 +620,7 @@ namespace PointGame
                     else
                     {
                         transform.position = pPos == -1 ?
-                    playerSevenPosition.position : RootForPointGame.Instance.GetPlayerSevenMovePosition(pPos).transform.position;
+                    playerSevenPosition.position : RootForPointGame.GetInstance().GetPlayerSevenMovePosition(pPos).transform.position;
                     }
                     break;
                 default:
@@ -645,7 +644,7 @@ namespace PointGame
 
         public void SetPosition(int pPos = -1, int pPlayerCounts = -1)
         {
-            mCurRoomCount = pPlayerCounts == -1 ? RootForPointGame.Instance.GetGameRoomCount() : pPlayerCounts;
+            mCurRoomCount = pPlayerCounts == -1 ? RootForPointGame.GetInstance().GetGameRoomCount() : pPlayerCounts;
             mCurPosition = pPos;
             switch (mCurRoomCount)
             {
@@ -657,7 +656,7 @@ namespace PointGame
                     else
                     {
                         transform.position = pPos == -1 ?
-                    playerFivePosition.position : RootForPointGame.Instance.GetPlayerFiveMovePosition(pPos).transform.position;
+                    playerFivePosition.position : RootForPointGame.GetInstance().GetPlayerFiveMovePosition(pPos).transform.position;
                     }
                     break;
                 case 7:
@@ -668,7 +667,7 @@ namespace PointGame
                     else
                     {
                         transform.position = pPos == -1 ?
-                    playerSevenPosition.position : RootForPointGame.Instance.GetPlayerSevenMovePosition(pPos).transform.position;
+                    playerSevenPosition.position : RootForPointGame.GetInstance().GetPlayerSevenMovePosition(pPos).transform.position;
                     }
                     break;
                 default:
@@ -1176,30 +1175,30 @@ namespace PointGame
 
         private void SitDownHandle()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body entermsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomMsg();
+            ClientProto.SC_CMD_ROOM_ENTER_body entermsg = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             DominoProto.FixRoomTexasInfo fixInfo = UnityEngine.JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(entermsg.roomInfo.fixRoomPrivate);
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin < fixInfo.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixInfo.minGold)
             {
-                RootForPointGame.Instance.ShowMessageTips(LMMonoSingleton<LocManager>.GetInstance().GetContentByKey(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectOneShotNeedUnload(LMMonoSingleton<LocManager>.GetInstance().GetFileNameEx(FileEx.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            long mCoin = LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin;
-            GameObject lastego = ResManager.ShowPrefabFromLoacl(AssetPathDefine.AssetPath_UIPointTakeCoinPage, false);
+            long mCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject lastego = UIManager.ShowUI("UITakeCoinPage", false);
             if (lastego != null)
             {
                 UITakeCoinPage nFatherPanel = lastego.GetComponent<UITakeCoinPage>();
                 if (nFatherPanel != null)
                 {
-                    nFatherPanel.Init(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
+                    nFatherPanel.InitCarryMoney(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
                 }
             }
 
-            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.Instance.mCurSitNum))
+            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForPointGame.Instance.mCurSitNum);
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
             }
 
         }
@@ -1221,7 +1220,7 @@ namespace PointGame
         /// <summary>
         /// 玩家下注
         /// </summary>
-        public void SetPlayerBet(enPokerBetState pPokerBetState, long pChip, bool is_raise = false)
+        public void SetPlayerBet(DominoProto.eTPBetState pPokerBetState, long pChip, bool is_raise = false)
         {
             mTurnAllChip += pChip;
             mBetState = (int)pPokerBetState;
@@ -1241,7 +1240,7 @@ namespace PointGame
             }
         }
 
-        public void UpdatePlayerBet(enPokerBetState pPokerBetState, long pChip, bool is_raise = false)
+        public void UpdatePlayerBet(DominoProto.eTPBetState pPokerBetState, long pChip, bool is_raise = false)
         {
             mTurnAllChip += pChip;
             mBetState = (int)pPokerBetState;
@@ -1970,30 +1969,30 @@ namespace PointGame
         /// </summary>
         private void OnSitdownButton()
         {
-            ClientProto.SC_CMD_ROOM_ENTER_body entermsg = LMMonoSingleton<LobbyManager>.GetInstance().GetEnterRoomMsg();
+            ClientProto.SC_CMD_ROOM_ENTER_body entermsg = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
             DominoProto.FixRoomTexasInfo fixInfo = UnityEngine.JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(entermsg.roomInfo.fixRoomPrivate);
-            if (LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin < fixInfo.minGold)
+            if (LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < fixInfo.minGold)
             {
-                RootForPointGame.Instance.ShowMessageTips(LMMonoSingleton<LocManager>.GetInstance().GetContentByKey(l.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
+                RootForPointGame.GetInstance().AddTopTipPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_SITDOWN_MONEY_NOT_ENOUGH));
                 return;
             }
             Debug.Log("坐下:" + mChairID);
-            LMMonoSingleton<SoundManager>.GetInstance().PlayEffectOneShotNeedUnload(LMMonoSingleton<LocManager>.GetInstance().GetFileNameEx(FileEx.DOMINO_CLICK));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.DOMINO_CLICK));
 
-            long mCoin = LMMonoSingleton<LoginManager>.GetInstance().GetPlayer().coin;
-            GameObject lastego = ResManager.ShowPrefabFromLoacl(AssetPathDefine.AssetPath_UIPointTakeCoinPage, false);
+            long mCoin = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin;
+            GameObject lastego = UIManager.ShowUI("UITakeCoinPage", false);
             if (lastego != null)
             {
                 UITakeCoinPage nFatherPanel = lastego.GetComponent<UITakeCoinPage>();
                 if (nFatherPanel != null)
                 {
-                    nFatherPanel.Init(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
+                    nFatherPanel.InitCarryMoney(mCoin, fixInfo.minGold, fixInfo.maxGold, entermsg.gameid, mRoomID, 1, mChairID, true);
                 }
             }
 
-            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.Instance.mCurSitNum))
+            if (int.TryParse(this.gameObject.name.Split(' ')[1].Replace("(", string.Empty).Replace(")", string.Empty), out RootForPointGame.GetInstance().mCurSitNum))
             {
-                print("cur Click is " + RootForPointGame.Instance.mCurSitNum);
+                print("cur Click is " + RootForPointGame.GetInstance().mCurSitNum);
             }
 
         }
