@@ -51,7 +51,7 @@ public sealed class Client : IDisposable
         for (float t = 0; t < seconds; t += 1f / 30)
         {
             Engine.Tick(1f / 30);
-            if (Server != null) Thread.Sleep(5);
+            if (Server != null) Thread.Sleep(10);
         }
     }
 
@@ -62,7 +62,7 @@ public sealed class Client : IDisposable
         {
             if (condition()) return;
             Engine.Tick(1f / 30);
-            Thread.Sleep(5);
+            Thread.Sleep(10);
         }
         Assert.True(condition(), "condition not reached; log:\n" + string.Join("\n", Log.TakeLast(30)));
     }

@@ -259,6 +259,7 @@ namespace ClientProto
         public string icon;
         public long jetton;
         public int chair;
+        public bool bReady;
     }
 
     [Serializable]

@@ -24,6 +24,8 @@ public enum SoundConfigure
     BIRDSPARTY_LEVEL_CHANGE,
     BIRDSPARTY_WIN_FREE,
     BIRDSPARTY_COIN_RAINING,
+    DOMINO_CLICK,
+    DOMINO_TIME_OUT,
 }
 
 // The slot room's sounds.

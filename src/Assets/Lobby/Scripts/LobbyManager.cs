@@ -91,6 +91,14 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         GlobalEventNotify.GetInstance().DispatchEvent(EVENT_ROOM_LIST, msg.Parse<ClientProto.M2C_RoomListInfo>());
     }
 
+    // The player's own chair in the room entered (-1: watching).
+    public int bkk()
+    {
+        string id = LoginManager.GetInstance().GetAccountBaseInfo().id;
+        ClientProto.RoomMember self = mEnterRes == null || mEnterRes.memberlist == null ? null : System.Array.Find(mEnterRes.memberlist, m => m.id == id);
+        return self == null ? -1 : self.chair;
+    }
+
     // The key of a game's table page.
     public static string GetTableKey(string gameId)
     {
@@ -155,6 +163,8 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
                     lottery.backLobby = JsonUtility.FromJson<LotteryProto.SC_SUBS_ROOM_BACKLOBBY>(res.body.privatedata);
                 }
                 return lottery;
+            case "5":
+                return DominoProto.MessageDetail.FromGameMessage(res);
             default:
                 return res;
         }
