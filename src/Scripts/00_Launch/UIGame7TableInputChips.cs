@@ -66,7 +66,7 @@ namespace Game7
 			}
 			else
 			{
-				mNumText.text = GeneralHelper.GetInsertString(mNowNum);
+				mNumText.text = GameHelper.GetMoneyStr(mNowNum);
 			}
 		}
 

@@ -165,8 +165,8 @@ public class Game6Item : MonoBehaviour {
 
         }
         void ShowCalculation(float curDisNum, int curBet) {
-                txtSubtotal.text = Game.MoneyAdd.ConvertMoney((int)((curBet * multiple) - (curBet * multiple * (curDisNum / 10000f))));
-                txtDiscount.text = Game.MoneyAdd.ConvertMoney((int)((curBet * multiple) * (curDisNum / 10000f)));
+                txtSubtotal.text = GameHelper.GetMoneyStr((int)((curBet * multiple) - (curBet * multiple * (curDisNum / 10000f))));
+                txtDiscount.text = GameHelper.GetMoneyStr((int)((curBet * multiple) * (curDisNum / 10000f)));
                 //没有下注时
                 if (curBet == 0) {
                         transform.Find("TextDis").GetComponent<Text>().enabled = false;

@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -78,6 +77,6 @@ public class UIGame40Root : TableRoot<UIGame40Root>
                 total += item.GetPayNums();
             }
         }
-        mTotalText.text = MoneyAdd.ConvertMoney(total);
+        mTotalText.text = GameHelper.GetMoneyStr(total);
     }
 }

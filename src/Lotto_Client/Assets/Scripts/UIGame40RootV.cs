@@ -1,6 +1,5 @@
 using ClientProto;
 using DG.Tweening;
-using Game;
 using LotteryProto;
 using System;
 using System.Collections.Generic;
@@ -582,7 +581,7 @@ public class UIGame40RootV : MonoBehaviour
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
             UIGame40Root.GetInstance().curCountryId = curCountryId;
-            myCoin.text = MoneyAdd.ConvertMoney(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
+            myCoin.text = GameHelper.GetMoneyStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
             AddOption(14);
             for (int i = 0; i < gameStatus.roomLists.Length; i++)

@@ -1,4 +1,3 @@
-using Game;
 using LotteryProto;
 using UnityEngine;
 using UnityEngine.UI;
@@ -23,8 +22,8 @@ public class UILotteryDetailsPage : MonoBehaviour
             total += bet.betJetton;
         }
         mCountText.text = infos.bets.Length.ToString();
-        mTotalText.text = MoneyAdd.ConvertMoney(total);
-        mBalanceText.text = MoneyAdd.ConvertMoney(infos.jetton);
+        mTotalText.text = GameHelper.GetMoneyStr(total);
+        mBalanceText.text = GameHelper.GetMoneyStr(infos.jetton);
         LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(infos.jetton);
     }
 

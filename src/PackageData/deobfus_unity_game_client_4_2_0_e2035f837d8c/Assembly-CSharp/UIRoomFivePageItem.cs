@@ -171,7 +171,7 @@ public class UIRoomFivePageItem : MonoBehaviour
 			mJoinButton.GetComponent<Image>().sprite = mBtnGraySprite;
 			mNameText.text = item.playerName;
 		}
-		mMoneyText.text = NumberUtil.FormatComma(item.money);
+		mMoneyText.text = GameHelper.GetMoneyStr(item.money);
 		string cardText = string.Empty;
 		string firstText = string.Empty;
 		string secondText = string.Empty;

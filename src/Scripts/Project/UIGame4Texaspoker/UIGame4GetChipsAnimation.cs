@@ -11,7 +11,7 @@ public class UIGame4GetChipsAnimation : MonoBehaviour
     public void Play(long amount, long winNoticeType, UIGame4PlayerPoker owner)
     {
         gameObject.SetActive(true);
-        mWinText.text = "+" + StringUtility.ChipsFormat(amount);
+        mWinText.text = "+" + GameHelper.GetMoneyStr(amount);
         mChipsImage.sprite = Resources.Load("Game4/pot_chips", typeof(Sprite)) as Sprite;
         mChipsImage.transform.position = UIGame4Root.GetInstance().GetPotTransform().position;
         mChipsImage.transform.DOMove(owner.transform.position, 0.6f);

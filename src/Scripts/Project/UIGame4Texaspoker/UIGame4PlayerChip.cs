@@ -24,7 +24,7 @@ public class UIGame4PlayerChip : MonoBehaviour
     public void UpdateInfo(PlayerState state, long amount, bool isLeft)
     {
         SetStateOnImage(state);
-        mChipsText.text = StringUtility.ChipsFormat(amount);
+        mChipsText.text = GameHelper.GetMoneyStr(amount);
     }
 
     // The chips go into the pot.

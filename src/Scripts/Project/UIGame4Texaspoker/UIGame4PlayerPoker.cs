@@ -243,7 +243,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
 
     public void SetChipsText(long amount)
     {
-        string szAmount = StringUtility.ChipsFormat(amount);
+        string szAmount = GameHelper.GetMoneyStr(amount);
         mChipsText.text = szAmount;
         
         MyHeadShowAllIn();

@@ -10,7 +10,7 @@ public class UIGame4ProfilePage : MonoBehaviour
     public void initData(ClientProto.RoomMember member)
     {
         mNameText.text = member.name;
-        mChipsText.text = StringUtility.ChipsFormat(member.jetton);
+        mChipsText.text = GameHelper.GetMoneyStr(member.jetton);
     }
 
     public void OnClickHide()

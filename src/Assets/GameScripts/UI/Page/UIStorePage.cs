@@ -207,7 +207,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         }
 
         ShowMessageBox(enMessageBoxType.enMessageBoxType_OK, "Purchase Success",
-            string.Format("Purchase {0} success.", CommonHelper.CalcGoldShow(pkg.Money)), result =>
+            string.Format("Purchase {0} success.", GameHelper.GetMoneyStr(pkg.Money)), result =>
             {
                 GlobalEventNotify.GetInstance().DispatchEvent(18, null);
                 UIManager.HideUI(UIManager.GetMessageBoxPageType());

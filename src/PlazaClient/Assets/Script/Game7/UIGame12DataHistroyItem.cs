@@ -51,7 +51,7 @@ namespace Game12
                 Text[] texts = item.GetComponentsInChildren<Text>();
                 string kind = bet.betType >= 0 && bet.betType < KindKeys.Length ? LocManager.GetInstance().GetText(KindKeys[bet.betType]) : bet.betType.ToString();
                 texts[0].text = kind + " " + bet.betStart;
-                texts[1].text = GeneralHelper.GetInsertString(bet.betCount);
+                texts[1].text = GameHelper.GetMoneyStr(bet.betCount);
             }
         }
 

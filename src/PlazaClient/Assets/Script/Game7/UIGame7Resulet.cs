@@ -21,7 +21,7 @@ namespace Game7
             int number = type == enTableType.T50 && ball == 50 ? 0 : ball;
             mBallText.text = number.ToString();
             mBallText.color = UIGame7Config.GetNumberColor(type, number);
-            mWinLoseText.text = hasBet ? (win ? "+" : string.Empty) + GeneralHelper.GetInsertString(winLose) : string.Empty;
+            mWinLoseText.text = hasBet ? (win ? "+" : string.Empty) + GameHelper.GetMoneyStr(winLose) : string.Empty;
         }
 
         public void Show(bool showWin)

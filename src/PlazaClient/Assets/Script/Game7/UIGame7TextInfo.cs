@@ -57,7 +57,7 @@ namespace Game7
 
         public void SetWinLose(long winLose)
         {
-            mWinLoseText.text = winLose == 0 ? string.Empty : (winLose > 0 ? "+" : string.Empty) + GeneralHelper.GetInsertString(winLose);
+            mWinLoseText.text = winLose == 0 ? string.Empty : (winLose > 0 ? "+" : string.Empty) + GameHelper.GetMoneyStr(winLose);
         }
 
         public void SetLimitText(long min, long max)
@@ -122,11 +122,11 @@ namespace Game7
             long from;
             if (!anim || !long.TryParse(text.text.Replace(",", string.Empty), out from) || from == value)
             {
-                text.text = GeneralHelper.GetInsertString(value);
+                text.text = GameHelper.GetMoneyStr(value);
                 return;
             }
-            mTweens[index] = DOTween.To(x => text.text = GeneralHelper.GetInsertString((long)x), from, value, time > 0f ? time : 0.5f)
-                .OnComplete(() => text.text = GeneralHelper.GetInsertString(value));
+            mTweens[index] = DOTween.To(x => text.text = GameHelper.GetMoneyStr((long)x), from, value, time > 0f ? time : 0.5f)
+                .OnComplete(() => text.text = GameHelper.GetMoneyStr(value));
         }
 
         private void StartCount(Sprite state, int remainSec)

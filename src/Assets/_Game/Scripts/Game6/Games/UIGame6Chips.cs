@@ -706,7 +706,7 @@ namespace Game6
         {
             for (int i = 0; i < 10; i++)
             {
-                mJappyValueTexts[i].text = NumberUtil.FormatCommaInt(values[10 - i]);
+                mJappyValueTexts[i].text = GameHelper.GetMoneyStr(values[10 - i]);
             }
             for (int i = 0; i < mJappyValueTexts.Length; i++)
             {
@@ -761,7 +761,7 @@ namespace Game6
             }
             else if (isAddComma)
             {
-                showText = NumberUtil.FormatComma(targetNumber);
+                showText = GameHelper.GetMoneyStr(targetNumber);
             }
             else
             {
@@ -790,7 +790,7 @@ namespace Game6
             }
             else
             {
-                mCashText.text = "CASH: " + NumberUtil.FormatComma(playerCash);
+                mCashText.text = "CASH: " + GameHelper.GetMoneyStr(playerCash);
             }
         }
 		/// <summary>

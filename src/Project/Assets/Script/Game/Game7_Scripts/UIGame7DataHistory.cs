@@ -48,8 +48,8 @@ namespace Game7
                     item.GetComponentsInChildren<Text>()[0].text = data.game;
                     item.GetComponentsInChildren<Text>()[1].text = data.periode;
                     item.GetComponentsInChildren<Text>()[2].text = data.type;
-                    item.GetComponentsInChildren<Text>()[3].text = GeneralHelper.GetInsertString(data.amount);
-                    item.GetComponentsInChildren<Text>()[4].text = GeneralHelper.GetInsertString(data.balance);
+                    item.GetComponentsInChildren<Text>()[3].text = GameHelper.GetMoneyStr(data.amount);
+                    item.GetComponentsInChildren<Text>()[4].text = GameHelper.GetMoneyStr(data.balance);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[3], 18);
                     UIGame7Config.AutoFixTextSize(item.GetComponentsInChildren<Text>()[4], 18);
                     item.name = data.roomId.ToString();

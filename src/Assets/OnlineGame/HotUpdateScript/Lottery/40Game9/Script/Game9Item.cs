@@ -1,4 +1,3 @@
-using Game;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
@@ -194,8 +193,8 @@ public class Game9Item : MonoBehaviour
 
     private void ChangeTxtNum(float disNum, int goldNum)
     {
-        this.txtSubtotal.text = MoneyAdd.ConvertMoney((int)((float)(goldNum * this.multiple) - (float)(goldNum * this.multiple) * (disNum / 10000f)));
-        this.txtDiscount.text = MoneyAdd.ConvertMoney((int)((float)(goldNum * this.multiple) * (disNum / 10000f)));
+        this.txtSubtotal.text = GameHelper.GetMoneyStr((int)((float)(goldNum * this.multiple) - (float)(goldNum * this.multiple) * (disNum / 10000f)));
+        this.txtDiscount.text = GameHelper.GetMoneyStr((int)((float)(goldNum * this.multiple) * (disNum / 10000f)));
         if (this.numType == 0 || goldNum == 0)
         {
             base.transform.Find("TextDis").GetComponent<Text>().enabled = false;

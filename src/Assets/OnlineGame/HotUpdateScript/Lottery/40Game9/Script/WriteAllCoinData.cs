@@ -1,4 +1,3 @@
-using Game;
 using UnityEngine.UI;
 
 // Writes coins into a text, as the lottery shows them.
@@ -6,6 +5,6 @@ public static class WriteAllCoinData
 {
     public static void WriteCoinData(Text text, int coin)
     {
-        text.text = MoneyAdd.ConvertMoney(coin);
+        text.text = GameHelper.GetMoneyStr(coin);
     }
 }
