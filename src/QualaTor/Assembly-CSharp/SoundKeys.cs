@@ -26,6 +26,7 @@ public enum SoundConfigure
     BIRDSPARTY_COIN_RAINING,
     DOMINO_CLICK,
     DOMINO_TIME_OUT,
+    OGLOK_CLICK,
 }
 
 // The slot room's sounds.

@@ -33,7 +33,7 @@ namespace Game12
 
 		private void CloseEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayGameSE(LMMonoSingleton<LocManager>.GetInstance().GetString(SoundKeys.OGLOK_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.OGLOK_CLICK));
 			base.gameObject.SetActive(false);
 			if (onInputClose != null)
 			{
@@ -55,7 +55,7 @@ namespace Game12
 
 		private void OkEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayGameSE(LMMonoSingleton<LocManager>.GetInstance().GetString(SoundKeys.OGLOK_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.OGLOK_CLICK));
 			if (mNowNum > 0)
 			{
 				base.gameObject.SetActive(false);
@@ -66,7 +66,7 @@ namespace Game12
 			}
 			else
 			{
-				UIGame12Root.GetInstance().ShowPrompt(LMMonoSingleton<LocManager>.GetInstance().GetString(LocKeys.KEY_GAME12_PROMPT_INPUT_ERROR), 2f);
+				UIGame12Root.GetInstance().ShowPrompt(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME12_PROMPT_INPUT_ERROR), 2f);
 			}
 		}
 
@@ -96,7 +96,7 @@ namespace Game12
 
 		private void InputNumber(GameObject eventBtn, PointerEventData eventData)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayGameSE(LMMonoSingleton<LocManager>.GetInstance().GetString(SoundKeys.OGLOK_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.OGLOK_CLICK));
 			if (mNumText.text.Length < 18)
 			{
 				int num = int.Parse(eventBtn.name);
@@ -107,7 +107,7 @@ namespace Game12
 
 		private void DeleteEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlayGameSE(LMMonoSingleton<LocManager>.GetInstance().GetString(SoundKeys.OGLOK_CLICK));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(SoundConfigure.OGLOK_CLICK));
 			mNowNum /= 10L;
 			UpdateInputText();
 		}
@@ -120,7 +120,7 @@ namespace Game12
 			}
 			else
 			{
-				mNumText.text = ChipUtil.ChipFormat(mNowNum);
+				mNumText.text = GeneralHelper.GetInsertString(mNowNum);
 			}
 		}
 
