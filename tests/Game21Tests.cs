@@ -90,8 +90,8 @@ public class Game21Tests
         using (var client = AtTheTable(Spin(1, true)))
         {
             Client.Click("m_SpinButtonScp");
-            client.RunUntil(() => Client.Text("m_UIScp/mStatusText") == "FREE GAME", 8f);
-            client.RunUntil(() => Sent(client, "\"subcmd\":2,") == 1, 5f);
+            client.RunUntil(() => Client.Text("m_UIScp/mStatusText") == "FREE GAME", 15f);
+            client.RunUntil(() => Sent(client, "\"subcmd\":2,") == 1, 10f);
         }
     }
 

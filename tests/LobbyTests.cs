@@ -246,6 +246,7 @@ public class LobbyTests
         {
             TakeCoin(client, 1000, 100000);
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":87,\"gameid\":\"4\",\"sitNum\":3}"));
+            client.Run(0.1f);
             Assert.Equal("Buy-in min/max: 1K/100K", Client.Text("mMinMaxText"));
             Assert.Equal("50K", Client.Text("mTakeMoneyText"));
             Client.Find("mTakeScrollBar").GetComponent<Scrollbar>().value = 0.25f;

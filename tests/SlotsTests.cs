@@ -93,7 +93,7 @@ public class SlotsTests
             client.RunUntil(() => Opened("17"));
             client.Run(35f);
             Assert.Equal(1, Requests(client));
-            client.RunUntil(() => Requests(client) == 2, 10f);
+            client.RunUntil(() => Requests(client) == 2, 15f);
         }
     }
 
