@@ -7,7 +7,6 @@ public class LocManager : LMMonoSingleton<LocManager>
 {
     private readonly Dictionary<string, string> mTexts = new Dictionary<string, string>();
     private string mLanguage;
-    private bool mGameSoundsLoaded;
 
     public string GetText(LocKey key)
     {
@@ -34,17 +33,6 @@ public class LocManager : LMMonoSingleton<LocManager>
         {
             root.BroadcastMessage("Localize", null, SendMessageOptions.DontRequireReceiver);
         }
-    }
-
-    // The name of a game sound; the first call loads the game's sounds.
-    public string GetAudioClip(Gm_Res.Audio key)
-    {
-        if (!mGameSoundsLoaded)
-        {
-            mGameSoundsLoaded = true;
-            SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(Gm_Res.Audio));
-        }
-        return key.ToString();
     }
 
     private void Load(string language)

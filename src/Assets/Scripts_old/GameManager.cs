@@ -63,6 +63,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(LocKeySound));
         SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(SoundConfigure));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(Gm_Res.Audio));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
         LobbyManager.GetInstance().Init();
     }

@@ -49,7 +49,7 @@ namespace Game7
 
 		private void HandNumberEvent(GameObject go, PointerEventData eventData)
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CLICK2));
 			if (mNumText.text.Length < 18)
 			{
 				int num = int.Parse(go.name);
@@ -72,7 +72,7 @@ namespace Game7
 
 		private void HandOKEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CLICK2));
 			if (mNowNum > 0)
 			{
 				base.gameObject.SetActive(false);
@@ -89,14 +89,14 @@ namespace Game7
 
 		private void HandDeleteEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CLICK2));
 			mNowNum = mNowNum / 10;
 			SetNumShow();
 		}
 
 		private void HandCloseEvent()
 		{
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CLICK2));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CLICK2));
 			base.gameObject.SetActive(false);
 			if (onInputClose != null)
 			{

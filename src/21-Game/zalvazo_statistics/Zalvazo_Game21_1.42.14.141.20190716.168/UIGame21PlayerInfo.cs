@@ -22,7 +22,7 @@ namespace Game21
         internal void SetPlayerInfo(string icon, long jetton, string name)
         {
             mNameText.text = name;
-            mHeadImage.sprite = Resources.Load<Sprite>("Head/head_" + icon);
+            mHeadImage.sprite = GameHelper.GetHeadImageID(int.Parse(icon));
             mMoney = jetton;
             RefreshPlayerMoney(false);
         }

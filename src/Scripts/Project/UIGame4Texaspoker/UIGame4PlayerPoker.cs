@@ -194,7 +194,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         {
             headIndex = int.Parse(roomMember.icon);
         }
-        mHeadImage.sprite = UserManager.GetHeadSpriteByIndex(headIndex);
+        mHeadImage.sprite = GameHelper.GetHeadImageID(headIndex);
         if (mZhangJiaImage != null)
         {
             bool isShowZhuangJia = UIGame4Root.GetInstance().IsBanker(mRoomMember.chair);
@@ -309,7 +309,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
             {
                 headIndex = int.Parse(icon);
             }
-            mHeadImage.sprite = UserManager.GetHeadSpriteByIndex(headIndex);
+            mHeadImage.sprite = GameHelper.GetHeadImageID(headIndex);
             if (mZhangJiaImage != null)
             {
                 if (bBanker)

@@ -1,15 +1,10 @@
 using UnityEngine;
 
-// The players as the table shows them: head pictures and the profile of a clicked head.
+// The players as the table shows them: the profile of a clicked head.
 public static class UserManager
 {
     public const string PROFILE_PAGE = "UIGame4ProfilePage";
     private static string mCurrentClickUserId = string.Empty;
-
-    public static Sprite GetHeadSpriteByIndex(int index)
-    {
-        return Resources.Load("Head/head_" + index, typeof(Sprite)) as Sprite;
-    }
 
     public static string GetMyData()
     {

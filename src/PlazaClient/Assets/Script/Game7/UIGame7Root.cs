@@ -152,7 +152,7 @@ namespace Game7
             mResultScp.Show(info.nowPlayer.confirmBet != 0 && info.winBet != null && info.winBet.Length > 0);
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
             int index = 11 + ((info.ball == 0 ? 50 : info.ball) - 1);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip((Gm_Res.Audio)index));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName((Gm_Res.Audio)index));
 
             if (info.nowPlayer.confirmBet != 0)
             {
@@ -173,7 +173,7 @@ namespace Game7
                     {
                         if (CurTenWinType.Contains((enOddsType)info.winBet[i].betType))
                         {
-                            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_LUCKYWIN));
+                            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_LUCKYWIN));
                             isHave = true;
 
                             break;
@@ -182,7 +182,7 @@ namespace Game7
 
 
                     if (!isHave)
-                        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_BETWIN));
+                        LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_BETWIN));
                 }
             }
             else
@@ -384,7 +384,7 @@ namespace Game7
                     mResultScp.Hide();
                     mTableChipsScp.HideTableMask();
                     ShowTips(mArtFontStartdealingSpt, 2f);
-                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_STARTDEALING));
+                    LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_STARTDEALING));
                     break;
                 case enGameStatus.enGameState_result:
                     mTableChipsScp.TableTo3D(true, bNeedAni);
@@ -444,7 +444,7 @@ namespace Game7
 		public void ShowTipsWithTime0()
 		{
 			mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0f);
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_NOMOREBET));
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_NOMOREBET));
 		}
 
         public void AddXiahuaxian(Text text)
@@ -517,7 +517,7 @@ namespace Game7
                     CurUnConfirmChips += spdata.newBetLists[i].betCount;
                     SaveBetDicFormOneBet(true, spdata.newBetLists[i]);
                 }
-                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CHIPADDON));
+                LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CHIPADDON));
                 mTableButtonsScp.SetMidBetButtonShow();
             }
 
@@ -549,7 +549,7 @@ namespace Game7
                 mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
             }
 
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CHIPADDON));
         }
 
 
@@ -702,7 +702,7 @@ namespace Game7
             mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
             mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, CurTotalJotten, true);
             mTableButtonsScp.SetMidBetButtonShow();
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CHIPADDON));
 
             if (CurErrorOddsIndex != -1)
             {
@@ -1130,7 +1130,7 @@ namespace Game7
             print("cur waite time is " + info.waitTime);
             SetGameStatus(enGameStatus.enGameState_bet, info.waitTime, info.waitTime);
             ShowTips(mArtFontPlaceBetsSpt, 2f);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_PLACEYOURBETS));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_PLACEYOURBETS));
             m_LiveStream.ReceiveVedioMsg(info.vedioAddress, true);
         }
 
@@ -1156,7 +1156,7 @@ namespace Game7
 
             mTextInfoScp.SetTotalBetText(CurUnConfirmChips, true);
 
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_CHIPADDON));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_CHIPADDON));
 
             if (mUnConfirmNumberDic.Count == 0 && mConfirmBeNumberDic.Count == 0)
             {
@@ -1677,7 +1677,7 @@ namespace Game7
             mDataBaseScp.MyStart();
             mTableButtonsScp.MyStart();
             m_LiveStream.MyStart();
-            LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_BG), true);
+            LMMonoSingleton<SoundManager>.GetInstance().PlayMusic(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_BG), true);
             if (LMMonoSingleton<GameManager>.GetInstance().IsHorizontalScreen())
                 HandleSpecialOpen();
 
@@ -1926,7 +1926,7 @@ namespace Game7
             CurPlayerInfo.jetton = CurTotalJotten;
             ResetPlayerInfoText();
             ShowTips(mArtFontBetConfirmSpt, 2f);
-            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetAudioClip(Gm_Res.Audio.ROULETTE_BETCONFIRM));
+            LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_BETCONFIRM));
 
             // 历史记录信息 更改 需要重新请求历史消息
             if (mDataBaseScp.CurPageIsHistory)
