@@ -295,6 +295,19 @@ namespace UnityEngine
         public static void PlayClipAtPoint(AudioClip c, Vector3 position) { }
     }
 
+    /// <summary>Draws no particles: it keeps whether it plays and its playback time.</summary>
+    public class ParticleSystem : Component
+    {
+        [NonSerialized] bool playing;
+        [NonSerialized] float from, startedAt;
+
+        public bool isPlaying { get { return playing; } }
+        public float time { get { return playing ? from + Time.time - startedAt : from; } }
+        public void Play() { if (!playing) { playing = true; startedAt = Time.time; } }
+        public void Stop() { playing = false; from = 0f; }
+        public void Simulate(float t, bool withChildren, bool restart) { from = (restart ? 0f : time) + t; playing = false; }
+    }
+
     /// <summary>Has no clips: it keeps the state last played.</summary>
     public class Animator : Behaviour
     {

@@ -163,6 +163,8 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
                     lottery.backLobby = JsonUtility.FromJson<LotteryProto.SC_SUBS_ROOM_BACKLOBBY>(res.body.privatedata);
                 }
                 return lottery;
+            case "17":
+                return new FiveDragonProto.GameMessage(res.subcmd, res.body.privatedata);
             case "5":
                 return DominoProto.MessageDetail.FromGameMessage(res);
             default:

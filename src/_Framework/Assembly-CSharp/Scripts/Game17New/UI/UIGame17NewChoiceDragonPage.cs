@@ -63,7 +63,7 @@ namespace Game17New
 
             if(m_whirlScp != null)
             {
-                m_whirlScp.SetOnWhirl(OnWhirlEvent);
+                m_whirlScp.AddWhirlListener(OnWhirlEvent);
             }
 
             m_FullScreenPSH.Stop();
@@ -113,9 +113,9 @@ namespace Game17New
             SetFreeGameAllowTimeAtSelect(time);
         }
 
-        void OnWhirlEvent(UIWhirlScp.Direction direction)
+        void OnWhirlEvent(UIWhirlScp.EnWhirlType direction)
         {
-            if (direction == UIWhirlScp.Direction.Vertical)
+            if (direction == UIWhirlScp.EnWhirlType.Vertical)
             {
                 if (m_FullScreenPSH.gameObject.activeSelf)
                 {
