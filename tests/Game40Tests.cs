@@ -54,6 +54,7 @@ public class Game40Tests
             Assert.Equal(3, Client.Find("gameMiddle").transform.childCount);
             Assert.Equal("50,000", Client.Text("myCoin"));
             Assert.True(client.Server.Has("recv: {\"cmd\":28,\"body\":{\"gameid\":\"40\""));
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":50,\"logicSeq\":1,\"isInRoom\":1}"));
         }
     }
 

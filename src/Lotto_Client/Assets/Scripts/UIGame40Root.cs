@@ -35,6 +35,12 @@ public class UIGame40Root : TableRoot<UIGame40Root>
     [SerializeField]
     private Text mTotalText;
 
+    // The table's game steps are counted by its V root: the heartbeat reports its sequence.
+    public new int GetLogicSeq()
+    {
+        return UIGame40RootV.Instance() != null ? UIGame40RootV.Instance().GetLogicSeq() : mLogicSeq;
+    }
+
     // An amount is typed: the keypad comes up.
     public void InitBtnInput()
     {
