@@ -380,4 +380,38 @@ public class Game7Tests
             client.RunUntil(() => Client.Text("Black/Overall") == "9K");
         }
     }
+
+    [Fact]
+    public void TheBackKeyOpensTheLeaveBoxAndClosesItAgain()
+    {
+        using (var client = AtTable(""))
+        {
+            Input.QueueKey(KeyCode.Escape);
+            client.Run(0.1f);
+            Assert.Equal("Leave the table?", Client.Text("Box/Panel/Content"));
+            Input.QueueKey(KeyCode.Escape);
+            client.Run(0.1f);
+            Assert.Null(Client.Find("Box/Panel"));
+        }
+    }
+
+    [Fact]
+    public void TurningTheDeviceShowsThePortraitTableWhereABetIsPlacedAndTurnsBack()
+    {
+        using (var client = AtTable("on 9:1 reply " + Game(1, "{'logicSeq':1,'playerid':'1001','bet':" + Bet7 + ",'totalJetton':50000}") + "\n"))
+        {
+            Input.acceleration = new Vector3(1, 0);
+            client.Run(0.1f);
+            Assert.Null(Client.Find("Item36/H"));
+            Assert.NotNull(Client.Find("Table/ImgV"));
+            Client.Click("Chip3");
+            Client.Click("Item36/V/Cloth/N7");
+            client.RunUntil(() => Client.Text("Item36/V/Cloth/N7/Unconfirmed") == "1K");
+            Assert.Equal(new[] { "{\"betType\":0,\"betStart\":7,\"betCount\":1000}" }, Sent(client, 1));
+            Input.acceleration = new Vector3(0, 1);
+            client.Run(0.1f);
+            Assert.Null(Client.Find("Item36/V"));
+            Assert.Equal("1K", Client.Text("Item36/H/Cloth/N7/Unconfirmed"));
+        }
+    }
 }

@@ -1,7 +1,8 @@
 // A plain stand-in for the Unity player: it builds the first scene (a GameObject holding Boot, with the sound
 // manager and its three audio sources), runs the frame loop in real time, and reads the user's input, one command a
 // line, from standard input: click NAME (a tap), press NAME (held down until release NAME), slide NAME NAME… (a finger
-// across them), drag NAME DX [DY], type NAME TEXT, set NAME VALUE, wait SECONDS, screen, quit.
+// across them), drag NAME DX [DY], type NAME TEXT, set NAME VALUE, key NAME (a key down, such as Escape), tilt X Y (the
+// device's acceleration), wait SECONDS, screen, quit.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -88,6 +89,8 @@ public static class Player
                         return 0;
                     }
                 case "set": Set(Find(words[1]), words.Length > 2 ? words[2] : ""); return 0;
+                case "key": Input.QueueKey(Enum.Parse<KeyCode>(words[1])); return 0;
+                case "tilt": Input.acceleration = new Vector3(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); return 0;
                 case "drag":
                     {
                         string[] d = (words.Length > 2 ? words[2] : "0").Split(' ');

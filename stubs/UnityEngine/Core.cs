@@ -38,16 +38,25 @@ namespace UnityEngine
     // no keys and no motion sensor: no key goes down and the device lies still.
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) { return false; }
-        public static Vector3 acceleration { get { return Vector3.zero; } }
+        static readonly Queue<KeyCode> keys = new Queue<KeyCode>();
+        static KeyCode keyDown;
+        public static bool GetKeyDown(KeyCode key) { return key == keyDown; }
+        /// <summary>A key down for one frame, the next frame that has none.</summary>
+        public static void QueueKey(KeyCode key) { keys.Enqueue(key); }
+        /// <summary>The device's tilt, kept until the next one.</summary>
+        public static Vector3 acceleration { get; set; }
         public static DeviceOrientation deviceOrientation { get { return DeviceOrientation.Unknown; } }
         static readonly Queue<TouchPhase> queued = new Queue<TouchPhase>();
         static TouchPhase? current;
         public static int touchCount { get { return current.HasValue ? 1 : 0; } }
         public static Touch GetTouch(int index) { return new Touch { phase = current.Value }; }
         public static void QueueTouch(params TouchPhase[] phases) { foreach (TouchPhase p in phases) queued.Enqueue(p); }
-        internal static void NextFrame() { current = queued.Count > 0 ? queued.Dequeue() : (TouchPhase?)null; }
-        internal static void Reset() { queued.Clear(); current = null; }
+        internal static void NextFrame()
+        {
+            current = queued.Count > 0 ? queued.Dequeue() : (TouchPhase?)null;
+            keyDown = keys.Count > 0 ? keys.Dequeue() : KeyCode.None;
+        }
+        internal static void Reset() { queued.Clear(); current = null; keys.Clear(); keyDown = KeyCode.None; acceleration = Vector3.zero; }
     }
 
     public enum LogType { Error, Assert, Warning, Log, Exception }
