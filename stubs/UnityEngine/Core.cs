@@ -34,8 +34,8 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch { public int fingerId; public TouchPhase phase; }
 
-    // The touch screen: the player queues the phases of one finger, one a frame (a tap is Began then Ended). There are
-    // no keys and no motion sensor: no key goes down and the device lies still.
+    // The touch screen: the player queues the phases of one finger, one a frame (a tap is Began then Ended); the keys
+    // it queues go down one a frame, and its tilt is the device's acceleration.
     public static class Input
     {
         static readonly Queue<KeyCode> keys = new Queue<KeyCode>();
