@@ -181,6 +181,8 @@ public class Big2Tests
             client.RunUntil(() => Client.Find("Actions/Pass") != null);
             Client.Click("Pass");
             client.RunUntil(() => Client.Find("Seat2/seatParent/winEffect") != null);
+            string loop = " win_effect win_effect1 win_effect2 win_effect win_effect1 win_effect2 win_effect ";
+            Assert.Contains(SlotsTests.Frames(Client.Find("Seat2/seatParent/winEffect").GetComponent<Image>(), 4), loop);
             client.Run(2f);
             Assert.Equal("12,300", Client.Text("Seat2/seatParent/myDataOBj/coin"));
             Assert.Equal("lose", Client.Find("Seat1/seatParent/ImgCoin/ImgArrow").GetComponent<Image>().sprite.name);

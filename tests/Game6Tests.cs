@@ -150,6 +150,8 @@ public class Game6Tests
             Assert.InRange(counting, 61, 959);
             client.RunUntil(() => Credit() == "960", 15f);
             Assert.True(Shown("CardPoker/FulWin"));
+            string yoyo = " FulWin FulWin1 FulWin2 FulWin1 FulWin FulWin1 FulWin2 FulWin1 FulWin ";
+            Assert.Contains(SlotsTests.Frames(Client.Find("CardPoker/FulWin").GetComponent<Image>(), 5), yoyo);
         }
     }
 

@@ -154,67 +154,43 @@ public class SlotsTests
         }
     }
 
-    static List<Sprite> Frames(int n)
+    /// <summary>The sprites that an animated image shows, each change in turn from the one it shows now (all count of them).</summary>
+    internal static string Frames(Image image, int count)
     {
-        var frames = new List<Sprite>();
-        for (int i = 0; i < n; i++) frames.Add(Resources.Load<Sprite>("Frame" + i));
-        return frames;
-    }
-
-    static List<string> Shown(Image image, int count)
-    {
-        var shown = new List<string>();
+        var shown = new List<string> { image.sprite.name };
         for (int i = 0; i < 300 && shown.Count < count; i++)
         {
             Engine.Tick(1f / 30);
-            if (image.sprite != null && (shown.Count == 0 || shown[shown.Count - 1] != image.sprite.name)) shown.Add(image.sprite.name);
+            if (shown[shown.Count - 1] != image.sprite.name) shown.Add(image.sprite.name);
         }
-        return shown;
+        Assert.Equal(count, shown.Count);
+        return " " + string.Join(" ", shown) + " ";
     }
 
     [Fact]
-    public void ASpriteAnimationShowsItsFramesInOrderAndLoops()
+    public void TheWaitTipsPageSpinsItsCircleADegreeAFrame()
     {
-        using (new Client())
+        using (var client = AtHome(AllGames, "History"))
         {
-            var go = new GameObject("Anim");
-            var anim = go.AddComponent<UISpriteAnimation>();
-            anim.SpriteFrames = Frames(3);
-            anim.FPS = 10;
-            anim.Loop = true;
-            anim.AutoPlay = true;
-            Assert.Equal(new[] { "Frame1", "Frame2", "Frame0", "Frame1" }, Shown(go.GetComponent<Image>(), 4));
-        }
-    }
-
-    [Fact]
-    public void AYoyoAnimationTurnsBackAtItsLastFrame()
-    {
-        using (new Client())
-        {
-            var go = new GameObject("Anim");
-            var anim = go.AddComponent<UISpriteAnimationPro>();
-            anim.SpriteFrames = Frames(3);
-            anim.FPS = 10;
-            anim.Yoyo = true;
-            anim.AutoPlay = true;
-            Assert.Equal(new[] { "Frame1", "Frame2", "Frame1", "Frame0", "Frame1" }, Shown(go.GetComponent<Image>(), 5));
-        }
-    }
-
-    [Fact]
-    public void TheRotationAdvancesADegreeAFrameAndTheHeightFollowsTheScreen()
-    {
-        using (new Client())
-        {
-            var spinner = new GameObject("Spinner").AddComponent<UIRotate>();
-            var parent = new GameObject("Parent");
-            var sprite = new GameObject("Sprite").AddComponent<UISpriteAutoLength>();
-            sprite.transform.SetParent(parent.transform);
-            sprite.transform.localScale = new Vector3(2, 1, 1);
+            client.RunUntil(() => Client.Find("UIWaitTipsPage/Circle") != null);
+            Transform circle = Client.Find("UIWaitTipsPage/Circle").transform;
+            float from = circle.localEulerAngles.z;
             for (int i = 0; i < 10; i++) Engine.Tick(1f / 30);
-            Assert.Equal(10f, spinner.transform.localEulerAngles.z, 3);
-            Assert.Equal(2f * Screen.height / Screen.width, sprite.transform.localScale.y, 3);
+            Assert.Equal((from + 10) % 360, circle.localEulerAngles.z, 3);
+        }
+    }
+
+    [Fact]
+    public void TheLockScreensMaskFollowsTheScreensRatio()
+    {
+        using (var client = new Client("on 50 reply {\"cmd\":50}\n"))
+        {
+            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            Client.Type("mAccountInput", "player1");
+            Client.Type("mPasswordInput", "secret");
+            Client.Click("mLoginButton");
+            client.Run(0.1f);
+            Assert.Equal((float)Screen.height / Screen.width, Client.Find("UILockScreenPage/Mask").transform.localScale.y, 3);
         }
     }
 }

@@ -178,7 +178,7 @@ public static class Player
     }
 
     /// <summary>What the screen shows: each active object with a text, a sprite, a toggle or a button, a 3D text, shape or
-    /// look, indented by the hierarchy.</summary>
+    /// look (and its turn about the screen's axis), indented by the hierarchy.</summary>
     public static string Screen()
     {
         var sb = new StringBuilder();
@@ -209,6 +209,8 @@ public static class Player
                     break;
             }
         }
+        int turned = (int)Math.Round(t.localEulerAngles.z) % 360;
+        if (parts.Count > 0 && turned != 0) parts.Add("<turned " + turned + ">");
         if (parts.Count > 0 || depth <= 1) sb.Append(new string(' ', depth * 2)).Append(t.name).Append(parts.Count > 0 ? " " + string.Join(" ", parts) : "").Append('\n');
         foreach (Transform c in t) Describe(c, depth + 1, sb);
     }
