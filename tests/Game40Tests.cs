@@ -161,6 +161,20 @@ public class Game40Tests
     }
 
     [Fact]
+    public void TheBlankZodiacChosenAgainTakesTheRowsBetBack()
+    {
+        using (var client = Entering())
+        {
+            BetOnTheDragon(client);
+            Choose(client, "Item0/type", "-");
+            Assert.Equal("0", Client.Text("Total"));
+            Client.Click("Submit");
+            client.Run(0.5f);
+            Assert.False(client.Server.Has("\"subcmd\":1"));
+        }
+    }
+
+    [Fact]
     public void ClearEmptiesTheRows()
     {
         using (var client = Entering())

@@ -266,7 +266,7 @@ public class Game9Item : MonoBehaviour
 
     private void Update()
     {
-        if (this.type.value <= 0)
+        if (this.type.value < 0)
         {
             return;
         }
