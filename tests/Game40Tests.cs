@@ -15,7 +15,7 @@ public class Game40Tests
         return File.ReadAllText(Path.Combine(root, "stubs/GameServer/scripts/game40.txt"));
     }
 
-    // Logs in, taps Lottery on the home page and waits for the table's panels.
+    // Logs in, taps Lottery on the home page and chooses QUICK BET in the table's list of plays.
     static Client Entering(string script = null)
     {
         var client = new Client(script ?? Script());
@@ -25,7 +25,10 @@ public class Game40Tests
         Client.Click("mLoginButton");
         client.RunUntil(() => Client.Find("UIHomePage/Games/Lottery") != null);
         Client.Click("Lottery");
-        client.RunUntil(() => Client.Find("gameMiddle") != null && Client.Find("gameMiddle").transform.childCount > 0);
+        client.RunUntil(() => Client.Find("Plays/QuickBet") != null);
+        client.Run(0.1f);
+        Client.Click("Plays/QuickBet");
+        client.Run(0.1f);
         return client;
     }
 
@@ -50,8 +53,8 @@ public class Game40Tests
     {
         using (var client = Entering())
         {
-            Assert.Equal(new[] { "QUICK BET", "COLOK BEBAS", "SHIO" }, Client.Find("dropDown").GetComponent<Dropdown>().options.Select(o => o.text));
-            Assert.Equal(3, Client.Find("gameMiddle").transform.childCount);
+            Assert.Equal(new[] { "QUICK BET", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "COLOK BEBAS", "SHIO", "50-50" }, Client.Find("dropDown").GetComponent<Dropdown>().options.Select(o => o.text));
+            Assert.Equal(6, Client.Find("gameMiddle").transform.childCount);
             Assert.Equal("50,000", Client.Text("myCoin"));
             Assert.True(client.Server.Has("recv: {\"cmd\":28,\"body\":{\"gameid\":\"40\""));
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":50,\"logicSeq\":1,\"isInRoom\":1}"));
@@ -154,6 +157,77 @@ public class Game40Tests
             Client.Click("Item1/payBet");
             Client.Click("Key5");
             Choose(client, "Item2/type", "Pig");
+            Client.Click("Submit");
+            client.Run(0.5f);
+            Assert.False(client.Server.Has("\"subcmd\":1"));
+        }
+    }
+
+    static void TypeOn(string button, params int[] keys)
+    {
+        Client.Click(button);
+        foreach (int key in keys) Client.Click("Key" + key);
+    }
+
+    [Fact]
+    public void AQuickBetSendsTheRowsNumberWithTheBetTypeOfItsLengthAndTheAmountThatPlusAddsTo()
+    {
+        using (var client = Entering())
+        {
+            TypeOn("Item0/numsBtn", 2, 5);
+            TypeOn("Item0/payBet", 2);
+            Client.Click("mAddButton");
+            Assert.Equal("2,940", Client.Text("Total"));
+            Client.Click("Submit");
+            client.RunUntil(() => Client.Find("UILotteryDetailsPage") != null);
+            Assert.True(client.Server.Has("\\\"bets\\\":[{\\\"countryType\\\":1,\\\"roomType\\\":10,\\\"betType\\\":802,\\\"betNumber\\\":\\\"25\\\",\\\"betJetton\\\":3000,"));
+        }
+    }
+
+    [Fact]
+    public void A4DBetSendsTheTypedNumbersEachWithTheBetTypeOfItsDigits()
+    {
+        using (var client = Entering())
+        {
+            Choose(client, "dropDown", "4D/3D/2D KOMBINASI");
+            TypeOn("Item0/numsBtn", 1, 2, 3, 4);
+            TypeOn("Item0/payBet", 2);
+            TypeOn("Item1/numsBtn", 5, 6, 7, 8);
+            Client.Click("Del");
+            TypeOn("Item1/payBet", 1);
+            Assert.Equal("400,000", Client.Text("Item1/txtOdds"));
+            Client.Click("Submit");
+            client.RunUntil(() => Client.Find("UILotteryDetailsPage") != null);
+            Assert.True(client.Server.Has("\\\"roomType\\\":0,\\\"betType\\\":1,\\\"betNumber\\\":\\\"1234\\\",\\\"betJetton\\\":2000,\\\"betType_2\\\":0},{\\\"countryType\\\":1,\\\"roomType\\\":0,\\\"betType\\\":2,\\\"betNumber\\\":\\\"567\\\",\\\"betJetton\\\":1000,"));
+        }
+    }
+
+    [Fact]
+    public void TheRandomPickFillsTheChosenRowsNumberAndTheMasksClickTurnsTheKeypadToItsAmount()
+    {
+        using (var client = Entering())
+        {
+            Choose(client, "dropDown", "4D/3D/2D KOMBINASI");
+            TypeOn("Item0/numsBtn");
+            Client.Click("Random");
+            string number = Client.Text("Item0/numsBtn/TextNum");
+            Assert.Matches("^[0-9]{4}$", number);
+            Client.Click("imageMask");
+            Assert.Null(Client.Find("imageMask"));
+            Client.Click("Key3");
+            Client.Click("Submit");
+            client.RunUntil(() => Client.Find("UILotteryDetailsPage") != null);
+            Assert.True(client.Server.Has("\\\"betType\\\":1,\\\"betNumber\\\":\\\"" + number + "\\\",\\\"betJetton\\\":3000,"));
+        }
+    }
+
+    [Fact]
+    public void NumberRowsWithoutANumberOrAmountAreNotSent()
+    {
+        using (var client = Entering())
+        {
+            TypeOn("Item0/numsBtn", 7);
+            TypeOn("Item1/payBet", 5);
             Client.Click("Submit");
             client.Run(0.5f);
             Assert.False(client.Server.Has("\"subcmd\":1"));

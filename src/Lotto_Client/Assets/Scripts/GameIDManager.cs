@@ -24,8 +24,17 @@ public class GameIDManager : MonoBehaviour
     [SerializeField]
     private int mMultiple = 1000;
 
+    // The most digits of a number row's number.
+    [SerializeField]
+    private int mDigits = 4;
+
+    // The bet types of the play's rooms, in the server's order: a number row's number of mDigits digits takes the
+    // first, one digit fewer the next, and so on; the shorter numbers take the last.
+    private readonly List<KeyValuePair<RoomList, roomOdds>> mBetTypes = new List<KeyValuePair<RoomList, roomOdds>>();
+
     private readonly List<Game9Item> mShioItems = new List<Game9Item>();
     private readonly List<Game6Item> mNumItems = new List<Game6Item>();
+    private readonly List<Game4DItem> mNumberItems = new List<Game4DItem>();
 
     public void SetId(int roomType)
     {
@@ -50,6 +59,14 @@ public class GameIDManager : MonoBehaviour
                 num.GameResetItem();
                 mNumItems.Add(num);
             }
+            Game4DItem number = item.GetComponent<Game4DItem>();
+            if (number != null)
+            {
+                number.SetInitItemInfo(i);
+                number.SetMultiple(mMultiple);
+                number.GameResetItem();
+                mNumberItems.Add(number);
+            }
         }
     }
 
@@ -67,6 +84,7 @@ public class GameIDManager : MonoBehaviour
             {
                 types[odds.betType] = odds.betType;
             }
+            mBetTypes.Add(new KeyValuePair<RoomList, roomOdds>(room, odds));
         }
         foreach (Game9Item item in mShioItems)
         {
@@ -107,23 +125,71 @@ public class GameIDManager : MonoBehaviour
         {
             mNumItems[id].ClickNums(number);
         }
+        else if (id >= 0 && id < mNumberItems.Count)
+        {
+            mNumberItems[id].ClickBets(number);
+        }
         UIGame40Root.GetInstance().CheckData();
     }
 
-    // The number plays (4D/3D/2D, the quick bet) type numbers, pick random ones and use the menu keys and the
-    // upgrade mask. The rows here (zodiac and digit rows) carry their numbers: these change nothing on them.
+    // A key in number mode: a digit of the chosen number row's number.
     public void OnClickNums(int number)
     {
+        Game4DItem row = GetChosenRow();
+        if (row != null)
+        {
+            row.ClickNums(number, mDigits);
+            SetBetType(row);
+        }
     }
 
+    // The random pick, under the mask: the chosen number row's number is the digit given and random ones.
     public void RandomNumber(int number)
     {
+        Game4DItem row = GetChosenRow();
+        if (row != null)
+        {
+            string num = number.ToString();
+            while (num.Length < mDigits)
+            {
+                num += Random.Range(0, 10);
+            }
+            row.SetNum(num);
+            SetBetType(row);
+        }
     }
 
+    // The mask's click ends the random pick: the keypad types the row's amount.
     public void SetMaskStatus()
     {
+        Game4DItem row = GetChosenRow();
+        if (row != null)
+        {
+            row.Choose(UIGame40Root.Btn.bet);
+        }
     }
 
+    private Game4DItem GetChosenRow()
+    {
+        int id = UIGame40Root.GetInstance().betItemId;
+        return id >= 0 && id < mNumberItems.Count ? mNumberItems[id] : null;
+    }
+
+    private void SetBetType(Game4DItem row)
+    {
+        int i = Mathf.Min(mDigits - row.GetNum().Length, mBetTypes.Count - 1);
+        if (row.GetNum() != string.Empty && i >= 0)
+        {
+            row.SetBetType(mBetTypes[i].Key, mBetTypes[i].Value.betType, GetPrize(mBetTypes[i].Key, mBetTypes[i].Value.betType));
+        }
+        else
+        {
+            row.SetBetType(null, 0, 0);
+        }
+        UIGame40Root.GetInstance().CheckData();
+    }
+
+    // The keypad's menu keys and the upgrade mask: no line of the first commit shows what they do.
     public void OnclickMenuKeys(int idx)
     {
     }
@@ -143,6 +209,10 @@ public class GameIDManager : MonoBehaviour
         foreach (Game6Item item in mNumItems)
         {
             item.ClearAllCheck();
+            item.GameResetItem();
+        }
+        foreach (Game4DItem item in mNumberItems)
+        {
             item.GameResetItem();
         }
         UIGame40Root.GetInstance().CheckData();
@@ -170,6 +240,13 @@ public class GameIDManager : MonoBehaviour
         foreach (Game6Item item in mNumItems)
         {
             if (item.GetCurBetMult() > 0)
+            {
+                bets.Add(item.GetBetData());
+            }
+        }
+        foreach (Game4DItem item in mNumberItems)
+        {
+            if (item.CanBet())
             {
                 bets.Add(item.GetBetData());
             }

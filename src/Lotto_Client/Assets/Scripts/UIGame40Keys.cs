@@ -16,8 +16,17 @@ public class UIGame40Keys : MonoBehaviour
         mSubButton.interactable = value;
     }
 
-    // The quick bet's + key. Its rows are not part of this client: it changes nothing.
+    // The quick bet's + key: one unit more on the chosen row's amount.
     public void KeysOnAddEvents()
     {
+        UIGame40Root root = UIGame40Root.GetInstance();
+        foreach (Game4DItem item in root.GetComponentsInChildren<Game4DItem>())
+        {
+            if (item.curItemId == root.betItemId)
+            {
+                item.AddBet();
+            }
+        }
+        root.CheckData();
     }
 }

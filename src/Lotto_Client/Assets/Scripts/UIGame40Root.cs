@@ -58,6 +58,10 @@ public class UIGame40Root : TableRoot<UIGame40Root>
         {
             item.ClearAllCheck();
         }
+        foreach (Game4DItem item in GetComponentsInChildren<Game4DItem>())
+        {
+            item.ClearAllCheck();
+        }
     }
 
     public void BetGameToupData(int itemId)
@@ -79,6 +83,13 @@ public class UIGame40Root : TableRoot<UIGame40Root>
         foreach (Game6Item item in GetComponentsInChildren<Game6Item>())
         {
             if (item.GetCurBetMult() > 0)
+            {
+                total += item.GetPayNums();
+            }
+        }
+        foreach (Game4DItem item in GetComponentsInChildren<Game4DItem>())
+        {
+            if (item.CanBet())
             {
                 total += item.GetPayNums();
             }
