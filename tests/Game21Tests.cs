@@ -120,6 +120,25 @@ public class Game21Tests
     }
 
     [Fact]
+    public void BackFromTheTableTheSlotRoomShowsItsCardsWhichEnterAgain()
+    {
+        using (var client = AtTheTable("on 35 reply {\"cmd\":35,\"gamelist\":[{\"gameId\":\"21\",\"playerCnt\":3,\"privateData\":\"\"}]}\n"))
+        {
+            Client.Click("m_UIScp/mBackButton");
+            client.Run(0.1f);
+            Client.Click("UIMessageBoxPage/mYesButton");
+            client.RunUntil(() => Client.Find("UIHomePage/Games/Slots") != null);
+            Client.Click("Slots");
+            client.RunUntil(() => Client.Find("List/Carousel/Content/21/Open") != null);
+            client.Run(0.5f);
+            Assert.Equal(1, Sent(client, "{\"cmd\":28,"));
+            Client.Click("List/Carousel/Content/21/Title");
+            Client.Click("List/Carousel/Content/21/Title");
+            client.RunUntil(() => Sent(client, "{\"cmd\":28,") == 2);
+        }
+    }
+
+    [Fact]
     public void AGapInTheMessageSequenceAsksForAResync()
     {
         using (var client = AtTheTable("after 1 send {\"cmd\":9,\"gameid\":\"21\",\"subcmd\":11,\"body\":{\"privatedata\":\"{\\\"logicSeq\\\":40,\\\"allPacketJetton\\\":1}\"}}\n"))

@@ -419,7 +419,8 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_BirdParty)
         {
-            OpenBirdpartyPage();
+            // back from its table (which is the game's page here): the room shows its list; the card enters again
+            GameManager.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SlotMachine);
         }
         else if (GameManager.GetInstance().CurFunctionEnum == enEnterGameAction.enFunc_NostrumGems)
         {
