@@ -180,14 +180,31 @@ public class LobbyTests
     }
 
     [Fact]
-    public void ARecordsClickAsksForItsDay()
+    public void ARecordsClickShowsItsDaysRecords()
     {
-        using (var client = AtHome(Login + Bank))
+        using (var client = AtHome(Login + Bank + "on 67 reply {\"cmd\":67,\"body\":{\"result\":true,\"trans\":[{\"time\":\"2026-01-11 18:30:00\",\"ket\":\"Deposit\",\"nominal\":\"50,000\",\"status\":\"Done\"}]}}\n"))
         {
             Client.Click("Bank");
             client.RunUntil(() => Count("mHistoryItemContent") == 2);
             Client.Click("mHistoryItemContent/Record(Clone)/time");
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":67,\"body\":{\"date\":\"2026-01-11\",\"page\":1}}"));
+            client.RunUntil(() => Count("mHistoryItemContent") == 1);
+            Assert.Equal("Deposit", Client.Text("mHistoryItemContent/Record(Clone)/depositWithdraw"));
+        }
+    }
+
+    [Fact]
+    public void TheHomePagesTutorialOpensThePageWhosePlayOpensTheVideoAndBackCloses()
+    {
+        using (var client = AtHome(Login))
+        {
+            Client.Click("UIHomePage/Pages/Tutorial");
+            client.Run(0.1f);
+            Client.Click("UITutorialPage/mPlayButton");
+            Assert.Equal("https://youtu.be/FEnRBKoZjcc", Application.OpenedUrls.Last());
+            Client.Click("UITutorialPage/mBackButton");
+            client.Run(0.1f);
+            Assert.Null(Client.Find("UITutorialPage/mBackButton"));
         }
     }
 

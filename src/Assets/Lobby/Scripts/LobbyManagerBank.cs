@@ -7,7 +7,7 @@ public enum eGlobalEvent
     EndBack = 31,
 }
 
-// A bank query's reply: the balance (pv), the records (pw) or the refusal (pt).
+// A bank query's reply: the balance (pv), the records or a day's records (pw), or the refusal (pt).
 public class _queryBankParam
 {
     public object px;
@@ -33,6 +33,7 @@ public partial class LobbyManager
     {
         NetManager.AddCmdCallback(il.CMD_QUERY_BANK_WITHDRAW, OnQueryBank);
         NetManager.AddCmdCallback(il.CMD_QUERY_BANK_STATUS, OnQueryBank);
+        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_RECORD_DAY, OnQueryBank);
         NetManager.AddCmdCallback(il.CMD_INSERT_BANK, OnInsertBank);
     }
 
