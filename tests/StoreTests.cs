@@ -44,7 +44,7 @@ public class StoreTests
     }
 
     [Fact]
-    public void APaidPurchaseSendsItsReceiptAndTheServersCreditShowsSuccess()
+    public void APaidPurchaseSendsItsReceiptAndTheServersCreditShowsSuccessAndThePlayersChips()
     {
         using (var client = AtHome("on 96 reply {\"cmd\":96,\"Money\":100000,\"TotalHistoryRechargeMoney\":100000}\n"))
         {
@@ -56,6 +56,9 @@ public class StoreTests
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":96,\"productId\":\"com.alsatro.chi.new.500000gold\",\"receipt\":\"receipt-1\""));
             client.RunUntil(() => Client.Find("UIMessageBoxPage/mTitleText") != null && Client.Text("UIMessageBoxPage/mTitleText") == "Purchase Success");
             Assert.Equal("Purchase 100,000 success.", Client.Text("UIMessageBoxPage/mContentText"));
+            Assert.Equal("50,000", Client.Text("UIHomePage/PlayerInfo/mChipsText"));
+            Client.Click("UIMessageBoxPage/mYesButton");
+            Assert.Equal("150,000", Client.Text("UIHomePage/PlayerInfo/mChipsText"));
         }
     }
 

@@ -172,10 +172,12 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         }
     }
 
-    // The server credited a purchase's chips.
+    // The server credited a purchase's chips: the account holds them.
     private void OnSubsAddChips(NetMessage msg)
     {
-        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_SUBS_ADD_CHIPS, msg.Parse<ClientProto.ep>());
+        ClientProto.ep credit = msg.Parse<ClientProto.ep>();
+        LoginManager.GetInstance().GetAccountBaseInfo().coin += credit.Money;
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_SUBS_ADD_CHIPS, credit);
     }
 
     // Quick seat: the open tables of a game, kept until another game asks for them, and the request for a seat,

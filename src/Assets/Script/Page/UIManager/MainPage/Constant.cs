@@ -4,6 +4,6 @@ public static class Constant
     public enum EventDefine
     {
         OnHeadIconUpdate = 40,
-        OnPlayerChipsUpdatePost = 41,
+        OnPlayerChipsUpdatePost = 18,
     }
 }
