@@ -119,10 +119,13 @@ public static class Player
         foreach (Transform c in t) Collect(c, all);
     }
 
-    /// <summary>The active object NAME: a name, or the end of a path such as UIMailPage/Close; the last one drawn wins.</summary>
+    /// <summary>The active object NAME: a name, or the end of a path such as UIMailPage/Close; the last one drawn wins,
+    /// or with NAME#N the N-th of them in drawing order (from 1).</summary>
     public static GameObject Find(string name)
     {
-        Transform hit = Active().LastOrDefault(t => { string p = PathOf(t); return p == name || p.EndsWith("/" + name); });
+        string[] at = name.Split('#');
+        var hits = Active().Where(t => { string p = PathOf(t); return p == at[0] || p.EndsWith("/" + at[0]); }).ToList();
+        Transform hit = at.Length > 1 ? hits.ElementAtOrDefault(int.Parse(at[1]) - 1) : hits.LastOrDefault();
         if (hit == null) throw new InvalidOperationException("no active object " + name);
         return hit.gameObject;
     }
