@@ -205,7 +205,7 @@ public class Game6Tests
     }
 
     [Fact]
-    public void TheTipsRulesAndHistoryPagesOpenAndClose()
+    public void TheTipsAndRulesPagesOpenAndClose()
     {
         using (var client = AtTheTable(Round))
         {
@@ -220,11 +220,6 @@ public class Game6Tests
             Client.Click("Game6RulesPage/mCloseButton");
             client.Run(0.1f);
             Assert.Null(Client.Find("Game6RulesPage"));
-            Client.Click("mHistoryButton");
-            client.Run(0.1f);
-            Client.Click("Game6HistoryPageVertical/mCloseButton");
-            client.Run(0.1f);
-            Assert.Null(Client.Find("Game6HistoryPageVertical"));
         }
     }
 

@@ -154,6 +154,34 @@ public class SlotsTests
         }
     }
 
+    [Fact]
+    public void AMachinesHistoryAsksTheServerShowsARowPerHandAndClosesToTheList()
+    {
+        string hands = "on 9:16 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[1,2]},{\\\"Card\\\":[3]}]}\"}}\n";
+        using (var client = new Client(Login + AllGames + Rooms + hands))
+        {
+            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            Client.Type("mAccountInput", "player1");
+            Client.Type("mPasswordInput", "secret");
+            Client.Click("mLoginButton");
+            client.RunUntil(() => UpdateManager.CurState == "CStateHome");
+            client.Run(0.2f);
+            Client.Click("SevenPoker");
+            client.RunUntil(() => Client.Find("Room101") != null);
+            client.Run(0.1f);
+            Client.Click("Room101/History");
+            client.RunUntil(() => Client.Find("Hands/Hand1") != null);
+            Assert.True(client.Server.Has("recv: {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"roomId\\\":101}\"}}"));
+            Assert.Equal("Type: 4Kf", Client.Text("Hands/Hand0/mTypeText"));
+            Assert.Null(Client.Find("Hands/Hand2"));
+            Assert.Null(Client.Find("Room101"));
+            Client.Click("Game6HistoryPageVertical/mCloseButton");
+            client.Run(0.1f);
+            Assert.Null(Client.Find("Game6HistoryPageVertical"));
+            Assert.NotNull(Client.Find("Room101"));
+        }
+    }
+
     static List<Sprite> Frames(int n)
     {
         var frames = new List<Sprite>();

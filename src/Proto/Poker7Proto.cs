@@ -150,6 +150,19 @@ namespace Poker7Proto
         public int betType;
     }
 
+    // The machine list's history request (sub-command 16) and its reply: the machine's past hands.
+    [Serializable]
+    public class CS_SUBS_QUERY_HISTORY
+    {
+        public int roomId;
+    }
+
+    [Serializable]
+    public class SC_SUBS_QUERY_HISTORY
+    {
+        public Game6.UIGame6HistoryPage.HistoryItem[] list;
+    }
+
     // A game message for the table: its sub-command (cmd) and the one message that it carries.
     public class GameMessageData
     {
@@ -164,6 +177,7 @@ namespace Poker7Proto
         public SC_SUBS_GAME_STATUS gameStatus;
         public SC_SUBS_REFRESH_BALANCE refreshBalance;
         public SC_SUBS_ROOM_BACKLOBBY backLobby;
+        public SC_SUBS_QUERY_HISTORY history;
 
         public static GameMessageData Parse(int cmd, string json)
         {
@@ -202,6 +216,9 @@ namespace Poker7Proto
                     break;
                 case 15:
                     d.refreshBalance = JsonUtility.FromJson<SC_SUBS_REFRESH_BALANCE>(json);
+                    break;
+                case 16:
+                    d.history = JsonUtility.FromJson<SC_SUBS_QUERY_HISTORY>(json);
                     break;
             }
             return d;

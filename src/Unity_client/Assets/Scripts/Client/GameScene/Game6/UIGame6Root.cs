@@ -30,9 +30,6 @@ public class UIGame6Root : MonoBehaviour
     Button mStopWinButoon;
 
     [SerializeField]
-    Button mHistoryButton;
-
-    [SerializeField]
     Text mRoomIdText;
 
     [SerializeField]
@@ -1175,7 +1172,6 @@ public class UIGame6Root : MonoBehaviour
         mExitButton.onClick.AddListener(OnExitButton);
         mCashierButton.onClick.AddListener(mCashierButton_onClick);
         mStopWinButoon.onClick.AddListener(mStopWin);
-        mHistoryButton.onClick.AddListener(OnHistoryButton);
     }
 
     void UnRegisterEvent()
@@ -1192,7 +1188,6 @@ public class UIGame6Root : MonoBehaviour
         mCashierButton = null;
         mStopWinButoon.onClick.RemoveListener(mStopWin);
         mStopWinButoon = null;
-        mHistoryButton.onClick.RemoveListener(OnHistoryButton);
     }
 
     public void ShowEditFULPage()
@@ -1265,11 +1260,6 @@ public class UIGame6Root : MonoBehaviour
     void OnRulerButton()
     {
         UIManager.ShowUI(UIGame6Config.S_GAME6_RULERPAGE, false);
-    }
-
-    void OnHistoryButton()
-    {
-        UIManager.ShowUI(UIGame6Config.S_GAME6_HISTORYPAGE, false);
     }
 
     void mStopWin()
