@@ -124,6 +124,19 @@ public class DominoTests
     }
 
     [Fact]
+    public void AClickOnASeatedPlayersHeadShowsTheirDetails()
+    {
+        using (var client = AtTable(Enter(7, true)))
+        {
+            Assert.False(Shown("InfoDetail/mNameText"));
+            Client.Click("Seat7/7/m_ClickInUIRootGo");
+            Assert.True(Shown("InfoDetail/mNameText"));
+            Assert.Equal("lucky", Client.Text("InfoDetail/mNameText"));
+            Assert.Equal("8,000", Client.Text("InfoDetail/mChipText"));
+        }
+    }
+
+    [Fact]
     public void FourTilesAreDealtFromTheMiddleDeckTheOwnFaceUpAndTheDealerMoves()
     {
         using (var client = AtTable(Hand("deal")))
@@ -154,7 +167,8 @@ public class DominoTests
             Assert.Equal(5180, Chips("Seat0/Stack"));
             Assert.Equal(0, Chips("Table3D/Pots/Pot0"));
             Assert.Equal("000,000,000", Text3D("Table3D/PotCount"));
-            Assert.Equal("+400", Client.Text("PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/mResultText"));
+            Assert.Equal("QIUQIU", Client.Text("PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/mResultText"));
+            Assert.Equal("+400", Client.Text("PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/mWinText"));
         }
     }
 

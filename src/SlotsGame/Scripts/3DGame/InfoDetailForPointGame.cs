@@ -11,14 +11,21 @@ namespace PointGame
         [SerializeField]
         private Text mChipText;
 
+        // The panel stays active for the seats to find it; without a player its texts hide.
+        private void Awake()
+        {
+            SetUIData();
+        }
+
         public void SetUIData()
         {
-            gameObject.SetActive(false);
+            SetUIData(null);
         }
 
         public void SetUIData(ClientProto.RoomMember member)
         {
-            gameObject.SetActive(member != null);
+            mNameText.gameObject.SetActive(member != null);
+            mChipText.gameObject.SetActive(member != null);
             if (member != null)
             {
                 mNameText.text = member.name;

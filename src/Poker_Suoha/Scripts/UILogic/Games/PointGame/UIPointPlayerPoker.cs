@@ -19,6 +19,8 @@ namespace PointGame
         [SerializeField]
         private Text mResultText;
         [SerializeField]
+        private Text mWinText;
+        [SerializeField]
         private Text mChatText;
         [SerializeField]
         private GameObject mFoldMask;
@@ -122,8 +124,8 @@ namespace PointGame
 
         public void SetPotCompareResult(DominoProto.PotCmpRes res)
         {
-            mResultText.text = "+" + GameHelper.GetMoneyStr(res.winJetton);
-            ShowGameResultPanel(true);
+            mWinText.text = "+" + GameHelper.GetMoneyStr(res.winJetton);
+            mWinText.gameObject.SetActive(true);
         }
 
         public void ResultEffectPlay(bool isSelf, int winState)
@@ -134,6 +136,7 @@ namespace PointGame
         public void ShowGameResultPanel(bool show)
         {
             mResultText.gameObject.SetActive(show);
+            mWinText.gameObject.SetActive(show && mWinText.gameObject.activeSelf);
         }
 
         public void UpdateHistoryInfo(DominoProto.hisMemberInfo info, bool state, bool refresh)
