@@ -165,6 +165,37 @@ public class Big2Tests
     }
 
     [Fact]
+    public void OncePlayedTheGroupButtonHides()
+    {
+        using (var client = Seated())
+        {
+            Touch(client, "1", "2");
+            Assert.NotNull(Client.Find("GroupButton"));
+            Client.Click("Play");
+            client.RunUntil(() => Hand().Length == 11);
+            Assert.Null(Client.Find("GroupButton"));
+        }
+    }
+
+    [Fact]
+    public void EnteringAHandInProgressShowsItsPlayersAsPlaying()
+    {
+        string status = "{\\\"smallStake\\\":100,\\\"gameStatus\\\":{\\\"chairs\\\":[{\\\"chair\\\":0,\\\"isPlaying\\\":true,\\\"playerAction\\\":1,\\\"playCardList\\\":[5,21],\\\"cardCount\\\":11}]}}";
+        using (var client = new Client(Script().Replace("{\\\"smallStake\\\":100}", status)))
+        {
+            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            Client.Type("mAccountInput", "player1");
+            Client.Type("mPasswordInput", "secret");
+            Client.Click("mLoginButton");
+            client.RunUntil(() => Client.Find("Big2") != null);
+            Client.Click("Big2");
+            client.RunUntil(() => Client.Find("Seat0/seatParent/fiveCard/1") != null);
+            Assert.Null(Client.Find("Seat0/seatParent/waitImg"));
+            Assert.NotNull(Client.Find("Seat2/seatParent/waitImg"));
+        }
+    }
+
+    [Fact]
     public void SeatsShowTheirPlayedCardsCardsLeftTurnTimerAndTheSettlement()
     {
         using (var client = Seated())

@@ -1256,6 +1256,8 @@ public class CardDataManager : MonoBehaviour
 		}
 		ResetAllCardPositions();
 		RemoveCards(list);
+		groupBtn.gameObject.SetActive(false);
+		groupBtnS.gameObject.SetActive(false);
 	}
 
 	private void FindStraights()

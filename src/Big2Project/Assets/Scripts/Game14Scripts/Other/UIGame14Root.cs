@@ -156,11 +156,12 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         }
     }
 
-    // The seats as a snapshot of the hand in progress shows them.
+    // The seats as a snapshot of the hand in progress shows them: its players play, the others wait.
     public void SetClientGameState(AccountBaseInfo account, SC_SUBS_GAME_STATUS status)
     {
         foreach (ChairStatus chair in status.chairs ?? new ChairStatus[0])
         {
+            mPlayers[chair.chair].SetGameOverState(!chair.isPlaying);
             mPlayers[chair.chair].UpdateStateFromSvr(chair);
         }
     }
