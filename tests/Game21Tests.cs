@@ -13,13 +13,14 @@ public class Game21Tests
         "on 9:10 reply {\"cmd\":9,\"gameid\":\"21\",\"subcmd\":10,\"body\":{\"privatedata\":\"{\\\"logicSeq\\\":6,\\\"bet\\\":20}\"}}\n" +
         "on 32 reply {\"cmd\":32}\n";
 
-    // A spin's result: two cascades winning 100 and 20; the round moves to stage, with a free game when small.
+    // A spin's result: two cascades winning 100 and 20 (the second's cell named by its place in the message); the round
+    // moves to stage, with a free game when small.
     static string Spin(int stage, bool small)
     {
         return "on 9:1 reply {\"cmd\":9,\"gameid\":\"21\",\"subcmd\":1,\"body\":{\"privatedata\":\"{\\\"logicSeq\\\":6,\\\"lastStage\\\":1,\\\"curStage\\\":" + stage +
             ",\\\"iTotalWinScore\\\":120,\\\"curJetton\\\":50110,\\\"iBet\\\":10,\\\"bHaveSmallGame\\\":" + (small ? "true" : "false") +
             ",\\\"curStageSymbol\\\":3,\\\"curStageSymbolCnt\\\":8,\\\"curStageSymbolTotal\\\":10,\\\"periode\\\":\\\"P-101\\\",\\\"allSymbol\\\":[{\\\"posx\\\":0,\\\"posy\\\":0,\\\"symbol\\\":3},{\\\"posx\\\":0,\\\"posy\\\":1,\\\"symbol\\\":1},{\\\"posx\\\":1,\\\"posy\\\":0,\\\"symbol\\\":2},{\\\"posx\\\":1,\\\"posy\\\":1,\\\"symbol\\\":1}]," +
-            "\\\"delInfo\\\":[{\\\"winScore\\\":100,\\\"allPoint\\\":[{\\\"posx\\\":0,\\\"posy\\\":0}]},{\\\"winScore\\\":20,\\\"allPoint\\\":[{\\\"posx\\\":1,\\\"posy\\\":1}]}]}\"}}\n";
+            "\\\"delInfo\\\":[{\\\"winScore\\\":100,\\\"allPoint\\\":[{\\\"posx\\\":0,\\\"posy\\\":0},{\\\"posx\\\":1,\\\"posy\\\":0}]},{\\\"winScore\\\":20,\\\"allPoint\\\":[{\\\"posx\\\":1,\\\"posy\\\":1}]}]}\"}}\n";
     }
 
     static Client AtTheTable(string script)
@@ -64,7 +65,7 @@ public class Game21Tests
             Assert.Equal(1, Sent(client, "\"subcmd\":1,"));
             Assert.Equal("120", Client.Text("m_UIScp/mWinText"));
             Assert.Equal("10", Client.Text("m_PlayerInfoScp/mBetText"));
-            Assert.Equal("1 | 2 |  | ", Client.Text("m_MidSpriteScp/mBoardText"));
+            Assert.Equal("1 |  |  | ", Client.Text("m_MidSpriteScp/mBoardText"));
             Assert.Equal("SPIN", Client.Text("m_SpinButtonScp/mStatusText"));
         }
     }

@@ -20,6 +20,8 @@ namespace Game21
         }
 
         private const float DropInterval = 0.5f;
+        // A cell whose symbol exploded: the ones above it have fallen down (a group names cells by the message's places).
+        private const int Exploded = -1;
 
         [SerializeField]
         private Text mBoardText;
@@ -67,12 +69,9 @@ namespace Game21
             {
                 SetStatus(EnDropStatus.Explosion);
                 int symbolCount = del.allPoint.Count(p => Symbol(p) == stageSymbol);
-                foreach (IGrouping<int, SymbolInfo> column in del.allPoint.GroupBy(p => p.posx))
+                foreach (SymbolInfo p in del.allPoint.Where(p => Symbol(p) >= 0))
                 {
-                    if (column.Key < mShowData.Length)
-                    {
-                        mShowData[column.Key] = mShowData[column.Key].Where((s, y) => column.All(p => p.posy != y)).ToArray();
-                    }
+                    mShowData[p.posx][p.posy] = Exploded;
                 }
                 win += del.winScore;
                 if (onSpriteExplosion != null)
@@ -108,7 +107,7 @@ namespace Game21
 
         private void ShowBoard()
         {
-            mBoardText.text = string.Join(" | ", mShowData.Select(column => string.Join(" ", column)));
+            mBoardText.text = string.Join(" | ", mShowData.Select(column => string.Join(" ", column.Where(s => s != Exploded))));
         }
 
         // Lights the cell at index of the track (counted from its end) in the colour of the level.
