@@ -260,6 +260,7 @@ public class Game6Tests
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":51}"));
             client.RunUntil(() => UIGame6Root.GetInstance().GetLogicSeq() == 50);
             Assert.Equal("ROOM 801", Client.Text("mRoomIdText"));
+            Assert.Equal("The game has been restored", Client.Text("Game6TipsPage/Root/mContentImage/mContentText"));
         }
     }
 

@@ -116,8 +116,8 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         mEnterRes = res.body;
         SetCurrentData(res.body);
         UpdateManager.ChangeState("CStateGame", false);
-        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_ROOM_ENTER, res.body);
-        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_ROOM_REVERT, res.body);
+        // once to the table: as an enter, or as the revert (a resync, a reconnect) of the room it is in
+        GlobalEventNotify.GetInstance().DispatchEvent(res.body.isReconnect ? EVENT_ROOM_REVERT : EVENT_ROOM_ENTER, res.body);
     }
 
     private void OnBackLobby(NetMessage msg)
