@@ -96,16 +96,16 @@ public sealed class Client : IDisposable
     }
 }
 
-// The game server stand-in (stubs/GameServer) on a free port of this machine, answering from a script.
+// The game server stand-in (stubs/GameServer) on a free port of this machine (or the port given), answering from a script.
 public sealed class GameServer : IDisposable
 {
     readonly Process process;
     public readonly List<string> Lines = new List<string>();
     public readonly int Port;
 
-    public GameServer(string script)
+    public GameServer(string script, int port = 0)
     {
-        var l = new TcpListener(IPAddress.Loopback, 0);
+        var l = new TcpListener(IPAddress.Loopback, port);
         l.Start();
         Port = ((IPEndPoint)l.LocalEndpoint).Port;
         l.Stop();

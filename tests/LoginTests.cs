@@ -102,7 +102,7 @@ public class LoginTests
     }
 
     [Fact]
-    public void HeartbeatsGoEveryTwoAndAHalfSecondsAndASilentServerLeadsBackToLoginAfterThreeTries()
+    public void HeartbeatsGoEveryTwoAndAHalfSecondsAndASilentServerLeadsBackToLoginWhichSaysWhyAfterThreeTries()
     {
         using (var client = LoggingIn(Accept, "player1", "secret"))
         {
@@ -115,7 +115,9 @@ public class LoginTests
             client.RunUntil(() => Client.Find("UINetworkPage") != null, 7f);
             Assert.Equal("CStateHome", UpdateManager.CurState);
             client.RunUntil(() => UpdateManager.CurState == "CStateLogin", 20f);
-            Assert.Equal("The connection was lost, please log in again", LoginManager.GetInstance().mBackLoginReason);
+            client.Run(0.5f);
+            Assert.Equal("The connection was lost, please log in again", Client.Text("UIMessageBoxPage/mContentText"));
+            Assert.Equal("", Client.Text("showTestWord"));
         }
     }
 

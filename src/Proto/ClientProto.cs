@@ -51,6 +51,19 @@ namespace ClientProto
     }
 
     [Serializable]
+    public class SC_CMD_RECONNECT_LOGIN
+    {
+        public SC_CMD_RECONNECT_LOGIN_body body;
+    }
+
+    [Serializable]
+    public class SC_CMD_RECONNECT_LOGIN_body
+    {
+        public bool result;
+        public string errmsg;
+    }
+
+    [Serializable]
     public class CS_CMD_LOGIN
     {
         public int cmd;

@@ -32,12 +32,8 @@ public partial class Boot
 		{
 			yield break;
 		}
-		config.ip_data.Clear();
-		for (int i = 0; i < list.Count; i++)
-		{
-			config.ip_data.Add(new IPData { ip = list[i]["ip"].Value, port = list[i]["port"].AsInt });
-		}
-		ConnectToServer(config.ip_data[0].ip, config.ip_data[0].port);
+		// the downloaded server is kept apart from the settings' ip_data, which names a configured test server
+		ConnectToServer(list[0]["ip"].Value, list[0]["port"].AsInt);
 	}
 
 	public string GetUUID()

@@ -9,8 +9,8 @@ public class IPData
     public int port;
 }
 
-// The program's settings (Resources/Settings.json): the servers (a configured test server, or an empty address
-// until the server list from serverListUrl fills them) and the address of the server list.
+// The program's settings (Resources/Settings.json): a configured test server (or an empty address: then the client
+// connects to the first server of the list downloaded from serverListUrl) and the address of the server list.
 [Serializable]
 public class JosnConfigData
 {

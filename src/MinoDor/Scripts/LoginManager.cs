@@ -315,6 +315,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         NetManager.AddCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom); // 查询是否在房间中
         NetManager.AddCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
         NetManager.AddCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl); //广告
+        NetManager.AddCmdCallback(il.CMD_RECONNECT_LOGIN, _CmdReconnectLogin); // 断线重连登录
     }
 
     private void _RemoveAllCMD() // 删除指令监听
@@ -326,6 +327,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         NetManager.RemoveCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom);
         NetManager.RemoveCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
         NetManager.RemoveCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl);
+        NetManager.RemoveCmdCallback(il.CMD_RECONNECT_LOGIN, _CmdReconnectLogin);
     }
     #endregion
     #region EchoCommand
@@ -451,6 +453,24 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 string roomId = response.body.roomid;
                 LobbyManager.GetInstance().EnterGameSceneFixRoom(gmid, roomId, -1L);
             }
+        }
+    }
+
+    // The reply to the login after a reconnect: taken, the player stays where they were, and a table asks for its room
+    // again as on a gap in its sequence; refused, the wait for it runs out and the login page returns.
+    private void _CmdReconnectLogin(NetMessage msg)
+    {
+        if (!msg.Parse<ClientProto.SC_CMD_RECONNECT_LOGIN>().body.result)
+        {
+            return;
+        }
+        NetManager.StopConnect();
+        NetManager.SetDisconnectFlag(false);
+        UIManager.HideUI(UIManager.UIPageType_Network);
+        UIManager.HideUI(UIManager.AlertRedNote);
+        if (UpdateManager.CurState == "CStateGame")
+        {
+            NetManager.SendRevertGame();
         }
     }
 

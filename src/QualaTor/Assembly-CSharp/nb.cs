@@ -306,7 +306,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			while (true)
+			while (socket != null)
 			{
 				if (binaryMode)
 				{

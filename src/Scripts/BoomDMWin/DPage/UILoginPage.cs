@@ -40,6 +40,12 @@ public class UILoginPage : MonoBehaviour
         }
         mLanguageDropDown.onValueChange = OnLanguageChange;
         SetAccountAndPassword(PlayerPrefs.GetString(PrefsKey.ACCOUNT, string.Empty), PlayerPrefs.GetString(PrefsKey.PASSWORD, string.Empty));
+        // why the client came back here (it gave up reconnecting)
+        if (!string.IsNullOrEmpty(LoginManager.GetInstance().mBackLoginReason))
+        {
+            GameManager.ShowMessageTipsWithErrorCode(LoginManager.GetInstance().mBackLoginReason, GameManager.enTipsType.enType_Box, string.Empty);
+            LoginManager.GetInstance().mBackLoginReason = string.Empty;
+        }
     }
 
     private void OnDestroy()
