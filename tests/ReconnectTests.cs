@@ -27,11 +27,11 @@ public class ReconnectTests
 
     // Stops the server until the network page and the alert show, starts it again and waits for the login again
     // and longer than the client waits for its reply.
-    static void DropAndReturn(Client client)
+    static void DropAndReturn(Client client, string script = null)
     {
         client.Server.Stop();
         client.RunUntil(() => Client.Find("UINetworkPage") != null && Client.Text("AlertRedNotePage/Text") == "Network error");
-        client.Server = new GameServer(Script("reconnect.txt"), client.Server.Port);
+        client.Server = new GameServer(script ?? Script("reconnect.txt"), client.Server.Port);
         client.RunUntil(() => client.Server.Has("send: {\"cmd\":52"));
         client.Run(4f);
         Assert.Null(Client.Find("UINetworkPage"));
@@ -67,19 +67,35 @@ public class ReconnectTests
     [Fact]
     public void AGapAtTheLotteryTableReconnectsAndEndsBackAtTheTableWithTheServersRoom()
     {
-        using (var client = LoggedIn(Script("game40.txt").Replace("on 9:1#2 reply", "on 9:1#1 reply"), "Lottery"))
+        using (var client = LoggedIn(Script("game40.txt").Replace("on 9:1#4 reply", "on 9:1#1 reply"), "Lottery"))
         {
             Client.Click("Lottery");
-            client.RunUntil(() => Client.Find("gameMiddle") != null && Client.Find("gameMiddle").transform.childCount > 0);
-            foreach (var (path, option) in new[] { ("dropDown", "SHIO"), ("Item0/type", "Dragon") })
-            {
-                Dropdown drop = Client.Find(path).GetComponent<Dropdown>();
-                drop.value = drop.options.FindIndex(o => o.text == option);
-                client.Run(0.1f);
-            }
+            client.RunUntil(() => Client.Find("Plays/Shio") != null);
+            client.Run(0.1f);
+            Client.Click("Plays/Shio");
+            client.Run(0.1f);
+            Dropdown drop = Client.Find("Item0/type").GetComponent<Dropdown>();
+            drop.value = drop.options.FindIndex(o => o.text == "Dragon");
+            client.Run(0.1f);
             foreach (string key in new[] { "Item0/payBet", "Key2", "Submit" }) Client.Click(key);
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":51}") && Client.Text("mDrawText") == "2024-06-02  #2406012");
             Assert.Equal("CStateGame", UpdateManager.CurState);
+        }
+    }
+
+    [Fact]
+    public void AReturnAtATexasTableRebuildsItFromTheServersRoom()
+    {
+        // game4.txt's login back at the Texas table, without its hand; the room asked for again has Alice at 9,999
+        string enter = Array.Find(Script("game4.txt").Split('\n'), l => l.StartsWith("on 28 "));
+        string script = string.Join("\n", Array.FindAll(Script("game4.txt").Split('\n'), l => l.StartsWith("on "))) +
+            "\non 52 reply {\"cmd\":52,\"body\":{\"result\":true,\"errmsg\":\"\"}}\n" +
+            enter.Replace("on 28 ", "on 51 ").Replace("\"result\":true,", "\"result\":true,\"isReconnect\":true,").Replace("\"jetton\":8000", "\"jetton\":9999") + "\n";
+        using (var client = LoggedIn(script, "Seat1/mPokerRootObj/Game/mChipsText"))
+        {
+            Assert.Equal("8,000", Client.Text("Seat1/mPokerRootObj/Game/mChipsText"));
+            DropAndReturn(client, script);
+            client.RunUntil(() => Client.Text("Seat1/mPokerRootObj/Game/mChipsText") == "9,999");
         }
     }
 }
