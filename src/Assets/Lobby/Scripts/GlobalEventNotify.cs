@@ -1,7 +1,8 @@
 using System.Collections.Generic;
 
 // The client's events: the lobby raises them with the typed message, and the pages and tables listen.
-// 6: a room was entered; 9: a game message; 11: the hand history; 14: a room was entered or reverted (isReconnect).
+// 6: a room was entered; 9: a game message; 11: the hand history; 14: a room was reverted (a resync or a reconnect:
+// the room message is marked isReconnect and raises 14 instead of 6).
 public class GlobalEventNotify : LMMonoSingleton<GlobalEventNotify>
 {
     public delegate void EventHandler(int eventId, object data);
