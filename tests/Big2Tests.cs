@@ -19,9 +19,9 @@ public class Big2Tests
     }
 
     // Logged in, the home page's Big2 button pressed: at the table.
-    static Client AtTable()
+    static Client AtTable(string script = null)
     {
-        var client = new Client(Script());
+        var client = new Client(script ?? Script());
         client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
@@ -181,14 +181,8 @@ public class Big2Tests
     public void EnteringAHandInProgressShowsItsPlayersAsPlaying()
     {
         string status = "{\\\"smallStake\\\":100,\\\"gameStatus\\\":{\\\"chairs\\\":[{\\\"chair\\\":0,\\\"isPlaying\\\":true,\\\"playerAction\\\":1,\\\"playCardList\\\":[5,21],\\\"cardCount\\\":11}]}}";
-        using (var client = new Client(Script().Replace("{\\\"smallStake\\\":100}", status)))
+        using (var client = AtTable(Script().Replace("{\\\"smallStake\\\":100}", status)))
         {
-            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
-            Client.Type("mAccountInput", "player1");
-            Client.Type("mPasswordInput", "secret");
-            Client.Click("mLoginButton");
-            client.RunUntil(() => Client.Find("Big2") != null);
-            Client.Click("Big2");
             client.RunUntil(() => Client.Find("Seat0/seatParent/fiveCard/1") != null);
             Assert.Null(Client.Find("Seat0/seatParent/waitImg"));
             Assert.NotNull(Client.Find("Seat2/seatParent/waitImg"));

@@ -158,15 +158,8 @@ public class SlotsTests
     public void AMachinesHistoryAsksTheServerShowsARowPerHandAndClosesToTheList()
     {
         string hands = "on 9:16 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[1,2]},{\\\"Card\\\":[3]}]}\"}}\n";
-        using (var client = new Client(Login + AllGames + Rooms + hands))
+        using (var client = AtHome(AllGames + hands, "SevenPoker"))
         {
-            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
-            Client.Type("mAccountInput", "player1");
-            Client.Type("mPasswordInput", "secret");
-            Client.Click("mLoginButton");
-            client.RunUntil(() => UpdateManager.CurState == "CStateHome");
-            client.Run(0.2f);
-            Client.Click("SevenPoker");
             client.RunUntil(() => Client.Find("Room101") != null);
             client.Run(0.1f);
             Client.Click("Room101/History");
