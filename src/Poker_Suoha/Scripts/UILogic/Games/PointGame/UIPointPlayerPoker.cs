@@ -136,7 +136,10 @@ namespace PointGame
         public void ShowGameResultPanel(bool show)
         {
             mResultText.gameObject.SetActive(show);
-            mWinText.gameObject.SetActive(show && mWinText.gameObject.activeSelf);
+            if (!show)
+            {
+                mWinText.gameObject.SetActive(false);
+            }
         }
 
         public void UpdateHistoryInfo(DominoProto.hisMemberInfo info, bool state, bool refresh)
