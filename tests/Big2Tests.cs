@@ -33,9 +33,9 @@ public class Big2Tests
     }
 
     // Sat down on seat 1 with the buy-in page: the hand dealt, the player's turn.
-    static Client Seated()
+    static Client Seated(string script = null)
     {
-        var client = AtTable();
+        var client = AtTable(script);
         Client.Click("Seat1/sit");
         Client.Click("UIGame14BuyIn/mOkButton");
         client.RunUntil(() => Client.Find("Actions/Play") != null);
@@ -211,6 +211,30 @@ public class Big2Tests
             client.Run(2f);
             Assert.Equal("12,300", Client.Text("Seat2/seatParent/myDataOBj/coin"));
             Assert.Equal("lose", Client.Find("Seat1/seatParent/ImgCoin/ImgArrow").GetComponent<Image>().sprite.name);
+        }
+    }
+
+    [Fact]
+    public void TheNextDealClearsTheLastHandsPassCoinMarksAndWinEffect()
+    {
+        // after the settlement, the chat's reply deals the next hand
+        string deal = Script().Split('\n').First(l => l.Contains("\"subcmd\":1,")).Replace("on 29", "on 9:6");
+        using (var client = Seated(Script() + "\n" + deal))
+        {
+            Touch(client, "1", "2");
+            Client.Click("Play");
+            client.RunUntil(() => Hand().Length == 11 && Client.Find("Actions/Pass") != null);
+            Client.Click("Pass");
+            client.RunUntil(() => Client.Find("Seat2/seatParent/winEffect") != null);
+            client.Run(1f);
+            Assert.NotNull(Client.Find("Seat0/seatParent/pass"));
+            Client.Click("Chat");
+            client.Run(0.1f);
+            Client.Click("UIGame14ChatPage/Content/smile");
+            client.RunUntil(() => Hand().Length == 13);
+            Assert.Null(Client.Find("Seat0/seatParent/pass"));
+            Assert.Null(Client.Find("ImgCoin"));
+            Assert.Null(Client.Find("winEffect"));
         }
     }
 

@@ -225,6 +225,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         {
             if (mMembers[i] != null)
             {
+                mPlayers[i].ResetGameState();
                 mPlayers[i].SetGameOverState(false);
                 mPlayers[i].ShowMyData(true);
                 mPlayers[i].SetCardNum(deal.cards.Length);
