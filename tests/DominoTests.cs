@@ -173,6 +173,20 @@ public class DominoTests
     }
 
     [Fact]
+    public void TheNextHandsDealClearsTheSeatsResultWinAndFoldOfTheLastHand()
+    {
+        using (var client = AtTable(Hand("last") + Msg("9:16", 3, Deal)))
+        {
+            string fold = "PlayerInfo_7 (7)/mUIGame4PlayerPokerGame/mFoldMask", own = "PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/";
+            Assert.True(Shown(fold));
+            Client.Click("Seat0/Cards/Tile3");
+            Client.Click("Seat0/Cards/Tile3");
+            client.RunUntil(() => !Shown("Seat0/Cards/Tile3"));
+            Assert.False(Shown(fold) || Shown(own + "mResultText") || Shown(own + "mWinText"));
+        }
+    }
+
+    [Fact]
     public void TheTurnRingCountsDownAndGoesAtTheEndOfTheTime()
     {
         using (var client = AtTable(Hand("deal")))

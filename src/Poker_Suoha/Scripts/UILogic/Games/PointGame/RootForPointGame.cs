@@ -191,6 +191,7 @@ public class RootForPointGame : TableRoot<RootForPointGame>
         foreach (int chair in start.chairs)
         {
             GetSeat(chair).ResetBet();
+            GetSeat(chair).SetUIPosition(-1, mRoomCount);
             GetSeat(chair).SendCard1();
         }
         foreach (DominoProto.SC_SUBS_SEND_BET blind in start.blinds)
