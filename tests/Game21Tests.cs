@@ -86,6 +86,24 @@ public class Game21Tests
     }
 
     [Fact]
+    public void LetGoInThePauseBetweenAutoSpinsATapSpinsAgain()
+    {
+        using (var client = AtTheTable(Spin(1, false)))
+        {
+            var press = new PointerEventData(EventSystem.current);
+            ExecuteEvents.Execute(Client.Find("m_SpinButtonScp"), press, ExecuteEvents.pointerDownHandler);
+            client.RunUntil(() => Client.Text("m_PlayerInfoScp/mMoneyText") == "50,110", 8f);
+            ExecuteEvents.Execute(Client.Find("m_SpinButtonScp"), press, ExecuteEvents.pointerUpHandler);
+            client.Run(2f);
+            Assert.Equal("SPIN", Client.Text("m_SpinButtonScp/mStatusText"));
+            Client.Click("m_SpinButtonScp");
+            Client.Click("m_SpinButtonScp");
+            client.Run(1f);
+            Assert.Equal(2, Sent(client, "\"subcmd\":1,"));
+        }
+    }
+
+    [Fact]
     public void AWonFreeGameStartsItsFreeSpins()
     {
         using (var client = AtTheTable(Spin(1, true)))

@@ -497,6 +497,8 @@ namespace Game21
                     ReqSmallGameStart();
                 else if (m_SpinButtonScp.CurSpinBtnStatus == UIGame21SpinButton.EnSpinBtnStatus.LongStatus)
                     ReqStartGameMethed();
+                else
+                    RefreshButtonStatue(false);
             }
         }
 
