@@ -76,6 +76,7 @@ namespace Game6
                     mCardList.Add(klo.Card[i]);
                 }
                 SetInfo();
+                SetCard(mCardList);
             }
         }
 
