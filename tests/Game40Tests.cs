@@ -120,6 +120,24 @@ public class Game40Tests
     }
 
     [Fact]
+    public void AReturnBuildsThePlaysOfTheNewDrawOnceAndTheLastCanBeChosen()
+    {
+        using (var client = Entering(Script().Replace("on 9:1#4 reply", "on 9:1#1 reply")))
+        {
+            BetOnTheDragon(client);
+            Client.Click("Submit");
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":51}") && Client.Text("mDrawText") == "2024-06-02  #2406012");
+            Choose(client, "dropDown", "COLOK BEBAS");
+            Dropdown drop = Client.Find("dropDown").GetComponent<Dropdown>();
+            Assert.Equal(new[] { "QUICK BET", "COLOK BEBAS", "SHIO" }, drop.options.Select(o => o.text));
+            Assert.Equal(3, Client.Find("gameMiddle").transform.childCount);
+            drop.value = drop.options.Count - 1;
+            client.Run(0.1f);
+            Assert.DoesNotContain(client.Log, l => l.Contains("Exception"));
+        }
+    }
+
+    [Fact]
     public void BackShowsThePlaysAndTheirBackLeavesTheRoomWithTheCoinsOfTheReply()
     {
         using (var client = Entering())

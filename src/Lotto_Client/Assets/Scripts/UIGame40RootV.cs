@@ -583,6 +583,15 @@ public class UIGame40RootV : MonoBehaviour
             UIGame40Root.GetInstance().curCountryId = curCountryId;
             myCoin.text = GameHelper.GetMoneyStr(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin);
             myName.text = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().name;
+            foreach (GameObject item in allGame)
+            {
+                UnityEngine.Object.Destroy(item);
+            }
+            allGame.Clear();
+            record.Clear();
+            options.Clear();
+            dropDown.ClearOptions();
+            currentItem = 0;
             AddOption(14);
             for (int i = 0; i < gameStatus.roomLists.Length; i++)
             {
@@ -605,6 +614,10 @@ public class UIGame40RootV : MonoBehaviour
                         break;
                     }
                 }
+            }
+            if (gamePage.activeSelf)
+            {
+                SwitchTagnStatus(curGameId);
             }
         }
     }
