@@ -120,13 +120,14 @@ public class Game40Tests
     }
 
     [Fact]
-    public void AReturnBuildsThePlaysOfTheNewDrawOnceAndTheLastCanBeChosen()
+    public void AGapAtTheLotteryTableReconnectsAndEndsBackAtTheTableWithTheNewDrawsPlaysOnce()
     {
         using (var client = Entering(Script().Replace("on 9:1#4 reply", "on 9:1#1 reply")))
         {
             BetOnTheDragon(client);
             Client.Click("Submit");
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":51}") && Client.Text("mDrawText") == "2024-06-02  #2406012");
+            Assert.Equal("CStateGame", UpdateManager.CurState);
             Choose(client, "dropDown", "COLOK BEBAS");
             Dropdown drop = Client.Find("dropDown").GetComponent<Dropdown>();
             Assert.Equal(new[] { "QUICK BET", "COLOK BEBAS", "SHIO" }, drop.options.Select(o => o.text));

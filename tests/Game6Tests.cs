@@ -246,26 +246,6 @@ public class Game6Tests
     }
 
     [Fact]
-    public void TheMachinesHistoryRowsShowTheirHandsCards()
-    {
-        using (var client = AtTheTable(Round))
-        {
-            Client.Click("mExitButton");
-            client.Run(0.2f);
-            Client.Click("Game6TishiPage/Root/mOkButton");
-            client.RunUntil(() => UpdateManager.CurState == "CStateHome");
-            Client.Click("SevenPoker");
-            client.RunUntil(() => Client.Find("Room801") != null);
-            client.Run(0.1f);
-            Client.Click("Room801/History");
-            client.RunUntil(() => Client.Find("Hands/Hand1") != null);
-            Assert.Equal("7S", Client.Find("Hands/Hand0/mCardImage1").GetComponent<Image>().sprite.name);
-            Assert.Equal("3D", Client.Find("Hands/Hand1/mCardImage2").GetComponent<Image>().sprite.name);
-            Assert.Null(Client.Find("Hands/Hand1/mCardImage3"));
-        }
-    }
-
-    [Fact]
     public void AGapInTheSequenceAsksForAResyncAndTheRevertRestoresIt()
     {
         string script = Round.Replace("on 9:15 reply", "#") + "on 9:15 reply " + Gm(15, "{\"logicSeq\":40,\"allPacketJetton\":1}") + "\n" +

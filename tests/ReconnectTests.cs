@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using UnityEngine.UI;
 using Xunit;
 
 // Reconnecting through the real socket: the server stand-in stops and starts again on its port (scripts/reconnect.txt);
@@ -61,25 +60,6 @@ public class ReconnectTests
             Assert.True(client.Server.Has("recv: {\"cmd\":51}"));
             Assert.Equal("CStateGame", UpdateManager.CurState);
             Assert.Equal("1025", Client.Text("Periode"));
-        }
-    }
-
-    [Fact]
-    public void AGapAtTheLotteryTableReconnectsAndEndsBackAtTheTableWithTheServersRoom()
-    {
-        using (var client = LoggedIn(Script("game40.txt").Replace("on 9:1#4 reply", "on 9:1#1 reply"), "Lottery"))
-        {
-            Client.Click("Lottery");
-            client.RunUntil(() => Client.Find("Plays/Shio") != null);
-            client.Run(0.1f);
-            Client.Click("Plays/Shio");
-            client.Run(0.1f);
-            Dropdown drop = Client.Find("Item0/type").GetComponent<Dropdown>();
-            drop.value = drop.options.FindIndex(o => o.text == "Dragon");
-            client.Run(0.1f);
-            foreach (string key in new[] { "Item0/payBet", "Key2", "Submit" }) Client.Click(key);
-            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":51}") && Client.Text("mDrawText") == "2024-06-02  #2406012");
-            Assert.Equal("CStateGame", UpdateManager.CurState);
         }
     }
 

@@ -155,7 +155,7 @@ public class SlotsTests
     }
 
     [Fact]
-    public void AMachinesHistoryAsksTheServerShowsARowPerHandAndClosesToTheList()
+    public void AMachinesHistoryAsksTheServerShowsARowPerHandWithItsCardsAndClosesToTheList()
     {
         string hands = "on 9:16 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[1,2]},{\\\"Card\\\":[3]}]}\"}}\n";
         using (var client = AtHome(AllGames + hands, "SevenPoker"))
@@ -166,6 +166,9 @@ public class SlotsTests
             client.RunUntil(() => Client.Find("Hands/Hand1") != null);
             Assert.True(client.Server.Has("recv: {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"roomId\\\":101}\"}}"));
             Assert.Equal("Type: 4Kf", Client.Text("Hands/Hand0/mTypeText"));
+            Assert.Equal("2D", Client.Find("Hands/Hand0/mCardImage1").GetComponent<Image>().sprite.name);
+            Assert.Equal("3D", Client.Find("Hands/Hand1/mCardImage0").GetComponent<Image>().sprite.name);
+            Assert.Null(Client.Find("Hands/Hand1/mCardImage1"));
             Assert.Null(Client.Find("Hands/Hand2"));
             Assert.Null(Client.Find("Room101"));
             Client.Click("Game6HistoryPageVertical/mCloseButton");
