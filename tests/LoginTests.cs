@@ -80,6 +80,10 @@ public class LoginTests
             client.RunUntil(() => client.Server.Has("recv: {\"cmd\":2,\"body\":{\"account\":\"newbie\",\"password\":\"pw\""));
             client.RunUntil(() => Client.Find("UIRegisterPage") == null);
             Assert.Equal("newbie", Client.Find("mAccountInput").GetComponent<UnityEngine.UI.InputField>().text);
+            Assert.Equal("pw", Client.Find("mPasswordInput").GetComponent<UnityEngine.UI.InputField>().text);
+            // the device keeps the account, not the password
+            Assert.Equal("newbie", PlayerPrefs.GetString(PrefsKey.ACCOUNT));
+            Assert.False(PlayerPrefs.HasKey(PrefsKey.PASSWORD));
         }
     }
 

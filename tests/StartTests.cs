@@ -23,12 +23,17 @@ public class StartTests
     {
         using (var client = new Client())
         {
+            PlayerPrefs.SetString(PrefsKey.ACCOUNT, "player1");
+            PlayerPrefs.SetString(PrefsKey.PASSWORD, "secret");
             UpdateManager.ChangeState("CStateHome", false);
             client.Run(0.1f);
             Assert.Null(Client.Find("UILoginPage"));
             UpdateManager.ChangeState("CStateLogin", false);
             client.Run(0.1f);
             Assert.NotNull(Client.Find("UILoginPage"));
+            // the saved account fills the form again; a password left on the device is not read back
+            Assert.Equal("player1", Client.Find("mAccountInput").GetComponent<InputField>().text);
+            Assert.Equal("", Client.Find("mPasswordInput").GetComponent<InputField>().text);
         }
     }
 

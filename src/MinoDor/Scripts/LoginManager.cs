@@ -597,7 +597,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
                 UIManager.HideUI(UIManager.UIPageType_Register);   //关闭注册界面
 
                 PlayerPrefs.SetString(PrefsKey.ACCOUNT, m_strRegisterAccount);   //保存账号
-                PlayerPrefs.SetString(PrefsKey.PASSWORD, m_strRegisterPassword);  //保存密码
+                PlayerPrefs.DeleteKey(PrefsKey.PASSWORD);  //密码不保存在本机
 
                 UILoginPage.GetSearchInstance().SetAccountAndPassword( m_strRegisterAccount, m_strRegisterPassword);
                 UILoginPage.GetSearchInstance().ShowLogo();

@@ -39,7 +39,7 @@ public class UILoginPage : MonoBehaviour
             }
         }
         mLanguageDropDown.onValueChange = OnLanguageChange;
-        SetAccountAndPassword(PlayerPrefs.GetString(PrefsKey.ACCOUNT, string.Empty), PlayerPrefs.GetString(PrefsKey.PASSWORD, string.Empty));
+        SetAccountAndPassword(PlayerPrefs.GetString(PrefsKey.ACCOUNT, string.Empty), string.Empty);
         // why the client came back here (it gave up reconnecting)
         if (!string.IsNullOrEmpty(LoginManager.GetInstance().mBackLoginReason))
         {
