@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// The start: Boot, the state machine, the page manager, the texts, the tips page and the coroutine host.
+// The start: Boot, the state machine, the page manager, the texts, the tips page, the coroutine host and the sounds.
 public class StartTests
 {
     [Fact]
@@ -59,6 +59,22 @@ public class StartTests
             Assert.NotNull(UIManager.GetPage(UIManager.GetTipsPageType()));
             client.Run(1f);
             Assert.Null(UIManager.GetPage(UIManager.GetTipsPageType()));
+        }
+    }
+
+    [Fact]
+    public void StoppingAllSoundsEndsTheirLoopsSoThatTheNextLoopStopsWhenItIsStopped()
+    {
+        using (var client = new Client())
+        {
+            SoundManager sound = SoundManager.GetInstance();
+            sound.PlayLoopSoundByKey(SOUND_IDX_LIST.SND_UI_GAME_ANNONCE);
+            sound.StopAllSounds();
+            sound.PlayLoopSoundByKey(SOUND_IDX_LIST.SND_UI_GAME_ANNONCE);
+            client.Run(0.5f);
+            Assert.Contains(GameObject.Find("Boot").GetComponents<AudioSource>(), s => s.loop && s.isPlaying && s.clip.name == "SND_UI_GAME_ANNONCE");
+            sound.StopLoopSound();
+            Assert.DoesNotContain(GameObject.Find("Boot").GetComponents<AudioSource>(), s => s.clip != null && s.clip.name == "SND_UI_GAME_ANNONCE" && s.isPlaying);
         }
     }
 

@@ -460,6 +460,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		sources[2].Stop();
 		sources[2].clip = null;
 		sources[2].loop = false;
+		loopingCount = 0;
 	}
 
 	public void StopAllSounds()
@@ -470,6 +471,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		sources[2].Stop();
 		sources[2].clip = null;
 		sources[2].loop = false;
+		loopingCount = 0;
 	}
 
 	internal void PlayMusicByKey<T>(T key, bool useDefault = false)
