@@ -246,6 +246,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 			{
 				Debug.LogError(" postData is null !!! ");
 			}
+			www.Dispose();
 		}
 
 		private void ShowAnnouncement(string content)

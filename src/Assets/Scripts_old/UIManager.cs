@@ -35,7 +35,8 @@ public static class UIManager
     {
         if (mCanvas == null)
         {
-            GameObject go = new GameObject("Canvas", typeof(Canvas), typeof(CanvasScaler));
+            GameObject go = new GameObject("Canvas", typeof(Canvas), typeof(CanvasScaler), typeof(GraphicRaycaster));
+            go.GetComponent<CanvasScaler>().uiScaleMode = CanvasScaler.ScaleMode.ScaleWithScreenSize;
             go.GetComponent<CanvasScaler>().referenceResolution = new Vector2(1920, 1080);
             Object.DontDestroyOnLoad(go);
             mCanvas = go.transform;

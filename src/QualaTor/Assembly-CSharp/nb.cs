@@ -218,6 +218,10 @@ public static class SocketMessenger
 
 	public static void SendBinary(byte[] data)
 	{
+		if (socket == null)
+		{
+			return;
+		}
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
@@ -236,6 +240,10 @@ public static class SocketMessenger
 
 	public static void SendData(byte[] data)
 	{
+		if (socket == null)
+		{
+			return;
+		}
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
@@ -254,6 +262,10 @@ public static class SocketMessenger
 
 	public static void SendText(string text)
 	{
+		if (socket == null)
+		{
+			return;
+		}
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
@@ -272,6 +284,10 @@ public static class SocketMessenger
 
 	public static void SendString(string text)
 	{
+		if (socket == null)
+		{
+			return;
+		}
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
@@ -354,7 +370,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			while (true)
+			while (socket != null)
 			{
 				if (binaryMode)
 				{

@@ -208,7 +208,7 @@ public class UIDropDown : MonoBehaviour
         {
             for (int i = 0; i < valueLists.Count; i++)
             {
-                if (mCurText.text == valueLists[i])
+                if (itemBG.name == i + string.Empty)
                 {
                     onItemEvent(i);
                     break;

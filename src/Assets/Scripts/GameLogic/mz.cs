@@ -238,10 +238,9 @@ public static partial class NetManager
 
     private static void OnConnect(string error)
     {
-        if (NetManager.ConnectResult != null)
+        bool flag = error == null || error.Length == 0;
+        if (flag || NetManager.ConnectResult != null)
         {
-            bool flag = error == null || error.Length == 0;
-
             if (flag)
             {
                 UnityEngine.Debug.LogError((object)("bSuccess:" + NetManager.lastGetHeartBeatTime));
@@ -266,7 +265,10 @@ public static partial class NetManager
             {
                 NetManager.connectStatus = my.enConnectStatus_DisConnected;
             }
-            NetManager.ConnectResult(flag);
+            if (NetManager.ConnectResult != null)
+            {
+                NetManager.ConnectResult(flag);
+            }
         }
         else if (UpdateManager.CurState == "CStateLogin")
         {
@@ -730,10 +732,9 @@ public static partial class NetManager
 
     private static void HandleConnect(string error)
     {
-        if (NetManager.ConnectResult != null)
+        bool flag = error == null || error.Length == 0;
+        if (flag || NetManager.ConnectResult != null)
         {
-            bool flag = error == null || error.Length == 0;
-
             if (flag)
             {
                 UnityEngine.Debug.LogError((object)("bSuccess:" + NetManager.lastGetHeartBeatTime));
@@ -758,7 +759,10 @@ public static partial class NetManager
             {
                 NetManager.connectStatus = my.enConnectStatus_DisConnected;
             }
-            NetManager.ConnectResult(flag);
+            if (NetManager.ConnectResult != null)
+            {
+                NetManager.ConnectResult(flag);
+            }
         }
         else if (UpdateManager.CurState == "CStateLogin")
         {

@@ -49,11 +49,11 @@ public class CoroutineWrapper<T>
 			}
 			catch (Exception e)
 			{
+				Debug.LogError("Coroutine Exceprion:" +e);
 				if (finishDelegate != null)
 				{
 					CoroutineResult coresult = new CoroutineResult();
 					coresult.strErrMsg = e.Message;
-					Debug.LogError("Coroutine Exceprion:" +e);
 					finishDelegate(coresult);
 				}
 				yield break;

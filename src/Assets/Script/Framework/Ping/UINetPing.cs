@@ -33,6 +33,8 @@ public class UINetPing : MonoBehaviour
             {
                 mCurPing = mPing.time;
                 setNetWorkInfo(mPing.time);
+                mPing.DestroyPing();
+                mPing = new Ping(mCurIp);
             }
             
         }
@@ -60,7 +62,7 @@ public class UINetPing : MonoBehaviour
 
     private void OnDisable()
     {
-
+        StopAllCoroutines();
     }
 
     private void OnDestroy()

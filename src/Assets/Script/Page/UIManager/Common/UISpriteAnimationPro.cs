@@ -209,7 +209,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             {
                 if (Yoyo)
                 {
-                    _currIndex = SpriteFramesNum - 2;
+                    _currIndex = Mathf.Max(SpriteFramesNum - 2, 0);
                     Foward = false;
                 }
                 else if (Loop)
@@ -226,7 +226,7 @@ public class UISpriteAnimationPro : MonoBehaviour
             {
                 if (Yoyo )
                 {
-                    _currIndex = 1;
+                    _currIndex = Mathf.Min(1, SpriteFramesNum - 1);
                     Foward = true;
                 }
                 else if (Loop)
