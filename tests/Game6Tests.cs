@@ -83,7 +83,8 @@ public class Game6Tests
     public void AWatcherSeesTheOthersHandWithoutTheControls()
     {
         string other = "{\"playerid\":\"2002\",\"playerNickName\":\"rich\",\"holeCards\":[1,18,35],\"totalJetton\":500,\"betLists\":[10,10],\"fullSet\":1}";
-        using (var client = AtTheTable(Round.Replace("on 28 reply", "#") + "on 28 reply " + Enter(30, other, 5) + "\n"))
+        string deal = "after 2 send " + Gm(6, "{\"logicSeq\":31,\"cardList\":[1,18,35,2,3]}") + "\n";
+        using (var client = AtTheTable(Round.Replace("on 28 reply", "#") + "on 28 reply " + Enter(30, other.Replace("[1,18,35]", "[1,18,35,2,3]"), 5) + "\n" + deal))
         {
             Assert.Equal("rich", Client.Text("mPlayerNameText"));
             Assert.Equal("VIEW MODE", Client.Text("mViewModeText"));
@@ -92,6 +93,10 @@ public class Game6Tests
             Assert.False(Shown("mCoinBtnRoot"));
             Assert.False(Shown("Chips/Cash"));
             Assert.Equal("[2H]", "[" + Client.Find("CardPoker/Card2").GetComponent<Image>().sprite.name + "]");
+            // the same five cards dealt again stay face up
+            client.RunUntil(() => UIGame6Root.GetInstance().GetLogicSeq() == 31);
+            client.Run(0.5f);
+            Assert.Equal("[3D]", "[" + Client.Find("CardPoker/Card5").GetComponent<Image>().sprite.name + "]");
         }
     }
 
@@ -230,9 +235,13 @@ public class Game6Tests
     {
         using (var client = AtTheTable(Round))
         {
+            UIManager.ShowUI(UIGame6Config.S_GAME6_TISHIPAGE, false).GetComponent<UIGame6TishiPage>().OpenMessageBox(enMessageBoxType.enMessageBoxType_OK_NO_CLOSE, "Notice", "Wait", null);
+            client.Run(0.1f);
+            Assert.False(Shown("Game6TishiPage/Root/mCloseButton"));
             Client.Click("mExitButton");
             client.Run(0.2f);
             Assert.Equal("Leave this table?", Client.Text("Game6TishiPage/Root/mContentText"));
+            Assert.True(Shown("Game6TishiPage/Root/mCloseButton"));
             Client.Click("Game6TishiPage/Root/mCancelButton");
             client.Run(0.2f);
             Assert.False(client.Server.Has("recv: {\"cmd\":32"));
@@ -310,6 +319,11 @@ public class Game6Tests
             client.Run(2f);
             Assert.Equal("1,334", Credit());
             Assert.Equal(0f, Chips().EndShadowWin(0));
+            // a win outside the table's hands is counted too, and no count-up leaves its sound looping
+            Assert.Equal(0f, Chips().EndOnlyWin(50, 0));
+            client.Run(0.5f);
+            Assert.Equal("1,384", Credit());
+            Assert.DoesNotContain(GameObject.Find("Boot").GetComponents<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == "SevenPoker_CHIPS_MOVETO_TABLE");
         }
     }
 }

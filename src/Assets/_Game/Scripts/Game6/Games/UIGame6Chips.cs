@@ -485,12 +485,12 @@ namespace Game6
         }
         public float EndOnlyWin(long CrditValue, int idx)
         {
+            float totalTime = 0;
             if (10 - idx >= 0 && 10 - idx <= 9)
             {
                 SetCardType((enJoppyType)(10 - idx), CrditValue);
+                totalTime = SetJappyWin(CrditValue, 10 - idx);
             }
-            float totalTime = 0;
-            totalTime = SetJappyWin(CrditValue, 10 - idx);
             SetTFCrditValue(CrditValue, true, true, true, 0, totalTime, true);
             return totalTime;
         }
@@ -893,8 +893,6 @@ namespace Game6
         private float OnlyWinTextJump(long targetCount, Text targetText, bool isAddComma, bool isAddLeftZero,
             UIGame6Config.CountJumpDelegate onCountJumpEvent=null, float tweenDelay=0, float overrideTotalTime = -1)
         {
-            LMMonoSingleton<SoundManager>.GetInstance().PlayLoopSoundByKey(PokerSound.SevenPoker_CHIPS_MOVETO_TABLE);
-
             var overridedTotalTime = 0f;
             long selectCount = -1;
             var strs = targetText.text.Split(':');
@@ -931,6 +929,7 @@ namespace Game6
                     mCountJumpTweenLst = new List<Tween>();
                 }
                 long nowCurCount = 0;
+                LMMonoSingleton<SoundManager>.GetInstance().PlayLoopSoundByKey(PokerSound.SevenPoker_CHIPS_MOVETO_TABLE);
                 Tween addListTween = DOTween.To((v) =>
                 {
                     var numValue = v;

@@ -53,12 +53,14 @@ namespace Game6
                 mOkButton.gameObject.SetActive(false);
                 mCancelButton.gameObject.SetActive(false);
                 mSingleOkButton.gameObject.SetActive(true);
+                mCloseButton.gameObject.SetActive(true);
             }
             else if (type == enMessageBoxType.enMessageBoxType_OK_CACNEL)
             {
                 mOkButton.gameObject.SetActive(true);
                 mCancelButton.gameObject.SetActive(true);
                 mSingleOkButton.gameObject.SetActive(false);
+                mCloseButton.gameObject.SetActive(true);
             }
             else if (type == enMessageBoxType.enMessageBoxType_OK_NO_CLOSE)
             {

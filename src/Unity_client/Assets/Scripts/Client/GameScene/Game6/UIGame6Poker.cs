@@ -85,7 +85,7 @@ namespace Game6
         {
             ShowLogo(false);
             int from = Mathf.Min(mDealt, cards.Length);
-            SetCards(cards, from, Mathf.Min(from, 4));
+            SetCards(cards, from, Mathf.Min(from, cards.Length < 7 ? cards.Length : 4));
             for (int i = from; i < cards.Length; i++)
             {
                 yield return new WaitForSeconds(UIGame6Config.TWEEN_SHOWCARD_TIME);
