@@ -157,7 +157,8 @@ public class SlotsTests
     [Fact]
     public void AMachinesHistoryAsksTheServerShowsARowPerHandWithItsCardsAndClosesToTheList()
     {
-        string hands = "on 9:16 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[1,2]},{\\\"Card\\\":[3]}]}\"}}\n";
+        string hands = "on 9:16#1 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[1,2]},{\\\"Card\\\":[3]}]}\"}}\n" +
+            "on 9:16#2 reply {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"list\\\":[{\\\"Card\\\":[5]}]}\"}}\n";
         using (var client = AtHome(AllGames + hands, "SevenPoker"))
         {
             client.RunUntil(() => Client.Find("Room101") != null);
@@ -171,6 +172,15 @@ public class SlotsTests
             Assert.Null(Client.Find("Hands/Hand1/mCardImage1"));
             Assert.Null(Client.Find("Hands/Hand2"));
             Assert.Null(Client.Find("Room101"));
+            // a row filled from a record shows its cards
+            Client.Find("Hands/Hand1").GetComponent<Game6.UIGame6HistoryPageItem>().SetHistoryItem(new Game6.UIGame6HistoryPage.HistoryItem { Card = new[] { 17, 18 } });
+            Assert.Equal("2H", Client.Find("Hands/Hand1/mCardImage1").GetComponent<Image>().sprite.name);
+            // the page asked for another machine shows that machine's hands alone
+            Client.Find("Game6HistoryPageVertical").GetComponent<Game6.UIGame6HistoryPage>().ShowRoomHistory(102);
+            client.RunUntil(() => client.Server.Has("recv: {\"cmd\":9,\"gameid\":\"6\",\"subcmd\":16,\"body\":{\"privatedata\":\"{\\\"roomId\\\":102}\"}}"));
+            client.RunUntil(() => Client.Find("Hands/Hand0/mCardImage0").GetComponent<Image>().sprite.name == "5D");
+            client.Run(0.1f);
+            Assert.Null(Client.Find("Hands/Hand1"));
             Client.Click("Game6HistoryPageVertical/mCloseButton");
             client.Run(0.1f);
             Assert.Null(Client.Find("Game6HistoryPageVertical"));

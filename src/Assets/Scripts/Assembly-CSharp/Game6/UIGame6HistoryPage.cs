@@ -5,7 +5,8 @@ using UnityEngine.UI;
 namespace Game6
 {
     // Game6's hand history page, opened from the machine list: it asks the server for the machine's past hands
-    // (sub-command 16) and shows a UIGame6HistoryPageItem row for each; closing it goes back to the list.
+    // (sub-command 16) and shows a UIGame6HistoryPageItem row for each, in place of the rows shown before; closing it
+    // goes back to the list.
     public class UIGame6HistoryPage : MonoBehaviour
     {
         [Serializable]
@@ -58,6 +59,13 @@ namespace Game6
             if (msg == null || msg.history == null || msg.history.list == null)
             {
                 return;
+            }
+            foreach (Transform row in mItemTemplate.transform.parent)
+            {
+                if (row != mItemTemplate.transform)
+                {
+                    Destroy(row.gameObject);
+                }
             }
             for (int i = 0; i < msg.history.list.Length; i++)
             {

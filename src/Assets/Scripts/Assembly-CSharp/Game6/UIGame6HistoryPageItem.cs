@@ -90,6 +90,7 @@ namespace Game6
                     mCardList.Add(a.Card[i]);
                 }
                 SetInfo();
+                SetCard(mCardList);
             }
         }
     }
