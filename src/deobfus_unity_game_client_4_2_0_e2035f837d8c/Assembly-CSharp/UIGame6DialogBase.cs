@@ -16,6 +16,7 @@ namespace Game6
 
 		protected void OnDestroy()
 		{
+			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent -= new UIGame6PositionChange.HandleUIWhirlDelegate(On_UIWhirlEvent);
 			StopTween();
 		}
 

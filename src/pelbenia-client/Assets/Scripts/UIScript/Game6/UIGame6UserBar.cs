@@ -162,6 +162,7 @@ namespace Game6
 
         private void OnDestroy()
         {
+            StopAllTween(false);
             RemoveButtonListener();
             DestoryGameObject();
         }
@@ -618,6 +619,7 @@ namespace Game6
             else
             {
                 mFullHouseBtn.GetComponent<Image>().sprite = mFULBtnSprite;
+                mFullHouseBtn.onClick.RemoveListener(HandleFullHouseOpenEvent);
                 mFullHouseBtn.onClick.AddListener(HandleFullHouseOpenEvent);
             }
 
@@ -634,6 +636,7 @@ namespace Game6
             else
             {
                 mFullHouseBtn.GetComponent<Image>().sprite = mFULBtnSprite;
+                mFullHouseBtn.onClick.RemoveListener(HandleFullHouseOpenEvent);
                 mFullHouseBtn.onClick.AddListener(HandleFullHouseOpenEvent);
             }
 

@@ -293,7 +293,7 @@ public class UIGame6Root : MonoBehaviour
                     {
                         if (LMMonoSingleton<UIGame6PositionChange>.GetInstance().CurPositionType == UIGame6PositionChange.enPositionType.VerticalScreen)
                         {
-                            if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+                            if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
                             {
                                 Screen.orientation = ScreenOrientation.LandscapeLeft;
                             }
@@ -838,7 +838,7 @@ public class UIGame6Root : MonoBehaviour
     void Awake()
     {
         _instance = this;
-        if (Input.deviceOrientation != DeviceOrientation.Portrait || Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
+        if (Input.deviceOrientation != DeviceOrientation.Portrait && Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
         {
             Screen.orientation = ScreenOrientation.LandscapeLeft;
         }
