@@ -68,6 +68,9 @@ public class SlotsTests
             Swipe(-60);
             client.RunUntil(() => Centre("21") && !Centre("18"));
             Swipe(130);
+            client.Run(2f);
+            Assert.True(Centre("18"), "a swipe of one card and a third moves one card");
+            Swipe(60);
             client.RunUntil(() => Centre("17"));
         }
     }

@@ -94,6 +94,10 @@ namespace Evrolia {
         }
 
         internal void JumpToPage(int index) {
+            if (0 == _totalCount) {
+                return;
+            }
+
             _curIndex = Mathf.Clamp(index, 0, _totalCount - 1);
             _isDragEnd = true;
             _scrollRect.horizontalNormalizedPosition =
@@ -121,7 +125,7 @@ namespace Evrolia {
         /// </summary>
         private void Init() {
             _items = _scrollContent.GetComponentsInChildren<ViewForDragonsItem>(false);
-            if (null == _items) {
+            if (null == _items || 0 == _items.Length) {
                 return;
             }
 
@@ -133,7 +137,7 @@ namespace Evrolia {
                 _totalCount * itemWidth,
                 m_ContenHeight);
 
-            _normalizedForOneOffset = 1f / (_totalCount - 1f);
+            _normalizedForOneOffset = 1f / Mathf.Max(1f, _totalCount - 1f);
 
             _normalizedForPage = new float[_items.Length];
             for (int i = 0; i < _items.Length; i++) {
@@ -229,7 +233,7 @@ namespace Evrolia {
             float deltaX = _scrollRect.horizontalNormalizedPosition - _startX;
 
             if (Mathf.Abs(deltaX) > _normalizedForOneOffset) {
-                _curIndex += Mathf.FloorToInt(deltaX / _normalizedForOneOffset);
+                _curIndex += (int)(deltaX / _normalizedForOneOffset);
             }
 
             deltaX %= _normalizedForOneOffset;
@@ -251,7 +255,7 @@ namespace Evrolia {
         }
 
         private void Update() {
-            if (_isDragEnd) {
+            if (_isDragEnd && 0 < _totalCount) {
                 _curIndex = Mathf.Clamp(_curIndex, 0, _totalCount - 1);
                 float normalized_x = Mathf.Lerp(
                     _scrollRect.horizontalNormalizedPosition,
