@@ -125,6 +125,12 @@ public class StoreTests
             Assert.Equal("Six God", Client.Text("UIJackpotPage/List/0/prize"));
             Assert.NotNull(Client.Find("UIJackpotPage/mDuominoButton/Mark"));
             Assert.Null(Client.Find("UIJackpotPage/mTexasItemButton/Mark"));
+            // opened again from the home page, the page shows Texas hold'em again, whose winners it asks for
+            Client.Click("UIHomePage/Pages/Jackpot");
+            client.RunUntil(() => Client.Text("UIJackpotPage/List/0/prize") == "Royal Flush");
+            Assert.Equal("Royal Flush", Client.Text("UIJackpotPage/Tabs/0/Text"));
+            Assert.NotNull(Client.Find("UIJackpotPage/mTexasItemButton/Mark"));
+            Assert.Null(Client.Find("UIJackpotPage/mDuominoButton/Mark"));
         }
     }
 

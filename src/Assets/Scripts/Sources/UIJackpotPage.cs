@@ -72,6 +72,8 @@ public class UIJackpotPage : MonoBehaviour
     public void PopUI()
     {
         initUI();
+        updateSelectMark(mTexasItemButton.gameObject);
+        mENCurGame = EN_CurGame.TEXAS;
         LMMonoSingleton<LobbyManager>.GetInstance().QueryJackpotWinList("4");
     }
     void Start()
