@@ -47,11 +47,11 @@ namespace Evrolia {
             var data = JsonUtility.FromJson<ClientProto.Dragon5SoltInfo>(privateData);
             if (!m_IsNeedUseFake) {
                 if (m_TopImgText != null) {
-                    JumpToValue(m_TopImgText, data.grandJackpot, _topTextTweener);
+                    _topTextTweener = JumpToValue(m_TopImgText, data.grandJackpot, _topTextTweener);
                 }
 
                 if (m_BotImgText != null) {
-                    JumpToValue(m_BotImgText, data.majorJackPot, _botTextTweener);
+                    _botTextTweener = JumpToValue(m_BotImgText, data.majorJackPot, _botTextTweener);
                 }
             }
         }
@@ -90,7 +90,7 @@ namespace Evrolia {
             }
         }
 
-        private void JumpToValue(UIGame17ImageNumberText jumpText, long targetValue, Tweener tweener) {
+        private Tweener JumpToValue(UIGame17ImageNumberText jumpText, long targetValue, Tweener tweener) {
             if (tweener != null) {
                 tweener.Kill();
             }
@@ -105,6 +105,7 @@ namespace Evrolia {
                     }, value, targetValue,
                     Global.CountingJumpJumpTime)
                 .OnComplete(() => { tweener = null; });
+            return tweener;
         }
 
         internal void SetSlotInfo(ClientProto.SoltUnitInfo info) {

@@ -1160,7 +1160,7 @@ namespace Game21
                     }
                     else
                     {
-                        if (i == last)
+                        if (i == last && symbol.posx == curPosX)
                             column.Add(symbol);
                         showData[curPosX] = new int[column[column.Count - 1].posy + 1];
                         column.ForEach(s => showData[s.posx][s.posy] = s.symbol);
@@ -1169,6 +1169,9 @@ namespace Game21
                         curPosX = symbol.posx;
                     }
                 }
+                if (showData[curPosX] == null)
+                    showData[curPosX] = new int[column[column.Count - 1].posy + 1];
+                column.ForEach(s => showData[s.posx][s.posy] = s.symbol);
                 column.Clear();
             }
 

@@ -189,8 +189,11 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 
     public void GetQuickSeetInfo(string gameId)
     {
+        if (mQuickSeatGameId != gameId)
+        {
+            mQuickSeatInfo = null;
+        }
         mQuickSeatGameId = gameId;
-        mQuickSeatInfo = null;
     }
 
     public string GetQuickSeetGameId()

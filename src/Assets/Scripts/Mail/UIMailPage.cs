@@ -90,8 +90,8 @@ public class UIMailPage : MonoBehaviour
     //刷新当前邮箱
     public void RefreshMailBox()
     {
-        mInboxImage.sprite = mSelectSprite;
-        mOutboxImage.sprite = mUnSelectSprite;
+        mInboxImage.sprite = mSelectedInbox ? mSelectSprite : mUnSelectSprite;
+        mOutboxImage.sprite = mSelectedInbox ? mUnSelectSprite : mSelectSprite;
 
         QueryMail(mSelectedInbox);
     }

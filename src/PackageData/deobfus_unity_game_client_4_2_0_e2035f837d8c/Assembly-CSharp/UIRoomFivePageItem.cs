@@ -119,7 +119,7 @@ public class UIRoomFivePageItem : MonoBehaviour
 		int dayStart = oldT - (oldT + 28800) % 86400;
 		if (oldT > newT)
 		{
-			if (oldT - dayStart > 86400)
+			if (newT < dayStart)
 			{
 				return true;
 			}

@@ -691,7 +691,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             RefreshUI();
         }
-        _nextRequreTime = Time.realtimeSinceStartup + _requreGameListClipTime;
+        _nextRequreTime = Time.time + _requreGameListClipTime;
 
     }
 
