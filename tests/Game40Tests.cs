@@ -48,10 +48,13 @@ public class Game40Tests
         foreach (string key in new[] { "Key2", "Key5" }) Client.Click(key);
     }
 
-    [Fact]
-    public void EnteringBuildsOnePanelForEachBetTypeOfTheRoom()
+    // The room's number plays may come as several rooms (types 0, 1 and 2): they give the same two plays once.
+    [Theory]
+    [InlineData("")]
+    [InlineData("{\\\"roomType\\\":1,\\\"odds\\\":[],\\\"specailOdds\\\":[]},{\\\"roomType\\\":2,\\\"odds\\\":[],\\\"specailOdds\\\":[]},")]
+    public void EnteringBuildsOnePanelForEachBetTypeOfTheRoom(string numberRooms)
     {
-        using (var client = Entering())
+        using (var client = Entering(Script().Replace("{\\\"roomType\\\":4,", numberRooms + "{\\\"roomType\\\":4,")))
         {
             Assert.Equal(new[] { "QUICK BET", "4D/3D/2D KOMBINASI", "2D KOMBINASI", "COLOK BEBAS", "SHIO", "50-50" }, Client.Find("dropDown").GetComponent<Dropdown>().options.Select(o => o.text));
             Assert.Equal(6, Client.Find("gameMiddle").transform.childCount);

@@ -488,7 +488,7 @@ public class UIGame40RootV : MonoBehaviour
 
         if (text == " " || (type == 1 && type == 2))
         {
-            if (options.Contains("4D/3D/2D"))
+            if (options.Contains("4D/3D/2D KOMBINASI"))
             {
                 return;
             }
