@@ -332,6 +332,23 @@ public class Game7Tests
     }
 
     [Fact]
+    public void ALostRoundWithoutWinBetsShowsTheLossAndLightsTheBall()
+    {
+        string script = "on 9:1 reply " + Game(7, "{'logicSeq':2,'ball':8,'nowPlayer':{'playerid':'1001','nickName':'player1','confirmBet':1000,'bet':1000,'totalJetton':49000,'winLose':-1000}}") + "\n";
+        using (var client = AtTable(script, 3, ",'confirmBetLists':[" + Bet7 + "]" + Betting))
+        {
+            Client.Click("Chip1");
+            Client.Click("N8");
+            client.RunUntil(() => Client.Find("Result/Panel") != null);
+            client.Run(1f);
+            Assert.Equal("-1,000", Client.Text("Result/Panel/WinLose"));
+            Assert.Null(Client.Find("Result/Panel/Win"));
+            Assert.Equal("49,000", Client.Text("TextInfo/Chips"));
+            Assert.Contains(Client.Find("Item36/H/Cloth").GetComponentsInChildren<Transform>(), t => t.name == "Neibu" && t.parent.parent.name == "N8");
+        }
+    }
+
+    [Fact]
     public void ABallOfZeroIsAResultToComeAndAnotherPlayersResultIsNotShown()
     {
         string script = "on 9:1 reply " + Game(7, "{'logicSeq':2,'ball':7,'nowPlayer':{'playerid':'2002','confirmBet':1000,'winLose':35000},'winBet':[]}") + "\n" +

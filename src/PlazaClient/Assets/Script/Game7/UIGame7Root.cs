@@ -166,7 +166,7 @@ namespace Game7
                 mTextInfoScp.SetPlayerInfoText(CurPlayerInfo.playerNickName, CurTotalJotten, true, 1.0f);
                 mTextInfoScp.SetWinLose(CurWinLose);
 
-                if (info.winBet.Length != 0)
+                if (info.winBet != null && info.winBet.Length != 0)
                 {
                     bool isHave = false;
                     for (int i = 0; i < info.winBet.Length; ++i)
@@ -1259,7 +1259,7 @@ namespace Game7
 						if (mWhirlMgScp.GetCurScenceStatus() == enSceneStatus.HorizontalScreen)
                         {
                             LMMonoSingleton<GameManager>.GetInstance().SetHorizontalScreen(true);
-                            if (Input.deviceOrientation != DeviceOrientation.Portrait ||
+                            if (Input.deviceOrientation != DeviceOrientation.Portrait &&
                                 Input.deviceOrientation != DeviceOrientation.PortraitUpsideDown)
                             {
                                 Screen.orientation = ScreenOrientation.Landscape;
