@@ -91,9 +91,9 @@ namespace Game7
         public const int BET_START_TWOTOONE2 = 2;
         public const int BET_START_TWOTOONE3 = 3;
         public const int BET_START_BIGEVEN_50 = 26;
-        public const int BET_START_BIGEVEN_2436 = 14;
+        public const int BET_START_BIGEVEN_2436 = 20;
         public const int BET_START_BIGODD_50 = 25;
-        public const int BET_START_BIGODD_2436 = 13;
+        public const int BET_START_BIGODD_2436 = 19;
         public const int BET_START_SMALLEVEN = 2;
         public const int BET_START_SMALLODD = 1;
         public const int BET_START_HEAD0 = 0;
