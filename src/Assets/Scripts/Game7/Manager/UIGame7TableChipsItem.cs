@@ -266,6 +266,7 @@ namespace Game7
 
                     if (imgShanShuo != null)
                     {
+                        DOTween.Kill(imgShanShuo);
                         GameObject.Destroy(imgShanShuo.gameObject);
                     }
                 }
@@ -309,7 +310,7 @@ namespace Game7
                         imgShanShuo.GetComponent<Image>().color = new Color(1f, 1f, 1f, 0f);
 
                         ShanShuoTweener1 = imgShanShuo.transform.DOScale(new Vector3(1f, 1.02f, 1f), UIGame7Config.TweenShanShuoTime).SetLoops(-1).SetEase(Ease.OutQuint);
-                        ShanShuoTweener2 = DOTween.ToAlpha(() => imgShanShuo.GetComponent<Image>().color, (x) => { imgShanShuo.GetComponent<Image>().color = x; }, 1f, UIGame7Config.TweenShanShuoTime).SetLoops(-1).SetEase(Ease.OutQuint);
+                        ShanShuoTweener2 = DOTween.ToAlpha(() => imgShanShuo.GetComponent<Image>().color, (x) => { imgShanShuo.GetComponent<Image>().color = x; }, 1f, UIGame7Config.TweenShanShuoTime).SetLoops(-1).SetEase(Ease.OutQuint).SetId(imgShanShuo);
                     }
                 }
             }
