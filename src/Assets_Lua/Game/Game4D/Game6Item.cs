@@ -137,6 +137,7 @@ public class Game6Item : MonoBehaviour {
                         payBet.transform.Find("TextNum").gameObject.SetActive(true);
                 } else {
                         payBet.transform.Find("TextNum").gameObject.SetActive(false);
+                        StopCoroutine("LoopFlash");
                         StartCoroutine("LoopFlash");
                         ShowCalculation(0,0);
                 }

@@ -186,6 +186,7 @@ public class Game9Item : MonoBehaviour
         else
         {
             this.payBet.transform.Find("TextNum").gameObject.SetActive(false);
+            base.StopCoroutine("LoopFlash");
             base.StartCoroutine("LoopFlash");
             this.ChangeTxtNum(0f, 0);
         }
