@@ -140,12 +140,14 @@ public class SelectManager : MonoBehaviour
             flg = false;
             CardChange();
             pList.Clear();
+            cardlists.Clear();
         }
         else if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Canceled)   //触屏取消
         {
             flg = false;
             CardChange();
             pList.Clear();
+            cardlists.Clear();
         }
         
     }
