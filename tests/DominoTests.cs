@@ -163,6 +163,10 @@ public class DominoTests
             Assert.Equal("FOLD", Text3D("Seat7/Bet/Label"));
             Client.Click("Seat0/Cards/Tile3");
             Client.Click("Seat0/Cards/Tile3");
+            // the win is counted once, when the pot's chips land on the stack
+            client.RunUntil(() => Chips("Table3D/Pots/Pot0") == 0);
+            Assert.Equal(4800, Chips("Seat0/Stack"));
+            Assert.Equal("4,800", Text3D("Seat0/0/m_ChipText"));
             client.RunUntil(() => Text3D("Seat0/0/m_ChipText") == "5,180\n+400\nFee 20");
             Assert.Equal(5180, Chips("Seat0/Stack"));
             Assert.Equal(0, Chips("Table3D/Pots/Pot0"));
@@ -220,16 +224,18 @@ public class DominoTests
         }
     }
 
-    // The heaps of an amount: one heap below 100000, a full heap counted as one, a heap of 1e8 over a heap of 5.
+    // The heaps of an amount: one heap below 100000, a full heap counted as one, a heap of 1e8 over a heap of 5; each
+    // drawn from the largest chips that fit (10000 2000 200 100 20 20 5; 50000 50000; 5e7 5e7 over 5).
     [Theory]
-    [InlineData(12345)]
-    [InlineData(100000)]
-    [InlineData(100000005)]
-    public void AStackIsDrawnAsChipsThatSumToItsAmount(long amount)
+    [InlineData(12345, 7)]
+    [InlineData(100000, 2)]
+    [InlineData(100000005, 3)]
+    public void AStackIsDrawnAsChipsThatSumToItsAmount(long amount, int chips)
     {
         using (var client = AtTable(Enter(7, true) + Msg("91", 1, "{\"member\":{\"id\":\"2004\",\"name\":\"rose\",\"icon\":4,\"jetton\":" + amount + ",\"chair\":5,\"bReady\":true}}")))
         {
             Assert.Equal(amount, Chips("Seat4/Stack"));
+            Assert.Equal(chips, Client.Find("Seat4/Stack").GetComponentsInChildren<MeshFilter>().Count(f => f.name == "Chip" && f.gameObject.activeInHierarchy));
             Assert.Equal(amount >= 100000000 ? 2 : 1, Enumerable.Range(0, 3).Count(h => Chips("Seat4/Stack/Heap" + h) > 0));
         }
     }

@@ -693,7 +693,7 @@ namespace PointGame
                 num = this._curFakeCardInMidMaxCount;
             }
             int num2 = Mathf.Clamp(_curFakeCardInMidShowCount - 1, 0, _curFakeCardInMidMaxCount);
-            for (int i = num2; i < num - 1; i++)
+            for (int i = num2; i < num; i++)
             {
                 if (i >= this._curFakeCardInMidMaxCount || i < 0 || i >= m_FakeCardInMid.Length)
                 {
@@ -767,6 +767,7 @@ namespace PointGame
             {
                 m_FakeCardInMid[i].SetActive(true);
             }
+            this._curFakeCardInMidShowCount = _curFakeCardInMidMaxCount;
             this.CollectAllCards(false);
         }
         internal void RefillMiddleDeck()
@@ -775,6 +776,7 @@ namespace PointGame
             {
                 m_FakeCardInMid[i].SetActive(true);
             }
+            this._curFakeCardInMidShowCount = _curFakeCardInMidMaxCount;
             this.CollectAllCards(false);
         }
         internal void DealCards(int[] chairs, int[] myCards, int startIndex, int count, int instantCount, bool animate)
@@ -1090,7 +1092,7 @@ namespace PointGame
                 value = heaps[j];
                 for (int k = 0; k < this._CHIPS_FIXED_VALUE_.Length; k++)
                 {
-                    if (this._CHIPS_HEAP_CLIP_[j] > this._CHIPS_FIXED_VALUE_[k] && value > this._CHIPS_FIXED_VALUE_[k])
+                    if (this._CHIPS_HEAP_CLIP_[j] > this._CHIPS_FIXED_VALUE_[k] && value >= this._CHIPS_FIXED_VALUE_[k])
                     {
                         num++;
                     }
@@ -1108,7 +1110,7 @@ namespace PointGame
                     num--;
                 }
                 list.Clear();
-                int index = num - 1;
+                int index = num;
                 while (index >= 0)
                 {
                     if (value >= this._CHIPS_FIXED_VALUE_[index])
@@ -1149,10 +1151,7 @@ namespace PointGame
                 {
                     heaps[i] = this._CHIPS_HEAP_CLIP_[i];
                 }
-                else
-                {
-                    heapCount = i + 1;
-                }
+                heapCount = i + 1;
                 rest -= heaps[i];
             }
             if (heapCount == -1)
@@ -1173,7 +1172,7 @@ namespace PointGame
                 value = heaps[j];
                 for (int k = 0; k < this._CHIPS_FIXED_VALUE_.Length; k++)
                 {
-                    if (this._CHIPS_HEAP_CLIP_[j] > this._CHIPS_FIXED_VALUE_[k] && value > this._CHIPS_FIXED_VALUE_[k])
+                    if (this._CHIPS_HEAP_CLIP_[j] > this._CHIPS_FIXED_VALUE_[k] && value >= this._CHIPS_FIXED_VALUE_[k])
                     {
                         num++;
                     }
@@ -1191,7 +1190,7 @@ namespace PointGame
                     num--;
                 }
                 list.Clear();
-                int index = num - 1;
+                int index = num;
                 while (index >= 0)
                 {
                     if (value >= this._CHIPS_FIXED_VALUE_[index])
@@ -1291,7 +1290,7 @@ namespace PointGame
             {
                 return;
             }
-            this.HidePlayerChips(index);
+            this._tableChips[index].orn();
             this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
         }
         internal void SetPotChips(int index, long amount)
@@ -1300,7 +1299,7 @@ namespace PointGame
             {
                 return;
             }
-            this.HidePlayerChips(index);
+            this._tableChips[index].orn();
             this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
         }
         internal void ShowBetByState(DominoProto.eTPBetState state, int chair, long amount)
@@ -1454,10 +1453,15 @@ namespace PointGame
                 return;
             }
             this.ClearChips();
+            int left = this._tableChips.Length;
             for (int i = 0; i < this._tableChips.Length; i++)
             {
                 this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
+                    if (--left > 0)
+                    {
+                        return;
+                    }
                     this._playerChips[chair].Stack.orb(amount);
                     this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
@@ -1471,10 +1475,15 @@ namespace PointGame
                 return;
             }
             this.ClearChips();
+            int left = this._tableChips.Length;
             for (int i = 0; i < this._tableChips.Length; i++)
             {
                 this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
+                    if (--left > 0)
+                    {
+                        return;
+                    }
                     this._playerChips[chair].Stack.orb(amount);
                     this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
