@@ -121,6 +121,15 @@ public class DominoTests
             Client.Click("Seat4/4/m_ClickInUIRootGo");
             Assert.Equal(4, RootForPointGame.GetInstance().mCurSitNum);
         }
+        // tiger leaves before the player sits down: the table turned to the player's chair keeps his seat empty
+        using (var client = AtTable(Enter(7, false) + Msg("91", 2, "{\"chair\":4,\"betJetton\":0}") +
+            Msg("91", 1, "{\"member\":{\"id\":\"1001\",\"name\":\"player1\",\"icon\":1,\"jetton\":5000,\"chair\":2,\"bReady\":true}}")))
+        {
+            client.RunUntil(() => Text3D("Seat0/0/m_NameText") == "player1");
+            Assert.Equal("lucky", Text3D("Seat7/7/m_NameText"));
+            Assert.Equal("-", Text3D("Seat2/2/m_NameText"));
+            Assert.False(Shown("PlayerInfo_2 (2)/mPokerRootObj"));
+        }
     }
 
     [Fact]

@@ -60,11 +60,10 @@ namespace PointGame
             }
             else
             {
+                OnEventHeadBlackMask_Show(false);
                 if (m_SpecialForHistoryText != null)
                     m_SpecialForHistoryText.text = string.Empty;
             }
-
-            OnEventHeadBlackMask_Show(false);
 
             if (!info.bIsSet)
             {
@@ -88,7 +87,7 @@ namespace PointGame
                     if (info.feeJetton > 0)
                     {
                         sb.Append("\n");
-                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", GameHelper.GetMoneyStr(info.feeJetton)));
                     }
 
                     m_ChipText.text = sb.ToString();
@@ -374,11 +373,10 @@ namespace PointGame
             }
             else
             {
+                OnEventHeadBlackMask_Show(false);
                 if (m_SpecialForHistoryText != null)
                     m_SpecialForHistoryText.text = string.Empty;
             }
-
-            OnEventHeadBlackMask_Show(false);
 
             if (!info.bIsSet)
             {
@@ -403,7 +401,7 @@ namespace PointGame
                     if (info.feeJetton > 0)
                     {
                         sb.Append("\n");
-                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", info.feeJetton.ToString()));
+                        sb.Append(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME5_FEE).Replace("{MONEY}", GameHelper.GetMoneyStr(info.feeJetton)));
                     }
 
                     m_ChipText.text = sb.ToString();

@@ -132,6 +132,7 @@ public class RootForPointGame : TableRoot<RootForPointGame>
                 break;
             case DominoProto.EnMessageSubId.SUBS_LEAVE:
                 mLogicSeq = msg.leave.logicSeq;
+                LobbyManager.GetInstance().mEnterRes.memberlist = System.Array.FindAll(LobbyManager.GetInstance().mEnterRes.memberlist, m => m.chair != msg.leave.chair);
                 m_Controller.PlayerLeave(msg.leave.chair, msg.leave.betJetton);
                 GetSeat(msg.leave.chair).SetPlayerExit(msg.leave.betJetton);
                 break;

@@ -1307,14 +1307,14 @@ namespace PointGame
             {
                 if (mUIGame4PlayerPokerGame != null)
                 {
-                    IsPlayerFold = true;
+                    IsPlayerFold = false;
                 }
             }
             else if (mMode == battleplayermode.enPlayerMode_Watch)
             {
                 if (mUIGame4PlayerPokerWatch != null)
                 {
-                    IsPlayerFold = true;
+                    IsPlayerFold = false;
                 }
             }
         }
