@@ -39,7 +39,7 @@ namespace Game21
             mBetText.gameObject.SetActive(isPlayByMyself);
         }
 
-        internal void SetPlayerPortMacMoney(long money)
+        internal void SetPlayerMoney(long money)
         {
             mMoney = money;
         }

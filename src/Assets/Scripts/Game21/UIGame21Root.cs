@@ -163,12 +163,12 @@ namespace Game21
         /// <summary>
         ///     服务器要求滚动结束后退出
         /// </summary>
-        private bool _bKnickFromServerForGetoutAfterScroll;
+        private bool _bKickedToLeaveAfterDrop;
 
         /// <summary>
         ///     退出原因
         /// </summary>
-        private string _sKnickReason = string.Empty;
+        private string _sKickReason = string.Empty;
 
         /// <summary>
         ///     当前赢取的积分---非票面币
@@ -188,7 +188,7 @@ namespace Game21
         /// <summary>
         ///     退出弹窗
         /// </summary>
-        private GameObject _gTuichuBox;
+        private GameObject _exitBox;
 
         #endregion
 
@@ -204,10 +204,10 @@ namespace Game21
             m_MidSpriteScp.onSpriteExplosion += OnSpriteExplosion;
             m_MidSpriteScp.onDropStatusChange += OnDropStatusChange;
             m_SpinButtonScp.Init();
-            m_SpinButtonScp.onSortClick += OnSpinButtonClick;
+            m_SpinButtonScp.onShortClick += OnSpinButtonClick;
             m_SpinButtonScp.onLongClick += OnSpinLongClick;
             m_SpinButtonScpV.Init();
-            m_SpinButtonScpV.onSortClick += OnSpinButtonClick;
+            m_SpinButtonScpV.onShortClick += OnSpinButtonClick;
             m_SpinButtonScpV.onLongClick += OnSpinLongClick;
             m_UIScp.Init();
             m_UIScp.onBackEvent += OnBackEvent;
@@ -215,8 +215,8 @@ namespace Game21
             m_UIScp.onBetChangeBySideBtnEvent += BetChangeBySideBtn;
             GameId = "21";
             LMMonoSingleton<LobbyManager>.GetInstance().GetGameMessageCache().Clear();
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnGameMessage);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnect);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_GAME_MESSAGE, OnGameMessage);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_REVERT, OnReconnect);
             InitRoom();
             if (m_WhrilScp != null)
                 m_WhrilScp.AddWhirlListener(OnWhirlChange);
@@ -230,7 +230,7 @@ namespace Game21
             LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_BirdParty);
             UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             var msgData = new CS_CMD_ROOM_BACKLOBBY();
-            msgData.cmd = 32;
+            msgData.cmd = (int)il.CMD_ROOM_BACKLOBBY;
             var sMsgData = JsonUtility.ToJson(msgData);
 
             NetManager.Send(sMsgData, false);
@@ -263,20 +263,20 @@ namespace Game21
                 return;
             }
 
-            if (_gTuichuBox != null)
+            if (_exitBox != null)
             {
                 UIManager.HideUI(UIManager.GetMessageBoxPageType());
-                _gTuichuBox = null;
+                _exitBox = null;
             }
             else
             {
-                _gTuichuBox = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
-                var messageBox = _gTuichuBox.GetComponent<UIMessageBoxPage>();
+                _exitBox = UIManager.ShowUI(UIManager.GetMessageBoxPageType(), false);
+                var messageBox = _exitBox.GetComponent<UIMessageBoxPage>();
                 if (messageBox != null)
                     messageBox.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK_CACNEL,
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE),
                         LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BACKPAGE_BACK_MAKESURE),
-                        slot_ExchangeCallBack);
+                        OnExitBoxClick);
             }
         }
 
@@ -284,11 +284,11 @@ namespace Game21
         ///     请求改变筹码
         /// </summary>
         /// <param name="rank"></param>
-        internal void ReqBetChangeMethed(int rank)
+        internal void ReqBetChange(int rank)
         {
             var msgData = new CS_SUBS_BROAD_CHANGE_BET { bet = _iBetArray[rank] };
             var sMsgData = JsonUtility.ToJson(msgData);
-            var subCmd = 10;
+            var subCmd = (int)EnMessageSubId.SUBS_BROAD_CHANGE_BET;
             UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
@@ -304,7 +304,7 @@ namespace Game21
 
             if (rank < 0 || _iBetArray.Length <= rank)
                 return;
-            ReqBetChangeMethed(rank);
+            ReqBetChange(rank);
         }
 
         /// <summary>
@@ -328,7 +328,7 @@ namespace Game21
             while (curBetIndex >= _iBetArray.Length)
                 curBetIndex -= _iBetArray.Length;
 
-            ReqBetChangeMethed(curBetIndex);
+            ReqBetChange(curBetIndex);
         }
 
         /// <summary>
@@ -340,7 +340,7 @@ namespace Game21
                 _curGameStatus != EnGameStatus.enGameState_In_SmallGame &&
                 m_SpinButtonScp.CurStatus != UIGame21SpinButton.EnSpinStatus.CanNotClick)
             {
-                if (ReqStartGameMethed())
+                if (ReqStartGame())
                 {
                     LMMonoSingleton<SoundManager>.GetInstance()
                         .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
@@ -360,11 +360,11 @@ namespace Game21
             if (_curGameStatus != EnGameStatus.enGameState_In_SmallGame)
             {
                 if (status == UIGame21SpinButton.EnSpinBtnStatus.LongStatus)
-                    ReqStartGameMethed();
+                    ReqStartGame();
             }
         }
 
-        private void ReverceLastGame(string oldValue)
+        private void RevertLastGame(string oldValue)
         {
             if (string.IsNullOrEmpty(oldValue))
                 return;
@@ -391,7 +391,7 @@ namespace Game21
                             m_PlayerInfoScp.PlayerTotalBet(_curBetCount * PortMoney);
                             m_PlayerInfoScp.PlayerGameWin(detail.startMsg.iTotalWinScore * PortMoney);
                             //回复玩家票面币
-                            m_PlayerInfoScp.SetPlayerPortMacMoney(detail.startMsg.curJetton);
+                            m_PlayerInfoScp.SetPlayerMoney(detail.startMsg.curJetton);
                         }
                         break;
                     case EnMessageSubId.SUBS_GAME_SMALLGAME_START:
@@ -428,7 +428,7 @@ namespace Game21
                         break;
                 }
                 if (matched)
-                    ExcuteMessage(detail);
+                    ExecuteMessage(detail);
             }
             catch (Exception ex)
             {
@@ -440,7 +440,7 @@ namespace Game21
         ///     方案二：动态刷新
         /// </summary>
         /// <param name="isPressBegin"></param>
-        private void RefreshButtonStatue(bool isPressBegin)
+        private void RefreshButtonStatus(bool isPressBegin)
         {
             if (_curGameStatus != EnGameStatus.enGameState_In_SmallGame)
             {
@@ -463,14 +463,14 @@ namespace Game21
                 _fAutoNextTime = Time.time + Game21Const.SpinBtnInterval;
         }
 
-        private void slot_ExchangeCallBack(enConfirmSelected type)
+        private void OnExitBoxClick(enConfirmSelected type)
         {
             if (type == enConfirmSelected.enMessageBoxType_OK)
                 ExitGame();
             else
             {
                 UIManager.HideUI(UIManager.GetMessageBoxPageType());
-                _gTuichuBox = null;
+                _exitBox = null;
             }
         }
 
@@ -496,9 +496,9 @@ namespace Game21
                 if (_curGameStatus == EnGameStatus.enGameState_In_SmallGame)
                     ReqSmallGameStart();
                 else if (m_SpinButtonScp.CurSpinBtnStatus == UIGame21SpinButton.EnSpinBtnStatus.LongStatus)
-                    ReqStartGameMethed();
+                    ReqStartGame();
                 else
-                    RefreshButtonStatue(false);
+                    RefreshButtonStatus(false);
             }
         }
 
@@ -507,17 +507,17 @@ namespace Game21
             m_MidSpriteScp.onDropOver -= OnDropOver;
             m_MidSpriteScp.onSpriteExplosion -= OnSpriteExplosion;
             m_MidSpriteScp.onDropStatusChange -= OnDropStatusChange;
-            m_SpinButtonScp.onSortClick -= OnSpinButtonClick;
+            m_SpinButtonScp.onShortClick -= OnSpinButtonClick;
             m_SpinButtonScp.onLongClick -= OnSpinLongClick;
-            m_SpinButtonScpV.onSortClick -= OnSpinButtonClick;
+            m_SpinButtonScpV.onShortClick -= OnSpinButtonClick;
             m_SpinButtonScpV.onLongClick -= OnSpinLongClick;
             m_UIScp.onBackEvent -= OnBackEvent;
             m_UIScp.onBetChangeByMenuEvent -= BetChangeByMenu;
             m_UIScp.onBetChangeBySideBtnEvent -= BetChangeBySideBtn;
             if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
             {
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(9, OnGameMessage);
-                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(14, OnReconnect);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_GAME_MESSAGE, OnGameMessage);
+                LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_ROOM_REVERT, OnReconnect);
             }
             if (m_WhrilScp != null)
                 m_WhrilScp.RemoveWhirlListener(OnWhirlChange);
@@ -554,7 +554,7 @@ namespace Game21
             if (UpdateManager.CurState == "CStateGame")
             {
                 UpdateManager.ChangeState("CStateHome", false);
-                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.GetLobbyBackReason(_sKnickReason));
+                LMMonoSingleton<LobbyManager>.GetInstance().SetBackReason(GameManager.GetLobbyBackReason(_sKickReason));
             }
         }
 
@@ -585,7 +585,7 @@ namespace Game21
             _curGameSymbol = tableInfo.stageInfo.curStageSymbol;
             _curGameSymbolCount = tableInfo.stageInfo.curStageSymbolCnt;
             _curGameSymbolTotal = tableInfo.stageInfo.curStageSymbolTotal;
-            _bKnickFromServerForGetoutAfterScroll = false;
+            _bKickedToLeaveAfterDrop = false;
             _iBetArray = tableInfo.betArry;
             if (tableInfo.gameStatus != EnGameStatus.enGameState_In_SmallGame)
                 CalcuLevel(ref _curGameLevel, ref _curGameSymbolCount, _curGameSymbolTotal);
@@ -608,7 +608,7 @@ namespace Game21
             SetPlayerStatus((EnPlayerStatus)tableInfo.playerState, tableInfo.sceneInfo);
             m_SpinButtonScp.SetStatus(UIGame21SpinButton.EnSpinStatus.Defalut);
             m_SpinButtonScpV.SetStatus(UIGame21SpinButton.EnSpinStatus.Defalut);
-            ReverceLastGame(tableInfo.lastSubMessage);
+            RevertLastGame(tableInfo.lastSubMessage);
             RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
 
             var tipsObj = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
@@ -654,7 +654,7 @@ namespace Game21
             var detail = (MessageDetail)data;
             if (IsNeedRevertGame(detail))
                 return;
-            ExcuteMessage(detail);
+            ExecuteMessage(detail);
         }
 
         /// <summary>
@@ -704,7 +704,7 @@ namespace Game21
         /// <summary>
         ///     执行游戏消息
         /// </summary>
-        private void ExcuteMessage(MessageDetail detail)
+        private void ExecuteMessage(MessageDetail detail)
         {
             switch ((EnMessageSubId)detail.SubCmd)
             {
@@ -724,7 +724,7 @@ namespace Game21
                     RecChangeBetMessage(detail.changeBet);
                     break;
                 case EnMessageSubId.SUBS_REFRESH_BALANCE:
-                    RecBitsChangeMessage(detail.refreshBalance);
+                    RecBalanceChangeMessage(detail.refreshBalance);
                     break;
             }
         }
@@ -752,7 +752,7 @@ namespace Game21
             m_UIScp.SetBetCount(startMsg.iBet);
             m_UIScp.SetPeriode(startMsg.periode);
             m_UIScp.SetFreeGameOverride(startMsg.freeGameOverride);
-            m_PlayerInfoScp.SetPlayerPortMacMoney(startMsg.curJetton);
+            m_PlayerInfoScp.SetPlayerMoney(startMsg.curJetton);
             m_PlayerInfoScp.PlayerTotalBet(_curBetCount * PortMoney);
             m_MidSpriteScp.SetShowData(GetShowData(startMsg.allSymbol));
             FixDelSymbolPos(startMsg.delInfo);
@@ -774,7 +774,7 @@ namespace Game21
             _freeGameOverride = smallGameMsg.freeGameOverride;
             ClearGameView();
             ChangeGameStatus(EnGameStatus.enGameState_In_SmallGame);
-            m_PlayerInfoScp.SetPlayerPortMacMoney(smallGameMsg.curJetton);
+            m_PlayerInfoScp.SetPlayerMoney(smallGameMsg.curJetton);
             m_UIScp.SetBetCount(_curBetCount);
             m_UIScp.SetSymbolProgress(_curGameSymbolCount, _curGameSymbolTotal);
             m_UIScp.SetFreeGameTimes(smallGameMsg.curUseFreeTimes, smallGameMsg.curTotalFreeTimes);
@@ -801,22 +801,22 @@ namespace Game21
             }
 
             UIManager.HideUI(UIManager.GetMessageBoxPageType());
-            _gTuichuBox = null;
+            _exitBox = null;
             UIManager.HideUI(UIManager.UIPageType_Loading);
             if (leaveMsg.result)
             {
                 if (leaveMsg.jetton > -999999999L)
                     LMMonoSingleton<LoginManager>.GetInstance().SetAllCoin(leaveMsg.jetton);
-                _sKnickReason = leaveMsg.reason;
+                _sKickReason = leaveMsg.reason;
                 if (!_bIsPlayByMyself)
                     BackToHome();
                 else if (m_MidSpriteScp.DropStatus != UIGame21MidSprite.EnDropStatus.Default &&
                          _curGameStatus == EnGameStatus.enGameState_In_CommonGame)
-                    _bKnickFromServerForGetoutAfterScroll = true;
+                    _bKickedToLeaveAfterDrop = true;
                 else if (leaveMsg.bMustOut)
                     BackToHome();
                 else
-                    _bKnickFromServerForGetoutAfterScroll = true;
+                    _bKickedToLeaveAfterDrop = true;
             }
             else
             {
@@ -840,9 +840,9 @@ namespace Game21
         /// <summary>
         ///     余额刷新
         /// </summary>
-        private void RecBitsChangeMessage(SC_SUBS_REFRESH_BALANCE refreshBalance)
+        private void RecBalanceChangeMessage(SC_SUBS_REFRESH_BALANCE refreshBalance)
         {
-            m_PlayerInfoScp.SetPlayerPortMacMoney(refreshBalance.allPacketJetton);
+            m_PlayerInfoScp.SetPlayerMoney(refreshBalance.allPacketJetton);
             m_PlayerInfoScp.RefreshPlayerMoney(false);
         }
 
@@ -929,13 +929,13 @@ namespace Game21
         /// <summary>
         ///     请求开始游戏
         /// </summary>
-        private bool ReqStartGameMethed()
+        private bool ReqStartGame()
         {
             if (!_bIsPlayByMyself)
                 return false;
 
             var msgData = new CS_SUBS_GAME_START { LineCount = 0, iBet = _curBetCount, bIsAuto = false };
-            var subCmd = 1;
+            var subCmd = (int)EnMessageSubId.SUBS_GAME_START;
             var sMsgData = JsonUtility.ToJson(msgData);
             UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
@@ -952,7 +952,7 @@ namespace Game21
                 return;
 
             var msgData = new CS_SUBS_GAME_START();
-            var subCmd = 2;
+            var subCmd = (int)EnMessageSubId.SUBS_GAME_SMALLGAME_START;
             var sMsgData = JsonUtility.ToJson(msgData);
             UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
@@ -1026,7 +1026,7 @@ namespace Game21
                     LMMonoSingleton<SoundManager>.GetInstance()
                         .PlayEffect(LMMonoSingleton<LocManager>.GetInstance()
                             .GetSoundName(SoundConfigure.BIRDSPARTY_BET_ADD));
-                if (_bKnickFromServerForGetoutAfterScroll)
+                if (_bKickedToLeaveAfterDrop)
                 {
                     BackToHome();
                     return;
@@ -1044,7 +1044,7 @@ namespace Game21
                 {
                     UpdateCurGameInfo();
                     RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-                    RefreshButtonStatue(false);
+                    RefreshButtonStatus(false);
                 }
             }
             else if (_curGameStatus == EnGameStatus.enGameState_In_SmallGame)
@@ -1057,7 +1057,7 @@ namespace Game21
                 {
                     UpdateCurGameInfo();
                     RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
-                    RefreshButtonStatue(false);
+                    RefreshButtonStatus(false);
                 }
             }
         }
@@ -1246,7 +1246,7 @@ namespace Game21
             if (_willGameLevel == 1)
                 yield return m_MidSpriteScp.PlayResetBoard();
 
-            RefreshButtonStatue(false);
+            RefreshButtonStatus(false);
             _levelChangeCor = null;
             ClearGameView();
         }
@@ -1276,7 +1276,7 @@ namespace Game21
             RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
             m_UIScp.SetFreeGameTimes(0, 10);
             _curTotalWin = 0L;
-            RefreshButtonStatue(false);
+            RefreshButtonStatus(false);
         }
 
         /// <summary>
@@ -1311,7 +1311,7 @@ namespace Game21
             UpdateCurGameInfo();
             RefreshProgress(_curGameLevel, _curGameSymbolCount, _curGameSymbolTotal);
             m_UIScp.SetSymbolProgress(_willGameSymbolCount, _willGameSymbolTotal);
-            RefreshButtonStatue(false);
+            RefreshButtonStatus(false);
         }
 
         #endregion

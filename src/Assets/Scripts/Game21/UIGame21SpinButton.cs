@@ -30,7 +30,7 @@ namespace Game21
 
         private float mPressTime;
 
-        internal event Action onSortClick;
+        internal event Action onShortClick;
         internal event Action<EnSpinBtnStatus> onLongClick;
 
         internal EnSpinStatus CurStatus { get; private set; }
@@ -57,9 +57,9 @@ namespace Game21
         {
             EnSpinBtnStatus was = CurSpinBtnStatus;
             CurSpinBtnStatus = EnSpinBtnStatus.Normal;
-            if (was == EnSpinBtnStatus.Pressed && onSortClick != null)
+            if (was == EnSpinBtnStatus.Pressed && onShortClick != null)
             {
-                onSortClick();
+                onShortClick();
             }
             SetStatus(CurStatus);
         }
