@@ -278,7 +278,7 @@ namespace Evrolia {
                 _isDragEnd = true;
             } else {
                 if (UIRoomSlotMachine.GetInstance() != null) {
-                    UIRoomSlotMachine.GetInstance().RefreshItemList(index);
+                    UIRoomSlotMachine.GetInstance().EnterGame(index);
                 }
             }
         }

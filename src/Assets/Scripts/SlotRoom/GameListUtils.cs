@@ -7,7 +7,7 @@ internal static class GameListUtils
         RoomPage,
     }
 
-    internal enum GameID17
+    internal enum SlotGameId
     {
         SlotMachine = 17,
         CashCove = 18,

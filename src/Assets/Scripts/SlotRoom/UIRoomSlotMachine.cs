@@ -33,7 +33,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         FiveDragon,
     }
 
-    private const int RoomSlotGameStatusEventId = 35;
+    private const int RoomSlotGameStatusEventId = LobbyManager.EVENT_ROOM_LIST;
 
     private EnCurGameStatus _enCurGameStatus = EnCurGameStatus.None;
     private GameObject _dragonPageGo;
@@ -53,14 +53,14 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     internal static readonly string GameSuperDragonDeluxeId = "20";
     internal static readonly string GameNostrumGemsID = "25";
 
-    private float _requreGameListClipTime = 40f;// 锁定请求时间
-    private float _messageWaiteTime = 5f;//请求的等待时间
-    private float _nextRequreTime = -1f;
+    private float _requestLockTime = 40f;// 锁定请求时间
+    private float _messageWaitTime = 5f;//请求的等待时间
+    private float _nextRequestTime = -1f;
 
     private string _showTipsLeft = "1";
     private string _showTipsRight = "100";
 
-    private List<string> tempCurGameIdFromServer = new List<string>();
+    private List<string> _serverGameIds = new List<string>();
 
     private void OnEnable()
     {
@@ -68,7 +68,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         _slotGameList.Clear();
         RefreshUI();
 
-        _nextRequreTime = Time.time;
+        _nextRequestTime = Time.time;
 
     }
 
@@ -93,7 +93,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             // 判断资源是否已经下载
 
-            if (CheckIsNewGameByID(((GameListUtils.GameID17)gamevalue).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(gameID)))
+            if (CheckIsNewGameByID(((GameListUtils.SlotGameId)gamevalue).ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(gameID)))
             {
                 return false;
             }
@@ -141,13 +141,13 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         return itemGos.ToArray();
     }
 
-    internal void RefreshItemList(int itemType)
+    internal void EnterGame(int index)
     {
         if (m_SlotMachineItemArray == null)
             return;
-        if (itemType < 0 || itemType >= m_SlotMachineItemArray.Length)
+        if (index < 0 || index >= m_SlotMachineItemArray.Length)
             return;
-        JumpOrOpenGame(m_SlotMachineItemArray[itemType].name);
+        JumpOrOpenGame(m_SlotMachineItemArray[index].name);
 
     }
 
@@ -192,9 +192,9 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     private UIRoomSlotMachineItem[] ForceUpdateGetNewSlotMachineItem(UIRoomSlotMachineItem[] items)
     {
         List<UIRoomSlotMachineItem> newItems = new List<UIRoomSlotMachineItem>(items);
-        GameListUtils.GameID17[] dragonIds = { GameListUtils.GameID17.SlotMachine, GameListUtils.GameID17.FiveDragonNew };
+        GameListUtils.SlotGameId[] dragonIds = { GameListUtils.SlotGameId.SlotMachine, GameListUtils.SlotGameId.FiveDragonNew };
         bool[] dragonEnabled = { !GameListUtils.IsFiveDragonNew, GameListUtils.IsFiveDragonNew };
-        GameListUtils.GameID17[] cashCoveIds = { GameListUtils.GameID17.CashCove, GameListUtils.GameID17.CashCoveNew };
+        GameListUtils.SlotGameId[] cashCoveIds = { GameListUtils.SlotGameId.CashCove, GameListUtils.SlotGameId.CashCoveNew };
         bool[] cashCoveEnabled = { !GameListUtils.IsCashCoveNew, GameListUtils.IsCashCoveNew };
 
         for (int i = 0; i < newItems.Count; i++)
@@ -214,7 +214,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         return newItems.ToArray();
     }
 
-    private UIRoomSlotMachineItem ReplaceForceUpdateItem(UIRoomSlotMachineItem item, GameListUtils.GameID17[] gameIds, bool[] enabledFlags)
+    private UIRoomSlotMachineItem ReplaceForceUpdateItem(UIRoomSlotMachineItem item, GameListUtils.SlotGameId[] gameIds, bool[] enabledFlags)
     {
         for (int i = gameIds.Length - 1; i >= 0; i--)
         {
@@ -319,7 +319,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     {
         _instance = null;
 
-        DestoryAllGames();
+        DestroyAllGames();
         RemoveCloseBtnClickEvent();
     }
     //删除关闭按钮点击事件
@@ -354,7 +354,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     internal void ShowGameList()
     {
-        _nextRequreTime = Time.time;
+        _nextRequestTime = Time.time;
         if (m_GameListRoot != null)
         {
             m_GameListRoot.SetActive(true);
@@ -363,12 +363,12 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         {
             m_GameListRootV.SetActive(true);
         }
-        DestoryAllGames();
+        DestroyAllGames();
         RefreshUI();
         GameManager.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SlotMachine);
         _enCurGameStatus = EnCurGameStatus.None;
         LobbyManager.GetInstance().RequestGamesList();
-        _nextRequreTime = Time.time;
+        _nextRequestTime = Time.time;
     }
 
     /// <summary>
@@ -450,7 +450,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
         GlobalEventNotify.GetInstance().AddEventListener(RoomSlotGameStatusEventId, OnMessageNotifyHandle);
     }
-    private void DestoryAllGames()
+    private void DestroyAllGames()
     {
         if (_dragonPageGo != null)
         {
@@ -543,7 +543,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     // 猫庄，active为false时，判断是否下载请求资源；true时，更新页面
     private bool OpenCashcovePage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.CashCove.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameCashCoveId)))
+        if (CheckIsNewGameByID(GameListUtils.SlotGameId.CashCove.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME18_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameCashCoveId)))
         {
             return false;
         }
@@ -580,7 +580,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private bool OpenSuperDragonDeluxePage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonDeluxeId)))
+        if (CheckIsNewGameByID(GameListUtils.SlotGameId.SuperDragonDeluxe.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME20_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonDeluxeId)))
         {
             return false;
         }
@@ -597,7 +597,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private bool OpenSuperDragonPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonId)))
+        if (CheckIsNewGameByID(GameListUtils.SlotGameId.SuperDragon.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_GAME19_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId(GameSuperDragonId)))
         {
             return false;
         }
@@ -614,7 +614,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
 
     private bool OpenBirdpartyPage()
     {
-        if (CheckIsNewGameByID(GameListUtils.GameID17.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId("21")))
+        if (CheckIsNewGameByID(GameListUtils.SlotGameId.BirdsParty.ToString(), LocManager.GetInstance().GetText(LocKey.KEY_EVROLIA_DOWNLOAD_PROMPT_CONTENT), GetItemGameObjectsByGameId("21")))
         {
             return false;
         }
@@ -639,11 +639,11 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
     /// </summary>
     private void NextTimeRequestUIRoomSlotMachineGameStatus()
     {
-        if (_nextRequreTime != -1 && Time.time >= _nextRequreTime && _enCurGameStatus == EnCurGameStatus.None)
+        if (_nextRequestTime != -1 && Time.time >= _nextRequestTime && _enCurGameStatus == EnCurGameStatus.None)
         {
             LobbyManager.GetInstance().RequestGamesList();
 
-            _nextRequreTime = Time.time + _messageWaiteTime;
+            _nextRequestTime = Time.time + _messageWaitTime;
         }
 
     }
@@ -653,19 +653,19 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         ClientProto.M2C_RoomListInfo notifyData = (ClientProto.M2C_RoomListInfo)data;
         if (LoginManager.GetInstance().GetGameList().gamelist != null && LoginManager.GetInstance().GetGameList().gamelist.Length > 0)
         {
-            if (tempCurGameIdFromServer.Count == 0)
+            if (_serverGameIds.Count == 0)
             {
                 for (int i = 0; i < LoginManager.GetInstance().GetGameList().gamelist.Length; i++)
                 {
-                    tempCurGameIdFromServer.Add(LoginManager.GetInstance().GetGameList().gamelist[i].gameid);
+                    _serverGameIds.Add(LoginManager.GetInstance().GetGameList().gamelist[i].gameid);
                 }
             }
         }
         else
         {
-            if (tempCurGameIdFromServer.Count > 0)
+            if (_serverGameIds.Count > 0)
             {
-                tempCurGameIdFromServer.Clear();
+                _serverGameIds.Clear();
             }
         }
 
@@ -673,7 +673,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         {
             foreach (var item in notifyData.gamelist)
             {
-                if ((tempCurGameIdFromServer.Count == 0 || tempCurGameIdFromServer.Contains(item.gameId))
+                if ((_serverGameIds.Count == 0 || _serverGameIds.Contains(item.gameId))
                     )
                 {
 
@@ -691,7 +691,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
             }
             RefreshUI();
         }
-        _nextRequreTime = Time.time + _requreGameListClipTime;
+        _nextRequestTime = Time.time + _requestLockTime;
 
     }
 
@@ -746,7 +746,7 @@ internal sealed class UIRoomSlotMachine : MonoBehaviour
         }
         if (result)
         {
-            _nextRequreTime = -1;//搜索界面时停止搜索机器状态
+            _nextRequestTime = -1;//搜索界面时停止搜索机器状态
             if (m_GameListRoot != null)
             {
                 m_GameListRoot.SetActive(false);
