@@ -47,7 +47,7 @@ namespace Game17New
                 {
                     int index = i;
 
-                    m_ChoiceDragonButton[i].onClick.AddListener(delegate{ DragonSelectedV1(index); });
+                    m_ChoiceDragonButton[i].onClick.AddListener(delegate{ OnDragonSelected(index); });
                 }
             }
 
@@ -57,7 +57,7 @@ namespace Game17New
                 {
                     int index = i;
 
-                    m_ChoiceDragonButtonV[i].onClick.AddListener(delegate { DragonSelectedV1(index); });
+                    m_ChoiceDragonButtonV[i].onClick.AddListener(delegate { OnDragonSelected(index); });
                 }
             }
 
@@ -79,29 +79,29 @@ namespace Game17New
         internal void SetDragonEffectOn(string dragonKey, System.Action finish)
         {
             //0スタートなので-1からスタートしておきます
-            int dragonKey_int = -1;
+            int dragonIndex = -1;
             //ドラゴンの種類
-            for (int i = 0; i < Evrolia.Game17Dat.C_CHOICE_DRAGON.Length && dragonKey_int == -1; ++i)
+            for (int i = 0; i < Evrolia.Game17Dat.C_CHOICE_DRAGON.Length && dragonIndex == -1; ++i)
             {
                 //定数配列内で一致する文字列がある場合は終了する
                 if (dragonKey == Evrolia.Game17Dat.C_CHOICE_DRAGON[i])
                 {
-                    dragonKey_int = i;
+                    dragonIndex = i;
                 }
             }
 
             //コルーチン呼び出し
-            _curAniCor = StartCoroutine(StartDragonEffect(dragonKey_int, finish));
+            _curAniCor = StartCoroutine(StartDragonEffect(dragonIndex, finish));
         }
 
-        private void DragonSelectedV1(int index)
+        private void OnDragonSelected(int index)
         {
             if (index < 0 || index >= Evrolia.Game17Dat.C_CHOICE_DRAGON.Length)
             {
                 return;
             }
 
-            UIGame17NewRoot.Instance.ChoiceDragonV1(Evrolia.Game17Dat.C_CHOICE_DRAGON[index]);
+            UIGame17NewRoot.Instance.ChooseDragon(Evrolia.Game17Dat.C_CHOICE_DRAGON[index]);
         }
 
         //フリーゲーム獲得枚数をセット
@@ -157,21 +157,21 @@ namespace Game17New
             }
             _btnFlickTwLst.Clear();
 
-            bool find_key = false;
+            bool isSelected = false;
 
             //非選択の色をセット
             for (int i = 0; i < m_ChoiceDragonButton.Length; ++i)
             {
-                find_key = (i == selectDragon);
+                isSelected = (i == selectDragon);
 
-                m_ChoiceDragonButton[i].transform.Find("image_bg").GetComponent<Image>().color = (find_key) ? _btnDefaultCol : _btnFlickCol;
-                m_ChoiceDragonButton[i].transform.Find("image_text").GetComponent<Image>().color = (find_key) ? _btnDefaultCol : _btnFlickCol;
+                m_ChoiceDragonButton[i].transform.Find("image_bg").GetComponent<Image>().color = (isSelected) ? _btnDefaultCol : _btnFlickCol;
+                m_ChoiceDragonButton[i].transform.Find("image_text").GetComponent<Image>().color = (isSelected) ? _btnDefaultCol : _btnFlickCol;
 
-                m_ChoiceDragonButtonV[i].transform.Find("image_bg").GetComponent<Image>().color = (find_key) ? _btnDefaultCol : _btnFlickCol;
-                m_ChoiceDragonButtonV[i].transform.Find("image_text").GetComponent<Image>().color = (find_key) ? _btnDefaultCol : _btnFlickCol;
+                m_ChoiceDragonButtonV[i].transform.Find("image_bg").GetComponent<Image>().color = (isSelected) ? _btnDefaultCol : _btnFlickCol;
+                m_ChoiceDragonButtonV[i].transform.Find("image_text").GetComponent<Image>().color = (isSelected) ? _btnDefaultCol : _btnFlickCol;
 
-                m_DragonOffImgGoH[i].SetActive(!find_key);
-                m_DragonOffImgGoV[i].SetActive(!find_key);
+                m_DragonOffImgGoH[i].SetActive(!isSelected);
+                m_DragonOffImgGoV[i].SetActive(!isSelected);
             }
 
             m_MidDragonSptH.sprite = m_DragonSpt[selectDragon];

@@ -18,7 +18,7 @@ namespace Game17New
         private void Awake()
         {
             Instance = this;
-            GlobalEventNotify.GetInstance().AddEventListener(9, OnGameMessage);
+            GlobalEventNotify.GetInstance().AddEventListener(LobbyManager.EVENT_GAME_MESSAGE, OnGameMessage);
         }
 
         private void OnDestroy()
@@ -29,7 +29,7 @@ namespace Game17New
             }
             if (GlobalEventNotify.GetInstanceWithoutCreate() != null)
             {
-                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(9, OnGameMessage);
+                GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_GAME_MESSAGE, OnGameMessage);
             }
         }
 
@@ -55,7 +55,7 @@ namespace Game17New
             }
         }
 
-        internal void ChoiceDragonV1(string dragonKey)
+        internal void ChooseDragon(string dragonKey)
         {
             CS_SUBS_CHOICE_DRAGON msg = new CS_SUBS_CHOICE_DRAGON();
             msg.dragon = dragonKey;
