@@ -99,11 +99,11 @@ namespace Evrolia {
             long.TryParse(jumpText.text, out value);
             tweener = DOTween
                 .To(
-                    ad => {
-                        long t = (long)Mathf.Floor(ad);
+                    counted => {
+                        long t = (long)Mathf.Floor(counted);
                         jumpText.text = t.ToString();
                     }, value, targetValue,
-                    Global.CountingJumpJumpTime)
+                    Global.CountingJumpTime)
                 .OnComplete(() => { tweener = null; });
             return tweener;
         }
@@ -168,8 +168,8 @@ namespace Evrolia {
 
             Tween newTween = null;
             newTween = DOTween.To(
-                va => { jumpText.text = Mathf.RoundToInt(va).ToString(); },
-                    textInt, willValue, Global.CountingJumpJumpTime)
+                counted => { jumpText.text = Mathf.RoundToInt(counted).ToString(); },
+                    textInt, willValue, Global.CountingJumpTime)
                 .SetEase(Ease.Linear)
                 .SetDelay(delay).OnComplete(() => {
                     jumpText.text = Mathf.RoundToInt(willValue).ToString();

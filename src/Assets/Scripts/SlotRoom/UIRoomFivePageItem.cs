@@ -35,7 +35,7 @@ public class UIRoomFivePageItem : MonoBehaviour
 	private void RegisterEvents()
 	{
 		mJoinButton.onClick.AddListener(OnClickJoinButton);
-		mHistoryText.transform.parent.GetComponent<Button>().onClick.AddListener(OnClickHistoryGift);
+		mHistoryText.transform.parent.GetComponent<Button>().onClick.AddListener(OnClickHistory);
 	}
 
 	private static long GetTimeStamp(DateTime t)
@@ -53,15 +53,15 @@ public class UIRoomFivePageItem : MonoBehaviour
 	private void RemoveEvents()
 	{
 		mJoinButton.onClick.RemoveListener(OnClickJoinButton);
-		mHistoryText.transform.parent.GetComponent<Button>().onClick.RemoveListener(OnClickHistoryGift);
+		mHistoryText.transform.parent.GetComponent<Button>().onClick.RemoveListener(OnClickHistory);
 	}
 
-	public void SetBkgInListest(bool b)
+	public void SetBkgEnabled(bool b)
 	{
 		transform.Find("Bkg").GetComponent<Image>().enabled = b;
 	}
 
-	public bool RetBkgInListest()
+	public bool IsBkgEnabled()
 	{
 		return transform.Find("Bkg").GetComponent<Image>().enabled;
 	}
@@ -138,7 +138,7 @@ public class UIRoomFivePageItem : MonoBehaviour
 		LMMonoSingleton<LobbyManager>.GetInstance().EnterGameSceneFixRoom(mGameId.ToString(), mRoomId.ToString(), -1L);
 	}
 
-	private void OnClickHistoryGift()
+	private void OnClickHistory()
 	{
 		LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 		GameObject page = UIManager.ShowUI(Game6.UIGame6Config.S_GAME6_HISTORYPAGE, false);
