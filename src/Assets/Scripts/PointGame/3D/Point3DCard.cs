@@ -34,23 +34,23 @@ namespace PointGame
             }
         }
 
-        internal void ops()
+        internal void ShowSeat()
         {
             gameObject.SetActive(true);
         }
 
-        internal void opt()
+        internal void HideSeat()
         {
             gameObject.SetActive(false);
         }
 
-        internal void opp(int seat)
+        internal void SetSeat(int seat)
         {
             _seat = seat;
         }
 
         // The tiles go back to the middle (stacked at the middle's place midIndex) and are no more the seat's.
-        internal void oqb(int midIndex, Vector3 midPos, bool animate)
+        internal void ReturnToMiddle(int midIndex, Vector3 midPos, bool animate)
         {
             _dealt = 0;
             for (int i = 0; i < m_Tiles.Length; i++)
@@ -71,7 +71,7 @@ namespace PointGame
         }
 
         // True once the seat has tiles out of the middle; else they stay at the middle's place.
-        internal bool opy(int midIndex, Vector3 midPos)
+        internal bool UpdateInMiddle(int midIndex, Vector3 midPos)
         {
             if (_dealt > 0)
             {
@@ -84,7 +84,7 @@ namespace PointGame
             return false;
         }
 
-        internal void opw()
+        internal void HideUndealtTiles()
         {
             for (int i = _dealt; i < m_Tiles.Length; i++)
             {
@@ -93,7 +93,7 @@ namespace PointGame
         }
 
         // Deals tiles start..start+count-1 to the seat, after delay (and totalDelay for each tile after the first).
-        internal void opz(bool animate, int start, int count, bool delayed, float delay, float totalDelay, bool isMyCardsFaceUp, bool selfInvolved)
+        internal void DealTiles(bool animate, int start, int count, bool delayed, float delay, float totalDelay, bool isMyCardsFaceUp, bool selfInvolved)
         {
             for (int i = start; i < start + count && i < m_Tiles.Length; i++)
             {
@@ -116,7 +116,7 @@ namespace PointGame
             _dealt = Mathf.Max(_dealt, start + count);
         }
 
-        internal void oqa(int[] myCards)
+        internal void SetMyCards(int[] myCards)
         {
             for (int i = 0; i < myCards.Length && i < m_Tiles.Length; i++)
             {
@@ -126,15 +126,15 @@ namespace PointGame
         }
 
         // The hand as it is, face up, without moving.
-        internal void oqe(int[] cards, int count)
+        internal void ShowHand(int[] cards, int count)
         {
-            oqi(0, count, false);
-            oqg(cards, false);
+            PlaceTilesAtSeat(0, count, false);
+            TurnFaceUp(cards, false);
             _dealt = count;
         }
 
         // Tiles start..start+count-1 at the seat, to be turned.
-        internal void oqi(int start, int count, bool animate)
+        internal void PlaceTilesAtSeat(int start, int count, bool animate)
         {
             for (int i = start; i < start + count && i < m_Tiles.Length; i++)
             {
@@ -144,7 +144,7 @@ namespace PointGame
         }
 
         // The tiles turn face up.
-        internal void oqg(int[] cards, bool highlight)
+        internal void TurnFaceUp(int[] cards, bool highlight)
         {
             for (int i = 0; i < cards.Length && i < m_Tiles.Length; i++)
             {
@@ -155,7 +155,7 @@ namespace PointGame
         }
 
         // The last tile turns face up.
-        internal void oqf(int card, bool first, bool second, bool third)
+        internal void ShowLastCard(int card, bool first, bool second, bool third)
         {
             int last = m_Tiles.Length - 1;
             _values[last] = card;

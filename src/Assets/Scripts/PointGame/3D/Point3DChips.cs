@@ -28,28 +28,28 @@ namespace PointGame
             _controller = controller;
         }
 
-        internal void oqx()
+        internal void Hide()
         {
             gameObject.SetActive(false);
         }
 
-        internal void oqy()
+        internal void Show()
         {
             gameObject.SetActive(true);
         }
 
-        internal void oqz()
+        internal void Clear()
         {
-            ora(UIPointPlayerChip.ChipType.NONE, 0);
+            SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, 0);
         }
 
-        internal void ora(UIPointPlayerChip.ChipType state, long amount)
+        internal void SetMarkedAmount(UIPointPlayerChip.ChipType state, long amount)
         {
             _mark = state == UIPointPlayerChip.ChipType.NONE ? string.Empty : state.ToString();
-            orb(amount);
+            SetAmount(amount);
         }
 
-        internal void orb(long amount)
+        internal void SetAmount(long amount)
         {
             _amount = amount;
             m_Label.text = (_mark + " " + (amount > 0 ? GameHelper.GetMoneyStr(amount) : string.Empty)).Trim();
@@ -71,32 +71,32 @@ namespace PointGame
         }
 
         // Where chips that fly here land: on a heap, or (past the last heap) in the middle of the place.
-        internal Vector3 orf(int heap)
+        internal Vector3 GetLandingPoint(int heap)
         {
             return heap < m_Heaps.Length ? m_Heaps[heap].position : transform.position;
         }
 
         // Chips of a stack fly to the target; the stack keeps what is left.
-        internal void orc(long stack, bool animate, Vector3 target, Action<bool> onDone)
+        internal void FlyFromStack(long stack, bool animate, Vector3 target, Action<bool> onDone)
         {
-            orb(stack);
+            SetAmount(stack);
             Fly(animate, target, onDone);
         }
 
         // The whole heap flies to the target (nothing flies from an empty place).
-        internal void ord(bool animate, Vector3 target, Action<bool> onDone)
+        internal void FlyAll(bool animate, Vector3 target, Action<bool> onDone)
         {
             if (_amount <= 0)
             {
                 onDone(false);
                 return;
             }
-            oqz();
+            Clear();
             Fly(animate, target, onDone);
         }
 
         // Chips in flight land at once.
-        internal void orn()
+        internal void LandFlyingChips()
         {
             foreach (Tween tween in _flying.ToArray())
             {

@@ -153,7 +153,7 @@ namespace PointGame
             this.HideAllChips();
             for (int num = 0; num < this._playerChips.Length; num++)
             {
-                this._playerChips[num].Bet.oqz();
+                this._playerChips[num].Bet.Clear();
             }
         }
         internal void ClearChips()
@@ -161,7 +161,7 @@ namespace PointGame
             this.HideAllChips();
             for (int num = 0; num < this._playerChips.Length; num++)
             {
-                this._playerChips[num].Bet.oqz();
+                this._playerChips[num].Bet.Clear();
             }
         }
         internal void Setup(int capacity)
@@ -198,7 +198,7 @@ namespace PointGame
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
                     this._playerCardByChairId[num].Init(num, this);
-                    this._playerCardByChairId[num].ops();
+                    this._playerCardByChairId[num].ShowSeat();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
@@ -208,10 +208,10 @@ namespace PointGame
                 }
                 else
                 {
-                    this.m_CardItems[num3].opt();
+                    this.m_CardItems[num3].HideSeat();
                     this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
-                    this.m_PlayerChipsItems[num3].oqx();
-                    this.m_SendChipsItems[num3].oqx();
+                    this.m_PlayerChipsItems[num3].Hide();
+                    this.m_SendChipsItems[num3].Hide();
                 }
             }
             this._tableChips = new Point3DChips[this.m_PoolChipsItems.Length];
@@ -256,7 +256,7 @@ namespace PointGame
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
                     this._playerCardByChairId[num].Init(num, this);
-                    this._playerCardByChairId[num].ops();
+                    this._playerCardByChairId[num].ShowSeat();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
@@ -266,10 +266,10 @@ namespace PointGame
                 }
                 else
                 {
-                    this.m_CardItems[num3].opt();
+                    this.m_CardItems[num3].HideSeat();
                     this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
-                    this.m_PlayerChipsItems[num3].oqx();
-                    this.m_SendChipsItems[num3].oqx();
+                    this.m_PlayerChipsItems[num3].Hide();
+                    this.m_SendChipsItems[num3].Hide();
                 }
             }
             this._tableChips = new Point3DChips[this.m_PoolChipsItems.Length];
@@ -304,24 +304,24 @@ namespace PointGame
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
                     this._playerCardByChairId[num].Init(num, this);
-                    this._playerCardByChairId[num].opp(num);
-                    this._playerCardByChairId[num].ops();
+                    this._playerCardByChairId[num].SetSeat(num);
+                    this._playerCardByChairId[num].ShowSeat();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
                     this._playerInfo[num].SetUIInRollState();
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
-                    this._playerChips[num].Stack.oqy();
+                    this._playerChips[num].Stack.Show();
                     this._playerChips[num].Bet = this.m_SendChipsItems[num3];
-                    this._playerChips[num].Bet.oqy();
+                    this._playerChips[num].Bet.Show();
                     this._playerChips[num].Init(this);
                     num++;
                 }
                 else
                 {
-                    this.m_CardItems[num3].opt();
+                    this.m_CardItems[num3].HideSeat();
                     this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
-                    this.m_PlayerChipsItems[num3].oqx();
-                    this.m_SendChipsItems[num3].oqx();
+                    this.m_PlayerChipsItems[num3].Hide();
+                    this.m_SendChipsItems[num3].Hide();
                 }
             }
             this.CollectAllCards(false);
@@ -350,24 +350,24 @@ namespace PointGame
                 {
                     this._playerCardByChairId[num] = this.m_CardItems[num3];
                     this._playerCardByChairId[num].Init(num, this);
-                    this._playerCardByChairId[num].opp(num);
-                    this._playerCardByChairId[num].ops();
+                    this._playerCardByChairId[num].SetSeat(num);
+                    this._playerCardByChairId[num].ShowSeat();
                     this._chair2ItemMap[num] = num;
                     this._playerInfo[num] = this.m_PlayerInfoItems[num3];
                     this._playerInfo[num].SetUIInRollState();
                     this._playerChips[num].Stack = this.m_PlayerChipsItems[num3];
-                    this._playerChips[num].Stack.oqy();
+                    this._playerChips[num].Stack.Show();
                     this._playerChips[num].Bet = this.m_SendChipsItems[num3];
-                    this._playerChips[num].Bet.oqy();
+                    this._playerChips[num].Bet.Show();
                     this._playerChips[num].Init(this);
                     num++;
                 }
                 else
                 {
-                    this.m_CardItems[num3].opt();
+                    this.m_CardItems[num3].HideSeat();
                     this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
-                    this.m_PlayerChipsItems[num3].oqx();
-                    this.m_SendChipsItems[num3].oqx();
+                    this.m_PlayerChipsItems[num3].Hide();
+                    this.m_SendChipsItems[num3].Hide();
                 }
             }
             this.CollectAllCards(false);
@@ -400,16 +400,16 @@ namespace PointGame
         {
             for (int num = 0; num < this._tableMaxCapacity; num++)
             {
-                this._playerChips[num].Stack.oqz();
-                this._playerChips[num].Bet.oqz();
+                this._playerChips[num].Stack.Clear();
+                this._playerChips[num].Bet.Clear();
             }
         }
         internal void ClearPlayerChips()
         {
             for (int num = 0; num < this._tableMaxCapacity; num++)
             {
-                this._playerChips[num].Stack.oqz();
-                this._playerChips[num].Bet.oqz();
+                this._playerChips[num].Stack.Clear();
+                this._playerChips[num].Bet.Clear();
             }
         }
         internal void SetChairStatus(int chair, DominoProto.ChairStatus status)
@@ -461,8 +461,8 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(num);
-            this._playerChips[num].Stack.oqz();
-            this._playerChips[num].Stack.ora(UIPointPlayerChip.ChipType.NONE, member.jetton);
+            this._playerChips[num].Stack.Clear();
+            this._playerChips[num].Stack.SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, member.jetton);
             this._playerInfo[num].SetUI(member);
         }
         internal void SetMember(ClientProto.RoomMember member)
@@ -477,8 +477,8 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(chair);
-            this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, member.jetton);
+            this._playerChips[chair].Stack.Clear();
+            this._playerChips[chair].Stack.SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, member.jetton);
             this._playerInfo[chair].SetUI(member);
         }
         internal void ApplyMemberHistory(DominoProto.hisMemberInfo info)
@@ -495,10 +495,10 @@ namespace PointGame
             this._playerInfo[iChairId].SetUIDataInRollPage(info);
             if (info.handCards == null || info.handCards.Length == 0 || info.betState == 1)
             {
-                this._playerCardByChairId[iChairId].oqb(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
+                this._playerCardByChairId[iChairId].ReturnToMiddle(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
                 return;
             }
-            this._playerCardByChairId[iChairId].oqe(info.handCards, info.handCards.Length);
+            this._playerCardByChairId[iChairId].ShowHand(info.handCards, info.handCards.Length);
         }
         internal void RestoreMember(DominoProto.hisMemberInfo info)
         {
@@ -514,10 +514,10 @@ namespace PointGame
             this._playerInfo[iChairId].SetUIDataInRollPage(info);
             if (info.handCards == null || info.handCards.Length == 0 || info.betState == 1)
             {
-                this._playerCardByChairId[iChairId].oqb(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
+                this._playerCardByChairId[iChairId].ReturnToMiddle(this.GetMiddleIndex(iChairId), this.m_MidCardTF.position, false);
                 return;
             }
-            this._playerCardByChairId[iChairId].oqe(info.handCards, info.handCards.Length);
+            this._playerCardByChairId[iChairId].ShowHand(info.handCards, info.handCards.Length);
         }
         internal void UpdatePlayerInfo(int chair, int first, int second)
         {
@@ -559,8 +559,8 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqb(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
-            this._playerChips[chair].Stack.oqz();
+            this._playerCardByChairId[chair].ReturnToMiddle(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
+            this._playerChips[chair].Stack.Clear();
             this._playerInfo[chair].Init(num);
             this._playerInfo[chair].ResetSpecialResult();
         }
@@ -572,8 +572,8 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqb(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
-            this._playerChips[chair].Stack.oqz();
+            this._playerCardByChairId[chair].ReturnToMiddle(this.GetMiddleIndex(chair), this.m_MidCardTF.position, false);
+            this._playerChips[chair].Stack.Clear();
             this._playerInfo[chair].Init(num);
             this._playerInfo[chair].ResetSpecialResult();
         }
@@ -641,10 +641,10 @@ namespace PointGame
                 return;
             }
             this._playerInfo[chair].Init(num);
-            this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Bet.oqz();
+            this._playerChips[chair].Stack.Clear();
+            this._playerChips[chair].Bet.Clear();
             int num2 = this.GetMiddleIndex(chair);
-            this._playerCardByChairId[chair].oqb(num2, this.m_MidCardTF.position, false);
+            this._playerCardByChairId[chair].ReturnToMiddle(num2, this.m_MidCardTF.position, false);
         }
         internal void ResetSeat(int chair)
         {
@@ -654,10 +654,10 @@ namespace PointGame
                 return;
             }
             this._playerInfo[chair].Init(num);
-            this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Bet.oqz();
+            this._playerChips[chair].Stack.Clear();
+            this._playerChips[chair].Bet.Clear();
             int num2 = this.GetMiddleIndex(chair);
-            this._playerCardByChairId[chair].oqb(num2, this.m_MidCardTF.position, false);
+            this._playerCardByChairId[chair].ReturnToMiddle(num2, this.m_MidCardTF.position, false);
         }
         internal void AddDeckCards(int count)
         {
@@ -750,7 +750,7 @@ namespace PointGame
             this.TakeDeckCards(this._curFakeCardInMidMaxCount);
             for (int num = 0; num < this._playerCardByChairId.Length; num++)
             {
-                this._playerCardByChairId[num].opw();
+                this._playerCardByChairId[num].HideUndealtTiles();
             }
         }
         internal void HideMiddleDeck()
@@ -758,7 +758,7 @@ namespace PointGame
             this.TakeDeckCards(this._curFakeCardInMidMaxCount);
             for (int num = 0; num < this._playerCardByChairId.Length; num++)
             {
-                this._playerCardByChairId[num].opw();
+                this._playerCardByChairId[num].HideUndealtTiles();
             }
         }
         internal void FillMiddleDeck()
@@ -804,7 +804,7 @@ namespace PointGame
                 int num3 = Mathf.CeilToInt((float)instantCount / (float)chairs.Length);
                 for (int j = 0; j < num; j++)
                 {
-                    this._playerCardByChairId[chairs[j]].opz(animate, startIndex, num3, false, 0f, 0f, false, false);
+                    this._playerCardByChairId[chairs[j]].DealTiles(animate, startIndex, num3, false, 0f, 0f, false, false);
                 }
                 startIndex += num3;
                 count -= num3;
@@ -815,7 +815,7 @@ namespace PointGame
                 for (int k = 0; k < chairs.Length; k++)
                 {
                     num2 = this._CARD_INTERVALS_ * k;
-                    this._playerCardByChairId[chairs[k]].opz(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b);
+                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b);
                 }
             }
             for (int l = 0; l < chairs.Length; l++)
@@ -824,7 +824,7 @@ namespace PointGame
             }
             if (myCards != null)
             {
-                this.m_CardItems[0].oqa(myCards);
+                this.m_CardItems[0].SetMyCards(myCards);
             }
         }
         internal void DealHands(int[] chairs, int[] myCards, int startIndex, int count, int instantCount, bool animate)
@@ -852,7 +852,7 @@ namespace PointGame
                 int num3 = Mathf.CeilToInt((float)instantCount / (float)chairs.Length);
                 for (int j = 0; j < num; j++)
                 {
-                    this._playerCardByChairId[chairs[j]].opz(animate, startIndex, num3, false, 0f, 0f, false, false);
+                    this._playerCardByChairId[chairs[j]].DealTiles(animate, startIndex, num3, false, 0f, 0f, false, false);
                 }
                 startIndex += num3;
                 count -= num3;
@@ -863,7 +863,7 @@ namespace PointGame
                 for (int k = 0; k < chairs.Length; k++)
                 {
                     num2 = this._CARD_INTERVALS_ * k;
-                    this._playerCardByChairId[chairs[k]].opz(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b2);
+                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b2);
                 }
             }
             for (int l = 0; l < chairs.Length; l++)
@@ -872,7 +872,7 @@ namespace PointGame
             }
             if (myCards != null)
             {
-                this.m_CardItems[0].oqa(myCards);
+                this.m_CardItems[0].SetMyCards(myCards);
             }
         }
         internal void UpdateMiddleCards()
@@ -880,7 +880,7 @@ namespace PointGame
             for (int num = 0; num < this._playerCardByChairId.Length; num++)
             {
                 int num2 = this.GetMiddleIndex(num);
-                if (this._playerCardByChairId[num].opy(num2, this.m_MidCardTF.position))
+                if (this._playerCardByChairId[num].UpdateInMiddle(num2, this.m_MidCardTF.position))
                 {
                     this.ReleaseMiddleIndex(num);
                 }
@@ -891,7 +891,7 @@ namespace PointGame
             for (int i = 0; i < this._playerCardByChairId.Length; i++)
             {
                 int num = this.GetMiddleIndex(i);
-                if (this._playerCardByChairId[i].opy(num, this.m_MidCardTF.position))
+                if (this._playerCardByChairId[i].UpdateInMiddle(num, this.m_MidCardTF.position))
                 {
                     this.ReleaseMiddleIndex(i);
                 }
@@ -903,8 +903,8 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqi(0, cards.Length, false);
-            this._playerCardByChairId[chair].oqg(cards, flag);
+            this._playerCardByChairId[chair].PlaceTilesAtSeat(0, cards.Length, false);
+            this._playerCardByChairId[chair].TurnFaceUp(cards, flag);
         }
         internal void ShowHandCards(int chair, int[] cards, bool flag = false)
         {
@@ -912,8 +912,8 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqi(0, cards.Length, false);
-            this._playerCardByChairId[chair].oqg(cards, flag);
+            this._playerCardByChairId[chair].PlaceTilesAtSeat(0, cards.Length, false);
+            this._playerCardByChairId[chair].TurnFaceUp(cards, flag);
         }
         internal void ApplyHandCards(int chair, int[] cards, int count)
         {
@@ -921,7 +921,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqe(cards, count);
+            this._playerCardByChairId[chair].ShowHand(cards, count);
         }
         internal void SetHandCards(int chair, int[] cards, int count)
         {
@@ -929,7 +929,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqe(cards, count);
+            this._playerCardByChairId[chair].ShowHand(cards, count);
         }
         private int GetMiddleIndex(int chair)
         {
@@ -955,7 +955,7 @@ namespace PointGame
                 return;
             }
             int index = this.GetMiddleIndex(chair);
-            this._playerCardByChairId[chair].oqb(index, this.m_MidCardTF.position, animate);
+            this._playerCardByChairId[chair].ReturnToMiddle(index, this.m_MidCardTF.position, animate);
             this._playerInfo[chair].OnEventHeadBlackMask_Show(true);
         }
         internal void FoldPlayerCards(int chair, bool animate = false)
@@ -965,7 +965,7 @@ namespace PointGame
                 return;
             }
             int index = this.GetMiddleIndex(chair);
-            this._playerCardByChairId[chair].oqb(index, this.m_MidCardTF.position, animate);
+            this._playerCardByChairId[chair].ReturnToMiddle(index, this.m_MidCardTF.position, animate);
             this._playerInfo[chair].OnEventHeadBlackMask_Show(true);
         }
         internal void ReturnAllCards(bool animate)
@@ -976,7 +976,7 @@ namespace PointGame
                 for (int num = 0; num < this._playerCardByChairId.Length; num++)
                 {
                     index = this.GetMiddleIndex(num);
-                    this._playerCardByChairId[num].oqb(index, this.m_MidCardTF.position, animate);
+                    this._playerCardByChairId[num].ReturnToMiddle(index, this.m_MidCardTF.position, animate);
                 }
             }
         }
@@ -988,7 +988,7 @@ namespace PointGame
                 for (int num = 0; num < this._playerCardByChairId.Length; num++)
                 {
                     index = this.GetMiddleIndex(num);
-                    this._playerCardByChairId[num].oqb(index, this.m_MidCardTF.position, animate);
+                    this._playerCardByChairId[num].ReturnToMiddle(index, this.m_MidCardTF.position, animate);
                 }
             }
         }
@@ -998,7 +998,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqf(card, first, second, third);
+            this._playerCardByChairId[chair].ShowLastCard(card, first, second, third);
         }
         internal void PlayCard(int chair, int card, bool first = false, bool second = false, bool third = false)
         {
@@ -1006,7 +1006,7 @@ namespace PointGame
             {
                 return;
             }
-            this._playerCardByChairId[chair].oqf(card, first, second, third);
+            this._playerCardByChairId[chair].ShowLastCard(card, first, second, third);
         }
         internal Mesh GetCardMesh(int value)
         {
@@ -1245,8 +1245,8 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(chair);
-            this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._playerChips[chair].Stack.Clear();
+            this._playerChips[chair].Stack.SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, amount);
             this._playerInfo[chair].OnEventCoinNumber(amount);
         }
         internal void UpdatePlayerStack(int chair, long amount)
@@ -1256,15 +1256,15 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(chair);
-            this._playerChips[chair].Stack.oqz();
-            this._playerChips[chair].Stack.ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._playerChips[chair].Stack.Clear();
+            this._playerChips[chair].Stack.SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, amount);
             this._playerInfo[chair].OnEventCoinNumber(amount);
         }
         private void HideAllChips()
         {
             for (int i = 0; i < this._tableChips.Length; i++)
             {
-                this._tableChips[i].orn();
+                this._tableChips[i].LandFlyingChips();
             }
             for (int j = 0; j < this._playerChips.Length; j++)
             {
@@ -1273,8 +1273,8 @@ namespace PointGame
         }
         private void HidePlayerChips(int chair)
         {
-            this._playerChips[chair].Stack.orn();
-            this._playerChips[chair].Bet.orn();
+            this._playerChips[chair].Stack.LandFlyingChips();
+            this._playerChips[chair].Bet.LandFlyingChips();
         }
         private bool IsValidPot(int index)
         {
@@ -1290,8 +1290,8 @@ namespace PointGame
             {
                 return;
             }
-            this._tableChips[index].orn();
-            this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._tableChips[index].LandFlyingChips();
+            this._tableChips[index].SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, amount);
         }
         internal void SetPotChips(int index, long amount)
         {
@@ -1299,8 +1299,8 @@ namespace PointGame
             {
                 return;
             }
-            this._tableChips[index].orn();
-            this._tableChips[index].ora(UIPointPlayerChip.ChipType.NONE, amount);
+            this._tableChips[index].LandFlyingChips();
+            this._tableChips[index].SetMarkedAmount(UIPointPlayerChip.ChipType.NONE, amount);
         }
         internal void ShowBetByState(DominoProto.eTPBetState state, int chair, long amount)
         {
@@ -1317,7 +1317,7 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(chair);
-            this._playerChips[chair].Bet.ora(type, amount);
+            this._playerChips[chair].Bet.SetMarkedAmount(type, amount);
         }
         internal void SetBetChips(UIPointPlayerChip.ChipType type, int chair, long amount)
         {
@@ -1326,7 +1326,7 @@ namespace PointGame
                 return;
             }
             this.HidePlayerChips(chair);
-            this._playerChips[chair].Bet.ora(type, amount);
+            this._playerChips[chair].Bet.SetMarkedAmount(type, amount);
         }
         private UIPointPlayerChip.ChipType ToChipType(DominoProto.eTPBetState state)
         {
@@ -1365,15 +1365,15 @@ namespace PointGame
             this.HidePlayerChips(chair);
             if (bet > 0)
             {
-                this._playerChips[chair].Stack.orc(stack, animate, this._playerChips[chair].Bet.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._playerChips[chair].Stack.FlyFromStack(stack, animate, this._playerChips[chair].Bet.GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     this._playerInfo[chair].OnEventCoinNumber(stack);
-                    this._playerChips[chair].Bet.orb(bet);
+                    this._playerChips[chair].Bet.SetAmount(bet);
                 });
             }
             else
             {
-                this._playerChips[chair].Bet.ora(this.ToChipType(state), bet);
+                this._playerChips[chair].Bet.SetMarkedAmount(this.ToChipType(state), bet);
                 this._playerInfo[chair].OnEventCoinNumber(stack);
             }
         }
@@ -1386,15 +1386,15 @@ namespace PointGame
             this.HidePlayerChips(chair);
             if (bet > 0)
             {
-                this._playerChips[chair].Stack.orc(stack, animate, this._playerChips[chair].Bet.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._playerChips[chair].Stack.FlyFromStack(stack, animate, this._playerChips[chair].Bet.GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     this._playerInfo[chair].OnEventCoinNumber(stack);
-                    this._playerChips[chair].Bet.orb(bet);
+                    this._playerChips[chair].Bet.SetAmount(bet);
                 });
             }
             else
             {
-                this._playerChips[chair].Bet.ora(this.ToChipType(state), bet);
+                this._playerChips[chair].Bet.SetMarkedAmount(this.ToChipType(state), bet);
                 this._playerInfo[chair].OnEventCoinNumber(stack);
             }
         }
@@ -1408,11 +1408,11 @@ namespace PointGame
             bool collected = false;
             for (int i = this._playerChips.Length - 1, j = 0; j <= i; j++)
             {
-                this._playerChips[j].Bet.ord(animate, this._tableChips[potIndex].orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._playerChips[j].Bet.FlyAll(animate, this._tableChips[potIndex].GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     if (done && !collected)
                     {
-                        this._tableChips[potIndex].orb(amount);
+                        this._tableChips[potIndex].SetAmount(amount);
                         collected = true;
                         if (onComplete != null)
                         {
@@ -1432,11 +1432,11 @@ namespace PointGame
             bool collected = false;
             for (int i = this._playerChips.Length - 1, j = 0; j <= i; j++)
             {
-                this._playerChips[j].Bet.ord(animate, this._tableChips[potIndex].orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._playerChips[j].Bet.FlyAll(animate, this._tableChips[potIndex].GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     if (done && !collected)
                     {
-                        this._tableChips[potIndex].orb(amount);
+                        this._tableChips[potIndex].SetAmount(amount);
                         collected = true;
                         if (onComplete != null)
                         {
@@ -1456,13 +1456,13 @@ namespace PointGame
             int left = this._tableChips.Length;
             for (int i = 0; i < this._tableChips.Length; i++)
             {
-                this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._tableChips[i].FlyAll(animate, this._playerChips[chair].Stack.GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     if (--left > 0)
                     {
                         return;
                     }
-                    this._playerChips[chair].Stack.orb(amount);
+                    this._playerChips[chair].Stack.SetAmount(amount);
                     this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
                 });
@@ -1478,13 +1478,13 @@ namespace PointGame
             int left = this._tableChips.Length;
             for (int i = 0; i < this._tableChips.Length; i++)
             {
-                this._tableChips[i].ord(animate, this._playerChips[chair].Stack.orf(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
+                this._tableChips[i].FlyAll(animate, this._playerChips[chair].Stack.GetLandingPoint(_CHIPS_HEAP_CLIP_.Length), (bool done) =>
                 {
                     if (--left > 0)
                     {
                         return;
                     }
-                    this._playerChips[chair].Stack.orb(amount);
+                    this._playerChips[chair].Stack.SetAmount(amount);
                     this._playerInfo[chair].ChangeWinMoney(amount, first, second);
                     this.ShowPoolCount(0);
                 });
