@@ -445,14 +445,14 @@ namespace PointGame
         /// <summary>
         /// 设置说话
         /// </summary>
-        public void Speak(bool right, string chat, Sprite[] biaoQingss)
+        public void Speak(bool right, string chat, Sprite[] emotions)
         {
-            mTalk.CreateChat(right, chat, biaoQingss);
+            mTalk.CreateChat(right, chat, emotions);
         }
 
-        public void ShowTalk(bool right, string chat, Sprite[] biaoQingss)
+        public void ShowTalk(bool right, string chat, Sprite[] emotions)
         {
-            mTalk.CreateChat(right, chat, biaoQingss);
+            mTalk.CreateChat(right, chat, emotions);
         }
 
         void InviteFriendButtonHandle()
@@ -1213,7 +1213,7 @@ namespace PointGame
             return mTurnAllChip;
         }
 
-        public void AddBet(UIPointPlayerChip.ChipType pChipType, bool is_rawise = false)
+        public void AddBet(UIPointPlayerChip.ChipType pChipType, bool isRaise = false)
         {
         }
 
@@ -1301,7 +1301,7 @@ namespace PointGame
         /// <summary>
         /// 重置能够下注
         /// </summary>
-        public void CanBetAandReset()
+        public void CanBetAndReset()
         {
             if (mMode == battleplayermode.enPlayerMode_Game)
             {
