@@ -209,7 +209,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].HideSeat();
-                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
+                    this.m_PlayerInfoItems[num3].SetUIOutRollState();
                     this.m_PlayerChipsItems[num3].Hide();
                     this.m_SendChipsItems[num3].Hide();
                 }
@@ -267,7 +267,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].HideSeat();
-                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
+                    this.m_PlayerInfoItems[num3].SetUIOutRollState();
                     this.m_PlayerChipsItems[num3].Hide();
                     this.m_SendChipsItems[num3].Hide();
                 }
@@ -319,7 +319,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].HideSeat();
-                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
+                    this.m_PlayerInfoItems[num3].SetUIOutRollState();
                     this.m_PlayerChipsItems[num3].Hide();
                     this.m_SendChipsItems[num3].Hide();
                 }
@@ -365,7 +365,7 @@ namespace PointGame
                 else
                 {
                     this.m_CardItems[num3].HideSeat();
-                    this.m_PlayerInfoItems[num3].SetUIInRollStateWithoutForStartFrom3D();
+                    this.m_PlayerInfoItems[num3].SetUIOutRollState();
                     this.m_PlayerChipsItems[num3].Hide();
                     this.m_SendChipsItems[num3].Hide();
                 }
@@ -519,21 +519,21 @@ namespace PointGame
             }
             this._playerCardByChairId[iChairId].ShowHand(info.handCards, info.handCards.Length);
         }
-        internal void UpdatePlayerInfo(int chair, int first, int second)
+        internal void UpdatePlayerInfo(int chair, int leftTime, int totalTime)
         {
             if (!this.TryMapChair(ref chair))
             {
                 return;
             }
-            this._playerInfo[chair].SetFillAmount(first, second);
+            this._playerInfo[chair].SetFillAmount(leftTime, totalTime);
         }
-        internal void RefreshPlayerInfo(int chair, int first, int second)
+        internal void RefreshPlayerInfo(int chair, int leftTime, int totalTime)
         {
             if (!this.TryMapChair(ref chair))
             {
                 return;
             }
-            this._playerInfo[chair].SetFillAmount(first, second);
+            this._playerInfo[chair].SetFillAmount(leftTime, totalTime);
         }
         internal void ClearPlayerState(int chair)
         {
@@ -1231,12 +1231,12 @@ namespace PointGame
         internal void RequestShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, (int)DominoProto.EnMessageSubId.SUBS_SHOW_LAST_CARD, json);
         }
         internal void SendShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
+            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, (int)DominoProto.EnMessageSubId.SUBS_SHOW_LAST_CARD, json);
         }
         internal void SetPlayerStack(int chair, long amount)
         {
@@ -1446,7 +1446,7 @@ namespace PointGame
                 });
             }
         }
-        internal void PayPotToPlayer(int chair, long first, long amount, long second, bool animate)
+        internal void PayPotToPlayer(int chair, long win, long amount, long fee, bool animate)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1463,12 +1463,12 @@ namespace PointGame
                         return;
                     }
                     this._playerChips[chair].Stack.SetAmount(amount);
-                    this._playerInfo[chair].ChangeWinMoney(amount, first, second);
+                    this._playerInfo[chair].ChangeWinMoney(amount, win, fee);
                     this.ShowPoolCount(0);
                 });
             }
         }
-        internal void AwardPotToPlayer(int chair, long first, long amount, long second, bool animate)
+        internal void AwardPotToPlayer(int chair, long win, long amount, long fee, bool animate)
         {
             if (!this.TryMapChair(ref chair))
             {
@@ -1485,7 +1485,7 @@ namespace PointGame
                         return;
                     }
                     this._playerChips[chair].Stack.SetAmount(amount);
-                    this._playerInfo[chair].ChangeWinMoney(amount, first, second);
+                    this._playerInfo[chair].ChangeWinMoney(amount, win, fee);
                     this.ShowPoolCount(0);
                 });
             }

@@ -42,15 +42,15 @@ namespace PointGame
         void OnEventIconFillAmount3D()
         {
         }
-        public void OnEventIconFillAmount3D(int s1, int usedTime)
+        public void OnEventIconFillAmount3D(int leftTime, int totalTime)
         {
-            mStartChangeTime = Time.realtimeSinceStartup - (usedTime - s1) / 1000.0f;
-            mTotalTime = usedTime / 1000.0f;
+            mStartChangeTime = Time.realtimeSinceStartup - (totalTime - leftTime) / 1000.0f;
+            mTotalTime = totalTime / 1000.0f;
 
             gameObject.SetActive(true);
             gameObject.SetActive(true);
 
-            _curFillAmount = 1 - (float)s1 / usedTime * 1f;
+            _curFillAmount = 1 - (float)leftTime / totalTime * 1f;
             UpdateColor();
 
             mIsStartFillAmount = true;
@@ -90,15 +90,15 @@ namespace PointGame
         static Color yellowColor = new Color(234 / 255f, 222 / 255f, 62 / 255f, 1);
         static Color blueColor = new Color(97 / 255f, 236 / 255f, 110 / 255f, 1);
 
-        public void OnEventIconFillAmount(int a, int b)
+        public void OnEventIconFillAmount(int leftTime, int totalTime)
         {
-            mStartChangeTime = Time.realtimeSinceStartup - (b - a) / 1000.0f;
-            mTotalTime = b / 1000.0f;
+            mStartChangeTime = Time.realtimeSinceStartup - (totalTime - leftTime) / 1000.0f;
+            mTotalTime = totalTime / 1000.0f;
 
             gameObject.SetActive(true);
             gameObject.SetActive(true);
 
-            _curFillAmount = 1 - (float)a / b * 1f;
+            _curFillAmount = 1 - (float)leftTime / totalTime * 1f;
             UpdateColor();
 
             mIsStartFillAmount = true;

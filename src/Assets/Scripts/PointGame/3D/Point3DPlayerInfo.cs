@@ -109,8 +109,8 @@ namespace PointGame
             {
                 if(info.winJetton > 0)
                 {
-                    string risName = PointCard.GetCardLevelName(info.handCards);
-                    m_SpecialForHisResult.SetUIInRollPage(true, risName);
+                    string levelName = PointCard.GetCardLevelName(info.handCards);
+                    m_SpecialForHisResult.SetUIInRollPage(true, levelName);
                 }
             }
         }
@@ -137,10 +137,10 @@ namespace PointGame
             GameObject uiBankPage = UIManager.ShowUI("UITakeCoinPage", false);
             if (uiBankPage != null)
             {
-                UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
-                if (mouldle != null)
+                UITakeCoinPage takeCoinPage = uiBankPage.GetComponent<UITakeCoinPage>();
+                if (takeCoinPage != null)
                 {
-                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
+                    takeCoinPage.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
                 }
             }
 
@@ -286,11 +286,11 @@ namespace PointGame
             }
         }
 
-        internal void OnEventHeadBlackMask_Show(bool ni)
+        internal void OnEventHeadBlackMask_Show(bool show)
         {
             if (m_HeadBlackMaskGo != null)
             {
-                m_HeadBlackMaskGo.SetActive(ni);
+                m_HeadBlackMaskGo.SetActive(show);
             }
         }
 
@@ -425,11 +425,11 @@ namespace PointGame
             }
         }
 
-        internal void OnEventSetHeadUI_HideHead(bool ni)
+        internal void OnEventSetHeadUI_HideHead(bool show)
         {
             if (m_HeadBlackMaskGo != null)
             {
-                m_HeadBlackMaskGo.SetActive(ni);
+                m_HeadBlackMaskGo.SetActive(show);
             }
         }
 
@@ -480,10 +480,10 @@ namespace PointGame
             GameObject uiBankPage = UIManager.ShowUI("UITakeCoinPage", false);
             if (uiBankPage != null)
             {
-                UITakeCoinPage mouldle = uiBankPage.GetComponent<UITakeCoinPage>();
-                if (mouldle != null)
+                UITakeCoinPage takeCoinPage = uiBankPage.GetComponent<UITakeCoinPage>();
+                if (takeCoinPage != null)
                 {
-                    mouldle.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
+                    takeCoinPage.InitCarryMoney(coin, info.minGold, info.maxGold, roomData.gameid, LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes.roomid, 1, _chairId, true, 0L);
                 }
             }
 
@@ -666,7 +666,7 @@ namespace PointGame
             SetUIInRollState();
         }
 
-        internal void SetUIInRollStateWithoutForStartFrom3D()
+        internal void SetUIOutRollState()
         {
             gameObject.SetActive(false);
 
@@ -678,7 +678,7 @@ namespace PointGame
 
         internal void SetUIOutRollState3D()
         {
-            SetUIInRollStateWithoutForStartFrom3D();
+            SetUIOutRollState();
         }
 
         public void OnHeadClick()
@@ -729,17 +729,17 @@ namespace PointGame
             return GetDealerPosition();
         }
 
-        internal void SetFillAmount(int usedTime, int totalTime)
+        internal void SetFillAmount(int leftTime, int totalTime)
         {
             if (m_HeadMaskScp != null)
             {
-                m_HeadMaskScp.OnEventIconFillAmount(usedTime, totalTime);
+                m_HeadMaskScp.OnEventIconFillAmount(leftTime, totalTime);
             }
         }
 
-        internal void SetFillAmount3D(int usedTime, int totalTime)
+        internal void SetFillAmount3D(int leftTime, int totalTime)
         {
-            SetFillAmount(usedTime, totalTime);
+            SetFillAmount(leftTime, totalTime);
         }
     }
 }
