@@ -785,12 +785,12 @@ namespace PointGame
             {
                 return;
             }
-            bool b = false;
+            bool selfDealt = false;
             for (int i = 0; i < chairs.Length; i++)
             {
-                if (!b)
+                if (!selfDealt)
                 {
-                    b = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {
@@ -801,7 +801,7 @@ namespace PointGame
             float num2 = 0f;
             if (instantCount > 0)
             {
-                int num3 = Mathf.CeilToInt((float)instantCount / (float)chairs.Length);
+                int num3 = Mathf.CeilToInt((float)instantCount / chairs.Length);
                 for (int j = 0; j < num; j++)
                 {
                     this._playerCardByChairId[chairs[j]].DealTiles(animate, startIndex, num3, false, 0f, 0f, false, false);
@@ -815,7 +815,7 @@ namespace PointGame
                 for (int k = 0; k < chairs.Length; k++)
                 {
                     num2 = this._CARD_INTERVALS_ * k;
-                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b);
+                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, selfDealt);
                 }
             }
             for (int l = 0; l < chairs.Length; l++)
@@ -833,12 +833,12 @@ namespace PointGame
             {
                 return;
             }
-            bool b2 = false;
+            bool selfDealt = false;
             for (int i = 0; i < chairs.Length; i++)
             {
-                if (!b2)
+                if (!selfDealt)
                 {
-                    b2 = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {
@@ -849,7 +849,7 @@ namespace PointGame
             float num2 = 0f;
             if (instantCount > 0)
             {
-                int num3 = Mathf.CeilToInt((float)instantCount / (float)chairs.Length);
+                int num3 = Mathf.CeilToInt((float)instantCount / chairs.Length);
                 for (int j = 0; j < num; j++)
                 {
                     this._playerCardByChairId[chairs[j]].DealTiles(animate, startIndex, num3, false, 0f, 0f, false, false);
@@ -863,7 +863,7 @@ namespace PointGame
                 for (int k = 0; k < chairs.Length; k++)
                 {
                     num2 = this._CARD_INTERVALS_ * k;
-                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, b2);
+                    this._playerCardByChairId[chairs[k]].DealTiles(animate, startIndex, count, true, num2, num4, this._playerCardByChairId[chairs[k]] == this.m_CardItems[0] && myCards != null && myCards.Length > 0, selfDealt);
                 }
             }
             for (int l = 0; l < chairs.Length; l++)
@@ -1010,27 +1010,27 @@ namespace PointGame
         }
         internal Mesh GetCardMesh(int value)
         {
-            int num = 0;
-            int num2 = value / 10;
-            for (int i = 0; i < num2; i++)
+            int index = 0;
+            int low = value / 10;
+            for (int i = 0; i < low; i++)
             {
-                num += 7 - i;
+                index += 7 - i;
             }
-            num += value % 10 - num2;
-            num = Mathf.Clamp(num, 0, this.m_CardMesh.Length - 1);
-            return this.m_CardMesh[num];
+            index += value % 10 - low;
+            index = Mathf.Clamp(index, 0, this.m_CardMesh.Length - 1);
+            return this.m_CardMesh[index];
         }
         internal Mesh GetTileMesh(int value)
         {
-            int num = 0;
-            int num2 = value / 10;
-            for (int i = 0; i < num2; i++)
+            int index = 0;
+            int low = value / 10;
+            for (int i = 0; i < low; i++)
             {
-                num += 7 - i;
+                index += 7 - i;
             }
-            num += value % 10 - num2;
-            num = Mathf.Clamp(num, 0, this.m_CardMesh.Length - 1);
-            return this.m_CardMesh[num];
+            index += value % 10 - low;
+            index = Mathf.Clamp(index, 0, this.m_CardMesh.Length - 1);
+            return this.m_CardMesh[index];
         }
         internal Material GetPointMaterial(int point)
         {
