@@ -70,7 +70,7 @@ public class Game4DItem : MonoBehaviour
         UIGame40Root.GetInstance().btnData = btn;
         UIGame40Root.GetInstance().InitBtnInput();
         UIGame40Root.GetInstance().SetAllChildObjDark();
-        UIGame40Root.GetInstance().BetGameToupData(curItemId);
+        UIGame40Root.GetInstance().SetBetItemId(curItemId);
         chosen = btn == UIGame40Root.Btn.num ? numsBtn : payBet;
         Refresh();
     }

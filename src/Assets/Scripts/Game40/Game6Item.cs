@@ -40,7 +40,7 @@ public class Game6Item : MonoBehaviour {
                 if (UIGame40Root.GetInstance().curGameId >= 4) {
                         tmpData.roomType = UIGame40Root.GetInstance().curGameId;
                 } else {
-                        tmpData.roomType = UIGame40Root.GetInstance().speace4D;
+                        tmpData.roomType = UIGame40Root.GetInstance().special4D;
                 }
                 tmpData.betType = 201;
                 tmpData.betNumber = curItemId.ToString();
@@ -51,7 +51,7 @@ public class Game6Item : MonoBehaviour {
                 UIGame40Root.GetInstance().btnData = UIGame40Root.Btn.bet;
                 UIGame40Root.GetInstance().InitBtnInput();
                 UIGame40Root.GetInstance().SetAllChildObjDark();
-                UIGame40Root.GetInstance().BetGameToupData(curItemId);
+                UIGame40Root.GetInstance().SetBetItemId(curItemId);
                 payBet.transform.Find("ImageBg").gameObject.SetActive(true);
                 payBet.transform.Find("Texth").gameObject.SetActive(false);
                 if (curBet != string.Empty) {
@@ -103,8 +103,8 @@ public class Game6Item : MonoBehaviour {
                 targetLuckNum = 9;
                 numType = string.Empty;
         }
-        public void SetInitItemOdds(int initPic) {
-                WriteAllCoinData.WriteCoinData(txtOdds, initPic);
+        public void SetInitItemOdds(int odds) {
+                WriteAllCoinData.WriteCoinData(txtOdds, odds);
                 txtOdds.GetComponent<Text>().enabled = true;
                 txtOdds.transform.Find("Texth").gameObject.SetActive(false);
         }

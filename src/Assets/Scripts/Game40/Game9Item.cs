@@ -43,7 +43,7 @@ public class Game9Item : MonoBehaviour
 
     private int multiple;
 
-    private List<int> shioBt = new List<int>();
+    private List<int> shioBetTypes = new List<int>();
 
     private IEnumerator LoopFlash()
     {
@@ -60,37 +60,37 @@ public class Game9Item : MonoBehaviour
         this.txtOdds.enabled = showTimes;
     }
 
-    public void SetOdds(int curNum)
+    public void SetOdds(int odds)
     {
-        WriteAllCoinData.WriteCoinData(this.txtOdds, curNum);
+        WriteAllCoinData.WriteCoinData(this.txtOdds, odds);
         this.txtOdds.transform.Find("Texth").gameObject.SetActive(false);
         this.txtOdds.enabled = true;
     }
 
     private void OnEnable()
     {
-        this.payBet.onClick.AddListener(new UnityAction(this.OnClickButton));
+        this.payBet.onClick.AddListener(this.OnClickButton);
     }
 
     private void OnDisable()
     {
-        this.payBet.onClick.RemoveListener(new UnityAction(this.OnClickButton));
+        this.payBet.onClick.RemoveListener(this.OnClickButton);
     }
 
-    public void InitTypes(int curNum, SortedDictionary<int, int> numS)
+    public void InitTypes(int multiple, SortedDictionary<int, int> betTypes)
     {
-        this.multiple = curNum;
-        int num = 0;
-        using (SortedDictionary<int, int>.ValueCollection.Enumerator enumerator = numS.Values.GetEnumerator())
+        this.multiple = multiple;
+        int option = 0;
+        using (SortedDictionary<int, int>.ValueCollection.Enumerator enumerator = betTypes.Values.GetEnumerator())
         {
             while (enumerator.MoveNext())
             {
-                int num2 = enumerator.Current;
-                int num3 = num2 - 501;
-                num++;
-                this.type.options[num].text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)(num3 + 43));
-                this.type.options[num].image = UIGame40Root.GetInstance().shioName[num3];
-                this.shioBt.Add(num2);
+                int betType = enumerator.Current;
+                int shio = betType - 501;
+                option++;
+                this.type.options[option].text = LMMonoSingleton<LocManager>.GetInstance().GetText((LocKey)(shio + 43));
+                this.type.options[option].image = UIGame40Root.GetInstance().shioName[shio];
+                this.shioBetTypes.Add(betType);
             }
         }
     }
@@ -100,7 +100,7 @@ public class Game9Item : MonoBehaviour
         UIGame40Root.GetInstance().btnData = UIGame40Root.Btn.bet;
         UIGame40Root.GetInstance().InitBtnInput();
         UIGame40Root.GetInstance().SetAllChildObjDark();
-        UIGame40Root.GetInstance().BetGameToupData(this.curItemId);
+        UIGame40Root.GetInstance().SetBetItemId(this.curItemId);
         this.payBet.transform.Find("ImageBg").gameObject.SetActive(true);
         this.payBet.transform.Find("Texth").gameObject.SetActive(false);
         if (this.curBet != string.Empty)
@@ -134,7 +134,7 @@ public class Game9Item : MonoBehaviour
         return (int)((float)(int.Parse(this.curBet) * this.multiple) * (this.curDisNum / 10000f));
     }
 
-    public LotteryProto.oneBet paySendData()
+    public LotteryProto.oneBet getBetData()
     {
         LotteryProto.oneBet oneBet = new LotteryProto.oneBet();
         oneBet.countryType = UIGame40Root.GetInstance().curCountryId;
@@ -144,7 +144,7 @@ public class Game9Item : MonoBehaviour
         }
         else
         {
-            oneBet.roomType = UIGame40Root.GetInstance().speace4D;
+            oneBet.roomType = UIGame40Root.GetInstance().special4D;
         }
         oneBet.betType = this.numType;
         oneBet.betNumber = "0";
@@ -153,12 +153,12 @@ public class Game9Item : MonoBehaviour
         return oneBet;
     }
 
-    public int getGold1()
+    public int getGoldAfterDiscount()
     {
         return (int)((float)(int.Parse(this.curBet) * this.multiple) - (float)(int.Parse(this.curBet) * this.multiple) * (this.curDisNum / 10000f));
     }
 
-    public void OnButtonInupt(int num)
+    public void OnButtonInput(int num)
     {
         if (num == -1)
         {
@@ -281,7 +281,7 @@ public class Game9Item : MonoBehaviour
             }
             else
             {
-                this.numType = this.shioBt[this.recordValue - 1];
+                this.numType = this.shioBetTypes[this.recordValue - 1];
                 if (this.curBet != string.Empty)
                 {
                     this.ChangeTxtNum(this.curDisNum, int.Parse(this.curBet));
@@ -295,7 +295,7 @@ public class Game9Item : MonoBehaviour
                 " 当前类型为:",
                 this.numType
             }));
-            UIGame40Root.GetInstance().BetGameToupData(this.curItemId);
+            UIGame40Root.GetInstance().SetBetItemId(this.curItemId);
             if (this.writeOdds != null)
             {
                 this.writeOdds();

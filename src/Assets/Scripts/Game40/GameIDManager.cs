@@ -119,7 +119,7 @@ public class GameIDManager : MonoBehaviour
         int id = UIGame40Root.GetInstance().betItemId;
         if (id >= 0 && id < mShioItems.Count)
         {
-            mShioItems[id].OnButtonInupt(number);
+            mShioItems[id].OnButtonInput(number);
         }
         else if (id >= 0 && id < mNumItems.Count)
         {
@@ -234,7 +234,7 @@ public class GameIDManager : MonoBehaviour
         {
             if (item.getGold() > 0 && item.getNumType() != 0)
             {
-                bets.Add(item.paySendData());
+                bets.Add(item.getBetData());
             }
         }
         foreach (Game6Item item in mNumItems)

@@ -21,7 +21,7 @@ public class UIGame40Root : TableRoot<UIGame40Root>
     public int curGameId;
 
     [HideInInspector]
-    public int speace4D;
+    public int special4D;
 
     // The row of the play shown that the keypad's amounts go to.
     [HideInInspector]
@@ -64,7 +64,7 @@ public class UIGame40Root : TableRoot<UIGame40Root>
         }
     }
 
-    public void BetGameToupData(int itemId)
+    public void SetBetItemId(int itemId)
     {
         betItemId = itemId;
     }
@@ -77,7 +77,7 @@ public class UIGame40Root : TableRoot<UIGame40Root>
         {
             if (item.getGold() > 0 && item.getNumType() != 0)
             {
-                total += item.getGold1();
+                total += item.getGoldAfterDiscount();
             }
         }
         foreach (Game6Item item in GetComponentsInChildren<Game6Item>())

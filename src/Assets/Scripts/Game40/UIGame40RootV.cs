@@ -79,10 +79,10 @@ public class UIGame40RootV : MonoBehaviour
     public int curCountryId;
 
     [HideInInspector]
-    public int speace4D;
+    public int special4D;
 
     [HideInInspector]
-    public int mutily;
+    public int multiple;
 
     private GameObject gameItem;
 
@@ -117,10 +117,10 @@ public class UIGame40RootV : MonoBehaviour
     /// <summary>
     /// 获取赔率
     /// </summary>
-    /// <param name="raoteType">方式Id</param>
+    /// <param name="betType">方式Id</param>
     /// <param name="s">m玩法Id</param>
     /// <returns></returns>
-    public double GetOddsS(int raoteType, string s)
+    public double GetSpecialOdds(int betType, string s)
     {
         double num = 0f;
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
@@ -129,7 +129,7 @@ public class UIGame40RootV : MonoBehaviour
             {
                 for (int j = 0; j < gameStatus.roomLists[i].specailOdds.Length; j++)
                 {
-                    if (raoteType == gameStatus.roomLists[i].specailOdds[j].betType)
+                    if (betType == gameStatus.roomLists[i].specailOdds[j].betType)
                     {
                         for (int k = 0; k < gameStatus.roomLists[i].specailOdds[j].detail.Length; k++)
                         {
@@ -154,8 +154,8 @@ public class UIGame40RootV : MonoBehaviour
         imageMask.GetComponent<Button>().onClick.AddListener(OnClickImageMask);
 
         LMMonoSingleton<GameManager>.GetInstance().CurFuncArea = FuncArea.enFunc_Lottery;
-        speace4D = PlayerPrefs.GetInt("Special4D");
-        UIGame40Root.GetInstance().speace4D = speace4D;
+        special4D = PlayerPrefs.GetInt("Special4D");
+        UIGame40Root.GetInstance().special4D = special4D;
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, OnRoomEnterEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, OnNormalResponseEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, OnReconnectEvent);
@@ -175,14 +175,14 @@ public class UIGame40RootV : MonoBehaviour
 
     private void OnReconnectEvent(int key, object value)
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
-        if (sC_CMD_ROOM_ENTER_body2 == null)
+        ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
+        if (enterBody == null)
         {
             return;
         }
-        FixRoomInfo roomInfo = sC_CMD_ROOM_ENTER_body2.roomInfo;
+        FixRoomInfo roomInfo = enterBody.roomInfo;
         gameStatus = JsonUtility.FromJson<SC_SUBS_GAME_STATUS>(roomInfo.fixRoomPrivate);
-        if (sC_CMD_ROOM_ENTER_body2.isReconnect && gameStatus.logicSeq != 0 && gameStatus.logicSeq == mLogicSeq)
+        if (enterBody.isReconnect && gameStatus.logicSeq != 0 && gameStatus.logicSeq == mLogicSeq)
         {
             return;
         }
@@ -190,32 +190,32 @@ public class UIGame40RootV : MonoBehaviour
         Init();
     }
 
-    private void OnNormalResponseEvent(int irDeleteKey, object irDeleteValue)
+    private void OnNormalResponseEvent(int key, object value)
     {
-        CMDNormalResponse cMDNormalResponse = (CMDNormalResponse)irDeleteValue;
-        bool flag = false;
-        Debug.Log("显示当前的CMD" + cMDNormalResponse.cmd);
-        switch (cMDNormalResponse.cmd)
+        CMDNormalResponse response = (CMDNormalResponse)value;
+        bool needRevert = false;
+        Debug.Log("显示当前的CMD" + response.cmd);
+        switch (response.cmd)
         {
             case 1:
-                flag = ProcessNeedRevertGame(cMDNormalResponse.data.logicSeq);
+                needRevert = ProcessNeedRevertGame(response.data.logicSeq);
                 break;
             case 12:
                 break;
         }
 
-        if (flag)
+        if (needRevert)
         {
             return;
         }
 
-        switch (cMDNormalResponse.cmd)
+        switch (response.cmd)
         {
             case 1:
-                Proc_CMD_BET(cMDNormalResponse.data);
+                Proc_CMD_BET(response.data);
                 break;
             case 12:
-                Proc_CMD_BACKTOLOBBY(cMDNormalResponse.backLobby);
+                Proc_CMD_BACKTOLOBBY(response.backLobby);
                 break;
         }
     }
@@ -328,9 +328,9 @@ public class UIGame40RootV : MonoBehaviour
     /// <summary>
     /// 获取赔率
     /// </summary>
-    /// <param name="raoteType">方式Id</param>
+    /// <param name="betType">方式Id</param>
     /// <returns></returns>
-    public LotteryProto.roomOdds GetRateOdd(int raoteType)
+    public LotteryProto.roomOdds GetRateOdd(int betType)
     {
         roomOdds result = new roomOdds();
         for (int i = 0; i < gameStatus.roomLists.Length; i++)
@@ -339,7 +339,7 @@ public class UIGame40RootV : MonoBehaviour
             {
                 for (int j = 0; j < gameStatus.roomLists[i].odds.Length; j++)
                 {
-                    if (raoteType == gameStatus.roomLists[i].odds[j].betType)
+                    if (betType == gameStatus.roomLists[i].odds[j].betType)
                     {
                         result = gameStatus.roomLists[i].odds[j];
                         break;
@@ -355,8 +355,8 @@ public class UIGame40RootV : MonoBehaviour
     //点击view调用接口
     private void SendRoomBet()
     {
-        CS_SUBS_SEND_BET cS_SUBS_SEND_BET = new CS_SUBS_SEND_BET();
-        string data = JsonUtility.ToJson(cS_SUBS_SEND_BET);
+        CS_SUBS_SEND_BET req = new CS_SUBS_SEND_BET();
+        string data = JsonUtility.ToJson(req);
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "40", 1, data);
     }
@@ -492,22 +492,22 @@ public class UIGame40RootV : MonoBehaviour
             {
                 return;
             }
-            if (speace4D == 1)
+            if (special4D == 1)
             {
                 options.Add("4D/3D/2D");
-                record.Add(speace4D);
+                record.Add(special4D);
                 Debug.Log("11111111111");
             }
-            else if (speace4D == 2)
+            else if (special4D == 2)
             {
                 options.Add("4D/3D/2D");
-                record.Add(speace4D);
+                record.Add(special4D);
                 Debug.Log("222222222222");
             }
             options.Add("4D/3D/2D KOMBINASI");
             options.Add("2D KOMBINASI");
-            record.Add(speace4D);
-            record.Add(speace4D);
+            record.Add(special4D);
+            record.Add(special4D);
         }
         else if (text != " ")
         {
@@ -546,7 +546,7 @@ public class UIGame40RootV : MonoBehaviour
     {
         if (currentItem != dropDown.value)
         {
-            if (curGameId != record[dropDown.value] || curGameId == speace4D)
+            if (curGameId != record[dropDown.value] || curGameId == special4D)
             {
                 allGame[currentItem].SetActive(value: false);
                 allGame[currentItem].GetComponent<GameIDManager>().ReSetMaskStatus();
@@ -564,10 +564,10 @@ public class UIGame40RootV : MonoBehaviour
     /// </summary>
     private void Init()
     {
-        ClientProto.SC_CMD_ROOM_ENTER_body sC_CMD_ROOM_ENTER_body2 = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
-        if (sC_CMD_ROOM_ENTER_body2 != null)
+        ClientProto.SC_CMD_ROOM_ENTER_body enterBody = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
+        if (enterBody != null)
         {
-            if (sC_CMD_ROOM_ENTER_body2.isReconnect)
+            if (enterBody.isReconnect)
             {
                 GameObject g = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
                 if (null != g)
@@ -577,7 +577,7 @@ public class UIGame40RootV : MonoBehaviour
                         page.OpenTipsPage(LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_REVERT_OVER), 1f);
                 }
             }
-            gameStatus = JsonUtility.FromJson<SC_SUBS_GAME_STATUS>(sC_CMD_ROOM_ENTER_body2.roomInfo.fixRoomPrivate);
+            gameStatus = JsonUtility.FromJson<SC_SUBS_GAME_STATUS>(enterBody.roomInfo.fixRoomPrivate);
             mLogicSeq = gameStatus.logicSeq;
             curCountryId = gameStatus.countryType;
             UIGame40Root.GetInstance().curCountryId = curCountryId;
@@ -617,7 +617,7 @@ public class UIGame40RootV : MonoBehaviour
             }
             if (gamePage.activeSelf)
             {
-                SwitchTagnStatus(curGameId);
+                ShowPlay(curGameId);
             }
         }
     }
@@ -628,12 +628,12 @@ public class UIGame40RootV : MonoBehaviour
     }
 
     //根据电脑数字进入到具体的玩法界面
-    public void SwitchTagnStatus(int idCode)
+    public void ShowPlay(int idCode)
     {
         if (idCode < 3)
         {
             currentItem = 1;
-            curGameId = speace4D;
+            curGameId = special4D;
         }
         else
         {
@@ -685,7 +685,7 @@ public class UIGame40RootV : MonoBehaviour
         return num;
     }
 
-    public void GetErrWindow(string text)
+    public void ShowErrorTips(string text)
     {
         GameObject g = UIManager.ShowUI(UIManager.GetTipsPageType(), false);
         if (null != g)

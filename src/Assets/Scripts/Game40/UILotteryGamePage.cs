@@ -5,7 +5,7 @@ public class UILotteryGamePage : MonoBehaviour
 {
     public void OnClickPlay(int roomType)
     {
-        UIGame40RootV.Instance().SwitchTagnStatus(roomType);
+        UIGame40RootV.Instance().ShowPlay(roomType);
         gameObject.SetActive(false);
     }
 
