@@ -75,15 +75,15 @@ public class Game4DItem : MonoBehaviour
         Refresh();
     }
 
-    public void SetInitItemInfo(int a)
+    public void SetInitItemInfo(int itemId)
     {
-        curItemId = a;
+        curItemId = itemId;
         numsTit.text = curItemId + 1 + ".";
     }
 
-    public void SetMultiple(int a)
+    public void SetMultiple(int value)
     {
-        multiple = a;
+        multiple = value;
     }
 
     public void GameResetItem()
@@ -112,9 +112,9 @@ public class Game4DItem : MonoBehaviour
     }
 
     // A key in number mode: a digit (up to digits of them), or -1, the last one off.
-    public void ClickNums(int a, int digits)
+    public void ClickNums(int num, int digits)
     {
-        if (a == -1)
+        if (num == -1)
         {
             if (curNum != string.Empty)
             {
@@ -123,24 +123,24 @@ public class Game4DItem : MonoBehaviour
         }
         else if (curNum.Length < digits)
         {
-            curNum += a;
+            curNum += num;
         }
         Refresh();
     }
 
     // A key in bet mode, as the other rows take their amounts: no leading zero, at most betCount digits.
-    public void ClickBets(int a)
+    public void ClickBets(int num)
     {
-        if (a == -1)
+        if (num == -1)
         {
             if (curBet != string.Empty)
             {
                 curBet = curBet.Substring(0, curBet.Length - 1);
             }
         }
-        else if ((curBet != string.Empty || a != 0) && curBet.Length < UIGame40Root.GetInstance().betCount)
+        else if ((curBet != string.Empty || num != 0) && curBet.Length < UIGame40Root.GetInstance().betCount)
         {
-            curBet += a;
+            curBet += num;
         }
         Refresh();
     }
@@ -186,13 +186,13 @@ public class Game4DItem : MonoBehaviour
 
     public oneBet GetBetData()
     {
-        oneBet tmpData = new oneBet();
-        tmpData.countryType = UIGame40Root.GetInstance().curCountryId;
-        tmpData.roomType = roomType;
-        tmpData.betType = betType;
-        tmpData.betNumber = curNum;
-        tmpData.betJetton = GetCurBetMult();
-        return tmpData;
+        oneBet bet = new oneBet();
+        bet.countryType = UIGame40Root.GetInstance().curCountryId;
+        bet.roomType = roomType;
+        bet.betType = betType;
+        bet.betNumber = curNum;
+        bet.betJetton = GetCurBetMult();
+        return bet;
     }
 
     private void Refresh()

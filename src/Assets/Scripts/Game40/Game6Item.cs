@@ -70,8 +70,8 @@ public class Game6Item : MonoBehaviour {
                         return int.Parse(curBet) * multiple;
                 }
         }
-        public void SetDiscount(LotteryProto.roomDisc a) {
-                curDisNum = a.disc_normal;
+        public void SetDiscount(LotteryProto.roomDisc disc) {
+                curDisNum = disc.disc_normal;
         }
 
         private IEnumerator LoopFlash() {
@@ -86,9 +86,9 @@ public class Game6Item : MonoBehaviour {
                 return curItemId;
         }
 
-        public void SetInitItemInfo(int a) {
-                curItemId = a;
-                numsBtn.text = a.ToString();
+        public void SetInitItemInfo(int itemId) {
+                curItemId = itemId;
+                numsBtn.text = itemId.ToString();
                 numsTit.text = curItemId + 1 + ".";
         }
         public void GameResetItem() {
@@ -108,8 +108,8 @@ public class Game6Item : MonoBehaviour {
                 txtOdds.GetComponent<Text>().enabled = true;
                 txtOdds.transform.Find("Texth").gameObject.SetActive(false);
         }
-        public void SetMultiple(int a) {
-                multiple = a;
+        public void SetMultiple(int value) {
+                multiple = value;
         }
         public void ClearAllCheck() {
                 StopCoroutine("LoopFlash");
@@ -119,15 +119,15 @@ public class Game6Item : MonoBehaviour {
                         payBet.transform.Find("Texth").gameObject.SetActive(true);
                 }
         }
-        public void ClickNums(int a) {
-                if (a == -1) {
+        public void ClickNums(int num) {
+                if (num == -1) {
                         if (curBet != string.Empty) {
                                 curBet = curBet.Substring(0, curBet.Length - 1);
                         }
-                } else if (curBet == string.Empty && a != 0 && curBet.Length < UIGame40Root.GetInstance().betCount) {
-                        curBet += a;
+                } else if (curBet == string.Empty && num != 0 && curBet.Length < UIGame40Root.GetInstance().betCount) {
+                        curBet += num;
                 } else if (curBet != string.Empty && curBet.Length < UIGame40Root.GetInstance().betCount) {
-                        curBet += a;
+                        curBet += num;
                 }
                 if (curBet != string.Empty) {
                         StopCoroutine("LoopFlash");

@@ -33,7 +33,7 @@ public class GameIDManager : MonoBehaviour
     private readonly List<KeyValuePair<RoomList, roomOdds>> mBetTypes = new List<KeyValuePair<RoomList, roomOdds>>();
 
     private readonly List<Game9Item> mShioItems = new List<Game9Item>();
-    private readonly List<Game6Item> mNumItems = new List<Game6Item>();
+    private readonly List<Game6Item> mDigitItems = new List<Game6Item>();
     private readonly List<Game4DItem> mNumberItems = new List<Game4DItem>();
 
     public void SetId(int roomType)
@@ -51,13 +51,13 @@ public class GameIDManager : MonoBehaviour
                 shio.ResetAllData();
                 mShioItems.Add(shio);
             }
-            Game6Item num = item.GetComponent<Game6Item>();
-            if (num != null)
+            Game6Item digit = item.GetComponent<Game6Item>();
+            if (digit != null)
             {
-                num.SetInitItemInfo(i);
-                num.SetMultiple(mMultiple);
-                num.GameResetItem();
-                mNumItems.Add(num);
+                digit.SetInitItemInfo(i);
+                digit.SetMultiple(mMultiple);
+                digit.GameResetItem();
+                mDigitItems.Add(digit);
             }
             Game4DItem number = item.GetComponent<Game4DItem>();
             if (number != null)
@@ -93,7 +93,7 @@ public class GameIDManager : MonoBehaviour
             row.InitTypes(mMultiple, types);
             row.writeOdds = () => row.SetOdds(GetPrize(room, row.getNumType()));
         }
-        foreach (Game6Item item in mNumItems)
+        foreach (Game6Item item in mDigitItems)
         {
             item.SetDiscount(room.disc);
             item.SetInitItemOdds(GetPrize(room, 201));
@@ -121,9 +121,9 @@ public class GameIDManager : MonoBehaviour
         {
             mShioItems[id].OnButtonInput(number);
         }
-        else if (id >= 0 && id < mNumItems.Count)
+        else if (id >= 0 && id < mDigitItems.Count)
         {
-            mNumItems[id].ClickNums(number);
+            mDigitItems[id].ClickNums(number);
         }
         else if (id >= 0 && id < mNumberItems.Count)
         {
@@ -189,7 +189,7 @@ public class GameIDManager : MonoBehaviour
         UIGame40Root.GetInstance().CheckData();
     }
 
-    // The keypad's menu keys and the upgrade mask: no line of the first commit shows what they do.
+    // The keypad's menu keys and the upgrade mask: these panels have no use for them.
     public void OnclickMenuKeys(int idx)
     {
     }
@@ -206,7 +206,7 @@ public class GameIDManager : MonoBehaviour
             item.clearData();
             item.ResetAllData();
         }
-        foreach (Game6Item item in mNumItems)
+        foreach (Game6Item item in mDigitItems)
         {
             item.ClearAllCheck();
             item.GameResetItem();
@@ -237,7 +237,7 @@ public class GameIDManager : MonoBehaviour
                 bets.Add(item.getBetData());
             }
         }
-        foreach (Game6Item item in mNumItems)
+        foreach (Game6Item item in mDigitItems)
         {
             if (item.GetCurBetMult() > 0)
             {
