@@ -126,12 +126,12 @@ public class Game9Item : MonoBehaviour
 
     public int getRebate()
     {
-        return (int)((float)(int.Parse(this.curBet) * this.multiple) * (this.curDisNum / 10000f));
+        return (int)(int.Parse(this.curBet) * this.multiple * (this.curDisNum / 10000f));
     }
 
     public int getDiscount()
     {
-        return (int)((float)(int.Parse(this.curBet) * this.multiple) * (this.curDisNum / 10000f));
+        return (int)(int.Parse(this.curBet) * this.multiple * (this.curDisNum / 10000f));
     }
 
     public LotteryProto.oneBet getBetData()
@@ -155,7 +155,7 @@ public class Game9Item : MonoBehaviour
 
     public int getGoldAfterDiscount()
     {
-        return (int)((float)(int.Parse(this.curBet) * this.multiple) - (float)(int.Parse(this.curBet) * this.multiple) * (this.curDisNum / 10000f));
+        return (int)(int.Parse(this.curBet) * this.multiple - int.Parse(this.curBet) * this.multiple * (this.curDisNum / 10000f));
     }
 
     public void OnButtonInput(int num)
@@ -194,8 +194,8 @@ public class Game9Item : MonoBehaviour
 
     private void ChangeTxtNum(float disNum, int goldNum)
     {
-        this.txtSubtotal.text = GameHelper.GetMoneyStr((int)((float)(goldNum * this.multiple) - (float)(goldNum * this.multiple) * (disNum / 10000f)));
-        this.txtDiscount.text = GameHelper.GetMoneyStr((int)((float)(goldNum * this.multiple) * (disNum / 10000f)));
+        this.txtSubtotal.text = GameHelper.GetMoneyStr((int)(goldNum * this.multiple - goldNum * this.multiple * (disNum / 10000f)));
+        this.txtDiscount.text = GameHelper.GetMoneyStr((int)(goldNum * this.multiple * (disNum / 10000f)));
         if (this.numType == 0 || goldNum == 0)
         {
             base.transform.Find("TextDis").GetComponent<Text>().enabled = false;

@@ -674,11 +674,11 @@ public class UIGame40RootV : MonoBehaviour
             {
                 if (type < 0)
                 {
-                    num = (double)((float)(bedNumber * type + bedNumber) * (gameStatus.roomLists[i].disc.disc_normal / 10000f));
+                    num = (bedNumber * type + bedNumber) * (gameStatus.roomLists[i].disc.disc_normal / 10000f);
                 }
                 else
                 {
-                    num = (float)bedNumber * (gameStatus.roomLists[i].disc.disc_normal / 10000f);
+                    num = bedNumber * (gameStatus.roomLists[i].disc.disc_normal / 10000f);
                 }
             }
         }
