@@ -790,7 +790,7 @@ namespace PointGame
             {
                 if (!b)
                 {
-                    b = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    b = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfChair());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {
@@ -838,7 +838,7 @@ namespace PointGame
             {
                 if (!b2)
                 {
-                    b2 = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    b2 = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfChair());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {

@@ -92,7 +92,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     }
 
     // The player's own chair in the room entered (-1: watching).
-    public int bkk()
+    public int GetSelfChair()
     {
         string id = LoginManager.GetInstance().GetAccountBaseInfo().id;
         ClientProto.RoomMember self = mEnterRes == null || mEnterRes.memberlist == null ? null : System.Array.Find(mEnterRes.memberlist, m => m.id == id);
@@ -245,6 +245,6 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     private void OnGameHistory(NetMessage msg)
     {
         UIManager.HideUI(UIManager.UIPageType_Loading);
-        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_HISTORY, msg.Parse<ev>());
+        GlobalEventNotify.GetInstance().DispatchEvent(EVENT_HISTORY, msg.Parse<GameHistoryReply>());
     }
 }

@@ -1,28 +1,28 @@
 using UnityEngine;
 
-// The bank's events: End carries a query's reply, EndBack the withdrawal's.
+// The bank's events: BankQueryReply carries a query's reply, BankWithdrawReply the withdrawal's.
 public enum eGlobalEvent
 {
-    End = 30,
-    EndBack = 31,
+    BankQueryReply = 30,
+    BankWithdrawReply = 31,
 }
 
-// A bank query's reply: the balance (pv), the records or a day's records (pw), or the refusal (pt).
+// A bank query's reply: the balance (withdraw), the records or a day's records (status), or the refusal.
 public class _queryBankParam
 {
     public object px;
     public object pu;
-    public ClientProto.SC_CMD_QUERY_BANK_WITHDRAW pv;
-    public ClientProto.SC_CMD_QUERY_BANK_STATUS pw;
-    public ClientProto.SC_CMD_QUERY_BANK pt;
+    public ClientProto.SC_CMD_QUERY_BANK_WITHDRAW withdraw;
+    public ClientProto.SC_CMD_QUERY_BANK_STATUS status;
+    public ClientProto.SC_CMD_QUERY_BANK refusal;
 }
 
-// The withdrawal's reply (pv).
+// The withdrawal's reply.
 public class _insertBackParam
 {
     public object pz;
     public object pu;
-    public ClientProto.SC_CMD_INSERT_BANK pv;
+    public ClientProto.SC_CMD_INSERT_BANK reply;
 }
 
 // The lobby's bank: its queries and the withdrawal, whose replies go to the bank page as events; a day's records;
@@ -38,7 +38,7 @@ public partial class LobbyManager
     }
 
     // Asks for the bank's tab: 1 the balance, 2 the records.
-    public void showBottomToggle(int type, bool isLobby, string tbcode)
+    public void QueryBankTab(int type, bool isLobby, string tbcode)
     {
         UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         ClientProto.CS_CMD_QUERY_BANK req = new ClientProto.CS_CMD_QUERY_BANK();
@@ -66,7 +66,7 @@ public partial class LobbyManager
     }
 
     // Asks for one day's records (cmd 67 the bank's, 88 the number game's).
-    public void bpc(int cmd, string date, int page)
+    public void QueryRecordDay(int cmd, string date, int page)
     {
         ClientProto.CS_CMD_QUERY_RECORD_DAY req = new ClientProto.CS_CMD_QUERY_RECORD_DAY();
         req.cmd = cmd;
@@ -92,23 +92,23 @@ public partial class LobbyManager
         _queryBankParam param = new _queryBankParam();
         if (!res.body.result)
         {
-            param.pt = res;
+            param.refusal = res;
         }
         else if (msg.cmd == il.CMD_QUERY_BANK_WITHDRAW)
         {
-            param.pv = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_WITHDRAW>();
+            param.withdraw = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_WITHDRAW>();
         }
         else
         {
-            param.pw = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_STATUS>();
+            param.status = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_STATUS>();
         }
-        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.End, param);
+        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.BankQueryReply, param);
     }
 
     private void OnInsertBank(NetMessage msg)
     {
         _insertBackParam param = new _insertBackParam();
-        param.pv = msg.Parse<ClientProto.SC_CMD_INSERT_BANK>();
-        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.EndBack, param);
+        param.reply = msg.Parse<ClientProto.SC_CMD_INSERT_BANK>();
+        GlobalEventNotify.GetInstance().DispatchEvent((int)eGlobalEvent.BankWithdrawReply, param);
     }
 }

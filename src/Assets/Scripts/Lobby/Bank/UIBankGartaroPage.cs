@@ -40,20 +40,20 @@ public class UIBankGartaroPage : MonoBehaviour
     {
         UIManager.HideUI(UIManager.UIPageType_LockScreen);
         _queryBankParam param_t = (_queryBankParam)param;
-        Debug.LogError("handQueryBankEvent"+(param_t.px!= null)+":"+ (param_t.pu != null) + ":" + (param_t.pv != null) + ":" + (param_t.pw != null) + ":" + (param_t.pt != null));
-        if (param_t.pv != null)
+        Debug.LogError("handQueryBankEvent"+(param_t.px!= null)+":"+ (param_t.pu != null) + ":" + (param_t.withdraw != null) + ":" + (param_t.status != null) + ":" + (param_t.refusal != null));
+        if (param_t.withdraw != null)
         {
-            handQueryWithdrawRsp(param_t.pv);
+            handQueryWithdrawRsp(param_t.withdraw);
         }
         else
-        if (param_t.pw != null)
+        if (param_t.status != null)
         {
-            handQueryActionRsp(param_t.pw);
+            handQueryActionRsp(param_t.status);
         }
         else
-        if (param_t.pt != null)
+        if (param_t.refusal != null)
         {
-            RspInsertBank (param_t.pt);
+            RspInsertBank (param_t.refusal);
         }
     }
    protected bool isLobby = true;
@@ -71,8 +71,8 @@ public class UIBankGartaroPage : MonoBehaviour
             mBankTapArray [0].transform.parent.GetComponent<Image> ().enabled = false;
             mWithdrawSubmit.gameObject.SetActive (false);
         }
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.End, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.EndBack, handQueryMemberBackRsp);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.BankQueryReply, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)eGlobalEvent.BankWithdrawReply, handQueryMemberBackRsp);
     }
     protected virtual void OnDisable()
     {
@@ -87,8 +87,8 @@ public class UIBankGartaroPage : MonoBehaviour
     {
         mBackButton = null;
         mBankTapArray = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.End, handQueryBankEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.EndBack, handQueryMemberBackRsp);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.BankQueryReply, handQueryBankEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)eGlobalEvent.BankWithdrawReply, handQueryMemberBackRsp);
     }  
     private bool LegalPhoneNum(string phoneNum)
     {
@@ -102,7 +102,7 @@ public class UIBankGartaroPage : MonoBehaviour
         mHistoryRefreshBtn.onClick.AddListener(PressHistoryRefreshButton);
         mWithdrawAmount.transform.parent.GetComponent<Button>().onClick.AddListener(onClickCoinNum);
         mWithdrawSubmit.onClick.AddListener(OnClickWithdrawSubmit);
-        LMMonoSingleton<LobbyManager>.GetInstance().showBottomToggle(2, isLobby,tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().QueryBankTab(2, isLobby,tbcode);
         mInputNumPage.Init();
     }
 
@@ -134,11 +134,11 @@ public class UIBankGartaroPage : MonoBehaviour
         _insertBackParam insertBack = (_insertBackParam)param;
 
         string showStr = string.Empty;
-        Debug.LogError("insertBack:"+insertBack.pz +":"+ insertBack.pu +":"+ insertBack.pv );
+        Debug.LogError("insertBack:"+insertBack.pz +":"+ insertBack.pu +":"+ insertBack.reply );
         bool result=false;
-        if (insertBack.pv != null)
+        if (insertBack.reply != null)
         {
-            if (insertBack.pv.body.result)
+            if (insertBack.reply.body.result)
             {
                 showStr = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_BANK_DOING_WITHDRAW_OK);
 
@@ -147,7 +147,7 @@ public class UIBankGartaroPage : MonoBehaviour
             else
             {
                 showStr = string.Empty;
-                GameManager.ShowMessageTipsWithErrorCode(insertBack.pv.body.errmsg, GameManager.enTipsType.enType_Box, string.Empty);
+                GameManager.ShowMessageTipsWithErrorCode(insertBack.reply.body.errmsg, GameManager.enTipsType.enType_Box, string.Empty);
 			}
         }
 
@@ -330,7 +330,7 @@ public class UIBankGartaroPage : MonoBehaviour
             }
         }
 
-        LMMonoSingleton<LobbyManager>.GetInstance().showBottomToggle(1 + pageIndex, isLobby,tbcode);
+        LMMonoSingleton<LobbyManager>.GetInstance().QueryBankTab(1 + pageIndex, isLobby,tbcode);
 
     }
     void onBtnClose()

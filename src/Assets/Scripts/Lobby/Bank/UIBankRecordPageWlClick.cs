@@ -25,11 +25,11 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 			switch (this.pageType)
 			{
 			case UIBankRecordPageWlClick.PageType.Lobby:
-				LMMonoSingleton<LobbyManager>.GetInstance().bpc(67, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().QueryRecordDay(67, text, 1);
 				break;
 			case UIBankRecordPageWlClick.PageType.NumberGame:
 				Debug.Log("cur is number game 。。。。 ");
-				LMMonoSingleton<LobbyManager>.GetInstance().bpc(88, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().QueryRecordDay(88, text, 1);
 				break;
 			}
 		}

@@ -47,7 +47,7 @@ public class UIHistoryPage : MonoBehaviour
     private void HandleQueryHistoryEvent(int eventId, object data)
     {
         Debug.Log("HandleQueryHistoryEvent:" + Time.realtimeSinceStartup);
-        ev history = (ev) data;
+        GameHistoryReply history = (GameHistoryReply) data;
         mHistoryList.Clear();
         if (history.nb != null)
         {
@@ -64,7 +64,7 @@ public class UIHistoryPage : MonoBehaviour
                 if (i < mHistoryList.Count)
                 {
                     mHistoryPageItemArray[i].gameObject.SetActive(true);
-                    mHistoryPageItemArray[i].lxa(mHistoryList[i]);
+                    mHistoryPageItemArray[i].SetHistory(mHistoryList[i]);
                 }
                 else
                 {
@@ -96,7 +96,7 @@ public class UIHistoryPage : MonoBehaviour
         {
             rooomId = id.ToString();
         }
-        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + GetRoomTypeName((iq) roomType) + " " + rooomId;
+        mRoomInfoIDText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME4_TABLE) + GetRoomTypeName((RoomType) roomType) + " " + rooomId;
         mRoomInfoValueText.text = FormatChips(history.smallBlindCount) + "/" + FormatChips(history.bigBlindCount);
         if (history.JackPot > 0)
         {
@@ -126,11 +126,11 @@ public class UIHistoryPage : MonoBehaviour
         playerList.Clear();
         for (int i = startIndex; i < maxPlayer; i++)
         {
-            playerList.Add(lwu(i,maxPlayer));
+            playerList.Add(GetPlayerByChair(i,maxPlayer));
         }
         for (int i = 0; i < startIndex; i++)
         {
-            playerList.Add(lwu(i, maxPlayer));
+            playerList.Add(GetPlayerByChair(i, maxPlayer));
         }
 
         for (int i = 0; i < mTableNum.Length; i++)
@@ -190,24 +190,24 @@ public class UIHistoryPage : MonoBehaviour
         return result;
     }
 
-    private string GetRoomTypeName(iq roomType)
+    private string GetRoomTypeName(RoomType roomType)
     {
         string str = string.Empty;
         switch (roomType)
         {
-            case iq.enRoomType_Smallest:
+            case RoomType.enRoomType_Smallest:
                 str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLLEST);
                 break;
-            case iq.enRoomType_Small:
+            case RoomType.enRoomType_Small:
                 str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_SAMLL);
                 break;
-            case iq.enRoomType_Medium:
+            case RoomType.enRoomType_Medium:
                 str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_MEDIUM);
                 break;
-            case iq.enRoomType_Large:
+            case RoomType.enRoomType_Large:
                 str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_LARGE);
                 break;
-            case iq.enRoomType_VIP:
+            case RoomType.enRoomType_VIP:
                 str = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ROOMLIST_TAP_VIP);
                 break;
         }
@@ -215,7 +215,7 @@ public class UIHistoryPage : MonoBehaviour
         return str;
     }
 
-    public UIGame4Player lwu(int chairIndex, int maxPlayer)
+    public UIGame4Player GetPlayerByChair(int chairIndex, int maxPlayer)
     {
         int c = 0;
         for (int i = 0; i < mGame4PlayerAray.Length; i++)
@@ -264,9 +264,9 @@ public class UIHistoryPage : MonoBehaviour
         int index = int.Parse(item.name);
         for (int i = 0; i < mHistoryPageItemArray.Length; i++)
         {
-            mHistoryPageItemArray[i].lxc();
+            mHistoryPageItemArray[i].Deselect();
         }
-        mHistoryPageItemArray[index].lxb();
+        mHistoryPageItemArray[index].Select();
         SelectHistory(index);
     }
     private void SetPlayerSeats(int maxPlayer)
@@ -337,7 +337,7 @@ public class UIHistoryPage : MonoBehaviour
         UIManager.HideUI("UIHistoryPage");
     }
 
-    public void bkkt()
+    public void OpenHistoryPage()
     {
         Debug.Log("openhistoryIn:" + Time.realtimeSinceStartup);
         mLeftRoot.SetActive(false);

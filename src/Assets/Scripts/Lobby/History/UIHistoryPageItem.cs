@@ -28,12 +28,12 @@ public class UIHistoryPageItem : MonoBehaviour
     {
     }
 
-    public void lxb()
+    public void Select()
     {
         mSelectImage.gameObject.SetActive(true);
     }
 
-    public void lxc()
+    public void Deselect()
     {
         mSelectImage.gameObject.SetActive(false);
     }
@@ -48,7 +48,7 @@ public class UIHistoryPageItem : MonoBehaviour
     {
     }
 
-    public void lxa(string json)
+    public void SetHistory(string json)
     {
         GameHistory history = JsonUtility.FromJson<GameHistory>(json);
         int seconds = history.time;

@@ -148,7 +148,7 @@ public class UIQuickSeatPage : MonoBehaviour
         }
     }
 
-    void OnQuickseatInfoResp(int mvo, object mvp)
+    void OnQuickseatInfoResp(int eventId, object data)
     {
         ClientProto.SC_CMD_QUICKSEAT_INFO_body info = LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo();
         if (info != null)

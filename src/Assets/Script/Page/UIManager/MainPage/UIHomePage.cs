@@ -21,7 +21,7 @@ public class UIHomePage : MonoBehaviour
 
     public void OpenHistory()
     {
-        UIManager.ShowUI("UIHistoryPage", false).GetComponent<UIHistoryPage>().bkkt();
+        UIManager.ShowUI("UIHistoryPage", false).GetComponent<UIHistoryPage>().OpenHistoryPage();
     }
 
     public void OpenMailPage()

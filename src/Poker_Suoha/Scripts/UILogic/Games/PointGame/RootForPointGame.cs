@@ -75,7 +75,7 @@ public class RootForPointGame : TableRoot<RootForPointGame>
         ClientProto.SC_CMD_ROOM_ENTER_body room = LobbyManager.GetInstance().mEnterRes;
         mRoomInfo = JsonUtility.FromJson<DominoProto.FixRoomTexasInfo>(room.roomInfo.fixRoomPrivate);
         mRoomCount = mRoomInfo.maxPlayer;
-        int self = LobbyManager.GetInstance().bkk();
+        int self = LobbyManager.GetInstance().GetSelfChair();
         battleplayermode mode = self < 0 ? battleplayermode.enPlayerMode_Watch : battleplayermode.enPlayerMode_Game;
         m_Controller.Setup(mRoomCount);
         m_Controller.RotateChairs(self < 0 ? 0 : (mRoomCount - self) % mRoomCount);
@@ -99,7 +99,7 @@ public class RootForPointGame : TableRoot<RootForPointGame>
     // The 2D seat of a server chair: the seats in use at this table's size, counted from the own chair.
     private UIPointPlayer GetSeat(int chair)
     {
-        int self = LobbyManager.GetInstance().bkk();
+        int self = LobbyManager.GetInstance().GetSelfChair();
         int index = (chair - System.Math.Max(self, 0) + mRoomCount) % mRoomCount;
         for (int slot = 0; slot < mPlayers.Length; slot++)
         {

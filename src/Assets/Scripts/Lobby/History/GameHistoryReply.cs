@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 // The reply to CS_CMD_QUERY_GAMEHISTORY: the past hands, oldest first, each a TexaspokerProto.GameHistory in JSON.
 [Serializable]
-public class ev
+public class GameHistoryReply
 {
     public List<string> nb;
 }

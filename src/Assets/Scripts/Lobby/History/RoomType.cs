@@ -1,5 +1,5 @@
 // The room types of a game's tables (the quick seat's tabs ask for types 2 to 5).
-public enum iq
+public enum RoomType
 {
     enRoomType_Smallest = 1,
     enRoomType_Small,
