@@ -215,7 +215,7 @@ public class UIMailPage : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX cs = new ClientProto.CS_CMD_QUERY_MAILBOX();
-        cs.cmd = 39;
+        cs.cmd = (int)il.CMD_QUERY_MAILBOX;
         cs.body = new ClientProto.CS_CMD_QUERY_MAILBOX_body();
         cs.body.isInBox = isInbox;
         string jsonString = JsonUtility.ToJson(cs);
@@ -228,7 +228,7 @@ public class UIMailPage : MonoBehaviour
     private void ReadMail(string mailId, bool read)
     {
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = 40;
+        cs.cmd = (int)il.CMD_READ_MAIL;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = read;
         cs.body.mailId = mailId;

@@ -75,7 +75,7 @@ public class UIMailPageItem : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = 40;
+        cs.cmd = (int)il.CMD_READ_MAIL;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = true;
         cs.body.mailId = mMail.mailid;
@@ -88,7 +88,7 @@ public class UIMailPageItem : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = 40;
+        cs.cmd = (int)il.CMD_READ_MAIL;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = false;
         cs.body.mailId = mMail.mailid;

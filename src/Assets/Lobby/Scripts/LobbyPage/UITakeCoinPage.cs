@@ -188,7 +188,7 @@ public class UITakeCoinPage : MonoBehaviour
 
                 //请求坐下
                 ClientProto.CS_CMD_ROOM_SITDOWN sitDown = new ClientProto.CS_CMD_ROOM_SITDOWN();
-                sitDown.cmd = 29;
+                sitDown.cmd = (int)il.CMD_ROOM_SITDOWN;
                 sitDown.body = new ClientProto.CS_CMD_ROOM_SITDOWN_body();
                 sitDown.body.chair = mChairId;
                 sitDown.body.roomid = mRoomId;
@@ -325,7 +325,7 @@ public class UITakeCoinPage : MonoBehaviour
         if (getSelfMoney)
         {
             ClientProto.CS_OPEN_INPUT_MONEY moneyReq = new ClientProto.CS_OPEN_INPUT_MONEY();
-            moneyReq.cmd = 87;
+            moneyReq.cmd = (int)il.CMD_OPEN_INPUT_MONEY;
             moneyReq.gameid = gameId;
             moneyReq.sitNum = chairId;
             string jsonData = JsonUtility.ToJson(moneyReq);

@@ -25,7 +25,7 @@ internal sealed class UIBankRecordPageWlClick : MonoBehaviour, IPointerClickHand
 			switch (this.pageType)
 			{
 			case UIBankRecordPageWlClick.PageType.Lobby:
-				LMMonoSingleton<LobbyManager>.GetInstance().QueryRecordDay(67, text, 1);
+				LMMonoSingleton<LobbyManager>.GetInstance().QueryRecordDay((int)il.CMD_QUERY_BANK_RECORD_DAY, text, 1);
 				break;
 			case UIBankRecordPageWlClick.PageType.NumberGame:
 				Debug.Log("cur is number game 。。。。 ");

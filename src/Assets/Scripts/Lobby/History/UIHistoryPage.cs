@@ -245,7 +245,7 @@ public class UIHistoryPage : MonoBehaviour
     {
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(11, HandleQueryHistoryEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_HISTORY, HandleQueryHistoryEvent);
         }
 
         mBackButton = null;
@@ -343,12 +343,12 @@ public class UIHistoryPage : MonoBehaviour
         mLeftRoot.SetActive(false);
         mRightRoot.SetActive(false);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener( 11, HandleQueryHistoryEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener( 11, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener( LobbyManager.EVENT_HISTORY, HandleQueryHistoryEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener( LobbyManager.EVENT_HISTORY, HandleQueryHistoryEvent);
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         string json = JsonUtility.ToJson(new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
                         {
-                            cmd = 49,
+                            cmd = (int)il.CMD_QUERY_GAMEHISTORY,
                             gameid = "4"
                         });
         NetManager.Send(json, false);
@@ -361,12 +361,12 @@ public class UIHistoryPage : MonoBehaviour
         mRightRoot.SetActive(false);
 
         GlobalEventNotify notify = LMMonoSingleton<GlobalEventNotify>.GetInstance();
-        notify.RemoveEventListener(11, HandleQueryHistoryEvent);
-        notify.AddEventListener(11, HandleQueryHistoryEvent);
+        notify.RemoveEventListener(LobbyManager.EVENT_HISTORY, HandleQueryHistoryEvent);
+        notify.AddEventListener(LobbyManager.EVENT_HISTORY, HandleQueryHistoryEvent);
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         var request = new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
         {
-            cmd = 49,
+            cmd = (int)il.CMD_QUERY_GAMEHISTORY,
             gameid = "4"
         };
         NetManager.Send(JsonUtility.ToJson(request), false);

@@ -166,7 +166,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
 
         Debug.Log("start initiialize now");
         //订阅筹码添加成功消息
-        GlobalEventNotify.GetInstance().AddEventListener(27, PurchaseSubsAddChipOk);
+        GlobalEventNotify.GetInstance().AddEventListener(LobbyManager.EVENT_SUBS_ADD_CHIPS, PurchaseSubsAddChipOk);
     }
 
     private void ShowProducts(Product[] products)
@@ -209,7 +209,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         ShowMessageBox(enMessageBoxType.enMessageBoxType_OK, "Purchase Success",
             string.Format("Purchase {0} success.", GameHelper.GetMoneyStr(pkg.Money)), result =>
             {
-                GlobalEventNotify.GetInstance().DispatchEvent(18, null);
+                GlobalEventNotify.GetInstance().DispatchEvent((int)Constant.EventDefine.OnPlayerChipsUpdatePost, null);
                 UIManager.HideUI(UIManager.GetMessageBoxPageType());
             });
         m_Controller.ConfirmPendingPurchase(m_ProductWaitServer);
@@ -317,7 +317,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         //IAP结账成功->发送服务器结账信息
         CS_SUBS_ADD_CHIPS cs = new CS_SUBS_ADD_CHIPS
         {
-            cmd = 96,
+            cmd = (int)il.CMD_SUBS_ADD_CHIPS,
             productId = args.purchasedProduct.definition.id,
             receipt = args.purchasedProduct.receipt,
             transactionID = args.purchasedProduct.transactionID
@@ -359,7 +359,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     {
         _realProductNamesForShow = null;
         m_Controller = null;
-        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(27, PurchaseSubsAddChipOk);
+        GlobalEventNotify.GetInstanceWithoutCreate().RemoveEventListener(LobbyManager.EVENT_SUBS_ADD_CHIPS, PurchaseSubsAddChipOk);
     }
 
     private void OnCloseButtonClick()
