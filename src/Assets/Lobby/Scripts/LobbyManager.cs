@@ -187,7 +187,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
         return mQuickSeatInfo;
     }
 
-    public void GetQuickSeetInfo(string gameId)
+    public void SetQuickSeatGame(string gameId)
     {
         if (mQuickSeatGameId != gameId)
         {

@@ -257,7 +257,7 @@ public class UIBankGartaroPage : MonoBehaviour
             {
                 UIMessageBoxPage msgBoxPage = msgBoxGameObj.GetComponent<UIMessageBoxPage>();
                 if (msgBoxPage != null)
-                    msgBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK,"Please wait", strTips, new OnConfirmSelectedDelegate(ReWithdrawBtnCallback));
+                    msgBoxPage.InitMessageBoxPage(enMessageBoxType.enMessageBoxType_OK,"Please wait", strTips, ReWithdrawBtnCallback);
             }
 			return false;
 		}

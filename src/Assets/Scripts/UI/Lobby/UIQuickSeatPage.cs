@@ -139,7 +139,7 @@ public class UIQuickSeatPage : MonoBehaviour
         if (LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo() == null
             || LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetGameId().CompareTo(gameId) != 0)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo(gameId);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetQuickSeatGame(gameId);
             LMMonoSingleton<LobbyManager>.GetInstance().RequestOpenRommInfo(mGameId);
         }
         else

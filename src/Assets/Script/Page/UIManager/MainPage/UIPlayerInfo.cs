@@ -18,7 +18,7 @@ public class UIPlayerInfo : MonoBehaviour
     [SerializeField]
     int CurId;
 
-    void OnUpdateHeadImg(int a, object b)
+    void OnUpdateHeadImg(int eventId, object data)
     {
 		int icon_id = 0;
         ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
@@ -197,7 +197,7 @@ public class UIPlayerInfo : MonoBehaviour
         }
     }
 
-    void OnPlayerChipsUpdatePost(int a, object b)
+    void OnPlayerChipsUpdatePost(int eventId, object data)
     {
         ClientProto.AccountBaseInfo account = LoginManager.GetInstance().GetAccountBaseInfo();
         if (account != null)
