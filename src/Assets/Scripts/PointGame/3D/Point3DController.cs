@@ -790,7 +790,7 @@ namespace PointGame
             {
                 if (!selfDealt)
                 {
-                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfChair());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {
@@ -838,7 +838,7 @@ namespace PointGame
             {
                 if (!selfDealt)
                 {
-                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().bkk());
+                    selfDealt = (chairs[i] == LMMonoSingleton<LobbyManager>.GetInstance().GetSelfChair());
                 }
                 if (!this.TryMapChair(ref chairs[i]))
                 {

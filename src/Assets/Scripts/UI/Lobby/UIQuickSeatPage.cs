@@ -139,7 +139,7 @@ public class UIQuickSeatPage : MonoBehaviour
         if (LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo() == null
             || LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetGameId().CompareTo(gameId) != 0)
         {
-            LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo(gameId);
+            LMMonoSingleton<LobbyManager>.GetInstance().SetQuickSeatGame(gameId);
             LMMonoSingleton<LobbyManager>.GetInstance().RequestOpenRommInfo(mGameId);
         }
         else
@@ -148,7 +148,7 @@ public class UIQuickSeatPage : MonoBehaviour
         }
     }
 
-    void OnQuickseatInfoResp(int mvo, object mvp)
+    void OnQuickseatInfoResp(int eventId, object data)
     {
         ClientProto.SC_CMD_QUICKSEAT_INFO_body info = LMMonoSingleton<LobbyManager>.GetInstance().GetQuickSeetInfo();
         if (info != null)
