@@ -12,11 +12,11 @@ namespace Game7
         [SerializeField]
         private AudioOutput[] mAudioOutputs;
 
-        private po mAudio;
+        private AudioOutputGroup mAudio;
 
         public void MyStart()
         {
-            mAudio = new po(mAudioOutputs);
+            mAudio = new AudioOutputGroup(mAudioOutputs);
             mPlayer.AddPlayingEvent(mAudio.Play);
             mPlayer.AddStoppedEvent(mAudio.Stop);
         }

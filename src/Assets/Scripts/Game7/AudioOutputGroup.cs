@@ -4,7 +4,7 @@ using System.Linq;
 using UMP;
 using UnityEngine;
 
-internal class po
+internal class AudioOutputGroup
 {
     private AudioOutput[] _audioOutputs;
 
@@ -164,7 +164,7 @@ internal class po
         get { return this._audioOutputs; }
     }
 
-    public bool PleasePcmProvider2
+    public bool AllHavePcmData
     {
         get
         {
@@ -182,7 +182,7 @@ internal class po
         }
     }
 
-    public AudioOutput[] PleaseAudioOutputs
+    public AudioOutput[] AudioOutputs
     {
         get { return this._audioOutputs; }
     }
@@ -230,7 +230,7 @@ internal class po
         }
     }
 
-    public po(AudioOutput[] audios)
+    public AudioOutputGroup(AudioOutput[] audios)
     {
         this._audioOutputs = audios;
         if (this._audioOutputs != null && this.AreAllConnected)
