@@ -25,7 +25,7 @@ namespace Game12
             mRoomInfo = JsonUtility.FromJson<RouletteProto.PveRoomRouletteInfo>(LobbyManager.GetInstance().mEnterRes.roomInfo.fixRoomPrivate);
             for (int i = 0; i < mTableChips.Length; i++)
             {
-                mTableChips[i].tableChips = i;
+                mTableChips[i].ChipsIndex = i;
             }
             mTipGo.SetActive(false);
             mInputChips.Init();
@@ -44,10 +44,10 @@ namespace Game12
         }
 
         // A chip area held down: its kind's limits beside the finger.
-        public void OnTableChipsEnter(int tableChips, bool external, bool self, Vector3 pos)
+        public void OnTableChipsEnter(int chipsIndex, bool external, bool self, Vector3 pos)
         {
             mTipGo.transform.position = pos;
-            mTipText.text = GameHelper.GetMoneyStr(mRoomInfo.blindMinLists[tableChips]) + " - " + GameHelper.GetMoneyStr(mRoomInfo.blindMaxLists[tableChips]);
+            mTipText.text = GameHelper.GetMoneyStr(mRoomInfo.blindMinLists[chipsIndex]) + " - " + GameHelper.GetMoneyStr(mRoomInfo.blindMaxLists[chipsIndex]);
             mTipGo.SetActive(true);
         }
 

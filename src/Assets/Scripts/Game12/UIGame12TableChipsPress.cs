@@ -4,15 +4,15 @@ using UnityEngine.EventSystems;
 
 public class UIGame12TableChipsPress : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IEventSystemHandler
 {
-	public delegate void press(int iCMChips);
+	public delegate void PressDelegate(int index);
 
-	public int tableChips { get; set; }
+	public int ChipsIndex { get; set; }
 
 	internal bool bSelfTableChip { get; set; }
 
-	public press onTableChipsPress;
+	public PressDelegate onTableChipsPress;
 
-	public press onTableChipsExit;
+	public PressDelegate onTableChipsExit;
 
 	private bool bPressed;
 
@@ -21,9 +21,9 @@ public class UIGame12TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoin
 		bPressed = false;
 		if (onTableChipsExit != null)
 		{
-			onTableChipsExit(tableChips);
+			onTableChipsExit(ChipsIndex);
 		}
-		if ((bool)UIGame12Root.GetInstance())
+		if (UIGame12Root.GetInstance())
 		{
 			UIGame12Root.GetInstance().OnTableChipsExit();
 		}
@@ -35,16 +35,16 @@ public class UIGame12TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoin
 		{
 			if (onTableChipsPress != null)
 			{
-				onTableChipsPress(tableChips);
+				onTableChipsPress(ChipsIndex);
 			}
 			bPressed = true;
 		}
-		if ((bool)UIGame12Root.GetInstance())
+		if (UIGame12Root.GetInstance())
 		{
 			Vector3 pos = default(Vector3);
-			if (RectTransformUtility.ScreenPointToWorldPointInRectangle(((Component)base.transform.parent).gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out pos))
+			if (RectTransformUtility.ScreenPointToWorldPointInRectangle(base.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out pos))
 			{
-				UIGame12Root.GetInstance().OnTableChipsEnter(tableChips, false, bSelfTableChip, pos);
+				UIGame12Root.GetInstance().OnTableChipsEnter(ChipsIndex, false, bSelfTableChip, pos);
 			}
 		}
 	}

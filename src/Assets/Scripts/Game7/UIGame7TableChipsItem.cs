@@ -633,8 +633,8 @@ namespace Game7
                     ts = mTableNumberChipsBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
                 ts.ChipsIndex = index;
-                ts.FirstFlag = false;
-                ts.SecondFlag = false;
+                ts.IsExternal = false;
+                ts.IsVertical = false;
                 ts.onTableChipsPress = HandleNumberButtonPress;
                 ts.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -649,8 +649,8 @@ namespace Game7
                     ts = mTableNumberChipsBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
                 ts.ChipsIndex = index;
-                ts.FirstFlag = false;
-                ts.SecondFlag = true;
+                ts.IsExternal = false;
+                ts.IsVertical = true;
                 ts.onTableChipsPress = HandleNumberButtonPress;
                 ts.onTableChipsExit = HandleNumberButtonExit;
             }
@@ -671,8 +671,8 @@ namespace Game7
                     ts = mTableExternalBtnHorizontal[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
                 ts.ChipsIndex = index;
-                ts.FirstFlag = true;
-                ts.SecondFlag = false;
+                ts.IsExternal = true;
+                ts.IsVertical = false;
                 ts.onTableChipsPress = HandleExternalButtonPress;
                 ts.onTableChipsExit = HandleExternalButtonExit;
             }
@@ -692,8 +692,8 @@ namespace Game7
                     ts = mTableExternalBtnVertical[i].gameObject.AddComponent<UIGame7TableChipsPress>();
                 }
                 ts.ChipsIndex = index;
-                ts.FirstFlag = true;
-                ts.SecondFlag = true;
+                ts.IsExternal = true;
+                ts.IsVertical = true;
                 ts.onTableChipsPress = HandleExternalButtonPress;
                 ts.onTableChipsExit = HandleExternalButtonExit;
             }

@@ -12,9 +12,9 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
 
 	public int ChipsIndex { get; set; }
 
-	internal bool FirstFlag { get; set; }
+	internal bool IsExternal { get; set; }
 
-	internal bool SecondFlag { get; set; }
+	internal bool IsVertical { get; set; }
 
 	public void OnPointerDown(PointerEventData eventData)
 	{
@@ -26,12 +26,12 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
 			}
 			mIsPressed = true;
 		}
-		if ((bool)Game7.UIGame7Root.Instance)
+		if (Game7.UIGame7Root.Instance)
 		{
 			Vector3 position = default(Vector3);
 			if (RectTransformUtility.ScreenPointToWorldPointInRectangle(base.transform.parent.gameObject.GetComponent<RectTransform>(), eventData.position, eventData.enterEventCamera, out position))
 			{
-				Game7.UIGame7Root.Instance.OpenFLoatBoxWillChipsPressDown(ChipsIndex, FirstFlag, SecondFlag, position);
+				Game7.UIGame7Root.Instance.OpenFLoatBoxWillChipsPressDown(ChipsIndex, IsExternal, IsVertical, position);
 			}
 		}
 	}
@@ -43,7 +43,7 @@ public class UIGame7TableChipsPress : MonoBehaviour, IPointerDownHandler, IPoint
 		{
 			onTableChipsExit(ChipsIndex);
 		}
-		if ((bool)Game7.UIGame7Root.Instance)
+		if (Game7.UIGame7Root.Instance)
 		{
 			Game7.UIGame7Root.Instance.CloseFLoatBoxWillChipsPressUp();
 		}
