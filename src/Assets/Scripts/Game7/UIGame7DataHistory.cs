@@ -55,7 +55,7 @@ namespace Game7
                     item.name = data.roomId.ToString();
                     parent.transform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
                     item.GetComponent<Button>().onClick.AddListener((() => this.HandleWinLoseClick(item.gameObject)));
-                    UIGame7Root.Instance.AddXiahuaxian(item.GetComponentsInChildren<Text>()[2]);
+                    UIGame7Root.Instance.AddUnderline(item.GetComponentsInChildren<Text>()[2]);
                 }
                 catch (System.Exception ex)
                 {

@@ -151,7 +151,7 @@ namespace Game7
             mResultScp.SetResult(info.nowPlayer.winLose >= 0, info.ball, info.nowPlayer.winLose, info.nowPlayer.confirmBet != 0);
             mResultScp.Show(info.nowPlayer.confirmBet != 0 && info.winBet != null && info.winBet.Length > 0);
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
-            int index = 11 + ((info.ball == 0 ? 50 : info.ball) - 1);
+            int index = (int)Gm_Res.Audio.ROULETTE_BALL1 + ((info.ball == 0 ? 50 : info.ball) - 1);
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName((Gm_Res.Audio)index));
 
             if (info.nowPlayer.confirmBet != 0)
@@ -441,13 +441,13 @@ namespace Game7
             mTableTipsScp.Show(spt, time);
         }
 
-		public void ShowTipsWithTime0()
+		public void ShowChipsNotEnoughTips()
 		{
 			mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0f);
 			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_NOMOREBET));
 		}
 
-        public void AddXiahuaxian(Text text)
+        public void AddUnderline(Text text)
         {
             try
             {
@@ -962,7 +962,7 @@ namespace Game7
             CurAllBlind = nPv.blindShow;
             this.LogicSeq = nPv.gameStatus.logicSeq;
             CurPlayerInfo = nPv.gameStatus.nowPlayer;
-            CurTotalJotten = (long)nPv.gameStatus.nowPlayer.jetton;
+            CurTotalJotten = nPv.gameStatus.nowPlayer.jetton;
 
             CurGameId = nBody.gameid;
             CurRoomId = nBody.roomid;
@@ -1824,14 +1824,14 @@ namespace Game7
             }
         }
 
-		internal void OpenFLoatBoxWillChipsPressDown(int index, bool isDiamond, bool isRedBlack, Vector3 pos)
+		internal void OpenFLoatBoxWillChipsPressDown(int index, bool isExternal, bool isVertical, Vector3 pos)
 		{
 			if (m_FloatingBox)
 			{
 				long minBlind = 0;
 				long maxBlind = 0;
 				float odds = -1;
-				if (isDiamond)
+				if (isExternal)
 				{
 					index += INDEX_OUTER_START;
 					enOddsType outType = enOddsType.enOdds_straightSingle;
@@ -1855,7 +1855,7 @@ namespace Game7
 					}
 				}
 
-				m_FloatingBox.Show(pos, minBlind, maxBlind, odds, isRedBlack);
+				m_FloatingBox.Show(pos, minBlind, maxBlind, odds, isVertical);
 			}
 			
 		}
@@ -1867,9 +1867,9 @@ namespace Game7
         #region HistoryDetail
 
 
-        public void SendHistoryDetail(int isRow24, string gameid, int uniqueid)
+        public void SendHistoryDetail(int periode, string type, int uniqueid)
         {
-            mHistoryDetail.Init(isRow24, gameid);
+            mHistoryDetail.Init(periode, type);
 
             RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL chis = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL();
             chis.historyUniqueId = uniqueid;
