@@ -152,7 +152,7 @@ namespace Game7
         }
 
         // A chip amount in short: 500, 2.5K, 10M, 1B.
-        public static string GetKg(long value)
+        public static string GetShortAmount(long value)
         {
             if (value >= 1000000000L)
                 return (value / 1000000000d).ToString("0.##", CultureInfo.InvariantCulture) + "B";

@@ -127,7 +127,7 @@ namespace Game7
                     typeValue = typeValue.Replace(STR_TYPE_RIGHT, value[1] + string.Empty);
                     break;
                 case PayoutOrLimit.Limit:
-                    typeValue = UIGame7Config.GetKg((int)value[0]) + " - " + UIGame7Config.GetKg((int)value[1]);
+                    typeValue = UIGame7Config.GetShortAmount((int)value[0]) + " - " + UIGame7Config.GetShortAmount((int)value[1]);
                     break;
                 default:
                     break;

@@ -19,8 +19,8 @@ namespace Game7
         public void Show(Vector3 pos, long min, long max, float odds, bool vertical)
         {
             mBoxGo.transform.position = pos;
-            mMinText.text = UIGame7Config.GetKg(min);
-            mMaxText.text = UIGame7Config.GetKg(max);
+            mMinText.text = UIGame7Config.GetShortAmount(min);
+            mMaxText.text = UIGame7Config.GetShortAmount(max);
             mOddsText.text = odds < 0 ? string.Empty : "1:" + odds.ToString(CultureInfo.InvariantCulture);
             mBoxGo.SetActive(true);
         }

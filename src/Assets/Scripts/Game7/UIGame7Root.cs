@@ -707,7 +707,7 @@ namespace Game7
             if (CurErrorOddsIndex != -1)
             {
                 string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetShortAmount(CurAllMaxBlind[CurErrorOddsIndex]));
                 ShowTips(temp, 2f);
             }
         }
@@ -1315,7 +1315,7 @@ namespace Game7
             enOddsType type;
             TransformTypeFromIndexType(out type, index);
             string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-            temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[(int)type]), UIGame7Config.GetKg(CurAllMaxBlind[(int)type]));
+            temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[(int)type]), UIGame7Config.GetShortAmount(CurAllMaxBlind[(int)type]));
             ShowTips(temp, 2f);
         }
 
@@ -1457,7 +1457,7 @@ namespace Game7
             else
             {
                 string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetShortAmount(CurAllMaxBlind[CurErrorOddsIndex]));
                 ShowTips(temp, 2f);
                 return;
             }

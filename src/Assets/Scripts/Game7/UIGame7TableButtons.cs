@@ -52,7 +52,7 @@ namespace Game7
             mInputChips.Init();
             mInputChips.onInputOk = num =>
             {
-                mCustomChipButton.GetComponentInChildren<Text>().text = UIGame7Config.GetKg(num);
+                mCustomChipButton.GetComponentInChildren<Text>().text = UIGame7Config.GetShortAmount(num);
                 SelectChip(mCustomChipButton, num);
             };
             mInputChips.gameObject.SetActive(false);
@@ -77,7 +77,7 @@ namespace Game7
             {
                 mChipButtons[i].gameObject.SetActive(i < mChips.Length);
                 if (i < mChips.Length)
-                    mChipButtons[i].GetComponentInChildren<Text>().text = UIGame7Config.GetKg(mChips[i]);
+                    mChipButtons[i].GetComponentInChildren<Text>().text = UIGame7Config.GetShortAmount(mChips[i]);
             }
         }
 

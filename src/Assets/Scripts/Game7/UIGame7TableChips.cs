@@ -163,8 +163,8 @@ namespace Game7
 
         public void Init(enTableType type)
         {
-            UIGame7TableChipsItem tableChipItem24 = null;
-            UIGame7TableChipsItem tableChipItem36 = null;
+            UIGame7TableChipsItem otherItem1 = null;
+            UIGame7TableChipsItem otherItem2 = null;
 
             if (mTableFrameGoH && mTableFrameGoV)
             {
@@ -193,14 +193,14 @@ namespace Game7
             if (type == enTableType.T24)
             {
                 CurTableChipsItem = mTableChipsItem24;
-                tableChipItem24 = mTableChipsItem36;
-                tableChipItem36 = mTableChipsItem50;
+                otherItem1 = mTableChipsItem36;
+                otherItem2 = mTableChipsItem50;
             }
             else if (type == enTableType.T36)
             {
                 CurTableChipsItem = mTableChipsItem36;
-                tableChipItem24 = mTableChipsItem24;
-                tableChipItem36 = mTableChipsItem50;
+                otherItem1 = mTableChipsItem24;
+                otherItem2 = mTableChipsItem50;
 
                 if (mTableShaodwGo)
                 {
@@ -214,18 +214,18 @@ namespace Game7
             else
             {
                 CurTableChipsItem = mTableChipsItem50;
-                tableChipItem24 = mTableChipsItem36;
-                tableChipItem36 = mTableChipsItem24;
+                otherItem1 = mTableChipsItem36;
+                otherItem2 = mTableChipsItem24;
             }
 
-            if (tableChipItem24 != null)
+            if (otherItem1 != null)
             {
-                tableChipItem24.gameObject.SetActive(false);
+                otherItem1.gameObject.SetActive(false);
             }
 
-            if (tableChipItem36 != null)
+            if (otherItem2 != null)
             {
-                tableChipItem36.gameObject.SetActive(false);
+                otherItem2.gameObject.SetActive(false);
             }
 
             if (CurTableChipsItem != null)
@@ -243,9 +243,9 @@ namespace Game7
             CurTableChipsItem.SetHighLightImage(mHighLightGo, highLightID, true);
         }
 
-        public void SetOneBet(int area, long myTotalBet, long allTotalBet, long betLimit, bool isFlash = false)
+        public void SetOneBet(int area, long allBet, long unconfirmedBet, long confirmedBet, bool isError = false)
         {
-            CurTableChipsItem.SetOneBetCount(area, myTotalBet, allTotalBet, betLimit, isFlash);
+            CurTableChipsItem.SetOneBetCount(area, allBet, unconfirmedBet, confirmedBet, isError);
         }
 
         public void ClearAllChips()
@@ -283,7 +283,7 @@ namespace Game7
             return mBlueBkgSprite;
         }
 
-        public Sprite GetChipsImg(long lastRestBet, long myBonusBet, Image allBtnBgImg, bool isError = false)
+        public Sprite GetChipsImg(long unconfirmedBet, long confirmedBet, Image allBtnBgImg, bool isError = false)
         {
             if (isError)
             {
@@ -306,10 +306,10 @@ namespace Game7
                 return mChipsSprite[0];
             }
 
-            lastRestBet = lastRestBet == -1 ? 0 : lastRestBet;
-            myBonusBet = myBonusBet == -1 ? 0 : myBonusBet;
+            unconfirmedBet = unconfirmedBet == -1 ? 0 : unconfirmedBet;
+            confirmedBet = confirmedBet == -1 ? 0 : confirmedBet;
 
-            long val = lastRestBet + myBonusBet;
+            long val = unconfirmedBet + confirmedBet;
             if (val == 0)
             {
                 return mChipsSprite[0];

@@ -148,7 +148,7 @@ namespace Game7
             }
         }
 
-        private void ChangeButtonImage(Button targetButton, bool state, long a = 0, long b = 0, long c = 0, bool showdown = false)
+        private void ChangeButtonImage(Button targetButton, bool state, long allBet = 0, long unconfirmedBet = 0, long confirmedBet = 0, bool isError = false)
         {
             if (targetButton == null)
             {
@@ -158,11 +158,9 @@ namespace Game7
             if (state)
             {
                 //设置筹码状态
-                if (a != 0 || b != 0 || c != 0)
+                if (allBet != 0 || unconfirmedBet != 0 || confirmedBet != 0)
                 {
-                    long am = b;
-                    long bm = c;
-                    if (b == -1 && c == -1 && a > 0)
+                    if (unconfirmedBet == -1 && confirmedBet == -1 && allBet > 0)
                     {
                         //说明是VIP顶注
                     }
@@ -170,32 +168,32 @@ namespace Game7
                     {
                         //走正常的
                         targetButton.transform.Find("Image").GetComponent<Image>().color = new Color(1f, 1f, 1f, 1f);
-                        targetButton.transform.Find("Image").GetComponent<Image>().sprite = GetComponentInParent<UIGame7TableChips>().GetChipsImg(am, bm, targetButton.GetComponentsInChildren<Image>()[1], showdown);
+                        targetButton.transform.Find("Image").GetComponent<Image>().sprite = GetComponentInParent<UIGame7TableChips>().GetChipsImg(unconfirmedBet, confirmedBet, targetButton.GetComponentsInChildren<Image>()[1], isError);
                     }
 
-                    if (a > 0)
+                    if (allBet > 0)
                     {
-                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Overall].text = UIGame7Config.GetKg(a);
+                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Overall].text = UIGame7Config.GetShortAmount(allBet);
                     }
-                    else if (a == 0)
+                    else if (allBet == 0)
                     {
                         targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Overall].text = string.Empty;
                     }
 
-                    if (b > 0)
+                    if (unconfirmedBet > 0)
                     {
-                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Uncomfirmed].text = UIGame7Config.GetKg(b);
+                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Uncomfirmed].text = UIGame7Config.GetShortAmount(unconfirmedBet);
                     }
-                    else if (b == 0)
+                    else if (unconfirmedBet == 0)
                     {
                         targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Uncomfirmed].text = string.Empty;
                     }
 
-                    if (c > 0)
+                    if (confirmedBet > 0)
                     {
-                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Comfirmed].text = UIGame7Config.GetKg(c);
+                        targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Comfirmed].text = UIGame7Config.GetShortAmount(confirmedBet);
                     }
-                    else if (c == 0)
+                    else if (confirmedBet == 0)
                     {
                         targetButton.GetComponentsInChildren<Text>()[(int)enTableTextType.Comfirmed].text = string.Empty;
                     }
@@ -324,12 +322,12 @@ namespace Game7
         /// 设置筹码响应
         /// </summary>
         /// <param name="nIndex"></param>
-        /// <param name="a"></param>
-        /// <param name="b"></param>
-        /// <param name="c"></param>
-        /// <param name="isDown"></param>
+        /// <param name="allBet"></param>
+        /// <param name="unconfirmedBet"></param>
+        /// <param name="confirmedBet"></param>
+        /// <param name="isError"></param>
 
-        private void SetButtonShow(int nIndex, long a, long b, long c, bool isDown)
+        private void SetButtonShow(int nIndex, long allBet, long unconfirmedBet, long confirmedBet, bool isError)
         {
             if (nIndex < 0)
             {
@@ -338,15 +336,15 @@ namespace Game7
 
             if (nIndex < mTableNumberChipsBtnHorizontal.Length)
             {
-                ChangeButtonImage(mTableNumberChipsBtnVertical[nIndex], true, a, b, c, isDown);
-                ChangeButtonImage(mTableNumberChipsBtnHorizontal[nIndex], true, a, b, c, isDown);
+                ChangeButtonImage(mTableNumberChipsBtnVertical[nIndex], true, allBet, unconfirmedBet, confirmedBet, isError);
+                ChangeButtonImage(mTableNumberChipsBtnHorizontal[nIndex], true, allBet, unconfirmedBet, confirmedBet, isError);
             }
             else if (nIndex > 59 && nIndex < 81)
             {
                 //设置外部的
                 int index = GetIndexFromExternalType((enExternalType)nIndex);
-                ChangeButtonImage(mTableExternalBtnHorizontal[index], true, a, b, c, isDown);
-                ChangeButtonImage(mTableExternalBtnVertical[index], true, a, b, c, isDown);
+                ChangeButtonImage(mTableExternalBtnHorizontal[index], true, allBet, unconfirmedBet, confirmedBet, isError);
+                ChangeButtonImage(mTableExternalBtnVertical[index], true, allBet, unconfirmedBet, confirmedBet, isError);
             }
         }
 
@@ -921,14 +919,14 @@ namespace Game7
         }
 
         //设置当前的大红筹码
-        public void SetOneBetCount(int index, long a, long b, long c, bool isdown)
+        public void SetOneBetCount(int index, long allBet, long unconfirmedBet, long confirmedBet, bool isError)
         {
             if (index >= 81)
             {
                 Debug.LogError("one bet out of range");
                 return;
             }
-            SetButtonShow(index, a, b, c, isdown);
+            SetButtonShow(index, allBet, unconfirmedBet, confirmedBet, isError);
         }
 
         private void OnEnable()

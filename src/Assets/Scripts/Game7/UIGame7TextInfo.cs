@@ -62,7 +62,7 @@ namespace Game7
 
         public void SetLimitText(long min, long max)
         {
-            mLimitText.text = UIGame7Config.GetKg(min) + " - " + UIGame7Config.GetKg(max);
+            mLimitText.text = UIGame7Config.GetShortAmount(min) + " - " + UIGame7Config.GetShortAmount(max);
         }
 
         public void SetTitle(string title)
