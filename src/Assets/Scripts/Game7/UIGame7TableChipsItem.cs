@@ -235,16 +235,16 @@ namespace Game7
         /// <summary>
         /// 设置轮廓显示 和隐藏
         /// </summary>
-        /// <param name="r1"></param>
-        /// <param name="Imgs"></param>
-        /// <param name="b"></param>
-        private void SetHighLightImageShow(RectTransform r1, GameObject Imgs, bool b)
+        /// <param name="target"></param>
+        /// <param name="highLight"></param>
+        /// <param name="show"></param>
+        private void SetHighLightImageShow(RectTransform target, GameObject highLight, bool show)
         {
             try
             {
-                Transform imgShanShuo = r1.Find("ShanShuo");
-                var T1 = r1.Find("Neibu");
-                if (!b)
+                Transform imgShanShuo = target.Find("ShanShuo");
+                var inner = target.Find("Neibu");
+                if (!show)
                 {
                     if (ShanShuoTweener1 != null)
                     {
@@ -257,9 +257,9 @@ namespace Game7
                     }
                     ShanShuoTweener2 = null;
 
-                    if (T1 != null)
+                    if (inner != null)
                     {
-                        GameObject.Destroy(T1.gameObject);
+                        GameObject.Destroy(inner.gameObject);
                     }
 
                     if (imgShanShuo != null)
@@ -270,18 +270,18 @@ namespace Game7
                 }
                 else
                 {
-                    if (Imgs == null)
+                    if (highLight == null)
                     {
                         return;
                     }
-                    if (T1 == null)
+                    if (inner == null)
                     {
-                        var s1 = GameObject.Instantiate(Imgs);
+                        var s1 = GameObject.Instantiate(highLight);
 
                         var valueRect1 = s1.GetComponent<RectTransform>();
-                        valueRect1.SetParent(r1);
+                        valueRect1.SetParent(target);
                         valueRect1.localPosition = Vector2.zero;
-                        valueRect1.sizeDelta = r1.sizeDelta;
+                        valueRect1.sizeDelta = target.sizeDelta;
                         valueRect1.pivot = new Vector2(0.5f, 0.5f);
                         valueRect1.rotation = new Quaternion(0, 0, 0, 0);
                         valueRect1.localScale = new Vector3(1, 1, 1);
@@ -292,12 +292,12 @@ namespace Game7
                     }
                     if (imgShanShuo == null)
                     {
-                        var a2 = GameObject.Instantiate(Imgs.transform.GetChild(0).gameObject);
+                        var a2 = GameObject.Instantiate(highLight.transform.GetChild(0).gameObject);
 
                         var valueRect1 = a2.GetComponent<RectTransform>();
-                        valueRect1.SetParent(r1);
+                        valueRect1.SetParent(target);
                         valueRect1.localPosition = Vector2.zero;
-                        valueRect1.sizeDelta = r1.sizeDelta;
+                        valueRect1.sizeDelta = target.sizeDelta;
                         valueRect1.pivot = new Vector2(0.5f, 0.5f);
                         valueRect1.rotation = new Quaternion(0, 0, 0, 0);
                         valueRect1.localScale = new Vector3(0.98f, 0.92f, 1);
