@@ -20,10 +20,10 @@ namespace Game7
 
         private void OnDestroy()
         {
-            this.mContentH = (GameObject)null;
-            this.mContentV = (GameObject)null;
-            this.mItemPrefabH = (GameObject)null;
-            this.mItemPrefabV = (GameObject)null;
+            this.mContentH = null;
+            this.mContentV = null;
+            this.mItemPrefabH = null;
+            this.mItemPrefabV = null;
         }
 
 
@@ -59,7 +59,7 @@ namespace Game7
                 }
                 catch (System.Exception ex)
                 {
-                    Debug.LogError((object)("history write data error" + ex.Message));
+                    Debug.LogError("history write data error" + ex.Message);
                 }
             }
         }
@@ -89,16 +89,16 @@ namespace Game7
 
         private void OnEnable()
         {
-            mContentH.transform.localPosition = (Vector3)Vector2.zero;
-            mContentV.transform.localPosition = (Vector3)Vector2.zero;
+            mContentH.transform.localPosition = Vector2.zero;
+            mContentV.transform.localPosition = Vector2.zero;
         }
 
         private void ClearAllChild()
         {
             for (int index = 0; index < mContentH.transform.childCount; ++index)
-                Object.Destroy((Object)mContentH.transform.GetChild(index).gameObject);
+                Object.Destroy(mContentH.transform.GetChild(index).gameObject);
             for (int index = 0; index < mContentV.transform.childCount; ++index)
-                Object.Destroy((Object)mContentV.transform.GetChild(index).gameObject);
+                Object.Destroy(mContentV.transform.GetChild(index).gameObject);
         }
 
         private void HandleWinLoseClick(GameObject item)
@@ -116,7 +116,7 @@ namespace Game7
             }
             catch (System.Exception ex)
             {
-                Debug.LogError((object)("win lose click error " + ex.Message));
+                Debug.LogError("win lose click error " + ex.Message);
             }
         }
     }

@@ -104,8 +104,8 @@ namespace Game7
             Vector2 table3DRotationH = (isTo3d) ? UIGame7Config.Table3DRotationH : Vector2.zero;
             Vector3 table3DScaleH = (isTo3d) ? UIGame7Config.Table3DScaleH : Vector3.one;
             Vector3 table3DScaleV = (isTo3d) ? UIGame7Config.Table3DScaleV : Vector3.one;
-            TableTo3DTween(mTableImgH, table3DPositionH, (Vector3)table3DRotationH, table3DScaleH, TableTweenersH, isTween);
-            TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), table3DPositionH, (Vector3)table3DRotationH, table3DScaleH, TableChipsTweenersH, isTween);
+            TableTo3DTween(mTableImgH, table3DPositionH, table3DRotationH, table3DScaleH, TableTweenersH, isTween);
+            TableTo3DTween(CurTableChipsItem.GetHorizontalRect(), table3DPositionH, table3DRotationH, table3DScaleH, TableChipsTweenersH, isTween);
             TableTo3DTween(mTableImgV, table3DPositionV, Vector3.zero, table3DScaleV, TableTweenersV, isTween);
             TableTo3DTween(CurTableChipsItem.GetVerticalRect(), table3DPositionV, Vector3.zero, table3DScaleV, TableChipsTweenersV, isTween);
             if (isTween)
@@ -133,13 +133,13 @@ namespace Game7
         {
             if (isTween)
             {
-                tweenArray[0] = rectT.DOLocalMove((Vector3)to3DPosition, UIGame7Config.TweenTime);
+                tweenArray[0] = rectT.DOLocalMove(to3DPosition, UIGame7Config.TweenTime);
                 tweenArray[1] = rectT.DOLocalRotate(to3DRotation, UIGame7Config.TweenTime);
                 tweenArray[2] = rectT.DOScale(to3DScale, UIGame7Config.TweenTime);
             }
             else
             {
-                rectT.localPosition = (Vector3)to3DPosition;
+                rectT.localPosition = to3DPosition;
                 rectT.localRotation = Quaternion.Euler(to3DRotation.x, to3DRotation.y, to3DRotation.z);
                 rectT.localScale = to3DScale;
             }
