@@ -105,13 +105,13 @@ namespace Game7
         {
             try
             {
-                int result1;
-                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out result1))
+                int periode;
+                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out periode))
                 {
                     string text = item.transform.Find("text_type").GetComponent<Text>().text;
-                    int result2;
-                    if (int.TryParse(item.transform.name, out result2))
-                        UIGame7Root.Instance.SendHistoryDetail(result1, text, result2);
+                    int historyId;
+                    if (int.TryParse(item.transform.name, out historyId))
+                        UIGame7Root.Instance.SendHistoryDetail(periode, text, historyId);
                 }
             }
             catch (System.Exception ex)

@@ -37,77 +37,77 @@ namespace Game7
 
         }
 
-        public void SetData(object a)
+        public void SetData(object data)
         {
-            PayoutData PD = (PayoutData)a;
+            PayoutData payout = (PayoutData)data;
             ClearAllChild();
-            WriteData(PD, mContentH, mItemPrefabH);
-            WriteData(PD, mContentV, mItemPrefabV);
+            WriteData(payout, mContentH, mItemPrefabH);
+            WriteData(payout, mContentV, mItemPrefabV);
         }
 
-        private void WriteData(PayoutData a, GameObject b, GameObject c)
+        private void WriteData(PayoutData data, GameObject root, GameObject prefab)
         {
-            if (a.straight != null && a.straight.Length == 2)
+            if (data.straight != null && data.straight.Length == 2)
             {
-                if (a.straight[1] != 0)
+                if (data.straight[1] != 0)
                 {
-                    CreateItem(a.straight, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
+                    CreateItem(data.straight, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_STRAIGHTSINGLE));
                 }
             }
 
-            if (a.redblack != null && a.redblack.Length == 2)
+            if (data.redblack != null && data.redblack.Length == 2)
             {
-                if (a.redblack[1] != 0)
+                if (data.redblack[1] != 0)
                 {
-                    CreateItem(a.redblack, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
+                    CreateItem(data.redblack, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_REDBLACK));
                 }
             }
 
-            if (a.smallbig != null && a.smallbig.Length == 2)
+            if (data.smallbig != null && data.smallbig.Length == 2)
             {
-                if (a.smallbig[1] != 0)
+                if (data.smallbig[1] != 0)
                 {
-                    CreateItem(a.smallbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
+                    CreateItem(data.smallbig, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLBIG));
                 }
             }
 
-            if (a.evenodd != null && a.evenodd.Length == 2)
+            if (data.evenodd != null && data.evenodd.Length == 2)
             {
-                if (a.evenodd[1] != 0)
+                if (data.evenodd[1] != 0)
                 {
-                    CreateItem(a.evenodd, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
+                    CreateItem(data.evenodd, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_EVENODD));
                 }
             }
 
-            if (a.dozen != null && a.dozen.Length == 2)
+            if (data.dozen != null && data.dozen.Length == 2)
             {
-                if (a.dozen[1] != 0)
+                if (data.dozen[1] != 0)
                 {
-                    CreateItem(a.dozen, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
+                    CreateItem(data.dozen, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_DOZEN));
                 }
             }
 
-            if (a.head != null && a.head.Length == 2)
+            if (data.head != null && data.head.Length == 2)
             {
-                if (a.head[1] != 0)
+                if (data.head[1] != 0)
                 {
-                    CreateItem(a.head, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
+                    CreateItem(data.head, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_HEAD));
                 }
             }
 
-            if (a.evenoddbig != null && a.evenoddbig.Length == 2)
+            if (data.evenoddbig != null && data.evenoddbig.Length == 2)
             {
-                if (a.evenoddbig[1] != 0)
+                if (data.evenoddbig[1] != 0)
                 {
-                    CreateItem(a.evenoddbig, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
+                    CreateItem(data.evenoddbig, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_BIGEVENODD));
                 }
             }
 
-            if (a.evenoddsmall != null && a.evenoddsmall.Length == 2)
+            if (data.evenoddsmall != null && data.evenoddsmall.Length == 2)
             {
-                if (a.evenoddsmall[1] != 0)
+                if (data.evenoddsmall[1] != 0)
                 {
-                    CreateItem(a.evenoddsmall, b, c, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
+                    CreateItem(data.evenoddsmall, root, prefab, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_PAYOUT_TYPE_SMALLEVENODD));
                 }
             }
         }
