@@ -713,20 +713,20 @@ namespace Game7
         }
 
 
-        private void ProcessHistory(RouletteProto.SC_SUBS_QUERY_HISTORY nnData)
+        private void ProcessHistory(RouletteProto.SC_SUBS_QUERY_HISTORY info)
         {
             if (CurRoomId != CurRoomId)
                 return;
 
 
-            StatisticData argSD2;
-            argSD2 = new StatisticData();
-            if (nnData.bigBallList.evenLists != null)
-                argSD2.evenLst = nnData.bigBallList.evenLists;
-            if (nnData.bigBallList.bigLists != null)
-                argSD2.bigLst = nnData.bigBallList.bigLists;
-            argSD2.historys = nnData.bigBallList.balls;
-            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, argSD2);
+            StatisticData statistic;
+            statistic = new StatisticData();
+            if (info.bigBallList.evenLists != null)
+                statistic.evenLst = info.bigBallList.evenLists;
+            if (info.bigBallList.bigLists != null)
+                statistic.bigLst = info.bigBallList.bigLists;
+            statistic.historys = info.bigBallList.balls;
+            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, statistic);
         }
 
         private void ProcessRowHistory(RouletteProto.SC_SUBS_QUERY_ROW_HISTORY info)
