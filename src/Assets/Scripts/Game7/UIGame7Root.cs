@@ -151,7 +151,7 @@ namespace Game7
             mResultScp.SetResult(info.nowPlayer.winLose >= 0, info.ball, info.nowPlayer.winLose, info.nowPlayer.confirmBet != 0);
             mResultScp.Show(info.nowPlayer.confirmBet != 0 && info.winBet != null && info.winBet.Length > 0);
             mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, null);
-            int index = 11 + ((info.ball == 0 ? 50 : info.ball) - 1);
+            int index = (int)Gm_Res.Audio.ROULETTE_BALL1 + ((info.ball == 0 ? 50 : info.ball) - 1);
             LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName((Gm_Res.Audio)index));
 
             if (info.nowPlayer.confirmBet != 0)
@@ -441,13 +441,13 @@ namespace Game7
             mTableTipsScp.Show(spt, time);
         }
 
-		public void ShowTipsWithTime0()
+		public void ShowChipsNotEnoughTips()
 		{
 			mTableTipsScp.Show(mArtFontChipsBugouSpt, 2.0f);
 			LMMonoSingleton<SoundManager>.GetInstance().PlaySound(LMMonoSingleton<LocManager>.GetInstance().GetSoundName(Gm_Res.Audio.ROULETTE_NOMOREBET));
 		}
 
-        public void AddXiahuaxian(Text text)
+        public void AddUnderline(Text text)
         {
             try
             {
@@ -707,26 +707,26 @@ namespace Game7
             if (CurErrorOddsIndex != -1)
             {
                 string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetShortAmount(CurAllMaxBlind[CurErrorOddsIndex]));
                 ShowTips(temp, 2f);
             }
         }
 
 
-        private void ProcessHistory(RouletteProto.SC_SUBS_QUERY_HISTORY nnData)
+        private void ProcessHistory(RouletteProto.SC_SUBS_QUERY_HISTORY info)
         {
             if (CurRoomId != CurRoomId)
                 return;
 
 
-            StatisticData argSD2;
-            argSD2 = new StatisticData();
-            if (nnData.bigBallList.evenLists != null)
-                argSD2.evenLst = nnData.bigBallList.evenLists;
-            if (nnData.bigBallList.bigLists != null)
-                argSD2.bigLst = nnData.bigBallList.bigLists;
-            argSD2.historys = nnData.bigBallList.balls;
-            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, argSD2);
+            StatisticData statistic;
+            statistic = new StatisticData();
+            if (info.bigBallList.evenLists != null)
+                statistic.evenLst = info.bigBallList.evenLists;
+            if (info.bigBallList.bigLists != null)
+                statistic.bigLst = info.bigBallList.bigLists;
+            statistic.historys = info.bigBallList.balls;
+            mDataBaseScp.SetData(UIGame7DataBase.enDataPageType.Statistic, statistic);
         }
 
         private void ProcessRowHistory(RouletteProto.SC_SUBS_QUERY_ROW_HISTORY info)
@@ -962,7 +962,7 @@ namespace Game7
             CurAllBlind = nPv.blindShow;
             this.LogicSeq = nPv.gameStatus.logicSeq;
             CurPlayerInfo = nPv.gameStatus.nowPlayer;
-            CurTotalJotten = (long)nPv.gameStatus.nowPlayer.jetton;
+            CurTotalJotten = nPv.gameStatus.nowPlayer.jetton;
 
             CurGameId = nBody.gameid;
             CurRoomId = nBody.roomid;
@@ -1315,7 +1315,7 @@ namespace Game7
             enOddsType type;
             TransformTypeFromIndexType(out type, index);
             string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-            temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[(int)type]), UIGame7Config.GetKg(CurAllMaxBlind[(int)type]));
+            temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[(int)type]), UIGame7Config.GetShortAmount(CurAllMaxBlind[(int)type]));
             ShowTips(temp, 2f);
         }
 
@@ -1457,7 +1457,7 @@ namespace Game7
             else
             {
                 string temp = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME7_CONFIRM_ERROR);
-                temp = string.Format(temp, UIGame7Config.GetKg(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetKg(CurAllMaxBlind[CurErrorOddsIndex]));
+                temp = string.Format(temp, UIGame7Config.GetShortAmount(CurAllMinBlind[CurErrorOddsIndex]), UIGame7Config.GetShortAmount(CurAllMaxBlind[CurErrorOddsIndex]));
                 ShowTips(temp, 2f);
                 return;
             }
@@ -1824,14 +1824,14 @@ namespace Game7
             }
         }
 
-		internal void OpenFLoatBoxWillChipsPressDown(int index, bool isDiamond, bool isRedBlack, Vector3 pos)
+		internal void OpenFLoatBoxWillChipsPressDown(int index, bool isExternal, bool isVertical, Vector3 pos)
 		{
 			if (m_FloatingBox)
 			{
 				long minBlind = 0;
 				long maxBlind = 0;
 				float odds = -1;
-				if (isDiamond)
+				if (isExternal)
 				{
 					index += INDEX_OUTER_START;
 					enOddsType outType = enOddsType.enOdds_straightSingle;
@@ -1855,7 +1855,7 @@ namespace Game7
 					}
 				}
 
-				m_FloatingBox.Show(pos, minBlind, maxBlind, odds, isRedBlack);
+				m_FloatingBox.Show(pos, minBlind, maxBlind, odds, isVertical);
 			}
 			
 		}
@@ -1867,9 +1867,9 @@ namespace Game7
         #region HistoryDetail
 
 
-        public void SendHistoryDetail(int isRow24, string gameid, int uniqueid)
+        public void SendHistoryDetail(int periode, string type, int uniqueid)
         {
-            mHistoryDetail.Init(isRow24, gameid);
+            mHistoryDetail.Init(periode, type);
 
             RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL chis = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL();
             chis.historyUniqueId = uniqueid;

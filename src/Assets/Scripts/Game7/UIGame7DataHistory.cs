@@ -20,10 +20,10 @@ namespace Game7
 
         private void OnDestroy()
         {
-            this.mContentH = (GameObject)null;
-            this.mContentV = (GameObject)null;
-            this.mItemPrefabH = (GameObject)null;
-            this.mItemPrefabV = (GameObject)null;
+            this.mContentH = null;
+            this.mContentV = null;
+            this.mItemPrefabH = null;
+            this.mItemPrefabV = null;
         }
 
 
@@ -55,11 +55,11 @@ namespace Game7
                     item.name = data.roomId.ToString();
                     parent.transform.parent.parent.GetComponent<ScrollRect>().verticalNormalizedPosition = 1f;
                     item.GetComponent<Button>().onClick.AddListener((() => this.HandleWinLoseClick(item.gameObject)));
-                    UIGame7Root.Instance.AddXiahuaxian(item.GetComponentsInChildren<Text>()[2]);
+                    UIGame7Root.Instance.AddUnderline(item.GetComponentsInChildren<Text>()[2]);
                 }
                 catch (System.Exception ex)
                 {
-                    Debug.LogError((object)("history write data error" + ex.Message));
+                    Debug.LogError("history write data error" + ex.Message);
                 }
             }
         }
@@ -89,34 +89,34 @@ namespace Game7
 
         private void OnEnable()
         {
-            mContentH.transform.localPosition = (Vector3)Vector2.zero;
-            mContentV.transform.localPosition = (Vector3)Vector2.zero;
+            mContentH.transform.localPosition = Vector2.zero;
+            mContentV.transform.localPosition = Vector2.zero;
         }
 
         private void ClearAllChild()
         {
             for (int index = 0; index < mContentH.transform.childCount; ++index)
-                Object.Destroy((Object)mContentH.transform.GetChild(index).gameObject);
+                Object.Destroy(mContentH.transform.GetChild(index).gameObject);
             for (int index = 0; index < mContentV.transform.childCount; ++index)
-                Object.Destroy((Object)mContentV.transform.GetChild(index).gameObject);
+                Object.Destroy(mContentV.transform.GetChild(index).gameObject);
         }
 
         private void HandleWinLoseClick(GameObject item)
         {
             try
             {
-                int result1;
-                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out result1))
+                int periode;
+                if (int.TryParse(item.transform.Find("text_periode").GetComponent<Text>().text, out periode))
                 {
                     string text = item.transform.Find("text_type").GetComponent<Text>().text;
-                    int result2;
-                    if (int.TryParse(item.transform.name, out result2))
-                        UIGame7Root.Instance.SendHistoryDetail(result1, text, result2);
+                    int historyId;
+                    if (int.TryParse(item.transform.name, out historyId))
+                        UIGame7Root.Instance.SendHistoryDetail(periode, text, historyId);
                 }
             }
             catch (System.Exception ex)
             {
-                Debug.LogError((object)("win lose click error " + ex.Message));
+                Debug.LogError("win lose click error " + ex.Message);
             }
         }
     }
