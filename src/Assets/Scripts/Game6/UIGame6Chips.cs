@@ -408,7 +408,7 @@ namespace Game6
 		/// </summary>
 		/// <param name="value"></param>
 		/// <returns></returns>
-		public float EndFullWIn(long value)
+		public float EndFullWin(long value)
 		{
 			SetTextFormat(value, mBonusCountText, true, false);
 			float totalTime = 0f;
@@ -441,7 +441,7 @@ namespace Game6
             }
             SetCardType((enJoppyType)(10 - idx), CrditValue);
         }
-		public void SetMurinWin(long jappyCount, int idx, long total)
+		public void SetMurniWin(long jappyCount, int idx, long total)
 		{
 			Debug.Log("murni win" + jappyCount);
 			
@@ -461,7 +461,7 @@ namespace Game6
 			Debug.Log("shadow bonus win");
 			SetShadowBonusValue(value);
 		}
-        public float EndMurinWin(long Value, int Idx, long total)
+        public float EndMurniWin(long Value, int Idx, long total)
         {
             float totalTime = 0f;
             Debug.Log("murni win" + Value);
@@ -773,7 +773,7 @@ namespace Game6
             }
             else
             {
-                SetTargetTextLetfValue(strs, targetText, showText);
+                SetTargetTextLeftValue(strs, targetText, showText);
             }
         }
 		/// <summary>
@@ -993,7 +993,7 @@ namespace Game6
         /// 处理冒号
         /// </summary>
         /// <param name="targetText"></param>
-        private void SetTargetTextLetfValue(string[] strs ,Text targetText,string value)
+        private void SetTargetTextLeftValue(string[] strs ,Text targetText,string value)
         {
             // 若matching string 背 前面的style覆蓋
             if (strs.Length != 1)

@@ -15,7 +15,7 @@ namespace Game6
 		public static readonly float TWEEN_SHOWCARD_TIME = 0.15f;
 		public static readonly float TWEEN_JAPPY_COUNT = 2f;
 		public static readonly float TWEEN_BUTTON_FLY_TIME = 1f;
-		public static readonly float TWEEN_SELECT_WITE_TIME = 0.4f;
+		public static readonly float TWEEN_SELECT_WAIT_TIME = 0.4f;
 		public static readonly string TIPS_NO_LEAVE_CHIPS = "The game is not over yet or There are still chips not taken out";
 		public static readonly string TIPS_DAY_FIRST_IN_ROOM = "Cash/Chips: 10/1 in this room";
 		public static readonly string S_GAME6_TIPSPAGE = "Prefabs/Game6/Game6TipsPage";

@@ -20,7 +20,7 @@ namespace Game6
             mCloseButton.onClick.AddListener(() => UIManager.HideUI(UIGame6Config.S_GAME6_EDITFULPAGE));
         }
 
-        public void OpenEidtFULPage(int curFul)
+        public void OpenEditFULPage(int curFul)
         {
             for (int i = 0; i < mRankButtons.Length; i++)
             {

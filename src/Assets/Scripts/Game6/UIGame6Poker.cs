@@ -81,7 +81,7 @@ namespace Game6
         }
 
         // Deals the cards that are new in this list, one after another.
-        public IEnumerator ShowCardAni2(int[] cards, float time, Action done)
+        public IEnumerator ShowCardAni(int[] cards, float time, Action done)
         {
             ShowLogo(false);
             int from = Mathf.Min(mDealt, cards.Length);
@@ -105,7 +105,7 @@ namespace Game6
             {
                 if (Array.IndexOf(cards, mCards[i]) >= 0)
                 {
-                    yield return new WaitForSeconds(UIGame6Config.TWEEN_SELECT_WITE_TIME);
+                    yield return new WaitForSeconds(UIGame6Config.TWEEN_SELECT_WAIT_TIME);
                     mWinMarks[i].gameObject.SetActive(true);
                 }
             }

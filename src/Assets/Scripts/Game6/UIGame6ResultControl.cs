@@ -43,7 +43,7 @@ namespace Game6
             OnShowCard(a.cardList, a.ShowKeyCard);
             if (!isShow)
             {
-                yield return new WaitForSeconds(UIGame6Config.TWEEN_SELECT_WITE_TIME * 5);
+                yield return new WaitForSeconds(UIGame6Config.TWEEN_SELECT_WAIT_TIME * 5);
             }
             if (a.cardType > 0 && a.cardType <= mCardTypeNames.Length)
             {

@@ -262,7 +262,7 @@ public class UIGame6Root : MonoBehaviour
 
     float waitTime = 1f;
 
-    int[] tempIndex = new int[] { 1, 2, 3, 4, 5, 6, 7, 0 };
+    int[] demoHandSizes = new int[] { 1, 2, 3, 4, 5, 6, 7, 0 };
 
     #region 服务器回调处理
 
@@ -310,7 +310,7 @@ public class UIGame6Root : MonoBehaviour
         }
     }
 
-    void HandleSendCoin(Poker7Proto.SC_SUBS_SEND_BET m)
+    void HandleSendBet(Poker7Proto.SC_SUBS_SEND_BET m)
     {
         CurBetChips = new int[m.betLists.Length];
         for (int i = 0; i < CurBetChips.Length; i++)
@@ -366,7 +366,7 @@ public class UIGame6Root : MonoBehaviour
         {
             mUserBar.ShowBetFoldButtonAfterSendCard();
         }
-        ShowCardCor = StartCoroutine(mCardPoker.ShowCardAni2(cardShow, time, () =>
+        ShowCardCor = StartCoroutine(mCardPoker.ShowCardAni(cardShow, time, () =>
         {
             if (cardShow.Length == 7)
             {
@@ -376,7 +376,7 @@ public class UIGame6Root : MonoBehaviour
 
         }));
 
-        ShowCardCor2 = StartCoroutine(mSprotPoker.ShowCardAni2(cardShow, time, () =>
+        ShowCardCor2 = StartCoroutine(mSprotPoker.ShowCardAni(cardShow, time, () =>
         {
             if (cardShow.Length == 7)
             {
@@ -412,8 +412,8 @@ public class UIGame6Root : MonoBehaviour
         yield return new WaitForSeconds(waitTime);
         while (true)
         {
-            int length = tempIndex[start++];
-            start = start % tempIndex.Length;
+            int length = demoHandSizes[start++];
+            start = start % demoHandSizes.Length;
             CurRandIndex = new int[length];
             System.Array.Copy(cardShow, CurRandIndex, length);
             mCardPoker.ShowPokerAni(CurRandIndex);
@@ -667,22 +667,22 @@ public class UIGame6Root : MonoBehaviour
 
         if (CurPlayerInfo.playerid == null)
         {
-            mChangeFullCard(pp.gameStatus.fullSet);
+            ChangeFullCard(pp.gameStatus.fullSet);
         }
         else
         {
-            mChangeFullCard(CurPlayerInfo.fullSet);
+            ChangeFullCard(CurPlayerInfo.fullSet);
         }
     }
 
-    void HandleAutoValue(Poker7Proto.SC_SUBS_SET_FULL a)
+    void HandleSetFull(Poker7Proto.SC_SUBS_SET_FULL a)
     {
         UIManager.HideUI(UIManager.UIPageType_Loading);
         UIManager.HideUI(UIGame6Config.S_GAME6_EDITFULPAGE);
-        mChangeFullCard(a.card);
+        ChangeFullCard(a.card);
     }
 
-    void HandleGetGameStater(Poker7Proto.SC_SUBS_GAME_START a)
+    void HandleGameStart(Poker7Proto.SC_SUBS_GAME_START a)
     {
         CurPlayerInfo = a.nowPlayer;
         CurJetton = a.nowPlayer.totalJetton;
@@ -821,7 +821,7 @@ public class UIGame6Root : MonoBehaviour
 
         if (a.nowPlayer.murniWin > 0)
         {
-            mGameChips.SetMurinWin(a.nowPlayer.murniWin, a.cardType, a.nowPlayer.winJetton);
+            mGameChips.SetMurniWin(a.nowPlayer.murniWin, a.cardType, a.nowPlayer.winJetton);
         }
 
         if (a.nowPlayer.winJetton > 0)
@@ -870,9 +870,9 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayMusicByKey(PokerSound.SevenPoker_BG, true);
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_IN);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(6, HandleBaseMsgEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(9, HandleGameMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(14, HandleEnterRoomEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleBaseMsgEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleEnterRoomEvent);
 
         RegisterEvent();
 
@@ -929,9 +929,9 @@ public class UIGame6Root : MonoBehaviour
         }
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(6, HandleBaseMsgEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(9, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(14, HandleEnterRoomEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleBaseMsgEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleEnterRoomEvent);
         }
         UnRegisterEvent();
         ClearTextRefs();
@@ -1038,7 +1038,7 @@ public class UIGame6Root : MonoBehaviour
         mGameChips.Init(true);
         mUserBar.Init(mCurGameState, true);
 
-        mChangeFullCard(CurPlayerInfo.fullSet);
+        ChangeFullCard(CurPlayerInfo.fullSet);
     }
     void OnEnterChip(params int[] chips)
     {
@@ -1170,8 +1170,8 @@ public class UIGame6Root : MonoBehaviour
         mSprotButton.onClick.AddListener(OnSpotButton);
         mWinEffectButton.onClick.AddListener(OnWinEffectButton);
         mExitButton.onClick.AddListener(OnExitButton);
-        mCashierButton.onClick.AddListener(mCashierButton_onClick);
-        mStopWinButoon.onClick.AddListener(mStopWin);
+        mCashierButton.onClick.AddListener(OnCashierButton);
+        mStopWinButoon.onClick.AddListener(OnStopWinButton);
     }
 
     void UnRegisterEvent()
@@ -1184,9 +1184,9 @@ public class UIGame6Root : MonoBehaviour
         mWinEffectButton = null;
         mExitButton.onClick.RemoveListener(OnExitButton);
         mExitButton = null;
-        mCashierButton.onClick.RemoveListener(mCashierButton_onClick);
+        mCashierButton.onClick.RemoveListener(OnCashierButton);
         mCashierButton = null;
-        mStopWinButoon.onClick.RemoveListener(mStopWin);
+        mStopWinButoon.onClick.RemoveListener(OnStopWinButton);
         mStopWinButoon = null;
     }
 
@@ -1202,7 +1202,7 @@ public class UIGame6Root : MonoBehaviour
             UIGame6EditFULPage page = newItemobj.GetComponent<UIGame6EditFULPage>();
             if (page != null)
             {
-                page.OpenEidtFULPage(CurFulVal);
+                page.OpenEditFULPage(CurFulVal);
             }
         }
     }
@@ -1249,10 +1249,10 @@ public class UIGame6Root : MonoBehaviour
     void OnShowMessageBox(enMessageBoxType theId, string title, string content, OnConfirmSelectedDelegate callBack)
     {
         GameObject newItemobj = UIManager.ShowUI(UIGame6Config.S_GAME6_TISHIPAGE, false);
-        UIGame6TishiPage a1 = newItemobj.GetComponent<UIGame6TishiPage>();
-        if (a1 != null)
+        UIGame6TishiPage page = newItemobj.GetComponent<UIGame6TishiPage>();
+        if (page != null)
         {
-            a1.OpenMessageBox(theId, title, content, callBack);
+            page.OpenMessageBox(theId, title, content, callBack);
         }
     }
 
@@ -1262,7 +1262,7 @@ public class UIGame6Root : MonoBehaviour
         UIManager.ShowUI(UIGame6Config.S_GAME6_RULERPAGE, false);
     }
 
-    void mStopWin()
+    void OnStopWinButton()
     {
         if (IsCountWin && mCurGameState == GameState.Player)
         {
@@ -1327,7 +1327,7 @@ public class UIGame6Root : MonoBehaviour
         OnShowMessageBox(enMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_TABLE), OnShowMessageTips);
     }
 
-    void mCashierButton_onClick()
+    void OnCashierButton()
     {
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
         print("cashier button click");
@@ -1360,10 +1360,10 @@ public class UIGame6Root : MonoBehaviour
             GameObject dlgPrefab = UIManager.ShowUI("UIBankGartaroPage", false);
             if (dlgPrefab != null)
             {
-                UIBankGartaroPage a = dlgPrefab.GetComponent<UIBankGartaroPage>();
-                if (a != null)
+                UIBankGartaroPage page = dlgPrefab.GetComponent<UIBankGartaroPage>();
+                if (page != null)
                 {
-                    a.OpenBankPage(true, false, CurRoomid);
+                    page.OpenBankPage(true, false, CurRoomid);
                 }
             }
         }
@@ -1513,13 +1513,13 @@ public class UIGame6Root : MonoBehaviour
                 HandleCallout(res.callIn);
                 break;
             case 3:
-                HandleAutoValue(res.setFull);
+                HandleSetFull(res.setFull);
                 break;
             case 4:
-                HandleSendCoin(res.sendBet);
+                HandleSendBet(res.sendBet);
                 break;
             case 5:
-                HandleSendCoin(res.sendBet);
+                HandleSendBet(res.sendBet);
                 break;
             case 6:
                 HandleGetHandCards(res.handCard);
@@ -1528,7 +1528,7 @@ public class UIGame6Root : MonoBehaviour
                 HandleResult(res.compCards, false);
                 break;
             case 9:
-                HandleGetGameStater(res.gameStart);
+                HandleGameStart(res.gameStart);
                 break;
             case 13:
                 HandleRoomBackLobby(res.backLobby);
@@ -1645,7 +1645,7 @@ public class UIGame6Root : MonoBehaviour
     {
         mCardPoker.ShowWinImg();
         mSprotPoker.ShowWinImg();
-        mGameChips.SetMurinWin(murniWin, cardType, winJetton);
+        mGameChips.SetMurniWin(murniWin, cardType, winJetton);
     }
 
     void JpWin(int cardType, int jpCardType, long value)
@@ -1764,7 +1764,7 @@ public class UIGame6Root : MonoBehaviour
         {
             mCardPoker.ShowFulWin();
             mSprotPoker.ShowFulWin();
-            float fullTime = mGameChips.EndFullWIn(a.nowPlayer.fullWin);
+            float fullTime = mGameChips.EndFullWin(a.nowPlayer.fullWin);
             yield return new WaitForSeconds(fullTime);
         }
 
@@ -1772,7 +1772,7 @@ public class UIGame6Root : MonoBehaviour
         {
             mCardPoker.ShowWinImg();
             mSprotPoker.ShowWinImg();
-            float murniTime = mGameChips.EndMurinWin(a.nowPlayer.murniWin, a.cardType, a.nowPlayer.winJetton);
+            float murniTime = mGameChips.EndMurniWin(a.nowPlayer.murniWin, a.cardType, a.nowPlayer.winJetton);
             yield return new WaitForSeconds(murniTime);
         }
 
@@ -1798,7 +1798,7 @@ public class UIGame6Root : MonoBehaviour
     /// 改变FULL值
     /// </summary>
     /// <param name="value"></param>
-    void mChangeFullCard(int value)
+    void ChangeFullCard(int value)
     {
         value = value == 0 ? 1 : value;
         CurFulVal = value;
