@@ -191,12 +191,12 @@ namespace Game6
 		/// <summary>
 		/// 設置jappy特效
 		/// </summary>
-		/// <param name="a"></param>
-        public void SetJappyValue(int a)
+		/// <param name="row"></param>
+        public void SetJappyValue(int row)
         {
             OnlyJPTextFlash();
-            a = a == 10 ? 9: a;
-            mJappyValueTexts[a].color = Color.red;
+            row = row == 10 ? 9: row;
+            mJappyValueTexts[row].color = Color.red;
         }
 		/// <summary>
 		/// 依下注計算jappy數值
@@ -271,11 +271,11 @@ namespace Game6
 		/// <summary>
 		/// 設置玩家現金
 		/// </summary>
-		/// <param name="a"></param>
+		/// <param name="cash"></param>
 		/// <param name="isTween"></param>
-        public void SetCash(long a, bool isTween)
+        public void SetCash(long cash, bool isTween)
         {
-            SetPlayerCash(a, isTween);
+            SetPlayerCash(cash, isTween);
         }
 		/// <summary>
 		/// 設置jappy吃來特效
@@ -441,16 +441,16 @@ namespace Game6
             }
             SetCardType((enJoppyType)(10 - idx), CrditValue);
         }
-		public void SetMurniWin(long jappyCount, int idx, long total)
+		public void SetMurniWin(long murniWin, int cardType, long total)
 		{
-			Debug.Log("murni win" + jappyCount);
+			Debug.Log("murni win" + murniWin);
 			
-			long value_1 = long.Parse(mJappyValueTexts[10 - idx].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
+			long value_1 = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
 			if (value_1 == total/2)
 			{
-				mJappyValueTexts[10 - idx].GetComponentsInParent<Text>()[1].color = Color.red;
+				mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[1].color = Color.red;
 			} 
-			ControlTextFlashing(mChipsCountTexts[10 - idx]);
+			ControlTextFlashing(mChipsCountTexts[10 - cardType]);
 		}
 		public void SetShadowBonusValue(long value)
         {
@@ -666,24 +666,24 @@ namespace Game6
 		/// <summary>
 		/// 设置孤立的胜利数值
 		/// </summary>
-		/// <param name="totalTime"></param>
+		/// <param name="winValue"></param>
 		/// <returns></returns>
-		public float SetChipsPrizeWin(long totalTime, int idx)
+		public float SetChipsPrizeWin(long winValue, int idx)
         {
             long count = long.Parse(mChipsCountTexts[idx].text.Replace(",", string.Empty));
-            count = count - totalTime < 0 ? 0 : count - totalTime;
+            count = count - winValue < 0 ? 0 : count - winValue;
             mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             return OnlyWinTextJump(count, mChipsCountTexts[idx], true, false); ;
         }
 		/// <summary>
 		/// 设置jappy的胜利数值
 		/// </summary>
-		/// <param name="totalTime"></param>
+		/// <param name="winValue"></param>
 		/// <returns></returns>
-		public float SetJappyWin(long totalTime,int idx)
+		public float SetJappyWin(long winValue,int idx)
         {
             long count = long.Parse(mJappyValueTexts[idx].text.Replace(",", string.Empty));
-            count = count - totalTime < 0 ? 0 : count - totalTime;
+            count = count - winValue < 0 ? 0 : count - winValue;
             mTFCrditText.text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_GAME6_TEXT_CRDIT);
             mJappyValueTexts[idx].color = Color.red;
             return OnlyWinTextJump(count, mJappyValueTexts[idx], true, false);
@@ -816,27 +816,27 @@ namespace Game6
 		/// <summary>
 		/// 设置金额
 		/// </summary>
-		/// <param name="a"></param>
-		/// <param name="b"></param>
+		/// <param name="bonusCount"></param>
+		/// <param name="isTween"></param>
 		/// <param name="tweenDelay"></param>
-        private void SetBonusText(int a, bool b,float tweenDelay)
+        private void SetBonusText(int bonusCount, bool isTween,float tweenDelay)
         {
-            if (a == -1 || a == 0)
+            if (bonusCount == -1 || bonusCount == 0)
             {
                 mBonusCountText.text = string.Empty;
                 return;
             }
-            if (b)
+            if (isTween)
             {
                 if (mBonusCountText.text.CompareTo(string.Empty) == 0)
                 {
                     mBonusCountText.text = "0";
                 }
-                LetNumberJump(a, mBonusCountText, false, false,null,tweenDelay);
+                LetNumberJump(bonusCount, mBonusCountText, false, false,null,tweenDelay);
             }
             else
             {
-                SetTextFormat(a, mBonusCountText, false, false);
+                SetTextFormat(bonusCount, mBonusCountText, false, false);
             }
         }
 
@@ -1130,9 +1130,9 @@ namespace Game6
             }
         }
 
-        public void SetFulShow(int fidx)
+        public void SetFulShow(int fulRank)
         {
-            var fulShow = (fidx % 13).ToString();
+            var fulShow = (fulRank % 13).ToString();
             switch (fulShow)
             {
                 case "1":

@@ -11,12 +11,12 @@ namespace Game6
 		protected void Start()
 		{
 			WhirlRoot(false);
-			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent += new UIGame6PositionChange.HandleUIWhirlDelegate(On_UIWhirlEvent);
+			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent += OnUIWhirlEvent;
 		}
 
 		protected void OnDestroy()
 		{
-			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent -= new UIGame6PositionChange.HandleUIWhirlDelegate(On_UIWhirlEvent);
+			LMMonoSingleton<UIGame6PositionChange>.GetInstance().onWhirlEvent -= OnUIWhirlEvent;
 			StopTween();
 		}
 
@@ -47,7 +47,7 @@ namespace Game6
 			}
 		}
 
-		private void On_UIWhirlEvent()
+		private void OnUIWhirlEvent()
 		{
 			WhirlRoot(true);
 		}

@@ -72,7 +72,7 @@ namespace Game6
                 UIGame6HistoryPageItem item = Instantiate(mItemTemplate, mItemTemplate.transform.parent);
                 item.name = "Hand" + i;
                 item.gameObject.SetActive(true);
-                item.xfm(msg.history.list[i]);
+                item.SetHistoryItem(msg.history.list[i]);
             }
         }
     }
