@@ -870,9 +870,9 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlayMusicByKey(PokerSound.SevenPoker_BG, true);
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_IN);
 
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleBaseMsgEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleRoomEnterEvent);
         LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleEnterRoomEvent);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleRoomRevertEvent);
 
         RegisterEvent();
 
@@ -929,9 +929,9 @@ public class UIGame6Root : MonoBehaviour
         }
         if (LMMonoSingleton<GlobalEventNotify>.GetInstanceWithoutCreate() != null)
         {
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleBaseMsgEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_ENTER, HandleRoomEnterEvent);
             LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_GAME_MESSAGE, HandleGameMessageEvent);
-            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleEnterRoomEvent);
+            LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener(LobbyManager.EVENT_ROOM_REVERT, HandleRoomRevertEvent);
         }
         UnRegisterEvent();
         ClearTextRefs();
@@ -1465,39 +1465,39 @@ public class UIGame6Root : MonoBehaviour
     {
         GameMessageData res = (GameMessageData)data;
 
-        bool ISeq = false;
+        bool needRevert = false;
         switch (res.cmd)
         {
             case 1:
-                ISeq = HandleNeedRevertGame(res.callIn.logicSeq);
+                needRevert = HandleNeedRevertGame(res.callIn.logicSeq);
                 break;
             case 3:
-                ISeq = HandleNeedRevertGame(res.setFull.logicSeq);
+                needRevert = HandleNeedRevertGame(res.setFull.logicSeq);
                 break;
             case 4:
-                ISeq = HandleNeedRevertGame(res.sendBet.logicSeq);
+                needRevert = HandleNeedRevertGame(res.sendBet.logicSeq);
                 break;
             case 6:
-                ISeq = HandleNeedRevertGame(res.handCard.logicSeq);
+                needRevert = HandleNeedRevertGame(res.handCard.logicSeq);
                 break;
             case 7:
-                ISeq = HandleNeedRevertGame(res.compCards.logicSeq);
+                needRevert = HandleNeedRevertGame(res.compCards.logicSeq);
                 break;
             case 9:
-                ISeq = HandleNeedRevertGame(res.gameStart.logicSeq);
+                needRevert = HandleNeedRevertGame(res.gameStart.logicSeq);
                 break;
             case 10:
-                ISeq = HandleNeedRevertGame(res.gameStatus.logicSeq);
+                needRevert = HandleNeedRevertGame(res.gameStatus.logicSeq);
                 break;
             case 8:
-                ISeq = HandleNeedRevertGame(res.compCards2.logicSeq);
+                needRevert = HandleNeedRevertGame(res.compCards2.logicSeq);
                 break;
             case 15:
-                ISeq = HandleNeedRevertGame(res.refreshBalance.logicSeq);
+                needRevert = HandleNeedRevertGame(res.refreshBalance.logicSeq);
                 break;
         }
 
-        if (ISeq)
+        if (needRevert)
         {
             return;
         }
@@ -1544,13 +1544,13 @@ public class UIGame6Root : MonoBehaviour
         #endregion
     }
 
-    void HandleBaseMsgEvent(int message_id, object data)
+    void HandleRoomEnterEvent(int message_id, object data)
     {
         UnityEngine.Debug.Log("==========HandleUpdateRoomDataEvent=========");
         ShowGameUi();
     }
 
-    void HandleEnterRoomEvent(int message_id, object data)
+    void HandleRoomRevertEvent(int message_id, object data)
     {
         ClientProto.SC_CMD_ROOM_ENTER_body res = LMMonoSingleton<LobbyManager>.GetInstance().mEnterRes;
         if (res == null)
@@ -1581,20 +1581,20 @@ public class UIGame6Root : MonoBehaviour
     /// <summary>
     /// 是否进入还原场景
     /// </summary>
-    bool HandleNeedRevertGame(int ISeq)
+    bool HandleNeedRevertGame(int logicSeq)
     {
-        UnityEngine.Debug.LogError("ISEQ:" + ISeq + ":" + CurLogicSeq);
-        if (CurLogicSeq != ISeq &&
-            CurLogicSeq != ISeq - 1 &&
-            CurLogicSeq != ISeq - 2)
+        UnityEngine.Debug.LogError("ISEQ:" + logicSeq + ":" + CurLogicSeq);
+        if (CurLogicSeq != logicSeq &&
+            CurLogicSeq != logicSeq - 1 &&
+            CurLogicSeq != logicSeq - 2)
         {
-            UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + ISeq + ":" + CurLogicSeq);
+            UnityEngine.Debug.LogError("ProcessNeedRevertGame:" + logicSeq + ":" + CurLogicSeq);
             CurLogicSeq = -1;
             NetManager.SetHeartBeatSendTime(Time.realtimeSinceStartup + 2f);
             NetManager.SendRevertGame();
             return true;
         }
-        CurLogicSeq = ISeq;
+        CurLogicSeq = logicSeq;
         return false;
     }
     #endregion
