@@ -429,17 +429,17 @@ namespace Game6
         {
             SetBonusText(bonusCount, isTween,tweenDelay);
         }
-        public void SetOnlyWin(long CrditValue, int idx)
+        public void SetOnlyWin(long CrditValue, int cardType)
         {
-            if (10 - idx < 0)
+            if (10 - cardType < 0)
             {
                 return;
             }
-            if (10 - idx > 9)
+            if (10 - cardType > 9)
             {
                 return;
             }
-            SetCardType((enJoppyType)(10 - idx), CrditValue);
+            SetCardType((enJoppyType)(10 - cardType), CrditValue);
         }
 		public void SetMurniWin(long murniWin, int cardType, long total)
 		{
@@ -461,18 +461,18 @@ namespace Game6
 			Debug.Log("shadow bonus win");
 			SetShadowBonusValue(value);
 		}
-        public float EndMurniWin(long Value, int Idx, long total)
+        public float EndMurniWin(long Value, int cardType, long total)
         {
             float totalTime = 0f;
             Debug.Log("murni win" + Value);
-            totalTime = SetChipsPrizeWin(Value, 10 - Idx);
+            totalTime = SetChipsPrizeWin(Value, 10 - cardType);
             SetTFCrditValue(Value, true, true, true, 0, totalTime, true);
-            long value_1 = long.Parse(mJappyValueTexts[10 - Idx].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
+            long value_1 = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
             if (value_1 == total/2)
             {
-                mJappyValueTexts[10 - Idx].GetComponentsInParent<Text>()[1].color = Color.red;
+                mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[1].color = Color.red;
             }
-            ControlTextFlashing(mChipsCountTexts[10 - Idx]);
+            ControlTextFlashing(mChipsCountTexts[10 - cardType]);
             return totalTime;
         }
         public float EndShadowWin(long Value)
@@ -483,13 +483,13 @@ namespace Game6
             SetTFCrditValue(Value, true, true, true, 0, totalTime, true);
             return totalTime;
         }
-        public float EndOnlyWin(long CrditValue, int idx)
+        public float EndOnlyWin(long CrditValue, int cardType)
         {
             float totalTime = 0;
-            if (10 - idx >= 0 && 10 - idx <= 9)
+            if (10 - cardType >= 0 && 10 - cardType <= 9)
             {
-                SetCardType((enJoppyType)(10 - idx), CrditValue);
-                totalTime = SetJappyWin(CrditValue, 10 - idx);
+                SetCardType((enJoppyType)(10 - cardType), CrditValue);
+                totalTime = SetJappyWin(CrditValue, 10 - cardType);
             }
             SetTFCrditValue(CrditValue, true, true, true, 0, totalTime, true);
             return totalTime;

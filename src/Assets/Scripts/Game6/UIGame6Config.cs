@@ -41,48 +41,48 @@ namespace Game6
 
 		public delegate void CountJumpDelegate();
 
-		public static void GetSportModeImage(int nPokerValue, out int nRetValue, out int nRetColor, out Color tRetBkColor)
+		public static void GetSportModeImage(int nPokerValue, out int nRetValue, out int nRetManIndex, out Color tRetBkColor)
 		{
 			if (nPokerValue >= 1 && nPokerValue <= 13)
 			{
 				nRetValue = nPokerValue;
-				nRetColor = 2;
+				nRetManIndex = 2;
 				tRetBkColor = Color.red;
 			}
 			else if (nPokerValue >= 17 && nPokerValue <= 29)
 			{
 				nRetValue = nPokerValue - 16;
-				nRetColor = 4;
+				nRetManIndex = 4;
 				tRetBkColor = Color.red;
 			}
 			else if (nPokerValue >= 33 && nPokerValue <= 45)
 			{
 				nRetValue = nPokerValue - 32;
-				nRetColor = 1;
+				nRetManIndex = 1;
 				tRetBkColor = Color.blue;
 			}
 			else if (nPokerValue >= 49 && nPokerValue <= 61)
 			{
 				nRetValue = nPokerValue - 48;
-				nRetColor = 3;
+				nRetManIndex = 3;
 				tRetBkColor = Color.blue;
 			}
 			else if (nPokerValue == 65)
 			{
 				nRetValue = -1;
-				nRetColor = 6;
+				nRetManIndex = 6;
 				tRetBkColor = Color.white;
 			}
 			else if (nPokerValue == 66)
 			{
 				nRetValue = -1;
-				nRetColor = 5;
+				nRetManIndex = 5;
 				tRetBkColor = Color.white;
 			}
 			else
 			{
 				nRetValue = -1;
-				nRetColor = -1;
+				nRetManIndex = -1;
 				tRetBkColor = Color.white;
 			}
 		}
