@@ -445,8 +445,8 @@ namespace Game6
 		{
 			Debug.Log("murni win" + murniWin);
 			
-			long value_1 = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
-			if (value_1 == total/2)
+			long payValue = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
+			if (payValue == total/2)
 			{
 				mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[1].color = Color.red;
 			} 
@@ -467,8 +467,8 @@ namespace Game6
             Debug.Log("murni win" + Value);
             totalTime = SetChipsPrizeWin(Value, 10 - cardType);
             SetTFCrditValue(Value, true, true, true, 0, totalTime, true);
-            long value_1 = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
-            if (value_1 == total/2)
+            long payValue = long.Parse(mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[0].text.Replace(",", string.Empty));
+            if (payValue == total/2)
             {
                 mJappyValueTexts[10 - cardType].GetComponentsInParent<Text>()[1].color = Color.red;
             }

@@ -675,11 +675,11 @@ public class UIGame6Root : MonoBehaviour
         }
     }
 
-    void HandleSetFull(Poker7Proto.SC_SUBS_SET_FULL a)
+    void HandleSetFull(Poker7Proto.SC_SUBS_SET_FULL msg)
     {
         UIManager.HideUI(UIManager.UIPageType_Loading);
         UIManager.HideUI(UIGame6Config.S_GAME6_EDITFULPAGE);
-        ChangeFullCard(a.card);
+        ChangeFullCard(msg.card);
     }
 
     void HandleGameStart(Poker7Proto.SC_SUBS_GAME_START a)
