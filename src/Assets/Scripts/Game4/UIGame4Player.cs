@@ -22,7 +22,7 @@ public class UIGame4Player : MonoBehaviour {
 	private on mMode;
 	private string mRoomID;
 	private bool mIsPlaying;
-	public Transform lje(){
+	public Transform GetDealerTransform(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				return mUIGame4PlayerPokerGame.GetZhuangJiaTransform();
@@ -34,14 +34,14 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		return null;
 	}
-	public int lit(){
+	public int GetChairID(){
 		return mChairID;
 	}
 	public void bjsu(bool isPlaying){
 		mIsPlaying = isPlaying;
 	}
 	public void bjtr(int[] cards, bool flag){
-		if(lkm()){
+		if(IsBottomSeat()){
 			Debug.LogError("该Player是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
@@ -54,7 +54,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void lkd(TexaspokerProto.CmpPlayer player,int[] cards){
+	public void MarkBestCards(TexaspokerProto.CmpPlayer player,int[] cards){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetCardMask(player,cards);
@@ -71,7 +71,7 @@ public class UIGame4Player : MonoBehaviour {
 		mTurnAllChip = 0L;
 		mIsPlaying = false;
 	}
-	public void lir(TexaspokerProto.hisMemberInfo info,bool flag){
+	public void SetHistoryInfo(TexaspokerProto.hisMemberInfo info,bool flag){
 		if(mUIGame4PlayerPokerWatch != null){
 			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
 		}
@@ -102,7 +102,7 @@ public class UIGame4Player : MonoBehaviour {
 			mUIGame4PlayerPokerGame.ShowResult();
 		}
 	}
-	public UIGame4SendCardAnimation ljr(){
+	public UIGame4SendCardAnimation GetSendCardAnimation(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				return mUIGame4PlayerPokerGame.GetSendCardAni();
@@ -114,29 +114,29 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		return null;
 	}
-	public void liw(){
+	public void InitStartUpChip(){
 		mPlayerStartUpChip.Init();
 	}
-	public void ljk(int betState){
+	public void SetBetState(int betState){
 		mBetState = betState;
 	}
-	public void lix(){
-		liw();
+	public void ResetSeat(){
+		InitStartUpChip();
 		if(mUIGame4PlayerPokerGame != null){
 			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
 			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
-		lke();
+		StopTimeCutdown();
 	}
-	public void liy(on mode,bool active){
+	public void SetMode(on mode,bool active){
 		ResetInfo();
 		mMode = mode;
 		this.gameObject.SetActive(active);
 	}
-	public void liz(long chips){
-		Debug.LogError("SetChips:" + lit() + ":" + chips);
+	public void SetChips(long chips){
+		Debug.LogError("SetChips:" + GetChairID() + ":" + chips);
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetChipsText(chips);
@@ -149,7 +149,7 @@ public class UIGame4Player : MonoBehaviour {
 	}
 	private string mID = string.Empty;
 	private string mName = string.Empty;
-	public bool ljg(){
+	public bool IsPlaying(){
 		return mIsPlaying;
 	}
 	public void bjss(bool canSit){
@@ -157,7 +157,7 @@ public class UIGame4Player : MonoBehaviour {
 			if(mInviteRootObj != null && mInviteRootObj.gameObject.activeSelf){
 				mInviteRootObj.gameObject.SetActive(false);
 				if(mSitdownRootObj != null){
-					liv();
+					ShowSitdown();
 				}
 			}
 		}else{
@@ -169,7 +169,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void lka(){
+	public void HideAllIn(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.CardMask();
@@ -180,7 +180,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void ljd(){
+	public void SetFold(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetMask(true);
@@ -219,7 +219,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void ljw(){
+	public void MoveChipsToPot(){
 		if(mPlayerStartUpChip.transform.localScale.y == 1f){
 			mPlayerStartUpChip.DoAction();
 		}
@@ -267,7 +267,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void ljn(long chips){
+	public void UpdateChips(long chips){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.UpdateChips(chips,mIsPlaying);
@@ -278,13 +278,13 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void lji(){
+	public void ResetBetState(){
 		mBetState = 0;
 	}
 	public void bjst(ClientProto.RoomMember member, int chairId, string roomId){
 		mChairID = chairId;
 		mRoomID = roomId;
-		lix();
+		ResetSeat();
 		if(member != null){
 			mID = member.id;
 			mName = member.name;
@@ -336,13 +336,13 @@ public class UIGame4Player : MonoBehaviour {
 					mInviteRootObj.gameObject.SetActive(false);
 				}
 				if(mSitdownRootObj != null){
-					liv();
+					ShowSitdown();
 				}
 			}
 		}
 	}
 	private int mBetState;
-	public void ljh(){
+	public void ClearTurnChip(){
 		Debug.LogError("clearTurnChip");
 		mTurnAllChip = 0L;
 	}
@@ -358,7 +358,7 @@ public class UIGame4Player : MonoBehaviour {
 		}
 	}
 	public void bjsr(long chips){
-		Debug.LogError("SetChips:" + lit() + ":" + chips);
+		Debug.LogError("SetChips:" + GetChairID() + ":" + chips);
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetChipsText(chips);
@@ -373,7 +373,7 @@ public class UIGame4Player : MonoBehaviour {
 		return mBetState;
 	}
 	private int mChairID = -1;
-	public string lkh(){
+	public string GetUserID(){
 		return mID;
 	}
 	public void bjtq(){
@@ -387,8 +387,8 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void ljx(){
-		UIGame4SendCardAnimation sendCardAnimation = ljr();
+	public void PlaySendCard(){
+		UIGame4SendCardAnimation sendCardAnimation = GetSendCardAnimation();
 		if(sendCardAnimation != null){
 			sendCardAnimation.lhc();
 		}
@@ -427,7 +427,7 @@ public class UIGame4Player : MonoBehaviour {
 			mUIGame4PlayerPokerGame.ShowResult();
 		}
 	}
-	public void lke(){
+	public void StopTimeCutdown(){
 		if(mUIGame4PlayerPokerGame != null){
 			mUIGame4PlayerPokerGame.StopTimeCutdown();
 		}
@@ -436,7 +436,7 @@ public class UIGame4Player : MonoBehaviour {
 		}
 	}
 	public void bjub(int[] cards, bool flag = false, float delay = 0f){
-		if(!lkm()){
+		if(!IsBottomSeat()){
 			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
@@ -456,14 +456,14 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void ljc(bool isPlaying){
+	public void SetPlaying(bool isPlaying){
 		mIsPlaying = isPlaying;
 	}
-	public void lkg(bool show, string text, Sprite[] sprites){
+	public void ShowChat(bool show, string text, Sprite[] sprites){
 		mTalk.lmm(show,text,sprites);
 	}
-	public void ljz(int[] cards,bool flag){
-		if(lkm()){
+	public void SetOtherHandCards(int[] cards,bool flag){
+		if(IsBottomSeat()){
 			Debug.LogError("该Player是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
@@ -504,36 +504,36 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjta(){
 		mBetState = 0;
 	}
-	public void lkk(float delay = 0f){
+	public void ShowHandCard(float delay = 0f){
 		if(mMode == on.enPlayerMode_Game){
 			mUIGame4PlayerPokerGame.ShowHandCard(delay);
 		}else if(mMode == on.enPlayerMode_Watch){
 			mUIGame4PlayerPokerWatch.ShowHandCard(delay);
 		}
 	}
-	public void lkl(string text, float duration){
+	public void SetCardTypeAndFee(string text, float duration){
 		if(mUIGame4PlayerPokerGame != mUIGame4PlayerPokerWatch && mMode == on.enPlayerMode_Game){
 			mUIGame4PlayerPokerGame.SetCardTypeAndFee(text,duration);
 		}
 	}
-	public bool lkm(){
+	public bool IsBottomSeat(){
 		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame){
 			return true;
 		}
 		return false;
 	}
 	public void bjtp(){
-		UIGame4SendCardAnimation sendCardAnimation = ljr();
+		UIGame4SendCardAnimation sendCardAnimation = GetSendCardAnimation();
 		if(sendCardAnimation != null){
 			sendCardAnimation.lhc();
 		}
 	}
-	public void lja(bool canSit){
+	public void SetCanSitDown(bool canSit){
 		if(canSit){
 			if(mInviteRootObj != null && mInviteRootObj.gameObject.activeSelf){
 				mInviteRootObj.gameObject.SetActive(false);
 				if(mSitdownRootObj != null){
-					liv();
+					ShowSitdown();
 				}
 			}
 		}else{
@@ -562,10 +562,10 @@ public class UIGame4Player : MonoBehaviour {
 				mInviteRootObj.gameObject.SetActive(false);
 			}
 			if(mSitdownRootObj != null){
-				liv();
+				ShowSitdown();
 			}
 		}
-		lke();
+		StopTimeCutdown();
 		ResetInfo();
 		Debug.LogError("iTurnJetton:" + turnChip);
 		if(turnChip > 0L){
@@ -586,13 +586,13 @@ public class UIGame4Player : MonoBehaviour {
 		mTurnAllChip = 0L;
 	}
 	private long mTurnAllChip;
-	public long ljl(){
+	public long GetTurnChip(){
 		return mTurnAllChip;
 	}
 	public void bjtc(int betState){
 		mBetState = betState;
 	}
-	public void lkc(){
+	public void GrayHandCards(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetCardMask();
@@ -615,7 +615,7 @@ public class UIGame4Player : MonoBehaviour {
 		mInviteButton = null;
 		mSitdownButton = null;
 	}
-	public DG.Tweening.Tween ljp(bool show, Transform target, bool flag = false){
+	public DG.Tweening.Tween SetDealer(bool show, Transform target, bool flag = false){
 		if(show){
 			if(mMode == on.enPlayerMode_Game){
 				if(mUIGame4PlayerPokerGame != null){
@@ -679,10 +679,10 @@ public class UIGame4Player : MonoBehaviour {
 			mSitdownButton.onClick.AddListener(OnSitdownClick);
 		}
 	}
-	public void ljb(ClientProto.RoomMember member, int chairId, string roomId){
+	public void SetMember(ClientProto.RoomMember member, int chairId, string roomId){
 		mChairID = chairId;
 		mRoomID = roomId;
-		lix();
+		ResetSeat();
 		if(member != null){
 			mID = member.id;
 			mName = member.name;
@@ -734,12 +734,12 @@ public class UIGame4Player : MonoBehaviour {
 					mInviteRootObj.gameObject.SetActive(false);
 				}
 				if(mSitdownRootObj != null){
-					liv();
+					ShowSitdown();
 				}
 			}
 		}
 	}
-	public void ljy(){
+	public void HideSelfCard(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.HideSelfCard();
@@ -751,16 +751,16 @@ public class UIGame4Player : MonoBehaviour {
 		}
 	}
 	public void bjsp(){
-		liw();
+		InitStartUpChip();
 		if(mUIGame4PlayerPokerGame != null){
 			mUIGame4PlayerPokerGame.SetInitEnter();
 		}
 		if(mUIGame4PlayerPokerWatch != mUIGame4PlayerPokerGame && mUIGame4PlayerPokerWatch != null){
 			mUIGame4PlayerPokerWatch.SetInitEnter();
 		}
-		lke();
+		StopTimeCutdown();
 	}
-	public bool ljo(){
+	public bool IsInHand(){
 		bool flag = false;
 		if(this.gameObject.activeSelf && mIsPlaying){
 			flag = true;
@@ -779,7 +779,7 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		return null;
 	}
-	public void lju(){
+	public void ShowCardAnimation(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.ShowCardAni();
@@ -790,7 +790,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void liu(long turnChip){
+	public void PlayerLeave(long turnChip){
 		mIsPlaying = false;
 		if(mPokerRootObj != null){
 			mPokerRootObj.gameObject.SetActive(false);
@@ -807,10 +807,10 @@ public class UIGame4Player : MonoBehaviour {
 				mInviteRootObj.gameObject.SetActive(false);
 			}
 			if(mSitdownRootObj != null){
-				liv();
+				ShowSitdown();
 			}
 		}
-		lke();
+		StopTimeCutdown();
 		ResetInfo();
 		Debug.LogError("iTurnJetton:" + turnChip);
 		if(turnChip > 0L){
@@ -826,7 +826,7 @@ public class UIGame4Player : MonoBehaviour {
 			mUIGame4PlayerPokerWatch.gameObject.SetActive(false);
 		}
 	}
-	public void ljf(bool flag){
+	public void ShowWait(bool flag){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.ShowWait(flag);
@@ -837,7 +837,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void lkf(long valueA, long valueB, long valueC){
+	public void ShowWinAnimation(long valueA, long valueB, long valueC){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.ShowWinAni(valueA,valueB,valueC);
@@ -848,8 +848,8 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public void lkj(int[] cards, bool flag = false, float delay = 0f){
-		if(!lkm()){
+	public void SetSelfHandCards(int[] cards, bool flag = false, float delay = 0f){
+		if(!IsBottomSeat()){
 			Debug.LogError("该Player不是0的玩家:" + mChairID + ":" + mID + ":");
 		}
 		if(mMode == on.enPlayerMode_Game){
@@ -858,7 +858,7 @@ public class UIGame4Player : MonoBehaviour {
 			mUIGame4PlayerPokerWatch.SetSelfHandCardUi(cards,flag,delay);
 		}
 	}
-	public void liv(){
+	public void ShowSitdown(){
 		if(mSitdownRootObj != null){
 			mSitdownRootObj.gameObject.SetActive(true);
 			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().lqf() * 2)){
@@ -873,7 +873,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjty(bool show, string text, Sprite[] sprites){
 		mTalk.lmm(show,text,sprites);
 	}
-	public void ljj(long chips){
+	public void SetTurnChip(long chips){
 		Debug.LogError("SetTurnChip：" + chips);
 		mTurnAllChip = chips;
 	}
@@ -921,10 +921,10 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public int ljm(){
+	public int GetBetState(){
 		return mBetState;
 	}
-	public void ljv(TexaspokerProto.eTPBetState betType, long chips){
+	public void AddBet(TexaspokerProto.eTPBetState betType, long chips){
 		bool flag = true;
 		if(mUIGame4PlayerPokerGame != null && mUIGame4PlayerPokerGame.gameObject.activeSelf){
 			flag = false;
@@ -983,7 +983,7 @@ public class UIGame4Player : MonoBehaviour {
 		}
 		return null;
 	}
-	public void ljs(int valueA, int valueB){
+	public void SetTimeCutdown(int valueA, int valueB){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.SetTimeCutdown(valueA,valueB);
@@ -1020,7 +1020,7 @@ public class UIGame4Player : MonoBehaviour {
 			}
 		}
 	}
-	public string lki(){
+	public string GetUserName(){
 		return mName;
 	}
 	public long bjtl(){
@@ -1038,7 +1038,7 @@ public class UIGame4Player : MonoBehaviour {
 	public string bjua(){
 		return mName;
 	}
-	public long ljt(){
+	public long GetJetton(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				return mUIGame4PlayerPokerGame.GetJetton();
@@ -1062,7 +1062,7 @@ public class UIGame4Player : MonoBehaviour {
 	public long bjtd(){
 		return mTurnAllChip;
 	}
-	public void lkb(TexaspokerProto.PotCmpRes result){
+	public void ShowPotResult(TexaspokerProto.PotCmpRes result){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
 				mUIGame4PlayerPokerGame.ShowResult(result);

@@ -162,7 +162,7 @@ public class UIHistoryPage : MonoBehaviour
             {
                 Debug.LogError("memList:" + i + ":" + memList[i].iChairId + ":" + playerList.Count);
                 Debug.LogError("memList:" + playerList[memList[i].iChairId] + ":" + memList.Length);
-                playerList[memList[i].iChairId].lir(memList[i], memList[i].iChairId == history.Button);
+                playerList[memList[i].iChairId].SetHistoryInfo(memList[i], memList[i].iChairId == history.Button);
             }
         }
     }
