@@ -210,7 +210,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjsn(){
 		if(mSitdownRootObj != null){
 			mSitdownRootObj.gameObject.SetActive(true);
-			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().lqf() * 2)){
+			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().GetMinBuyIn() * 2)){
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}else{
@@ -390,7 +390,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void PlaySendCard(){
 		UIGame4SendCardAnimation sendCardAnimation = GetSendCardAnimation();
 		if(sendCardAnimation != null){
-			sendCardAnimation.lhc();
+			sendCardAnimation.Play();
 		}
 	}
 	public void bjso(){
@@ -460,7 +460,7 @@ public class UIGame4Player : MonoBehaviour {
 		mIsPlaying = isPlaying;
 	}
 	public void ShowChat(bool show, string text, Sprite[] sprites){
-		mTalk.lmm(show,text,sprites);
+		mTalk.ShowChat(show,text,sprites);
 	}
 	public void SetOtherHandCards(int[] cards,bool flag){
 		if(IsBottomSeat()){
@@ -525,7 +525,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtp(){
 		UIGame4SendCardAnimation sendCardAnimation = GetSendCardAnimation();
 		if(sendCardAnimation != null){
-			sendCardAnimation.lhc();
+			sendCardAnimation.Play();
 		}
 	}
 	public void SetCanSitDown(bool canSit){
@@ -861,7 +861,7 @@ public class UIGame4Player : MonoBehaviour {
 	public void ShowSitdown(){
 		if(mSitdownRootObj != null){
 			mSitdownRootObj.gameObject.SetActive(true);
-			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().lqf() * 2)){
+			if(LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().coin < (UIGame4Root.GetInstance().GetMinBuyIn() * 2)){
 				mSitdownButton.enabled = true;
 				mSitdownRootObj.transform.Find("jiantou").gameObject.SetActive(false);
 			}else{
@@ -871,7 +871,7 @@ public class UIGame4Player : MonoBehaviour {
 		}
 	}
 	public void bjty(bool show, string text, Sprite[] sprites){
-		mTalk.lmm(show,text,sprites);
+		mTalk.ShowChat(show,text,sprites);
 	}
 	public void SetTurnChip(long chips){
 		Debug.LogError("SetTurnChip：" + chips);

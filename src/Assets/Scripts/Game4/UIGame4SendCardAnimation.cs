@@ -7,7 +7,7 @@ public class UIGame4SendCardAnimation : MonoBehaviour
 {
     [SerializeField] private Image mCardImage;
 
-    public void lhc()
+    public void Play()
     {
         mCardImage.sprite = Resources.Load("Poker/card_back", typeof(Sprite)) as Sprite;
         mCardImage.gameObject.SetActive(true);

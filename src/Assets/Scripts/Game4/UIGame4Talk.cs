@@ -7,7 +7,7 @@ public class UIGame4Talk : MonoBehaviour
     [SerializeField] private Text mTalkText;
     [SerializeField] private Image mEmotionImage;
 
-    public void lmm(bool isEmotion, string text, Sprite[] frames)
+    public void ShowChat(bool isEmotion, string text, Sprite[] frames)
     {
         mTalkText.text = isEmotion ? string.Empty : text;
         mEmotionImage.sprite = isEmotion ? frames[0] : null;
