@@ -104,7 +104,7 @@ public class Big2Tests
             Touch(client, "5", "6");
             Assert.False(Raised("4"));
             Assert.True(Raised("5") && Raised("6"));
-            Assert.Equal(ni.pair, CardDataManager.GetInstance().handCType);
+            Assert.Equal(Big2CardType.pair, CardDataManager.GetInstance().handCType);
             Assert.Equal("GROUP", Client.Text("GroupButton/Text"));
         }
     }
@@ -285,53 +285,53 @@ public class Big2Tests
     }
 
     [Theory]
-    [InlineData("3D", ni.single)]
-    [InlineData("3D 3H", ni.pair)]
-    [InlineData("3D 4D", ni.zero)]
-    [InlineData("9D 9H 9S", ni.triple)]
-    [InlineData("3D 3H 5C 5S", ni.zero)]
-    [InlineData("3D 4C 5S 6D 7H", ni.straight)]
-    [InlineData("AD 2C 3S 4D 5H", ni.straight)]
-    [InlineData("10D JC QS KD AH", ni.straight)]
-    [InlineData("JD QC KS AD 2H", ni.zero)]
-    [InlineData("3D 5D 7D 9D JD", ni.flush)]
-    [InlineData("3S 4S 5S 6S 7S", ni.SFlush)]
-    [InlineData("3D 3H 3C 5S 5D", ni.fullHouse)]
-    [InlineData("KD KH KC AS AD", ni.fullHouse)]
-    [InlineData("4D 4H 4C 4S 9D", ni.fourKind)]
-    [InlineData("AD AH AC AS KD", ni.fourKind)]
-    public void APickIsTypedAsItsCombination(string cards, ni type)
+    [InlineData("3D", Big2CardType.single)]
+    [InlineData("3D 3H", Big2CardType.pair)]
+    [InlineData("3D 4D", Big2CardType.zero)]
+    [InlineData("9D 9H 9S", Big2CardType.triple)]
+    [InlineData("3D 3H 5C 5S", Big2CardType.zero)]
+    [InlineData("3D 4C 5S 6D 7H", Big2CardType.straight)]
+    [InlineData("AD 2C 3S 4D 5H", Big2CardType.straight)]
+    [InlineData("10D JC QS KD AH", Big2CardType.straight)]
+    [InlineData("JD QC KS AD 2H", Big2CardType.zero)]
+    [InlineData("3D 5D 7D 9D JD", Big2CardType.flush)]
+    [InlineData("3S 4S 5S 6S 7S", Big2CardType.SFlush)]
+    [InlineData("3D 3H 3C 5S 5D", Big2CardType.fullHouse)]
+    [InlineData("KD KH KC AS AD", Big2CardType.fullHouse)]
+    [InlineData("4D 4H 4C 4S 9D", Big2CardType.fourKind)]
+    [InlineData("AD AH AC AS KD", Big2CardType.fourKind)]
+    public void APickIsTypedAsItsCombination(string cards, Big2CardType type)
     {
         using (new Client())
         {
             CardDataManager hand = Deal(cards);
             Pick(hand, cards);
             Assert.Equal(type, hand.handCType);
-            Assert.Equal(type > ni.single, Client.Find("GroupButton") != null);
+            Assert.Equal(type > Big2CardType.single, Client.Find("GroupButton") != null);
         }
     }
 
     [Theory]
-    [InlineData("3D 3H", ni.zero, "", false, true)]
-    [InlineData("3D 4C", ni.zero, "", false, false)]
-    [InlineData("4D", ni.single, "3S", false, true)]
-    [InlineData("3S", ni.single, "3D", false, true)]
-    [InlineData("3D", ni.single, "3S", false, false)]
-    [InlineData("2D", ni.single, "AS", false, true)]
-    [InlineData("5C 5S", ni.pair, "5D 5H", false, true)]
-    [InlineData("5D 5H", ni.pair, "5C 5S", false, false)]
-    [InlineData("3D 3H 3C", ni.pair, "5D 5H", false, false)]
-    [InlineData("3D 3H 3C 5S 5D", ni.straight, "8D 9C 10S JD QH", false, true)]
-    [InlineData("4D 4H 4C 4S 3D", ni.fullHouse, "2D 2H 2C KS KD", false, true)]
-    [InlineData("2D 2H 2C 3S 3D", ni.fullHouse, "AD AH AC KS KD", false, true)]
-    [InlineData("AD AH AC 3S 3D", ni.fullHouse, "2D 2H 2C KS KD", false, false)]
-    [InlineData("10D JC QS KD AH", ni.straight, "9D 10C JS QD KH", false, true)]
-    [InlineData("AD 2C 3S 4D 5H", ni.straight, "2D 3C 4S 5D 6H", false, false)]
-    [InlineData("10D JD QD KD AD", ni.SFlush, "9S 10S JS QS KS", false, true)]
-    [InlineData("4D", ni.zero, "", true, false)]
-    [InlineData("3D 3H", ni.zero, "", true, true)]
-    [InlineData("3D 10C", ni.zero, "", true, false)]
-    public void APlayBeatsTheTablesByTheRulesAndTheFirstHoldsTheThree(string mine, ni lastType, string last, bool first, bool beats)
+    [InlineData("3D 3H", Big2CardType.zero, "", false, true)]
+    [InlineData("3D 4C", Big2CardType.zero, "", false, false)]
+    [InlineData("4D", Big2CardType.single, "3S", false, true)]
+    [InlineData("3S", Big2CardType.single, "3D", false, true)]
+    [InlineData("3D", Big2CardType.single, "3S", false, false)]
+    [InlineData("2D", Big2CardType.single, "AS", false, true)]
+    [InlineData("5C 5S", Big2CardType.pair, "5D 5H", false, true)]
+    [InlineData("5D 5H", Big2CardType.pair, "5C 5S", false, false)]
+    [InlineData("3D 3H 3C", Big2CardType.pair, "5D 5H", false, false)]
+    [InlineData("3D 3H 3C 5S 5D", Big2CardType.straight, "8D 9C 10S JD QH", false, true)]
+    [InlineData("4D 4H 4C 4S 3D", Big2CardType.fullHouse, "2D 2H 2C KS KD", false, true)]
+    [InlineData("2D 2H 2C 3S 3D", Big2CardType.fullHouse, "AD AH AC KS KD", false, true)]
+    [InlineData("AD AH AC 3S 3D", Big2CardType.fullHouse, "2D 2H 2C KS KD", false, false)]
+    [InlineData("10D JC QS KD AH", Big2CardType.straight, "9D 10C JS QD KH", false, true)]
+    [InlineData("AD 2C 3S 4D 5H", Big2CardType.straight, "2D 3C 4S 5D 6H", false, false)]
+    [InlineData("10D JD QD KD AD", Big2CardType.SFlush, "9S 10S JS QS KS", false, true)]
+    [InlineData("4D", Big2CardType.zero, "", true, false)]
+    [InlineData("3D 3H", Big2CardType.zero, "", true, true)]
+    [InlineData("3D 10C", Big2CardType.zero, "", true, false)]
+    public void APlayBeatsTheTablesByTheRulesAndTheFirstHoldsTheThree(string mine, Big2CardType lastType, string last, bool first, bool beats)
     {
         using (new Client())
         {
@@ -352,7 +352,7 @@ public class Big2Tests
             for (int i = 0; i < 5; i++)
             {
                 hand.ClearSelection();
-                hand.PromptCards(ni.pair, Codes("5D 5H"), ni.pair);
+                hand.PromptCards(Big2CardType.pair, Codes("5D 5H"), Big2CardType.pair);
                 picks.Add(string.Join(" ", Hand().Where((c, n) => hand.cardIndex.Contains(n)).ToArray()));
             }
             Assert.Equal(new[] { "7D 7S", "9C 9H", "KD KS", "", "7D 7S" }, picks);
@@ -365,14 +365,14 @@ public class Big2Tests
         using (new Client())
         {
             CardDataManager hand = Deal("3D 5D 7D 9D KD 4S 6S 8S 10S QS");
-            var types = new List<ni>();
+            var types = new List<Big2CardType>();
             for (int i = 0; i < 2; i++)
             {
                 hand.ClearSelection();
-                hand.PromptCards(ni.flush, Codes("3C 5C 7C 9C JC"), ni.flush);
+                hand.PromptCards(Big2CardType.flush, Codes("3C 5C 7C 9C JC"), Big2CardType.flush);
                 types.Add(hand.handCType);
             }
-            Assert.Equal(new[] { ni.flush, ni.flush }, types);
+            Assert.Equal(new[] { Big2CardType.flush, Big2CardType.flush }, types);
         }
     }
 }

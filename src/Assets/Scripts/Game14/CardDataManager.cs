@@ -81,10 +81,10 @@ public class CardDataManager : MonoBehaviour
 
 	private SelectMode type = SelectMode.normal;
 
-	private ni pType = ni.zero;
+	private Big2CardType pType = Big2CardType.zero;
 
 	[HideInInspector]
-	public ni handCType = ni.zero;
+	public Big2CardType handCType = Big2CardType.zero;
 
 	private static CardDataManager _instence;
 
@@ -210,7 +210,7 @@ public class CardDataManager : MonoBehaviour
 	{
 		if (a.Count == 2 && a[0] % 100 == a[1] % 100)
 		{
-			handCType = ni.pair;
+			handCType = Big2CardType.pair;
 			Debug.Log("是对子");
 			return true;
 		}
@@ -221,7 +221,7 @@ public class CardDataManager : MonoBehaviour
 	{
 		if (a.Count == 3 && a[0] % 100 == a[1] % 100 && a[2] % 100 == a[1] % 100)
 		{
-			handCType = ni.triple;
+			handCType = Big2CardType.triple;
 			Debug.Log("是三条");
 			return true;
 		}
@@ -375,11 +375,11 @@ public class CardDataManager : MonoBehaviour
 		case SelectMode.normal:
 			RefreshGroupView(cardNormal.gameObject, cardIndex);
 			ShowHiddenCards(groupCard);
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(bm.BigTwo_Group);
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(Big2Sound.BigTwo_Group);
 			break;
 		case SelectMode.group:
 			Ungroup();
-			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(bm.BigTwo_UnGroup);
+			LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(Big2Sound.BigTwo_UnGroup);
 			break;
 		}
 	}
@@ -892,7 +892,7 @@ public class CardDataManager : MonoBehaviour
 			groupBtn.gameObject.SetActive(false);
 			cardNormalS.GetChild(index).localPosition = new Vector3(cardNormalS.GetChild(index).localPosition.x, 34f, 0f);
 			groupBtnS.gameObject.SetActive(false);
-			handCType = ni.single;
+			handCType = Big2CardType.single;
 		}
 	}
 
@@ -1054,7 +1054,7 @@ public class CardDataManager : MonoBehaviour
 		}
 	}
 
-	private List<int> SortCards(List<int> a, ni b)
+	private List<int> SortCards(List<int> a, Big2CardType b)
 	{
 		bool flag = false;
 		if (a.Count == 5)
@@ -1071,7 +1071,7 @@ public class CardDataManager : MonoBehaviour
 				}
 			}
 		}
-		if (flag && (b == ni.straight || b == ni.SFlush))
+		if (flag && (b == Big2CardType.straight || b == Big2CardType.SFlush))
 		{
 			for (int j = 0; j < 5; j++)
 			{
@@ -1109,7 +1109,7 @@ public class CardDataManager : MonoBehaviour
 		return a;
 	}
 
-	private void GetLastMaxCard(ni a, List<int> b, ref int c)
+	private void GetLastMaxCard(Big2CardType a, List<int> b, ref int c)
 	{
 		if (c == 0 && b.Count == 0)
 		{
@@ -1119,7 +1119,7 @@ public class CardDataManager : MonoBehaviour
 		{
 			c = acceptCard[acceptCard.Count - 1];
 		}
-		else if (a == ni.fullHouse || a == ni.fourKind)
+		else if (a == Big2CardType.fullHouse || a == Big2CardType.fourKind)
 		{
 			c = acceptCard[acceptCard.Count - 3];
 		}
@@ -1133,7 +1133,7 @@ public class CardDataManager : MonoBehaviour
 		}
 	}
 
-	public void PromptCards(ni a, List<int> b, ni c = ni.zero, bool d = false)
+	public void PromptCards(Big2CardType a, List<int> b, Big2CardType c = Big2CardType.zero, bool d = false)
 	{
 		int c2 = 0;
 		acceptCard.Clear();
@@ -1164,55 +1164,55 @@ public class CardDataManager : MonoBehaviour
 		}
 		lastNum = c2;
 		Debug.Log("当前牌组类型为  " + a + "   当前getMt为" + d);
-		if (a == ni.zero)
+		if (a == Big2CardType.zero)
 		{
 			MThanL = true;
 			return;
 		}
 		switch (a)
 		{
-		case ni.single:
+		case Big2CardType.single:
 			FindSingle(c2);
 			Single(d);
 			break;
-		case ni.pair:
+		case Big2CardType.pair:
 			FindPairs(c2);
 			SelectPair(c2, d);
 			break;
-		case ni.triple:
+		case Big2CardType.triple:
 			FindTriples(c2);
 			SelectTriple(c2, d);
 			break;
-		case ni.fullHouse:
-			if (c < ni.fullHouse)
+		case Big2CardType.fullHouse:
+			if (c < Big2CardType.fullHouse)
 			{
 				c2 = 0;
 			}
 			FindFullHouses(c2);
 			FullHouse(c2, d, c);
 			break;
-		case ni.fourKind:
-			if (c < ni.fourKind)
+		case Big2CardType.fourKind:
+			if (c < Big2CardType.fourKind)
 			{
 				c2 = 0;
 			}
 			FindFourOfAKinds(c2);
 			SelectFourOfAKind(c2, d, c);
 			break;
-		case ni.straight:
+		case Big2CardType.straight:
 			FindStraightCandidates(c2);
 			SelectStraight(c2, d, c);
 			break;
-		case ni.flush:
-			if (c < ni.flush)
+		case Big2CardType.flush:
+			if (c < Big2CardType.flush)
 			{
 				c2 = 0;
 			}
 			FindFlushes(c2);
 			SelectFlush(c2, d, c);
 			break;
-		case ni.SFlush:
-			if (c < ni.SFlush)
+		case Big2CardType.SFlush:
+			if (c < Big2CardType.SFlush)
 			{
 				c2 = 0;
 			}
@@ -1377,7 +1377,7 @@ public class CardDataManager : MonoBehaviour
 		GroupBySuit();
 	}
 
-	private void SelectFourOfAKind(int a, bool b, ni c)
+	private void SelectFourOfAKind(int a, bool b, Big2CardType c)
 	{
 		if (fiveCardType.Count > 0 && index != -1)
 		{
@@ -1401,12 +1401,12 @@ public class CardDataManager : MonoBehaviour
 			{
 				if (b && IsFourOfAKind(cardGroup[j]))
 				{
-					if (c > ni.fourKind)
+					if (c > Big2CardType.fourKind)
 					{
 						Debug.Log("我有四带一  上家的牌型大于四带一");
 						return;
 					}
-					if (c < ni.fourKind)
+					if (c < Big2CardType.fourKind)
 					{
 						MThanL = true;
 						Debug.Log("我有四带一  上家的牌型小于四带一");
@@ -1455,7 +1455,7 @@ public class CardDataManager : MonoBehaviour
 		Debug.Log("index++++++++++" + index + start);
 	}
 
-	private void FullHouse(int a, bool b, ni c)
+	private void FullHouse(int a, bool b, Big2CardType c)
 	{
 		if (fiveCardType.Count > 0 && index != -1)
 		{
@@ -1479,12 +1479,12 @@ public class CardDataManager : MonoBehaviour
 			{
 				if (b && FullHouse(cardGroup[j]))
 				{
-					if (c > ni.fullHouse)
+					if (c > Big2CardType.fullHouse)
 					{
 						Debug.Log("上家的牌型 大于 三代二");
 						return;
 					}
-					if (c < ni.fullHouse)
+					if (c < Big2CardType.fullHouse)
 					{
 						MThanL = true;
 						Debug.Log("上家的牌型 小于 三代二");
@@ -1533,7 +1533,7 @@ public class CardDataManager : MonoBehaviour
 		Debug.Log("index++++++++++" + index + start);
 	}
 
-	private void SelectStraight(int a, bool b, ni c)
+	private void SelectStraight(int a, bool b, Big2CardType c)
 	{
 		Debug.Log("当前原始手牌是否有能大于上家的五连" + fiveCardType.Count);
 		if (index == -1)
@@ -1545,7 +1545,7 @@ public class CardDataManager : MonoBehaviour
 				{
 					list.Add((originalCopy[fiveCardType[i][j]] % 100 > 13) ? (originalCopy[fiveCardType[i][j]] - 13) : originalCopy[fiveCardType[i][j]]);
 				}
-				int num = SortCards(list, ni.SFlush)[4];
+				int num = SortCards(list, Big2CardType.SFlush)[4];
 				if (num % 100 > a % 100)
 				{
 					index = i;
@@ -1585,12 +1585,12 @@ public class CardDataManager : MonoBehaviour
 				}
 				if (b && Straight(cardGroup[l]))
 				{
-					if (c > ni.straight)
+					if (c > Big2CardType.straight)
 					{
 						Debug.Log("我有五连   上家的牌型大于五连");
 						return;
 					}
-					if (c < ni.straight)
+					if (c < Big2CardType.straight)
 					{
 						MThanL = true;
 						Debug.Log("我有五连   上家的牌型也不会小于五连");
@@ -1801,7 +1801,7 @@ public class CardDataManager : MonoBehaviour
 		Debug.Log("index++++++++++" + index + start);
 	}
 
-	private void SelectFlush(int a, bool b, ni c)
+	private void SelectFlush(int a, bool b, Big2CardType c)
 	{
 		Debug.Log("在同花顺中判断同花的 index为:" + index + " 当前的typelast" + c);
 		if (index == -1)
@@ -1843,12 +1843,12 @@ public class CardDataManager : MonoBehaviour
 			{
 				if (b && IsFlush(cardGroup[k]))
 				{
-					if (c > ni.flush)
+					if (c > Big2CardType.flush)
 					{
 						Debug.Log("我有同花   上家的牌型大于同花");
 						return;
 					}
-					if (c < ni.flush)
+					if (c < Big2CardType.flush)
 					{
 						MThanL = true;
 						Debug.Log("我有同花   上家的牌型小于同花");
@@ -1915,7 +1915,7 @@ public class CardDataManager : MonoBehaviour
 		}
 	}
 
-	private void SFlush(int a, bool b, ni c)
+	private void SFlush(int a, bool b, Big2CardType c)
 	{
 		if (index == -1)
 		{
@@ -1926,7 +1926,7 @@ public class CardDataManager : MonoBehaviour
 				{
 					list.Add((originalCopy[lastCardType[i][j]] % 100 > 13) ? (originalCopy[lastCardType[i][j]] - 13) : originalCopy[lastCardType[i][j]]);
 				}
-				int num = SortCards(list, ni.SFlush)[4];
+				int num = SortCards(list, Big2CardType.SFlush)[4];
 				if (num % 100 > a % 100)
 				{
 					index = i;
@@ -1961,12 +1961,12 @@ public class CardDataManager : MonoBehaviour
 			{
 				if (b && IsFlush(cardGroup[l]) && Straight(cardGroup[l]))
 				{
-					if (c > ni.SFlush)
+					if (c > Big2CardType.SFlush)
 					{
 						Debug.Log("我有同花顺   上家的牌型也不能大于同花");
 						return;
 					}
-					if (c < ni.SFlush)
+					if (c < Big2CardType.SFlush)
 					{
 						MThanL = true;
 						Debug.Log("我有同花顺   上家的牌型小于同花顺");
@@ -2165,7 +2165,7 @@ public class CardDataManager : MonoBehaviour
 
 	public void SortHand()
 	{
-		originalCard = SortCards(originalCard, ni.zero);
+		originalCard = SortCards(originalCard, Big2CardType.zero);
 		MoveRankToEnd(1);
 		MoveRankToEnd(2);
 		RefreshHandView(originalCard);
@@ -2206,7 +2206,7 @@ public class CardDataManager : MonoBehaviour
 		}
 		bool flag = false;
 		bool flag2 = false;
-		handCType = ni.zero;
+		handCType = Big2CardType.zero;
 		if (list.Count >= 2)
 		{
 			if (IsPair(list))
@@ -2223,7 +2223,7 @@ public class CardDataManager : MonoBehaviour
 			}
 			if (Straight(list))
 			{
-				handCType = ni.straight;
+				handCType = Big2CardType.straight;
 				groupBtn.gameObject.SetActive(true);
 				groupBtnS.gameObject.SetActive(true);
 				flag2 = true;
@@ -2231,7 +2231,7 @@ public class CardDataManager : MonoBehaviour
 			}
 			if (IsFlush(list))
 			{
-				handCType = ni.flush;
+				handCType = Big2CardType.flush;
 				groupBtn.gameObject.SetActive(true);
 				groupBtnS.gameObject.SetActive(true);
 				flag = true;
@@ -2239,21 +2239,21 @@ public class CardDataManager : MonoBehaviour
 			}
 			if (flag2 && flag)
 			{
-				handCType = ni.SFlush;
+				handCType = Big2CardType.SFlush;
 				groupBtn.gameObject.SetActive(true);
 				groupBtnS.gameObject.SetActive(true);
 				Debug.Log("是同花顺");
 			}
 			if (IsFourOfAKind(list))
 			{
-				handCType = ni.fourKind;
+				handCType = Big2CardType.fourKind;
 				groupBtn.gameObject.SetActive(true);
 				groupBtnS.gameObject.SetActive(true);
 				Debug.Log("是四带一");
 			}
 			if (FullHouse(list))
 			{
-				handCType = ni.fullHouse;
+				handCType = Big2CardType.fullHouse;
 				groupBtn.gameObject.SetActive(true);
 				groupBtnS.gameObject.SetActive(true);
 				Debug.Log("是三代二");
@@ -2261,12 +2261,12 @@ public class CardDataManager : MonoBehaviour
 		}
 		else if (list.Count == 1)
 		{
-			handCType = ni.single;
+			handCType = Big2CardType.single;
 		}
 		else
 		{
 			Debug.Log("什么牌型都不是");
-			handCType = ni.zero;
+			handCType = Big2CardType.zero;
 		}
 	}
 
@@ -2395,7 +2395,7 @@ public class CardDataManager : MonoBehaviour
 		}
 	}
 
-	public void CheckCanPlay(ni a, List<int> b, int c = 0)
+	public void CheckCanPlay(Big2CardType a, List<int> b, int c = 0)
 	{
 		int lastMax = 0;
 		acceptCard.Clear();
@@ -2443,11 +2443,11 @@ public class CardDataManager : MonoBehaviour
 			GetLastMaxCard(a, b, ref lastMax);
 			Debug.Log("当前上家出的牌最大2的数为" + lastMax);
 		}
-		if (handCType == ni.zero)
+		if (handCType == Big2CardType.zero)
 		{
 			if (c > 0)
 			{
-				handCType = ni.single;
+				handCType = Big2CardType.single;
 			}
 			isOutOfLastCard = false;
 			return;
@@ -2460,16 +2460,16 @@ public class CardDataManager : MonoBehaviour
 			{
 				switch (a)
 				{
-				case ni.fullHouse:
-				case ni.fourKind:
+				case Big2CardType.fullHouse:
+				case Big2CardType.fourKind:
 					if (lastMax % 100 < ((list[2] % 100 == 2) ? 15 : ((list[2] % 100 == 1) ? 14 : (list[2] % 100))))
 					{
 						isOutOfLastCard = true;
 					}
 					break;
-				case ni.straight:
-				case ni.flush:
-				case ni.SFlush:
+				case Big2CardType.straight:
+				case Big2CardType.flush:
+				case Big2CardType.SFlush:
 					Debug.Log("当前我的最大值为：" + list[0]);
 					if (lastMax % 100 < list[0] % 100)
 					{
@@ -2499,7 +2499,7 @@ public class CardDataManager : MonoBehaviour
 				isOutOfLastCard = true;
 			}
 		}
-		else if (a == ni.zero && handCType != ni.zero)
+		else if (a == Big2CardType.zero && handCType != Big2CardType.zero)
 		{
 			isOutOfLastCard = true;
 		}

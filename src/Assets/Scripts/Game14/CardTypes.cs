@@ -1,5 +1,5 @@
 // Big2's combinations, in the order they beat each other among five cards (zero: none).
-public enum ni
+public enum Big2CardType
 {
     zero,
     single,
@@ -13,7 +13,7 @@ public enum ni
 }
 
 // Big2's sounds (Resources/AudioClip/<name>), loaded while the table is open.
-public enum bm
+public enum Big2Sound
 {
     BigTwo_Group,
     BigTwo_UnGroup,

@@ -15,7 +15,7 @@ public class UIBig2GameMoveItem : MonoBehaviour {
 	[HideInInspector]
 	public int mCurNum;
 
-	public void zlg(string powerandrange, int index){
+	public void SetMove(string powerandrange, int index){
 		
 		this.transform.name = index.ToString();
 		mCurNum = index;

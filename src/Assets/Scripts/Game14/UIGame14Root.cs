@@ -52,7 +52,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     private readonly UIGame14Player[] mPlayers = new UIGame14Player[SEAT_COUNT];
     private readonly RoomMember[] mMembers = new RoomMember[SEAT_COUNT];
     private CardDataManager mCards;
-    private ni mLastType = ni.zero;
+    private Big2CardType mLastType = Big2CardType.zero;
     private List<int> mLastCards = new List<int>();
     private int mMustCard;
     private int mMoveCount;
@@ -60,7 +60,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     protected override void Awake()
     {
         base.Awake();
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(bm));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(Big2Sound));
         GameObject seat = Resources.Load<GameObject>("Game14/UIGame14Player");
         for (int i = 0; i < SEAT_COUNT; i++)
         {
@@ -133,7 +133,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     // The cards landed on the table.
     public void DoBomb()
     {
-        SoundManager.GetInstance().PlaySoundByKey(bm.BigTwo_OutCard);
+        SoundManager.GetInstance().PlaySoundByKey(Big2Sound.BigTwo_OutCard);
     }
 
     // Rolls the coin text from one amount to another.
@@ -219,7 +219,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         NewHand();
         mCards.SetHandCards(new List<int>(deal.cards));
         mCards.SortHand();
-        mLastType = ni.zero;
+        mLastType = Big2CardType.zero;
         mLastCards.Clear();
         for (int i = 0; i < SEAT_COUNT; i++)
         {
@@ -239,7 +239,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         SC_SUBS_TURN turn = Body<SC_SUBS_TURN>(msg);
         if (turn.newRound)
         {
-            mLastType = ni.zero;
+            mLastType = Big2CardType.zero;
             mLastCards.Clear();
         }
         mMustCard = turn.mustCard > 0 ? mCards.ConvertServerCard(turn.mustCard) : 0;
@@ -261,7 +261,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
             mCards.RemovePlayedCards(play.cards);
             mActions.SetActive(false);
         }
-        mLastType = (ni)play.cardType;
+        mLastType = (Big2CardType)play.cardType;
         mLastCards = new List<int>(play.cards);
         string cards = string.Empty;
         foreach (int card in play.cards)
@@ -304,7 +304,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     {
         UIBig2GameMoveItem item = Instantiate(mMoveItem, mMoveContent);
         item.gameObject.SetActive(true);
-        item.zlg(line, mMoveCount++);
+        item.SetMove(line, mMoveCount++);
     }
 
     // The cards that a tap or a slide raised or lowered join or leave the selection.
@@ -363,7 +363,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     private void OnClickHint()
     {
         mCards.ClearSelection();
-        mCards.PromptCards(mLastType == ni.zero ? ni.single : mLastType, mLastCards, mLastType);
+        mCards.PromptCards(mLastType == Big2CardType.zero ? Big2CardType.single : mLastType, mLastCards, mLastType);
     }
 
     private void OnClickSort()
