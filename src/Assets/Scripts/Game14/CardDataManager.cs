@@ -878,7 +878,7 @@ public class CardDataManager : MonoBehaviour
 		index = 0;
 	}
 
-	private void Single(bool a)
+	private void SelectSingle(bool a)
 	{
 		if (index != -1)
 		{
@@ -1173,7 +1173,7 @@ public class CardDataManager : MonoBehaviour
 		{
 		case Big2CardType.single:
 			FindSingle(c2);
-			Single(d);
+			SelectSingle(d);
 			break;
 		case Big2CardType.pair:
 			FindPairs(c2);
@@ -1189,7 +1189,7 @@ public class CardDataManager : MonoBehaviour
 				c2 = 0;
 			}
 			FindFullHouses(c2);
-			FullHouse(c2, d, c);
+			SelectFullHouse(c2, d, c);
 			break;
 		case Big2CardType.fourKind:
 			if (c < Big2CardType.fourKind)
@@ -1217,7 +1217,7 @@ public class CardDataManager : MonoBehaviour
 				c2 = 0;
 			}
 			FindStraightFlushes(c2);
-			SFlush(c2, d, c);
+			SelectStraightFlush(c2, d, c);
 			break;
 		}
 		screenCard = true;
@@ -1455,7 +1455,7 @@ public class CardDataManager : MonoBehaviour
 		Debug.Log("index++++++++++" + index + start);
 	}
 
-	private void FullHouse(int a, bool b, Big2CardType c)
+	private void SelectFullHouse(int a, bool b, Big2CardType c)
 	{
 		if (fiveCardType.Count > 0 && index != -1)
 		{
@@ -1915,7 +1915,7 @@ public class CardDataManager : MonoBehaviour
 		}
 	}
 
-	private void SFlush(int a, bool b, Big2CardType c)
+	private void SelectStraightFlush(int a, bool b, Big2CardType c)
 	{
 		if (index == -1)
 		{

@@ -9,7 +9,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerDown(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.CardDwon(transform);
+        UIGame14Root.GetInstance().cardManager.CardDown(transform);
 
     }
     void Start()
@@ -38,7 +38,7 @@ public class CardMove : MonoBehaviour, IPointerDownHandler, IPointerEnterHandler
 
     public void OnPointerExit(PointerEventData eventData)
     {
-        UIGame14Root.GetInstance().cardManager.CardDwon(transform);
+        UIGame14Root.GetInstance().cardManager.CardDown(transform);
     }
     
     public void SetFlgActive(bool a)

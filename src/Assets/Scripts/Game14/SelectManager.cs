@@ -19,7 +19,7 @@ public class SelectManager : MonoBehaviour
 
 
 
-    public void CardDwon(Transform mTransform)
+    public void CardDown(Transform mTransform)
     {
         pList.Add(mTransform);
         cardlists.Add(int.Parse(mTransform.name));

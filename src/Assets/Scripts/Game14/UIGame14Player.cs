@@ -226,7 +226,7 @@ namespace Game14
                 }
                 TweenCallback tweenCallback = delegate()
                 {
-                    UIGame14Root.GetInstance().DoBomb();
+                    UIGame14Root.GetInstance().PlayOutCardSound();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback);
@@ -244,7 +244,7 @@ namespace Game14
                 }
                 TweenCallback tweenCallback2 = delegate()
                 {
-                    UIGame14Root.GetInstance().DoBomb();
+                    UIGame14Root.GetInstance().PlayOutCardSound();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback2);
@@ -274,7 +274,7 @@ namespace Game14
             this.OnMyUpdatePosition();
         }
 
-        public string GetPlayerId()
+        public string GetPlayerName()
         {
             return this.mName;
         }
@@ -294,7 +294,7 @@ namespace Game14
             Debug.Log(postion + "    " + set);
         }
 
-        public string GetSitPlayerId()
+        public string GetSitPlayerName()
         {
             return this.mName;
         }
@@ -357,7 +357,7 @@ namespace Game14
                 }
                 TweenCallback tweenCallback = delegate()
                 {
-                    UIGame14Root.GetInstance().DoBomb();
+                    UIGame14Root.GetInstance().PlayOutCardSound();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback);
@@ -375,7 +375,7 @@ namespace Game14
                 }
                 TweenCallback tweenCallback2 = delegate()
                 {
-                    UIGame14Root.GetInstance().DoBomb();
+                    UIGame14Root.GetInstance().PlayOutCardSound();
                 };
                 this.fiveCard.transform.localPosition = new Vector3(this.fiveCard.transform.localPosition.x, this.fiveCard.transform.localPosition.y, -300f);
                 ShortcutExtensions.DOLocalMoveZ(this.fiveCard.transform, 0f, 0.1f, false).OnComplete(tweenCallback2);
@@ -427,7 +427,7 @@ namespace Game14
             }
         }
 
-        public void ShowBomb(bool isShow)
+        public void ShowWinEffect(bool isShow)
         {
             this.winEffect.SetActive(isShow);
         }
@@ -933,12 +933,12 @@ namespace Game14
             else
             {
                 this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
-                this.ShowBomb(true);
+                this.ShowWinEffect(true);
             }
             base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
         }
 
-        public void HiddenCP(bool isActive, int nowTime = 0, int alarmTime = 0)
+        public void ShowTurnTimer(bool isActive, int nowTime = 0, int alarmTime = 0)
         {
             this.arrow.SetActive(isActive);
             this.countD = (float)alarmTime / 1000f;
@@ -1136,7 +1136,7 @@ namespace Game14
             else
             {
                 this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
-                this.ShowBomb(true);
+                this.ShowWinEffect(true);
             }
             base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
         }
@@ -1184,7 +1184,7 @@ namespace Game14
 
         private static void OnPlayOutPokerMoved()
         {
-            UIGame14Root.GetInstance().DoBomb();
+            UIGame14Root.GetInstance().PlayOutCardSound();
         }
 
         private void RemoveListeners()
@@ -1282,7 +1282,7 @@ namespace Game14
             {
                 this.fiveCard.transform.GetChild(num).gameObject.SetActive(false);
             }
-            this.ShowBomb(false);
+            this.ShowWinEffect(false);
             this.dealCardNum = 0;
         }
 

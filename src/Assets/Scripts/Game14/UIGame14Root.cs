@@ -131,7 +131,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     }
 
     // The cards landed on the table.
-    public void DoBomb()
+    public void PlayOutCardSound()
     {
         SoundManager.GetInstance().PlaySoundByKey(Big2Sound.BigTwo_OutCard);
     }
@@ -247,14 +247,14 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         {
             player.SetArrowActive(false);
         }
-        mPlayers[turn.chair].HiddenCP(true, turn.time, turn.time);
+        mPlayers[turn.chair].ShowTurnTimer(true, turn.time, turn.time);
         mActions.SetActive(turn.chair == mCurSitNum);
     }
 
     private void OnPlay(NetMessage msg)
     {
         SC_SUBS_PLAY play = Body<SC_SUBS_PLAY>(msg);
-        mPlayers[play.chair].HiddenCP(false);
+        mPlayers[play.chair].ShowTurnTimer(false);
         mPlayers[play.chair].RefreshOthersHandPoker(play.cards, play.leftCount);
         if (play.chair == mCurSitNum)
         {
@@ -274,7 +274,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     private void OnPass(NetMessage msg)
     {
         SC_SUBS_PASS pass = Body<SC_SUBS_PASS>(msg);
-        mPlayers[pass.chair].HiddenCP(false);
+        mPlayers[pass.chair].ShowTurnTimer(false);
         mPlayers[pass.chair].SetPass(true);
         if (pass.chair == mCurSitNum)
         {

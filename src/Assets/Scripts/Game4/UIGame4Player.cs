@@ -25,11 +25,11 @@ public class UIGame4Player : MonoBehaviour {
 	public Transform GetDealerTransform(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.GetZhuangJiaTransform();
+				return mUIGame4PlayerPokerGame.GetDealerTransform();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.GetZhuangJiaTransform();
+				return mUIGame4PlayerPokerWatch.GetDealerTransform();
 			}
 		}
 		return null;
@@ -57,11 +57,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void MarkBestCards(TexaspokerProto.CmpPlayer player,int[] cards){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.SetCardMask(player,cards);
+				mUIGame4PlayerPokerGame.MarkBestCards(player,cards);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.SetCardMask(player,cards);
+				mUIGame4PlayerPokerWatch.MarkBestCards(player,cards);
 			}
 		}
 	}
@@ -172,11 +172,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void HideAllIn(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.CardMask();
+				mUIGame4PlayerPokerGame.HideAllInMark();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.CardMask();
+				mUIGame4PlayerPokerWatch.HideAllInMark();
 			}
 		}
 	}
@@ -259,11 +259,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtv(TexaspokerProto.CmpPlayer player, int[] cards){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.SetCardMask(player,cards);
+				mUIGame4PlayerPokerGame.MarkBestCards(player,cards);
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.SetCardMask(player,cards);
+				mUIGame4PlayerPokerWatch.MarkBestCards(player,cards);
 			}
 		}
 	}
@@ -493,11 +493,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjts(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.CardMask();
+				mUIGame4PlayerPokerGame.HideAllInMark();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.CardMask();
+				mUIGame4PlayerPokerWatch.HideAllInMark();
 			}
 		}
 	}
@@ -595,11 +595,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void GrayHandCards(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.SetCardMask();
+				mUIGame4PlayerPokerGame.GrayHandCards();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.SetCardMask();
+				mUIGame4PlayerPokerWatch.GrayHandCards();
 			}
 		}
 	}
@@ -770,11 +770,11 @@ public class UIGame4Player : MonoBehaviour {
 	public Transform bjsw(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				return mUIGame4PlayerPokerGame.GetZhuangJiaTransform();
+				return mUIGame4PlayerPokerGame.GetDealerTransform();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				return mUIGame4PlayerPokerWatch.GetZhuangJiaTransform();
+				return mUIGame4PlayerPokerWatch.GetDealerTransform();
 			}
 		}
 		return null;
@@ -1012,11 +1012,11 @@ public class UIGame4Player : MonoBehaviour {
 	public void bjtu(){
 		if(mMode == on.enPlayerMode_Game){
 			if(mUIGame4PlayerPokerGame != null){
-				mUIGame4PlayerPokerGame.SetCardMask();
+				mUIGame4PlayerPokerGame.GrayHandCards();
 			}
 		}else if(mMode == on.enPlayerMode_Watch){
 			if(mUIGame4PlayerPokerWatch != null){
-				mUIGame4PlayerPokerWatch.SetCardMask();
+				mUIGame4PlayerPokerWatch.GrayHandCards();
 			}
 		}
 	}

@@ -120,7 +120,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         
     }
 
-    public Transform GetZhuangJiaTransform()
+    public Transform GetDealerTransform()
     {
         if (mZhangJiaImage.gameObject.activeSelf)
         {
@@ -231,7 +231,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         return string.Empty;
     }
 
-    public void SetCardMask()
+    public void GrayHandCards()
     {
         for (int i = 0; i < mUnOpenPokerArray.Length; ++i)
         {
@@ -440,7 +440,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         }
     }
 
-    public void SetCardMask(TexaspokerProto.CmpPlayer cmpPlayer,int[] bestHands)
+    public void MarkBestCards(TexaspokerProto.CmpPlayer cmpPlayer,int[] bestHands)
     {
         int[] ownCards = cmpPlayer.cardList;
         for (int i=0;i< mUnOpenPokerArray.Length;++i)
@@ -657,7 +657,7 @@ public class UIGame4PlayerPoker : MonoBehaviour
         return null;
     }
 
-    public void CardMask()
+    public void HideAllInMark()
     {
         mHeadImage.transform.Find("touxiang").gameObject.SetActive(false);
     }
