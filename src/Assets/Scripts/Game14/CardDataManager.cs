@@ -996,14 +996,14 @@ public class CardDataManager : MonoBehaviour
 			gameObject.SetActive(true);
 			if (key > 1)
 			{
-				gameObject.transform.localPosition = new Vector3(groupCard.Find((key - 1).ToString()).localPosition.x - (float)(cardGroup[key - 1].Count * 21 + 70) + 10f, 0f, 0f);
+				gameObject.transform.localPosition = new Vector3(groupCard.Find((key - 1).ToString()).localPosition.x - (cardGroup[key - 1].Count * 21 + 70) + 10f, 0f, 0f);
 			}
 			SetGroupImages(gameObject.transform, cardGroup[key]);
 			GameObject gameObject2 = groupCardS.Find(key.ToString()).gameObject;
 			gameObject2.SetActive(true);
 			if (key > 1)
 			{
-				gameObject2.transform.localPosition = new Vector3(groupCardS.Find((key - 1).ToString()).localPosition.x - (float)((cardGroup[key - 1].Count - 2) * 30 + 140), 0f, 0f);
+				gameObject2.transform.localPosition = new Vector3(groupCardS.Find((key - 1).ToString()).localPosition.x - ((cardGroup[key - 1].Count - 2) * 30 + 140), 0f, 0f);
 			}
 			SetGroupImages(gameObject2.transform, cardGroup[key]);
 		}
@@ -1036,7 +1036,7 @@ public class CardDataManager : MonoBehaviour
 					gameObject.SetActive(true);
 					if (key > 1)
 					{
-						gameObject.transform.localPosition = new Vector3(groupCard.Find((key - 1).ToString()).localPosition.x - (float)(cardGroup[key - 1].Count * 21 + 70) + 10f, 0f, 0f);
+						gameObject.transform.localPosition = new Vector3(groupCard.Find((key - 1).ToString()).localPosition.x - (cardGroup[key - 1].Count * 21 + 70) + 10f, 0f, 0f);
 					}
 					SetGroupImages(gameObject.transform, cardGroup[key]);
 				}
@@ -1046,7 +1046,7 @@ public class CardDataManager : MonoBehaviour
 					gameObject2.SetActive(true);
 					if (key > 1)
 					{
-						gameObject2.transform.localPosition = new Vector3(groupCardS.Find((key - 1).ToString()).localPosition.x - (float)(cardGroup[key - 1].Count * 27 + 113), 0f, 0f);
+						gameObject2.transform.localPosition = new Vector3(groupCardS.Find((key - 1).ToString()).localPosition.x - (cardGroup[key - 1].Count * 27 + 113), 0f, 0f);
 					}
 					SetGroupImages(gameObject2.transform, cardGroup[key]);
 				}

@@ -35,7 +35,7 @@ public class UIGame14ChatEmotionItem : MonoBehaviour
 
 	private void OnClickItem()
 	{
-		if ((bool)mFather)
+		if (mFather)
 		{
 			mFather.OnClickEmotionClose(base.gameObject, mSpriteName);
 		}
@@ -58,7 +58,7 @@ public class UIGame14ChatEmotionItem : MonoBehaviour
 			}
 		}
 		mSpriteName = mEmojName;
-		if ((bool)sprite)
+		if (sprite)
 		{
 			mIconImage.sprite = sprite;
 		}

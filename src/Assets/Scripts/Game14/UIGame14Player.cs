@@ -935,14 +935,14 @@ namespace Game14
                 this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 this.ShowWinEffect(true);
             }
-            base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
+            base.StartCoroutine(this.InTalkCoinEffect(true, betMoney, playerMoeny, this.mCurMoney));
         }
 
         public void ShowTurnTimer(bool isActive, int nowTime = 0, int alarmTime = 0)
         {
             this.arrow.SetActive(isActive);
-            this.countD = (float)alarmTime / 1000f;
-            this.originalTime = (float)nowTime / 1000f;
+            this.countD = alarmTime / 1000f;
+            this.originalTime = nowTime / 1000f;
             Debug.Log("当前的时间显示   位置为" + this.mCurPosition);
             this.time.gameObject.SetActive(isActive);
             this.gameStar = isActive;
@@ -1082,8 +1082,8 @@ namespace Game14
         public void ShowBombIf(bool isActive, int walkTime = 0, int endTime = 0)
         {
             this.arrow.SetActive(isActive);
-            this.countD = (float)endTime / 1000f;
-            this.originalTime = (float)walkTime / 1000f;
+            this.countD = endTime / 1000f;
+            this.originalTime = walkTime / 1000f;
             Debug.Log("当前的时间显示   位置为" + this.mCurPosition);
             this.time.gameObject.SetActive(isActive);
             this.gameStar = isActive;
@@ -1138,7 +1138,7 @@ namespace Game14
                 this.Arrow.sprite = UIGame14Root.GetInstance().Arrows[0];
                 this.ShowWinEffect(true);
             }
-            base.StartCoroutine(this.InTalkCoinEffect(true, (long)betMoney, (long)playerMoeny, this.mCurMoney));
+            base.StartCoroutine(this.InTalkCoinEffect(true, betMoney, playerMoeny, this.mCurMoney));
         }
 
         public void SetMyPositionS(int posiiton)
