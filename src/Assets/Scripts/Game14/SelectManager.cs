@@ -7,13 +7,13 @@ using UnityEngine.EventSystems;
 public class SelectManager : MonoBehaviour
 {
     public static SelectManager Instance;
-    private List<Transform> pList = new List<Transform>();
+    private List<Transform> pickedCards = new List<Transform>();
     //选中卡的ID集合
     private List<int> cardlists = new List<int>();
 
     private float orginPosY = 0.0f;
     private float changePos = 34f;
-    private bool flg = false;
+    private bool isDragging = false;
 
     private bool flg2 = false;
 
@@ -21,20 +21,20 @@ public class SelectManager : MonoBehaviour
 
     public void CardDown(Transform mTransform)
     {
-        pList.Add(mTransform);
+        pickedCards.Add(mTransform);
         cardlists.Add(int.Parse(mTransform.name));
         mTransform.GetComponent<CardMove>().SetGameObjActive(true);
-        Debug.Log("当前点击起来的卡组为" + pList.Count);
+        Debug.Log("当前点击起来的卡组为" + pickedCards.Count);
         flg2 = true;
     }
 
 
     public void CardDwom(Transform a)
     {
-        pList.Add(a);
+        pickedCards.Add(a);
         cardlists.Add(int.Parse(a.name));
         a.GetComponent<CardMove>().SetGameObjActive(true);
-        Debug.Log("当前点击起来的卡组为" + pList.Count);
+        Debug.Log("当前点击起来的卡组为" + pickedCards.Count);
         flg2 = true;
     }
 
@@ -44,20 +44,20 @@ public class SelectManager : MonoBehaviour
     /// </summary>
     public void DragEnter(Transform a)
     {
-        Debug.Log("当前拖拽状态" + flg);
-        if (flg)
+        Debug.Log("当前拖拽状态" + isDragging);
+        if (isDragging)
         {
             //不存在加入，存在则减掉
-            if (!pList.Contains(a))
+            if (!pickedCards.Contains(a))
             {
-                pList.Add(a);
+                pickedCards.Add(a);
                 cardlists.Add(int.Parse(a.name));
                 a.GetComponent<CardMove>().SetGameObjActive(true);
             }
             else
             {
-                pList[pList.Count - 1].GetComponent<CardMove>().SetGameObjActive(false);
-                pList.RemoveAt(pList.Count - 1);
+                pickedCards[pickedCards.Count - 1].GetComponent<CardMove>().SetGameObjActive(false);
+                pickedCards.RemoveAt(pickedCards.Count - 1);
                 cardlists.RemoveAt(cardlists.Count - 1);
             }
         }
@@ -65,20 +65,20 @@ public class SelectManager : MonoBehaviour
 
     public void DragCard(Transform a)
     {
-        Debug.Log("当前拖拽状态" + flg);
-        if (flg)
+        Debug.Log("当前拖拽状态" + isDragging);
+        if (isDragging)
         {
             //不存在加入，存在则减掉
-            if (!pList.Contains(a))
+            if (!pickedCards.Contains(a))
             {
-                pList.Add(a);
+                pickedCards.Add(a);
                 cardlists.Add(int.Parse(a.name));
                 a.GetComponent<CardMove>().SetGameObjActive(true);
             }
             else
             {
-                pList[pList.Count - 1].GetComponent<CardMove>().SetGameObjActive(false);
-                pList.RemoveAt(pList.Count - 1);
+                pickedCards[pickedCards.Count - 1].GetComponent<CardMove>().SetGameObjActive(false);
+                pickedCards.RemoveAt(pickedCards.Count - 1);
                 cardlists.RemoveAt(cardlists.Count - 1);
             }
         }
@@ -87,16 +87,16 @@ public class SelectManager : MonoBehaviour
 
     private void Start()
     {
-        pList = new List<Transform>();
-        flg = false;
-        pList.Clear();
+        pickedCards = new List<Transform>();
+        isDragging = false;
+        pickedCards.Clear();
     }
 
     void CardUp()
     {
-        pList = new List<Transform>();
-        flg = false;
-        pList.Clear();
+        pickedCards = new List<Transform>();
+        isDragging = false;
+        pickedCards.Clear();
     }
 
     void Check()
@@ -107,20 +107,20 @@ public class SelectManager : MonoBehaviour
         }
         if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Moved)   //触屏移动
         {
-            flg = true;
+            isDragging = true;
         }
 
         else if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Ended)      //触屏结束
         {
-            flg = false;
+            isDragging = false;
             CardChange();
-            pList.Clear();
+            pickedCards.Clear();
         }
         else if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Canceled)   //触屏取消
         {
-            flg = false;
+            isDragging = false;
             CardChange();
-            pList.Clear();
+            pickedCards.Clear();
         }
     }
 
@@ -132,21 +132,21 @@ public class SelectManager : MonoBehaviour
         }
         if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Moved)   //触屏移动
         {
-            flg = true;
+            isDragging = true;
         }
 
         else if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Ended)      //触屏结束
         {
-            flg = false;
+            isDragging = false;
             CardChange();
-            pList.Clear();
+            pickedCards.Clear();
             cardlists.Clear();
         }
         else if (UnityEngine.Input.GetTouch(0).phase == TouchPhase.Canceled)   //触屏取消
         {
-            flg = false;
+            isDragging = false;
             CardChange();
-            pList.Clear();
+            pickedCards.Clear();
             cardlists.Clear();
         }
         
@@ -166,13 +166,13 @@ public class SelectManager : MonoBehaviour
     private void CardChange()
     {
         flg2 = false;
-        for (var i = 0; i < pList.Count; i++)
+        for (var i = 0; i < pickedCards.Count; i++)
         {
-            float a = pList[i].localPosition.y == orginPosY ? changePos : orginPosY;
-            pList[i].DOLocalMoveY(a, 0.3f);
-            pList[i].GetComponent<CardMove>().SetGameObjActive(false);
+            float a = pickedCards[i].localPosition.y == orginPosY ? changePos : orginPosY;
+            pickedCards[i].DOLocalMoveY(a, 0.3f);
+            pickedCards[i].GetComponent<CardMove>().SetGameObjActive(false);
         }
-        UIGame14Root.GetInstance().OnCardsPicked(pList);
+        UIGame14Root.GetInstance().OnCardsPicked(pickedCards);
     }
     
     /// <summary>
@@ -181,11 +181,11 @@ public class SelectManager : MonoBehaviour
     private void CardChange2()
     {
         flg2 = false;
-        for (var i = 0; i < pList.Count; i++)
+        for (var i = 0; i < pickedCards.Count; i++)
         {
-            float a = pList[i].localPosition.y == orginPosY ? changePos : orginPosY;
-            pList[i].DOLocalMoveY(a, 0.3f);
-            pList[i].GetComponent<CardMove>().SetGameObjActive(false);
+            float a = pickedCards[i].localPosition.y == orginPosY ? changePos : orginPosY;
+            pickedCards[i].DOLocalMoveY(a, 0.3f);
+            pickedCards[i].GetComponent<CardMove>().SetGameObjActive(false);
         }
     }
 }
