@@ -22,7 +22,7 @@ public class Big2Tests
     static Client AtTable(string script = null)
     {
         var client = new Client(script ?? Script());
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -29,7 +29,7 @@ public sealed class Client : IDisposable
         NetManager.serverHost = string.Empty;
         NetManager.isReconnecting = false;
         LoginManager.isGetAdUrl = false;
-        foreach (var (field, value) in new (string, object)[] { ("lastGetHeartBeatTime", -1f), ("lastSendHeartBeatTime", -1f), ("waitReconnectLogin", false), ("reconnectCount", 0), ("connectStatus", my.enConnectStatus_DisConnected) })
+        foreach (var (field, value) in new (string, object)[] { ("lastGetHeartBeatTime", -1f), ("lastSendHeartBeatTime", -1f), ("waitReconnectLogin", false), ("reconnectCount", 0), ("connectStatus", ConnectStatus.enConnectStatus_DisConnected) })
             typeof(NetManager).GetField(field, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, value);
         NetManager.SetDisconnectFlag(false);
         LoginManager.isGetAdUrl = false;

@@ -12,7 +12,7 @@ public class Game12Tests
         string root = System.AppContext.BaseDirectory;
         while (!File.Exists(Path.Combine(root, "Program.sln"))) root = Directory.GetParent(root).FullName;
         var client = new Client(File.ReadAllText(Path.Combine(root, "stubs/GameServer/scripts/game12.txt")));
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -18,7 +18,7 @@ public class Game17Tests
     static Client AtTheTable(string script)
     {
         var client = new Client(Table + script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -19,7 +19,7 @@ public class Game40Tests
     static Client Entering(string script = null)
     {
         var client = new Client(script ?? Script());
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -36,7 +36,7 @@ public class Game6Tests
     static Client AtTheTable(string script)
     {
         var client = new Client(script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -39,7 +39,7 @@ public class Game7Tests
     static Client AtTable(string script, int roomtype = 3, string status = Betting, int jetton = 50000)
     {
         var client = new Client(Login + "on 28 reply " + Room(roomtype, status, jetton: jetton) + "\n" + script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

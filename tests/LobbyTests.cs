@@ -24,7 +24,7 @@ public class LobbyTests
             script = File.ReadAllText(Path.Combine(root, "stubs/GameServer/scripts/lobby.txt"));
         }
         var client = new Client(script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

@@ -12,7 +12,7 @@ public class LoginTests
     static Client LoggingIn(string script, string account, string password)
     {
         var client = new Client(script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", account);
         Client.Type("mPasswordInput", password);
         Client.Click("mLoginButton");
@@ -71,7 +71,7 @@ public class LoginTests
     {
         using (var client = new Client("on 2 reply {\"cmd\":2,\"body\":{\"result\":true}}\n"))
         {
-            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
             Client.Click("mRegisterButton");
             client.Run(0.1f);
             Client.Type("UIRegisterPage/mAccountInput", "newbie");
@@ -94,14 +94,14 @@ public class LoginTests
         {
             NetMessage byCmd = null, bySub = null, other = null;
             NetManager.MessageHandler gameMessages = m => byCmd = m;
-            NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, gameMessages);
+            NetManager.AddCmdCallback(MessageCmd.CMD_GAME_MESSAGE, gameMessages);
             NetManager.AddCmdCallback("6", 3, m => bySub = m);
             NetManager.AddCmdCallback("6", 4, m => other = m);
             client.RunUntil(() => bySub != null);
-            Assert.Equal(il.CMD_GAME_MESSAGE, byCmd.cmd);
+            Assert.Equal(MessageCmd.CMD_GAME_MESSAGE, byCmd.cmd);
             Assert.Contains("\"privatedata\":\"x\"", bySub.data);
             Assert.Null(other);
-            NetManager.RemoveCmdCallback(il.CMD_GAME_MESSAGE, gameMessages);
+            NetManager.RemoveCmdCallback(MessageCmd.CMD_GAME_MESSAGE, gameMessages);
         }
     }
 
@@ -130,7 +130,7 @@ public class LoginTests
     {
         using (var client = new Client("on 50 reply {\"cmd\":50}\n"))
         {
-            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
             Client.Click("mLanguageDropDown/mDropDownBtn");
             Assert.Equal("TH", Client.Text("mListViewGo/1/Item_Text"));
             Client.Click("mListViewGo/1");

@@ -21,7 +21,7 @@ public class SlotsTests
     static Client AtHome(string games, string page)
     {
         var client = new Client(Login + games + Rooms);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");
@@ -222,7 +222,7 @@ public class SlotsTests
     {
         using (var client = new Client("on 50 reply {\"cmd\":50}\n"))
         {
-            client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+            client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
             Client.Type("mAccountInput", "player1");
             Client.Type("mPasswordInput", "secret");
             Client.Click("mLoginButton");

@@ -19,7 +19,7 @@ public class StoreTests
         UIStorePage.m_Controller = null;
         UIQuickSeatPage.sTableLimitIndex = UIQuickSeatPage.sPlayerLimitIndex = UIQuickSeatPage.sSpeedLimitIndex = 0;
         var client = new Client(Login + script);
-        client.RunUntil(() => NetManager.GetConnectStatus() == my.enConnectStatus_Connected);
+        client.RunUntil(() => NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected);
         Client.Type("mAccountInput", "player1");
         Client.Type("mPasswordInput", "secret");
         Client.Click("mLoginButton");

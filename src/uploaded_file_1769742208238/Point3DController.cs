@@ -1231,12 +1231,12 @@ namespace PointGame
         internal void RequestShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
         }
         internal void SendShowLastCard()
         {
             string json = UnityEngine.JsonUtility.ToJson(new DominoProto.CS_SUBS_SHOW_LAST_CARD());
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, RootForPointGame.GetInstance().mGameID, 16, json);
         }
         internal void SetPlayerStack(int chair, long amount)
         {

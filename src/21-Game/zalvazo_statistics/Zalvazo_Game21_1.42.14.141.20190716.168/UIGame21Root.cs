@@ -289,7 +289,7 @@ namespace Game21
             var msgData = new CS_SUBS_BROAD_CHANGE_BET { bet = _iBetArray[rank] };
             var sMsgData = JsonUtility.ToJson(msgData);
             var subCmd = 10;
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 
@@ -937,7 +937,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START { LineCount = 0, iBet = _curBetCount, bIsAuto = false };
             var subCmd = 1;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
             _fAutoNextTime = -1f;
             return true;
@@ -954,7 +954,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START();
             var subCmd = 2;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 

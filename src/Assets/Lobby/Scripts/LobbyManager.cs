@@ -24,14 +24,14 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
 
     public void Init()
     {
-        NetManager.AddCmdCallback(il.CMD_ROOM_ENTER, OnRoomEnter);
-        NetManager.AddCmdCallback(il.CMD_ROOM_BACKLOBBY, OnBackLobby);
-        NetManager.AddCmdCallback(il.CMD_GAME_MESSAGE, OnGameMessage);
-        NetManager.AddCmdCallback(il.CMD_SUBS_ADD_CHIPS, OnSubsAddChips);
-        NetManager.AddCmdCallback(il.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
-        NetManager.AddCmdCallback(il.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
-        NetManager.AddCmdCallback(il.CMD_QUERY_GAMEHISTORY, OnGameHistory);
-        NetManager.AddCmdCallback(il.CMD_QUERY_ROOMLIST, OnRoomList);
+        NetManager.AddCmdCallback(MessageCmd.CMD_ROOM_ENTER, OnRoomEnter);
+        NetManager.AddCmdCallback(MessageCmd.CMD_ROOM_BACKLOBBY, OnBackLobby);
+        NetManager.AddCmdCallback(MessageCmd.CMD_GAME_MESSAGE, OnGameMessage);
+        NetManager.AddCmdCallback(MessageCmd.CMD_SUBS_ADD_CHIPS, OnSubsAddChips);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUICKSEAT_INFO, OnQuickSeatInfo);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_JACKPOT_WINLIST, OnJackpotWinList);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_GAMEHISTORY, OnGameHistory);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_ROOMLIST, OnRoomList);
         InitBank();
     }
 
@@ -70,7 +70,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void EnterGameSceneFixRoom(string gameId, string roomId, long coin)
     {
         ClientProto.CS_CMD_ROOM_ENTER req = new ClientProto.CS_CMD_ROOM_ENTER();
-        req.cmd = (int)il.CMD_ROOM_ENTER;
+        req.cmd = (int)MessageCmd.CMD_ROOM_ENTER;
         req.body = new ClientProto.CS_CMD_ROOM_ENTER_body();
         req.body.gameid = gameId;
         req.body.roomid = roomId;
@@ -82,7 +82,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void RequestGamesList()
     {
         ClientProto.CS_CMD_QUERY_ROOMLIST req = new ClientProto.CS_CMD_QUERY_ROOMLIST();
-        req.cmd = (int)il.CMD_QUERY_ROOMLIST;
+        req.cmd = (int)MessageCmd.CMD_QUERY_ROOMLIST;
         NetManager.Send(JsonUtility.ToJson(req), false);
     }
 
@@ -204,7 +204,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void RequestOpenRommInfo(string gameId)
     {
         ClientProto.CS_CMD_QUICKSEAT_INFO req = new ClientProto.CS_CMD_QUICKSEAT_INFO();
-        req.cmd = (int)il.CMD_QUICKSEAT_INFO;
+        req.cmd = (int)MessageCmd.CMD_QUICKSEAT_INFO;
         req.gameid = gameId;
         NetManager.Send(JsonUtility.ToJson(req), false);
     }
@@ -218,7 +218,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void RequestQuickseatGameRoom(string gameId, int roomType, int maxPlayer, int speed)
     {
         ClientProto.CS_CMD_QUICKSEAT req = new ClientProto.CS_CMD_QUICKSEAT();
-        req.cmd = (int)il.CMD_QUICKSEAT;
+        req.cmd = (int)MessageCmd.CMD_QUICKSEAT;
         req.gameid = gameId;
         req.roomType = roomType;
         req.maxPlayer = maxPlayer;
@@ -229,7 +229,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     public void QueryJackpotWinList(string gameId)
     {
         ClientProto.CS_CMD_QUERY_JACKPOT_WINLIST req = new ClientProto.CS_CMD_QUERY_JACKPOT_WINLIST();
-        req.cmd = (int)il.CMD_QUERY_JACKPOT_WINLIST;
+        req.cmd = (int)MessageCmd.CMD_QUERY_JACKPOT_WINLIST;
         req.gameid = gameId;
         NetManager.Send(JsonUtility.ToJson(req), false);
     }
@@ -238,7 +238,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     {
         ClientProto.MsgPacket packet = new ClientProto.MsgPacket();
         packet.SC_CMD_QUERY_JACKPOT_WINLIST = msg.Parse<ClientProto.SC_CMD_QUERY_JACKPOT_WINLIST>();
-        GlobalEventNotify.GetInstance().DispatchEvent((int)il.CMD_QUERY_JACKPOT_WINLIST, packet);
+        GlobalEventNotify.GetInstance().DispatchEvent((int)MessageCmd.CMD_QUERY_JACKPOT_WINLIST, packet);
     }
 
     // The past hands: the wait page that the request opened closes.

@@ -31,10 +31,10 @@ public partial class LobbyManager
 {
     private void InitBank()
     {
-        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_WITHDRAW, OnQueryBank);
-        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_STATUS, OnQueryBank);
-        NetManager.AddCmdCallback(il.CMD_QUERY_BANK_RECORD_DAY, OnQueryBank);
-        NetManager.AddCmdCallback(il.CMD_INSERT_BANK, OnInsertBank);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_BANK_WITHDRAW, OnQueryBank);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_BANK_STATUS, OnQueryBank);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_BANK_RECORD_DAY, OnQueryBank);
+        NetManager.AddCmdCallback(MessageCmd.CMD_INSERT_BANK, OnInsertBank);
     }
 
     // Asks for the bank's tab: 1 the balance, 2 the records.
@@ -42,7 +42,7 @@ public partial class LobbyManager
     {
         UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         ClientProto.CS_CMD_QUERY_BANK req = new ClientProto.CS_CMD_QUERY_BANK();
-        req.cmd = (int)(type == 1 ? il.CMD_QUERY_BANK_WITHDRAW : il.CMD_QUERY_BANK_STATUS);
+        req.cmd = (int)(type == 1 ? MessageCmd.CMD_QUERY_BANK_WITHDRAW : MessageCmd.CMD_QUERY_BANK_STATUS);
         req.body = new ClientProto.CS_CMD_QUERY_BANK_body();
         req.body.isLobby = isLobby;
         req.body.tbcode = tbcode;
@@ -54,7 +54,7 @@ public partial class LobbyManager
     {
         UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         ClientProto.CS_CMD_INSERT_BANK req = new ClientProto.CS_CMD_INSERT_BANK();
-        req.cmd = (int)il.CMD_INSERT_BANK;
+        req.cmd = (int)MessageCmd.CMD_INSERT_BANK;
         req.body = new ClientProto.CS_CMD_INSERT_BANK_body();
         req.body.amount = amount;
         NetManager.Send(JsonUtility.ToJson(req), false);
@@ -79,7 +79,7 @@ public partial class LobbyManager
     public void AddChipsInGame(string gameId, long coin)
     {
         ClientProto.CS_CMD_ADD_CHIPS req = new ClientProto.CS_CMD_ADD_CHIPS();
-        req.cmd = (int)il.CMD_ROOM_ADDCHIPS;
+        req.cmd = (int)MessageCmd.CMD_ROOM_ADDCHIPS;
         req.body = new ClientProto.CS_CMD_ADD_CHIPS_body();
         req.body.gameid = gameId;
         req.body.coin = coin;
@@ -94,7 +94,7 @@ public partial class LobbyManager
         {
             param.pt = res;
         }
-        else if (msg.cmd == il.CMD_QUERY_BANK_WITHDRAW)
+        else if (msg.cmd == MessageCmd.CMD_QUERY_BANK_WITHDRAW)
         {
             param.pv = msg.Parse<ClientProto.SC_CMD_QUERY_BANK_WITHDRAW>();
         }

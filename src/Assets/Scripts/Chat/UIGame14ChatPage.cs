@@ -34,7 +34,7 @@ public class UIGame14ChatPage : MonoBehaviour
 		CS_SUBS_CHAT chat = new CS_SUBS_CHAT();
 		chat.isEmo = true;
 		chat.key = spriteName;
-		UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "14", SUBCMD.CHAT, JsonUtility.ToJson(chat));
+		UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, "14", SUBCMD.CHAT, JsonUtility.ToJson(chat));
 		Close();
 	}
 

@@ -162,9 +162,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        NetManager.AddCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
-        NetManager.AddCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
-        NetManager.AddCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_READ_MAIL, RecvReadMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.AddListener(OnCloseButtonClick);
         mInboxButton.onClick.AddListener(OnInboxButtonClick);
@@ -181,9 +181,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        NetManager.RemoveCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
-        NetManager.RemoveCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
-        NetManager.RemoveCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_READ_MAIL, RecvReadMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.RemoveListener(OnCloseButtonClick);
         mInboxButton.onClick.RemoveListener(OnInboxButtonClick);

@@ -30,7 +30,7 @@ public class UISendMailPage : MonoBehaviour
     {
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         ClientProto.CS_CMD_SEND_MAIL cs = new ClientProto.CS_CMD_SEND_MAIL();
-        cs.cmd = (int)il.CMD_SEND_MAIL;
+        cs.cmd = (int)MessageCmd.CMD_SEND_MAIL;
         cs.body = new ClientProto.CS_CMD_SEND_MAIL_body();
         cs.body.receiver = mReceiverInput.text;
         cs.body.title = mTitleInput.text;

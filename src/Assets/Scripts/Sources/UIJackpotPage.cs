@@ -237,7 +237,7 @@ public class UIJackpotPage : MonoBehaviour
     {
         mTexasItemButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_HOME_GAME4);
         mDuominoButton.gameObject.transform.Find("Value").GetComponent<Text>().text = LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_HOME_GAME5);
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)il.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().AddEventListener((int)MessageCmd.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
         mTapBar[0].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx0);
         mTapBar[1].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx1);
         mTapBar[2].GetComponent<Button>().onClick.AddListener(OnSelectTapBarIdx2);
@@ -254,7 +254,7 @@ public class UIJackpotPage : MonoBehaviour
     void OnDestroy()
     {
         mBackButton = null;
-        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)il.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
+        LMMonoSingleton<GlobalEventNotify>.GetInstance().RemoveEventListener((int)MessageCmd.CMD_QUERY_JACKPOT_WINLIST, HandleQueryJackpotWinList);
     }
 
     void OnClickDomino()

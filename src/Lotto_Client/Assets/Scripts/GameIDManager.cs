@@ -257,6 +257,6 @@ public class GameIDManager : MonoBehaviour
         }
         CS_SUBS_SEND_BET req = new CS_SUBS_SEND_BET();
         req.bets = bets.ToArray();
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "40", 1, JsonUtility.ToJson(req));
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, "40", 1, JsonUtility.ToJson(req));
     }
 }

@@ -358,7 +358,7 @@ public class UIGame40RootV : MonoBehaviour
         CS_SUBS_SEND_BET cS_SUBS_SEND_BET = new CS_SUBS_SEND_BET();
         string data = JsonUtility.ToJson(cS_SUBS_SEND_BET);
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "40", 1, data);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, "40", 1, data);
     }
 
     private bool ProcessNeedRevertGame(int clientLogicSeq)

@@ -12,7 +12,7 @@ public class UILotteryGamePage : MonoBehaviour
     public void OnClickBack()
     {
         ClientProto.CS_CMD_ROOM_BACKLOBBY req = new ClientProto.CS_CMD_ROOM_BACKLOBBY();
-        req.cmd = (int)il.CMD_ROOM_BACKLOBBY;
+        req.cmd = (int)MessageCmd.CMD_ROOM_BACKLOBBY;
         NetManager.Send(JsonUtility.ToJson(req), false);
     }
 }

@@ -50,7 +50,7 @@ namespace Game6
             mRoomText.text = roomId.ToString();
             Poker7Proto.CS_SUBS_QUERY_HISTORY req = new Poker7Proto.CS_SUBS_QUERY_HISTORY();
             req.roomId = roomId;
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, "6", 16, JsonUtility.ToJson(req));
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, "6", 16, JsonUtility.ToJson(req));
         }
 
         private void OnGameMessage(int eventId, object data)

@@ -28,7 +28,7 @@ public partial class Boot
 			yield break;
 		}
 		JSONArray list = JSON.Parse(www.text)["ip_data"].AsArray;
-		if (list.Count == 0 || NetManager.GetConnectStatus() != my.enConnectStatus_DisConnected)
+		if (list.Count == 0 || NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_DisConnected)
 		{
 			yield break;
 		}

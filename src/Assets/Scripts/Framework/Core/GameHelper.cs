@@ -12,7 +12,7 @@ public static class GameHelper
 
     public static void HandleReconnect(ReconnectResean reason)
     {
-        if (!NetManager.isReconnecting && NetManager.GetConnectStatus() != my.enConnectStatus_Connected)
+        if (!NetManager.isReconnecting && NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_Connected)
         {
             NetManager.StartReconnect(true);
         }

@@ -308,26 +308,26 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     #region cmd function
     private void _AddAllCMD() // 添加指令监听
     {
-        NetManager.AddCmdCallback(il.CMD_REGISTER, _CmdRegister); // 注册响应
-        NetManager.AddCmdCallback(il.CMD_LOGIN, _CmdLogin); // 登录响应
-        NetManager.AddCmdCallback(il.CMD_GAMELIST, _CmdGameList); // 游戏列表
-        NetManager.AddCmdCallback(il.CMD_SERVERLIST, _CmdServerList); // 服务器列表
-        NetManager.AddCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom); // 查询是否在房间中
-        NetManager.AddCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
-        NetManager.AddCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl); //广告
-        NetManager.AddCmdCallback(il.CMD_RECONNECT_LOGIN, _CmdReconnectLogin); // 断线重连登录
+        NetManager.AddCmdCallback(MessageCmd.CMD_REGISTER, _CmdRegister); // 注册响应
+        NetManager.AddCmdCallback(MessageCmd.CMD_LOGIN, _CmdLogin); // 登录响应
+        NetManager.AddCmdCallback(MessageCmd.CMD_GAMELIST, _CmdGameList); // 游戏列表
+        NetManager.AddCmdCallback(MessageCmd.CMD_SERVERLIST, _CmdServerList); // 服务器列表
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom); // 查询是否在房间中
+        NetManager.AddCmdCallback(MessageCmd.CMD_ASSET_CHG, _CmdAssetChg);
+        NetManager.AddCmdCallback(MessageCmd.CMD_GET_URL_AD, _CmdGetAdUrl); //广告
+        NetManager.AddCmdCallback(MessageCmd.CMD_RECONNECT_LOGIN, _CmdReconnectLogin); // 断线重连登录
     }
 
     private void _RemoveAllCMD() // 删除指令监听
     {
-        NetManager.RemoveCmdCallback(il.CMD_REGISTER, _CmdRegister);
-        NetManager.RemoveCmdCallback(il.CMD_LOGIN, _CmdLogin);
-        NetManager.RemoveCmdCallback(il.CMD_GAMELIST, _CmdGameList);
-        NetManager.RemoveCmdCallback(il.CMD_SERVERLIST, _CmdServerList);
-        NetManager.RemoveCmdCallback(il.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom);
-        NetManager.RemoveCmdCallback(il.CMD_ASSET_CHG, _CmdAssetChg);
-        NetManager.RemoveCmdCallback(il.CMD_GET_URL_AD, _CmdGetAdUrl);
-        NetManager.RemoveCmdCallback(il.CMD_RECONNECT_LOGIN, _CmdReconnectLogin);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_REGISTER, _CmdRegister);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_LOGIN, _CmdLogin);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_GAMELIST, _CmdGameList);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_SERVERLIST, _CmdServerList);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_QUERY_CURRENTFIXROOM, _CmdQueryCurrentFixRoom);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_ASSET_CHG, _CmdAssetChg);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_GET_URL_AD, _CmdGetAdUrl);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_RECONNECT_LOGIN, _CmdReconnectLogin);
     }
     #endregion
     #region EchoCommand

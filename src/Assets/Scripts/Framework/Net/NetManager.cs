@@ -201,7 +201,7 @@ public static partial class NetManager
         }
     }
 
-    public static void AddCmdCallback(il cmd, NetManager.MessageHandler callback)
+    public static void AddCmdCallback(MessageCmd cmd, NetManager.MessageHandler callback)
     {
         if (NetManager.cmdCallbacks != null && callback != null)
         {
@@ -232,7 +232,7 @@ public static partial class NetManager
 
     public static void Disconnect()
     {
-        NetManager.connectStatus = my.enConnectStatus_DisConnected;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         SocketMessenger.Close();
     }
 
@@ -247,7 +247,7 @@ public static partial class NetManager
                 NetManager.lastGetHeartBeatTime = Time.realtimeSinceStartup;
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
-                NetManager.connectStatus = my.enConnectStatus_Connected;
+                NetManager.connectStatus = ConnectStatus.enConnectStatus_Connected;
                 if ((UpdateManager.CurState == "CStateGame") || (UpdateManager.CurState == "CStateHome"))
                 {
                     if (NetManager.isReconnecting)
@@ -263,7 +263,7 @@ public static partial class NetManager
             }
             else
             {
-                NetManager.connectStatus = my.enConnectStatus_DisConnected;
+                NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
             }
             if (NetManager.ConnectResult != null)
             {
@@ -331,7 +331,7 @@ public static partial class NetManager
         }
         if (NetManager.isReconnecting)
         {
-            if (NetManager.GetConnectStatus() != my.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
+            if (NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
             {
                 NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
                 if (NetManager.reconnectCount > 2)
@@ -364,7 +364,7 @@ public static partial class NetManager
                 NetManager.StartReconnect(true);
                 return;
             }
-            if (NetManager.GetConnectStatus() == my.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
+            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
             {
                 NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
                 NetManager.SendHeartBeat();
@@ -389,7 +389,7 @@ public static partial class NetManager
             NetManager.Close();
             string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
             SocketMessenger.Connect(text, false);
-            NetManager.connectStatus = my.enConnectStatus_Connecting;
+            NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
             return;
         }
     }
@@ -401,7 +401,7 @@ public static partial class NetManager
             NetManager.Close();
             string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
             SocketMessenger.Connect(text, false);
-            NetManager.connectStatus = my.enConnectStatus_Connecting;
+            NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
             return;
         }
     }
@@ -435,7 +435,7 @@ public static partial class NetManager
         NetManager.lastGetHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
     }
 
-    public static void RemoveCmdCallback(il cmd, NetManager.MessageHandler callback)
+    public static void RemoveCmdCallback(MessageCmd cmd, NetManager.MessageHandler callback)
     {
         if (NetManager.cmdCallbacks != null && callback != null)
         {
@@ -443,7 +443,7 @@ public static partial class NetManager
         }
     }
 
-    public static void UnregisterCmdCallback(il cmd, NetManager.MessageHandler callback)
+    public static void UnregisterCmdCallback(MessageCmd cmd, NetManager.MessageHandler callback)
     {
         if (NetManager.cmdCallbacks != null && callback != null)
         {
@@ -596,13 +596,13 @@ public static partial class NetManager
             NetManager.serverHost = url;
             NetManager.serverPort = port;
         }
-        NetManager.connectStatus = my.enConnectStatus_DisConnected;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         NetManager.isReconnecting = false;
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
         UnityEngine.Debug.LogError((object)("strUrl:" + text));
 
         SocketMessenger.Connect(text, false);
-        NetManager.connectStatus = my.enConnectStatus_Connecting;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
     }
 
     public static void UnregisterHeartBeatFunc(Func<int> func)
@@ -615,7 +615,7 @@ public static partial class NetManager
         NetManager.lastGetHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
     }
 
-    public static my GetConnectStatus()
+    public static ConnectStatus GetConnectStatus()
     {
         return NetManager.connectStatus;
     }
@@ -675,7 +675,7 @@ public static partial class NetManager
         }
         if (NetManager.isReconnecting)
         {
-            if (NetManager.GetConnectStatus() != my.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
+            if (NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
             {
                 NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
                 if (NetManager.reconnectCount > 2)
@@ -708,7 +708,7 @@ public static partial class NetManager
                 NetManager.StartReconnect(true);
                 return;
             }
-            if (NetManager.GetConnectStatus() == my.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
+            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
             {
                 NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
                 NetManager.SendHeartBeat();
@@ -741,7 +741,7 @@ public static partial class NetManager
                 NetManager.lastGetHeartBeatTime = Time.realtimeSinceStartup;
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
-                NetManager.connectStatus = my.enConnectStatus_Connected;
+                NetManager.connectStatus = ConnectStatus.enConnectStatus_Connected;
                 if ((UpdateManager.CurState == "CStateGame") || (UpdateManager.CurState == "CStateHome"))
                 {
                     if (NetManager.isReconnecting)
@@ -757,7 +757,7 @@ public static partial class NetManager
             }
             else
             {
-                NetManager.connectStatus = my.enConnectStatus_DisConnected;
+                NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
             }
             if (NetManager.ConnectResult != null)
             {
@@ -787,7 +787,7 @@ public static partial class NetManager
         NetManager.lastGetHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
         if (msg != null && msg.Length > 0)
         {
-            bzd(msg);
+            DispatchMessage(msg);
         }
         else
         {
@@ -819,15 +819,15 @@ public static partial class NetManager
         }
     }
 
-    public static my GetConnectState()
+    public static ConnectStatus GetConnectState()
     {
         return NetManager.connectStatus;
     }
 
     private static bool inited = false;
     private static System.Collections.Generic.Queue<string> msgQueue = new System.Collections.Generic.Queue<string>();
-    private static my connectStatus = my.enConnectStatus_DisConnected;
-    private static System.Collections.Generic.Dictionary<il, NetManager.MessageHandler> cmdCallbacks = new System.Collections.Generic.Dictionary<il, NetManager.MessageHandler>();
+    private static ConnectStatus connectStatus = ConnectStatus.enConnectStatus_DisConnected;
+    private static System.Collections.Generic.Dictionary<MessageCmd, NetManager.MessageHandler> cmdCallbacks = new System.Collections.Generic.Dictionary<MessageCmd, NetManager.MessageHandler>();
     private static System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<int, NetManager.MessageHandler>> cmdCodeCallbacks = new System.Collections.Generic.Dictionary<string, System.Collections.Generic.Dictionary<int, NetManager.MessageHandler>>();
     public static bool isReconnecting = false;
     public static string serverHost = string.Empty;
@@ -857,13 +857,13 @@ public static partial class NetManager
             NetManager.serverHost = url;
             NetManager.serverPort = port;
         }
-        NetManager.connectStatus = my.enConnectStatus_DisConnected;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         NetManager.isReconnecting = false;
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
         UnityEngine.Debug.LogError((object)("strUrl:" + text));
 
         SocketMessenger.Connect(text, false);
-        NetManager.connectStatus = my.enConnectStatus_Connecting;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
     }
 
     public static void RegisterHeartBeatFunc(Func<int> func)
@@ -884,7 +884,7 @@ public static partial class NetManager
         }
         else
         {
-            bzd(msg);
+            DispatchMessage(msg);
         }
     }
 
@@ -910,7 +910,7 @@ public static partial class NetManager
 
     public static void Close()
     {
-        NetManager.connectStatus = my.enConnectStatus_DisConnected;
+        NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         SocketMessenger.Close();
     }
 
@@ -935,7 +935,7 @@ public static partial class NetManager
         }
         if (NetManager.ConnectError != null)
         {
-            NetManager.connectStatus = my.enConnectStatus_DisConnected;
+            NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
             NetManager.ConnectError(error);
         }
     }
@@ -984,12 +984,12 @@ public static partial class NetManager
         }
         if (NetManager.ConnectError != null)
         {
-            NetManager.connectStatus = my.enConnectStatus_DisConnected;
+            NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
             NetManager.ConnectError(error);
         }
     }
 
-    public static void RegisterCmdCallback(il cmd, NetManager.MessageHandler callback)
+    public static void RegisterCmdCallback(MessageCmd cmd, NetManager.MessageHandler callback)
     {
         if (NetManager.cmdCallbacks != null && callback != null)
         {

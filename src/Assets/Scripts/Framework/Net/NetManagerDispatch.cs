@@ -18,7 +18,7 @@ public static partial class NetManager
         public int subcmd;
     }
 
-    private static void bzd(string msg)
+    private static void DispatchMessage(string msg)
     {
         NetMessage message;
         try
@@ -36,7 +36,7 @@ public static partial class NetManager
         {
             handler(message);
         }
-        if (message.cmd == il.CMD_GAME_MESSAGE)
+        if (message.cmd == MessageCmd.CMD_GAME_MESSAGE)
         {
             GameMessageHead head = message.Parse<GameMessageHead>();
             System.Collections.Generic.Dictionary<int, NetManager.MessageHandler> bySub;

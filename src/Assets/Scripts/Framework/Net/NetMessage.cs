@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class NetMessage
 {
-    public il cmd;
+    public MessageCmd cmd;
 
     public string data;
 

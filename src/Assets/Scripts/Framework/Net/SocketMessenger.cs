@@ -18,7 +18,7 @@ public static class SocketMessenger
 
 	private static ErrorHandler errorOccurred;
 
-	private static vv socket;
+	private static WebSocket socket;
 
 	private static bool binaryMode;
 
@@ -225,7 +225,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -234,7 +234,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			socket.pcr(data);
+			socket.Send(data);
 		}
 	}
 
@@ -247,7 +247,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -256,7 +256,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			socket.pcr(data);
+			socket.Send(data);
 		}
 	}
 
@@ -269,7 +269,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -278,7 +278,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			socket.pco(text);
+			socket.SendString(text);
 		}
 	}
 
@@ -291,7 +291,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -300,7 +300,7 @@ public static class SocketMessenger
 		}
 		else
 		{
-			socket.pco(text);
+			socket.SendString(text);
 		}
 	}
 
@@ -313,7 +313,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -326,7 +326,7 @@ public static class SocketMessenger
 			{
 				if (binaryMode)
 				{
-					byte[] array = socket.pcs();
+					byte[] array = socket.Recv();
 					if (array == null)
 					{
 						break;
@@ -338,7 +338,7 @@ public static class SocketMessenger
 				}
 				else
 				{
-					string text = socket.pcp();
+					string text = socket.RecvString();
 					if (text == null)
 					{
 						break;
@@ -361,7 +361,7 @@ public static class SocketMessenger
 		if (socket.error != null && socket.error.Length > 0)
 		{
 			string arg = socket.error;
-			socket.pct();
+			socket.Close();
 			socket = null;
 			if (errorOccurred != null)
 			{
@@ -374,7 +374,7 @@ public static class SocketMessenger
 			{
 				if (binaryMode)
 				{
-					byte[] array = socket.pcs();
+					byte[] array = socket.Recv();
 					if (array == null)
 					{
 						break;
@@ -386,7 +386,7 @@ public static class SocketMessenger
 				}
 				else
 				{
-					string text = socket.pcp();
+					string text = socket.RecvString();
 					if (text == null)
 					{
 						break;
@@ -404,11 +404,11 @@ public static class SocketMessenger
 	{
 		Close();
 		binaryMode = binary;
-		socket = new vv(new Uri(url));
+		socket = new WebSocket(new Uri(url));
 		URUtil.Coroutiner.StartCor(ConnectRoutine(socket));
 	}
 
-	private static IEnumerator ConnectRoutine(vv connecting)
+	private static IEnumerator ConnectRoutine(WebSocket connecting)
 	{
 		yield return connecting.Connect();
 		if (connecting == socket && connected != null)
@@ -421,7 +421,7 @@ public static class SocketMessenger
 	{
 		if (socket != null)
 		{
-			socket.pct();
+			socket.Close();
 		}
 		socket = null;
 	}
@@ -430,7 +430,7 @@ public static class SocketMessenger
 	{
 		if (socket != null)
 		{
-			socket.pct();
+			socket.Close();
 		}
 		socket = null;
 	}

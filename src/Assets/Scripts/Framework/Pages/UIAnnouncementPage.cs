@@ -20,7 +20,7 @@ public class UIAnnouncementPage : MonoBehaviour
 
     private void OnDestroy()
     {
-        NetManager.RemoveCmdCallback(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_QUERY_RULES_NEWS, RequestNewsRule);
         mYesButton = null;
         mCloseButton = null;
         mContentText = null;
@@ -98,7 +98,7 @@ public class UIAnnouncementPage : MonoBehaviour
     //邮件服务器访问规则和新闻
     public void UpDateRulesAndNews(string iRulesAndNewsLable)
     {
-        NetManager.AddCmdCallback(il.CMD_QUERY_RULES_NEWS, RequestNewsRule);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_RULES_NEWS, RequestNewsRule);
         mCloseButton.gameObject.SetActive(false);
         mYesButton.gameObject.SetActive(false);
         showCloseButtonTime = Time.time + 5;

@@ -105,7 +105,7 @@ public static class UIManager
     }
 
     // Sends a game message: the table's request (json) to its game on the server, under its sub-command.
-    public static void SendGameMessage(il cmd, string gameId, int subCmd, string json)
+    public static void SendGameMessage(MessageCmd cmd, string gameId, int subCmd, string json)
     {
         ClientProto.CS_CMD_GAME_MESSAGE msg = new ClientProto.CS_CMD_GAME_MESSAGE();
         msg.cmd = (int)cmd;

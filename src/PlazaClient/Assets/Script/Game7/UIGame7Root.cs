@@ -110,7 +110,7 @@ namespace Game7
         {
             RouletteProto.SC_SUBS_SEND_BET_CLEAR data = new RouletteProto.SC_SUBS_SEND_BET_CLEAR();
             string JsonStr = JsonUtility.ToJson(data);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 4, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 4, JsonStr);
         }
 
         private void Awake()
@@ -424,7 +424,7 @@ namespace Game7
             {
                 RouletteProto.SC_SUBS_QUERY_ROW_HISTORY rowhis = new RouletteProto.SC_SUBS_QUERY_ROW_HISTORY();
                 string JsonStr = JsonUtility.ToJson(rowhis);
-                UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 14, JsonStr);
+                UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 14, JsonStr);
             }
 
             if (bOpen)
@@ -1218,7 +1218,7 @@ namespace Game7
         private void HandleLeaveRequest()
         {
             LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_NumbergamePage);
-            string JsonStr = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)il.CMD_ROOM_BACKLOBBY });
+            string JsonStr = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY { cmd = (int)MessageCmd.CMD_ROOM_BACKLOBBY });
             NetManager.Send(JsonStr, false);
         }
 
@@ -1360,7 +1360,7 @@ namespace Game7
             sendData.betStart = value;
             sendData.betCount = CurOneChips;
             string JsonStr = JsonUtility.ToJson(sendData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
         }
 
         /// <summary>
@@ -1399,7 +1399,7 @@ namespace Game7
             sendData.betStart = realIndex;
             sendData.betCount = CurOneChips;
             string JsonStr = JsonUtility.ToJson(sendData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 1, JsonStr);
         }
 
         public void SetOneChips(long chips)
@@ -1415,14 +1415,14 @@ namespace Game7
         {
             RouletteProto.SC_SUBS_SEND_BET_UNDO sendData = new RouletteProto.SC_SUBS_SEND_BET_UNDO();
             string JsonStr = JsonUtility.ToJson(sendData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 3, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 3, JsonStr);
         }
 
         public void SendSameBet()
         {
             RouletteProto.SC_SUBS_SEND_SAME_GAME sendData = new RouletteProto.SC_SUBS_SEND_SAME_GAME();
             string JsonStr = JsonUtility.ToJson(sendData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 5, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 5, JsonStr);
         }
 
         public void Send2XBet()
@@ -1443,7 +1443,7 @@ namespace Game7
 
             RouletteProto.SC_SUBS_SEND_BET_2X sendData = new RouletteProto.SC_SUBS_SEND_BET_2X();
             string JsonStr = JsonUtility.ToJson(sendData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 6, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 6, JsonStr);
         }
 
         public void SendConfirmBet()
@@ -1452,7 +1452,7 @@ namespace Game7
             {
                 RouletteProto.SC_SUBS_SEND_BET_CONFIRM sendData = new RouletteProto.SC_SUBS_SEND_BET_CONFIRM();
                 string JsonStr = JsonUtility.ToJson(sendData);
-                UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 2, JsonStr);
+                UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 2, JsonStr);
             }
             else
             {
@@ -1874,7 +1874,7 @@ namespace Game7
             RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL chis = new RouletteProto.CS_SUBS_QUERY_HISTORY_DETAIL();
             chis.historyUniqueId = uniqueid;
             string JsonStr = JsonUtility.ToJson(chis);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameId, 15, JsonStr);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameId, 15, JsonStr);
         }
 
 

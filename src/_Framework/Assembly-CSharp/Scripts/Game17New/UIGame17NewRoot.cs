@@ -59,7 +59,7 @@ namespace Game17New
         {
             CS_SUBS_CHOICE_DRAGON msg = new CS_SUBS_CHOICE_DRAGON();
             msg.dragon = dragonKey;
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, (int)EnMessageSubId.SUBS_CHOICE_DRAGON, JsonUtility.ToJson(msg));
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, (int)EnMessageSubId.SUBS_CHOICE_DRAGON, JsonUtility.ToJson(msg));
         }
     }
 }

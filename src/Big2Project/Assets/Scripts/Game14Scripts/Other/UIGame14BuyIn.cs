@@ -65,7 +65,7 @@ namespace Game14
                 return;
             }
             CS_CMD_ROOM_SITDOWN sitDown = new CS_CMD_ROOM_SITDOWN();
-            sitDown.cmd = (int)il.CMD_ROOM_SITDOWN;
+            sitDown.cmd = (int)MessageCmd.CMD_ROOM_SITDOWN;
             sitDown.body = new CS_CMD_ROOM_SITDOWN_body();
             sitDown.body.chair = this.mSitNum;
             sitDown.body.roomid = this.mRoomId;

@@ -73,7 +73,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         mHintButton.onClick.AddListener(OnClickHint);
         mSortButton.onClick.AddListener(OnClickSort);
         mChatButton.onClick.AddListener(delegate { UIManager.ShowUI("UIGame14ChatPage", false); });
-        NetManager.AddCmdCallback(il.CMD_ROOM_SITDOWN, OnSitDown);
+        NetManager.AddCmdCallback(MessageCmd.CMD_ROOM_SITDOWN, OnSitDown);
         NetManager.AddCmdCallback(GAME_ID, SUBCMD.DEAL, OnDeal);
         NetManager.AddCmdCallback(GAME_ID, SUBCMD.TURN, OnTurn);
         NetManager.AddCmdCallback(GAME_ID, SUBCMD.PLAY, OnPlay);
@@ -85,7 +85,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     protected override void OnDestroy()
     {
         base.OnDestroy();
-        NetManager.RemoveCmdCallback(il.CMD_ROOM_SITDOWN, OnSitDown);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_ROOM_SITDOWN, OnSitDown);
         NetManager.RemoveCmdCallback(GAME_ID, SUBCMD.DEAL, OnDeal);
         NetManager.RemoveCmdCallback(GAME_ID, SUBCMD.TURN, OnTurn);
         NetManager.RemoveCmdCallback(GAME_ID, SUBCMD.PLAY, OnPlay);
@@ -351,12 +351,12 @@ public class UIGame14Root : TableRoot<UIGame14Root>
         }
         CS_SUBS_PLAY play = new CS_SUBS_PLAY();
         play.cards = cards.ConvertAll(card => card % 100 + SUIT_BLOCK[card / 100]).ToArray();
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GAME_ID, SUBCMD.PLAY, JsonUtility.ToJson(play));
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GAME_ID, SUBCMD.PLAY, JsonUtility.ToJson(play));
     }
 
     private void OnClickPass()
     {
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GAME_ID, SUBCMD.PASS, "{}");
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GAME_ID, SUBCMD.PASS, "{}");
     }
 
     // Each press raises the next play that beats the table's (any single card on a free lead).

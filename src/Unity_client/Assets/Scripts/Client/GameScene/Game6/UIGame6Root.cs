@@ -1268,7 +1268,7 @@ public class UIGame6Root : MonoBehaviour
         {
             Poker7Proto.CS_SUBS_SET_FULL a = new Poker7Proto.CS_SUBS_SET_FULL();
             string str = JsonUtility.ToJson(a);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 14, str);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 14, str);
         }
     }
 
@@ -1379,14 +1379,14 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_SET_FULL a = new Poker7Proto.CS_SUBS_SET_FULL() { card = card };
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 3, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 3, str);
     }
 
     public void SendCallOut(int count)
     {
         Poker7Proto.CS_SUBS_CALL_IN a = new Poker7Proto.CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 2, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 2, str);
         print("call out + " + str);
     }
 
@@ -1394,7 +1394,7 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_CALL_IN a = new Poker7Proto.CS_SUBS_CALL_IN() { nowCoin = CurJetton, callCoinCount = count };
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 1, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 1, str);
         print("call in + " + str);
     }
 
@@ -1402,7 +1402,7 @@ public class UIGame6Root : MonoBehaviour
     {
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET() { betType = betType };
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 4, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 4, str);
         OnSendBet();
         return true;
     }
@@ -1416,7 +1416,7 @@ public class UIGame6Root : MonoBehaviour
         print(System.DateTime.Now.Second + ":" + System.DateTime.Now.Millisecond + ":-----------------------send bet----------------------------------");
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET() { betType = betType };
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 4, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 4, str);
         OnSendBet();
         return true;
     }
@@ -1426,7 +1426,7 @@ public class UIGame6Root : MonoBehaviour
         print("----------------------------send save-----------------------------");
         Poker7Proto.CS_SUBS_SEND_BET a = new Poker7Proto.CS_SUBS_SEND_BET();
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 8, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 8, str);
     }
 
     public void SendRefreshBalance()
@@ -1434,7 +1434,7 @@ public class UIGame6Root : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         Poker7Proto.SC_SUBS_REFRESH_BALANCE a = new Poker7Proto.SC_SUBS_REFRESH_BALANCE();
         string str = JsonUtility.ToJson(a);
-        UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, CurGameid, 15, str);
+        UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, CurGameid, 15, str);
     }
 
     public void OnCallButton(int type)

@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 
 // The WebSocket client under SocketMessenger: connects, sends text and bytes in order, and queues what it receives
 // until Poll reads it on the main thread. A failure or the server's close sets error.
-public class vv
+public class WebSocket
 {
     private readonly Uri mUrl;
     private readonly ClientWebSocket mSocket = new ClientWebSocket();
@@ -17,7 +17,7 @@ public class vv
     private Task mSending = Task.CompletedTask;
     private volatile string mError;
 
-    public vv(Uri url)
+    public WebSocket(Uri url)
     {
         mUrl = url;
     }
@@ -93,29 +93,29 @@ public class vv
         }
     }
 
-    public void pco(string text)
+    public void SendString(string text)
     {
         Send(Encoding.UTF8.GetBytes(text), WebSocketMessageType.Text);
     }
 
-    public string pcp()
+    public string RecvString()
     {
         string text;
         return mTexts.TryDequeue(out text) ? text : null;
     }
 
-    public void pcr(byte[] data)
+    public void Send(byte[] data)
     {
         Send(data, WebSocketMessageType.Binary);
     }
 
-    public byte[] pcs()
+    public byte[] Recv()
     {
         byte[] data;
         return mBytes.TryDequeue(out data) ? data : null;
     }
 
-    public void pct()
+    public void Close()
     {
         try
         {

@@ -1,5 +1,5 @@
 // The server command ids (NetMessage.cmd); JsonUtility writes them as numbers.
-public enum il
+public enum MessageCmd
 {
     CMD_LOGIN = 1,
     CMD_REGISTER = 2,

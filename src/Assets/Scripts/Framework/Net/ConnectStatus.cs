@@ -1,5 +1,5 @@
 // The state of the connection to the game's server.
-public enum my
+public enum ConnectStatus
 {
     enConnectStatus_DisConnected,
     enConnectStatus_Connecting,
