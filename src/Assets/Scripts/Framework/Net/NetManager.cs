@@ -65,9 +65,9 @@ public static partial class NetManager
         {
             num = UIGame4Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame5Root.gdn() != null)
+        else if (UIGame5Root.GetInstance() != null)
         {
-            num = UIGame5Root.gdn().gek();
+            num = UIGame5Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame6Root.GetInstance() != null)
         {
@@ -77,61 +77,61 @@ public static partial class NetManager
         {
             num = Game7.UIGame7Root.Instance.LogicSeq;
         }
-        else if (UIGame8Root.dhj() != null)
+        else if (UIGame8Root.GetInstance() != null)
         {
-            num = UIGame8Root.dhj().djf();
+            num = UIGame8Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame9Root.doq() != null)
+        else if (UIGame9Root.GetInstance() != null)
         {
-            num = UIGame9Root.doq().dqk();
+            num = UIGame9Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame10Root.czc() != null)
+        else if (UIGame10Root.GetInstance() != null)
         {
-            num = UIGame10Root.czc().dax();
+            num = UIGame10Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame11Root.dxb() != null)
+        else if (UIGame11Root.GetInstance() != null)
         {
-            num = UIGame11Root.dxb().dyw();
+            num = UIGame11Root.GetInstance().GetLogicSeq();
         }
         else if (Game12.UIGame12Root.GetInstance() != null)
         {
             num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
         }
-        else if (Game13.UIGame13Root.ffy() != null)
+        else if (Game13.UIGame13Root.GetInstance() != null)
         {
-            num = Game13.UIGame13Root.ffy().fhh();
+            num = Game13.UIGame13Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame14Root.GetInstance() != null)
         {
             num = UIGame14Root.GetInstance().GetLogicSeq();
         }
-        else if (Evrolia.UIGame17Root.idm() != null)
+        else if (Evrolia.UIGame17Root.GetInstance() != null)
         {
-            num = Evrolia.UIGame17Root.idm().icy();
+            num = Evrolia.UIGame17Root.GetInstance().GetLogicSeq();
         }
-        else if (Game18.UIGame18Root.jvi() != null)
+        else if (Game18.UIGame18Root.GetInstance() != null)
         {
-            num = Game18.UIGame18Root.jvi().juw();
+            num = Game18.UIGame18Root.GetInstance().GetLogicSeq();
         }
-        else if (Game19.UIGame19Root.kiy() != null)
+        else if (Game19.UIGame19Root.GetInstance() != null)
         {
-            num = Game19.UIGame19Root.kiy().kin();
+            num = Game19.UIGame19Root.GetInstance().GetLogicSeq();
         }
-        else if (Game20.UIGame20Root.kuw() != null)
+        else if (Game20.UIGame20Root.GetInstance() != null)
         {
-            num = Game20.UIGame20Root.kuw().kul();
+            num = Game20.UIGame20Root.GetInstance().GetLogicSeq();
         }
         else if (Game21.UIGame21Root.Instance != null)
         {
             num = Game21.UIGame21Root.Instance.LogicSeq;
         }
-        else if (UIGame25Root.hrs() != null)
+        else if (UIGame25Root.GetInstance() != null)
         {
-            num = UIGame25Root.hrs().hsi();
+            num = UIGame25Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame30Root.ciw() != null)
+        else if (UIGame30Root.GetInstance() != null)
         {
-            num = UIGame30Root.ciw().cla();
+            num = UIGame30Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame40Root.GetInstance() != null)
         {
@@ -485,9 +485,9 @@ public static partial class NetManager
         {
             num = UIGame4Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame5Root.gdn() != null)
+        else if (UIGame5Root.GetInstance() != null)
         {
-            num = UIGame5Root.gdn().gek();
+            num = UIGame5Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame6Root.GetInstance() != null)
         {
@@ -497,61 +497,61 @@ public static partial class NetManager
         {
             num = Game7.UIGame7Root.Instance.LogicSeq;
         }
-        else if (UIGame8Root.dhj() != null)
+        else if (UIGame8Root.GetInstance() != null)
         {
-            num = UIGame8Root.dhj().djf();
+            num = UIGame8Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame9Root.doq() != null)
+        else if (UIGame9Root.GetInstance() != null)
         {
-            num = UIGame9Root.doq().dqk();
+            num = UIGame9Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame10Root.czc() != null)
+        else if (UIGame10Root.GetInstance() != null)
         {
-            num = UIGame10Root.czc().dax();
+            num = UIGame10Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame11Root.dxb() != null)
+        else if (UIGame11Root.GetInstance() != null)
         {
-            num = UIGame11Root.dxb().dyw();
+            num = UIGame11Root.GetInstance().GetLogicSeq();
         }
         else if (Game12.UIGame12Root.GetInstance() != null)
         {
             num = Game12.UIGame12Root.GetInstance().GetLogicSeq();
         }
-        else if (Game13.UIGame13Root.ffy() != null)
+        else if (Game13.UIGame13Root.GetInstance() != null)
         {
-            num = Game13.UIGame13Root.ffy().fhh();
+            num = Game13.UIGame13Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame14Root.GetInstance() != null)
         {
             num = UIGame14Root.GetInstance().GetLogicSeq();
         }
-        else if (Evrolia.UIGame17Root.idm() != null)
+        else if (Evrolia.UIGame17Root.GetInstance() != null)
         {
-            num = Evrolia.UIGame17Root.idm().icy();
+            num = Evrolia.UIGame17Root.GetInstance().GetLogicSeq();
         }
-        else if (Game18.UIGame18Root.jvi() != null)
+        else if (Game18.UIGame18Root.GetInstance() != null)
         {
-            num = Game18.UIGame18Root.jvi().juw();
+            num = Game18.UIGame18Root.GetInstance().GetLogicSeq();
         }
-        else if (Game19.UIGame19Root.kiy() != null)
+        else if (Game19.UIGame19Root.GetInstance() != null)
         {
-            num = Game19.UIGame19Root.kiy().kin();
+            num = Game19.UIGame19Root.GetInstance().GetLogicSeq();
         }
-        else if (Game20.UIGame20Root.kuw() != null)
+        else if (Game20.UIGame20Root.GetInstance() != null)
         {
-            num = Game20.UIGame20Root.kuw().kul();
+            num = Game20.UIGame20Root.GetInstance().GetLogicSeq();
         }
         else if (Game21.UIGame21Root.Instance != null)
         {
             num = Game21.UIGame21Root.Instance.LogicSeq;
         }
-        else if (UIGame25Root.hrs() != null)
+        else if (UIGame25Root.GetInstance() != null)
         {
-            num = UIGame25Root.hrs().hsi();
+            num = UIGame25Root.GetInstance().GetLogicSeq();
         }
-        else if (UIGame30Root.ciw() != null)
+        else if (UIGame30Root.GetInstance() != null)
         {
-            num = UIGame30Root.ciw().cla();
+            num = UIGame30Root.GetInstance().GetLogicSeq();
         }
         else if (UIGame40Root.GetInstance() != null)
         {
