@@ -5,38 +5,38 @@ using System;
 public class UGUIGame10LocText : MonoBehaviour {
     public int locID = 0;// 同时存在时优先选择使用locID
     public LocKey locType;
-    public void ydd(int id) {
+    public void SetString(int id) {
         this.locID = id;
-        dft();
+        UpdateContent();
     }
-    public void dfv(LocKey type) {
+    public void SetString(LocKey type) {
         this.locID = (int)type;
-        dft();
+        UpdateContent();
     }
-    public void dfu(int id) {
+    public void SetTextType(int id) {
         locID = id;
-        dft();
+        UpdateContent();
     }
     private void OnEnable() {
-        dft();
+        UpdateContent();
     }
     private void yda() {
-        dft();
+        UpdateContent();
     }
     private void Start() {
-        dft();
+        UpdateContent();
     }
-    public void yde(LocKey type) {
+    public void SetTextType(LocKey type) {
         locID = (int)type;
-        dft();
+        UpdateContent();
     }
-    public void ydc() {
-        dft();
+    public void UpdateUIText() {
+        UpdateContent();
     }
     private void ydb() {
-        dft();
+        UpdateContent();
     }
-    public void dft() {
+    public void UpdateContent() {
         string str = String.Empty;
         if (locID > 0) {
             str = LocManager.GetInstance().GetText((LocKey)locID);
