@@ -339,7 +339,7 @@ namespace ClientProto
 
     // The server's reply to CS_SUBS_ADD_CHIPS: the chips it credited.
     [Serializable]
-    public class ep
+    public class SC_SUBS_ADD_CHIPS
     {
         public long Money;
         public long TotalHistoryRechargeMoney;

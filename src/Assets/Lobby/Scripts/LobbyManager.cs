@@ -175,7 +175,7 @@ public partial class LobbyManager : LMMonoSingleton<LobbyManager>
     // The server credited a purchase's chips: the account holds them.
     private void OnSubsAddChips(NetMessage msg)
     {
-        ClientProto.ep credit = msg.Parse<ClientProto.ep>();
+        ClientProto.SC_SUBS_ADD_CHIPS credit = msg.Parse<ClientProto.SC_SUBS_ADD_CHIPS>();
         LoginManager.GetInstance().GetAccountBaseInfo().coin += credit.Money;
         GlobalEventNotify.GetInstance().DispatchEvent(EVENT_SUBS_ADD_CHIPS, credit);
     }

@@ -196,7 +196,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     private void PurchaseSubsAddChipOk(int evt, System.Object param)
     {
         //检查Product商品信息
-        ep pkg = (ep)param;
+        SC_SUBS_ADD_CHIPS pkg = (SC_SUBS_ADD_CHIPS)param;
         LoginManager.GetInstance().ShowTotalHistoryRechargeMoney(pkg.TotalHistoryRechargeMoney);
         if (LoginManager.GetInstance().IsAppStoreAudit())
         {

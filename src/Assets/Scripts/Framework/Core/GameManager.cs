@@ -59,11 +59,11 @@ public class GameManager : LMMonoSingleton<GameManager>
     {
         TextAsset settings = Resources.Load<TextAsset>("Settings");
         mConfigData = JsonUtility.FromJson<JosnConfigData>(settings.text);
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Common, typeof(SOUND_IDX_LIST));
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(MUSIC_IDX_LIST));
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Lobby, typeof(LocKeySound));
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(SoundConfigure));
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(Gm_Res.Audio));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Common, typeof(SOUND_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Lobby, typeof(MUSIC_IDX_LIST));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Lobby, typeof(LocKeySound));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Game, typeof(SoundConfigure));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Game, typeof(Gm_Res.Audio));
         LMMonoSingleton<LoginManager>.GetInstance().Init();
         LobbyManager.GetInstance().Init();
     }

@@ -12,7 +12,7 @@ public static class PrefsKey
     public const int OFF = 0;
 
     // The groups of sounds that SoundManager loads and unloads together.
-    public enum a
+    public enum SoundGroup
     {
         Common,
         Lobby,

@@ -483,7 +483,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
-	internal void UnloadSounds(PrefsKey.a group, Type keyType)
+	internal void UnloadSounds(PrefsKey.SoundGroup group, Type keyType)
 	{
 		try
 		{
@@ -508,7 +508,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 	}
 
-	internal void RemoveSounds(PrefsKey.a group, Type keyType)
+	internal void RemoveSounds(PrefsKey.SoundGroup group, Type keyType)
 	{
 		try
 		{

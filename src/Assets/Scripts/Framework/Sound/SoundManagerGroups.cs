@@ -5,9 +5,9 @@ using UnityEngine;
 // SoundManager's groups: the clips named by a key enum are loaded together and unloaded together.
 public partial class SoundManager
 {
-	private readonly List<KeyValuePair<PrefsKey.a, Type>> groups = new List<KeyValuePair<PrefsKey.a, Type>>();
+	private readonly List<KeyValuePair<PrefsKey.SoundGroup, Type>> groups = new List<KeyValuePair<PrefsKey.SoundGroup, Type>>();
 
-	internal void LoadSounds(PrefsKey.a group, Type keyType)
+	internal void LoadSounds(PrefsKey.SoundGroup group, Type keyType)
 	{
 		foreach (object value in Enum.GetValues(keyType))
 		{
@@ -15,7 +15,7 @@ public partial class SoundManager
 			clips[text] = Resources.Load<AudioClip>("AudioClip/" + text);
 			soundKeys[text] = text;
 		}
-		groups.Add(new KeyValuePair<PrefsKey.a, Type>(group, keyType));
+		groups.Add(new KeyValuePair<PrefsKey.SoundGroup, Type>(group, keyType));
 	}
 
 	private void UnloadGroup(int index)

@@ -60,7 +60,7 @@ public class UIGame14Root : TableRoot<UIGame14Root>
     protected override void Awake()
     {
         base.Awake();
-        SoundManager.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(bm));
+        SoundManager.GetInstance().LoadSounds(PrefsKey.SoundGroup.Game, typeof(bm));
         GameObject seat = Resources.Load<GameObject>("Game14/UIGame14Player");
         for (int i = 0; i < SEAT_COUNT; i++)
         {

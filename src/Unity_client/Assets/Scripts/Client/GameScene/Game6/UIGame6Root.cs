@@ -866,7 +866,7 @@ public class UIGame6Root : MonoBehaviour
         Screen.autorotateToLandscapeRight = true;
         Screen.autorotateToPortraitUpsideDown = false;
 
-        LMMonoSingleton<SoundManager>.GetInstance().LoadSounds(PrefsKey.a.Game, typeof(PokerSound));
+        LMMonoSingleton<SoundManager>.GetInstance().LoadSounds(PrefsKey.SoundGroup.Game, typeof(PokerSound));
         LMMonoSingleton<SoundManager>.GetInstance().PlayMusicByKey(PokerSound.SevenPoker_BG, true);
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_GAME_IN);
 
