@@ -31,7 +31,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -43,7 +43,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -55,7 +55,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -67,7 +67,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref connected, (ConnectHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -79,7 +79,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -91,7 +91,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -103,7 +103,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -115,7 +115,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref binaryReceived, (BinaryHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -127,7 +127,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -139,7 +139,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -151,7 +151,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -163,7 +163,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref textReceived, (TextHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -175,7 +175,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -187,7 +187,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Combine((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Combine(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -199,7 +199,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}
@@ -211,7 +211,7 @@ public static class SocketMessenger
 		do
 		{
 			previous = current;
-			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Remove((Delegate)previous, (Delegate)handler), current);
+			current = Interlocked.CompareExchange(ref errorOccurred, (ErrorHandler)Delegate.Remove(previous, handler), current);
 		}
 		while ((object)current != previous);
 	}

@@ -118,7 +118,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("bgName : " + bgName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("bgName : " + bgName + " is not exist !!!");
 			}
 		}
 	}
@@ -161,7 +161,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("bgName : " + bgName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("bgName : " + bgName + " is not exist !!!");
 			}
 		}
 	}
@@ -274,7 +274,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -293,7 +293,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -322,7 +322,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -351,7 +351,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -382,7 +382,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -413,7 +413,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 			}
 			else
 			{
-				UnityEngine.Debug.LogError((object)("soundName : " + soundName + " is not exist !!!"));
+				UnityEngine.Debug.LogError("soundName : " + soundName + " is not exist !!!");
 			}
 		}
 	}
@@ -504,7 +504,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError((object)ex.Message);
+			UnityEngine.Debug.LogError(ex.Message);
 		}
 	}
 
@@ -529,7 +529,7 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 		}
 		catch (Exception ex)
 		{
-			UnityEngine.Debug.LogError((object)ex.Message);
+			UnityEngine.Debug.LogError(ex.Message);
 		}
 	}
 
