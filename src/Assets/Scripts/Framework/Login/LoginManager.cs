@@ -342,7 +342,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
         ClientProto.CS_CMD_LOGIN loginReq = new ClientProto.CS_CMD_LOGIN();
 
-        loginReq.cmd = 1;
+        loginReq.cmd = (int)MessageCmd.CMD_LOGIN;
         loginReq.body = new ClientProto.CS_CMD_LOGIN_body();
         loginReq.body.account = Account;
         loginReq.body.password = Password;
@@ -433,7 +433,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
 
         ClientProto.CS_CMD_QUERY_CURRENTFIXROOM gameReq = new ClientProto.CS_CMD_QUERY_CURRENTFIXROOM();
-        gameReq.cmd = 46;
+        gameReq.cmd = (int)MessageCmd.CMD_QUERY_CURRENTFIXROOM;
         gameReq.body = new ClientProto.CS_CMD_QUERY_CURRENTFIXROOM_body();
         gameReq.body.gameid = gameId;
 
@@ -694,7 +694,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
         ClientProto.CS_CMD_REGISTER reg = new ClientProto.CS_CMD_REGISTER();
 
-        reg.cmd = 2;
+        reg.cmd = (int)MessageCmd.CMD_REGISTER;
         reg.body = new ClientProto.CS_CMD_REGISTER_body();
         reg.body.account = strAccount;
         reg.body.password = strPassword;
@@ -737,7 +737,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
         ClientProto.CS_GET_URL_AD req = new ClientProto.CS_GET_URL_AD();
 
         req.appId = Application.platform == RuntimePlatform.WindowsPlayer ? NORMAL_APP_ID[0] : Application.identifier;
-        req.cmd = 83;
+        req.cmd = (int)MessageCmd.CMD_GET_URL_AD;
 
         string strJsonData = JsonUtility.ToJson(req);
         NetManager.Send(strJsonData, false);
@@ -747,7 +747,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     {
         ClientProto.CS_LANGUAGE_CHOOSE req = new ClientProto.CS_LANGUAGE_CHOOSE
         {
-            cmd = 102,
+            cmd = (int)MessageCmd.CMD_LANGUAGE_CHOOSE,
             language = UIDropDown.GetSystemLanguage()
         };
         string strJsonData = JsonUtility.ToJson(req);

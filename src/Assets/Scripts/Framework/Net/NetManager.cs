@@ -35,27 +35,27 @@ public static partial class NetManager
     /// </summary>
     public static void StartReconnect(bool firstConnect)
     {
-        UnityEngine.Debug.LogError((object)("StartReconnect:" + firstConnect));
+        UnityEngine.Debug.LogError("StartReconnect:" + firstConnect);
         NetManager.ignoreReceive = false;
         NetManager.Close();
         NetManager.isReconnecting = true;
         if (firstConnect)
         {
             NetManager.reconnectCount = 1;
-            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
             NetManager.ReStart();
         }
         else
         {
             NetManager.reconnectCount = 0;
-            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
         }
     }
 
     public static void SendHeartBeat()
     {
         ClientProto.CS_HEARTBEAT cS_HEARTBEAT = new ClientProto.CS_HEARTBEAT();
-        cS_HEARTBEAT.cmd = 50;
+        cS_HEARTBEAT.cmd = (int)MessageCmd.CMD_HEARTBEAT;
         int num = -1;
         if (UpdateManager.CurState == "CStateLogin") // login page
         {
@@ -151,7 +151,7 @@ public static partial class NetManager
         }
         cS_HEARTBEAT.logicSeq = num;
         cS_HEARTBEAT.isInRoom = ((UpdateManager.CurState == "CStateGame") ? 1 : 0);
-        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance()));
+        UnityEngine.Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance());
         string json = JsonUtility.ToJson(cS_HEARTBEAT);
         NetManager.Send(json, false);
     }
@@ -211,7 +211,7 @@ public static partial class NetManager
 
     public static void Send(string data, bool bInBase64Format = false)
     {
-        UnityEngine.Debug.Log((object)("Send length: " + (data == null ? 0 : data.Length)));
+        UnityEngine.Debug.Log("Send length: " + (data == null ? 0 : data.Length));
         try
         {
             if (bInBase64Format)
@@ -226,7 +226,7 @@ public static partial class NetManager
         }
         catch (System.Exception ex)
         {
-            UnityEngine.Debug.LogError((object)("Send Fail|" + ex));
+            UnityEngine.Debug.LogError("Send Fail|" + ex);
         }
     }
 
@@ -243,7 +243,7 @@ public static partial class NetManager
         {
             if (flag)
             {
-                UnityEngine.Debug.LogError((object)("bSuccess:" + NetManager.lastGetHeartBeatTime));
+                UnityEngine.Debug.LogError("bSuccess:" + NetManager.lastGetHeartBeatTime);
                 NetManager.lastGetHeartBeatTime = Time.realtimeSinceStartup;
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
@@ -316,7 +316,7 @@ public static partial class NetManager
             {
                 if (UnityEngine.Time.realtimeSinceStartup > NetManager.reconnectLoginDeadline)
                 {
-                    UnityEngine.Debug.LogError((object)("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.LogError("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup);
                     NetManager.waitReconnectLogin = false;
                     UIManager.HideUI(UIManager.UIPageType_Network);
                     UpdateManager.ChangeState("CStateLogin", false);
@@ -333,7 +333,7 @@ public static partial class NetManager
         {
             if (NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
             {
-                NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+                NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
                 if (NetManager.reconnectCount > 2)
                 {
                     if (UpdateManager.CurState != "CStateLogin")
@@ -354,17 +354,17 @@ public static partial class NetManager
         }
         else
         {
-            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && UpdateManager.CurState != "CStateLogin")
+            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + NetManager.HeartBeatTimeout && UpdateManager.CurState != "CStateLogin")
             {
                 if (UIManager.GetCurKey() != UIManager.UIPageType_Network)
                 {
                     UIManager.ShowUI(UIManager.UIPageType_Network, false);
                 }
-                UnityEngine.Debug.Log((object)("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup);
                 NetManager.StartReconnect(true);
                 return;
             }
-            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
+            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + NetManager.HeartBeatInterval)
             {
                 NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
                 NetManager.SendHeartBeat();
@@ -408,10 +408,10 @@ public static partial class NetManager
 
     public static void SendReconnectLogin()
     {
-        UnityEngine.Debug.LogError((object)("SendReconnectLogin" + UnityEngine.Time.realtimeSinceStartup));
+        UnityEngine.Debug.LogError("SendReconnectLogin" + UnityEngine.Time.realtimeSinceStartup);
 
         ClientProto.CS_CMD_RECONNECT_LOGIN cs_CMD_RECONNECT_LOGIN = new ClientProto.CS_CMD_RECONNECT_LOGIN();
-        cs_CMD_RECONNECT_LOGIN.cmd = 52;
+        cs_CMD_RECONNECT_LOGIN.cmd = (int)MessageCmd.CMD_RECONNECT_LOGIN;
         cs_CMD_RECONNECT_LOGIN.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         cs_CMD_RECONNECT_LOGIN.body.gameid = "4";
         cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
@@ -453,7 +453,7 @@ public static partial class NetManager
 
     public static void SendData(string data, bool inBase64Format = false)
     {
-        UnityEngine.Debug.Log((object)("Send length: " + (data == null ? 0 : data.Length)));
+        UnityEngine.Debug.Log("Send length: " + (data == null ? 0 : data.Length));
         try
         {
             if (inBase64Format)
@@ -468,14 +468,14 @@ public static partial class NetManager
         }
         catch (System.Exception ex)
         {
-            UnityEngine.Debug.LogError((object)("Send Fail|" + ex));
+            UnityEngine.Debug.LogError("Send Fail|" + ex);
         }
     }
 
     public static void SendHeartBeatNow()
     {
         ClientProto.CS_HEARTBEAT cS_HEARTBEAT = new ClientProto.CS_HEARTBEAT();
-        cS_HEARTBEAT.cmd = 50;
+        cS_HEARTBEAT.cmd = (int)MessageCmd.CMD_HEARTBEAT;
         int num = -1;
         if (UpdateManager.CurState == "CStateLogin") // login page
         {
@@ -571,7 +571,7 @@ public static partial class NetManager
         }
         cS_HEARTBEAT.logicSeq = num;
         cS_HEARTBEAT.isInRoom = ((UpdateManager.CurState == "CStateGame") ? 1 : 0);
-        UnityEngine.Debug.LogError((object)("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance()));
+        UnityEngine.Debug.LogError("heartBeatLogicSeq:" + cS_HEARTBEAT.logicSeq + UIGame4Root.GetInstance());
         string json = UnityEngine.JsonUtility.ToJson(cS_HEARTBEAT);
         NetManager.Send(json, false);
     }
@@ -579,7 +579,7 @@ public static partial class NetManager
     public static void SendRevertGame()
     {
         string json = JsonUtility.ToJson(new ClientProto.CS_CMD_REVERT_GAME{
-            cmd = 51
+            cmd = (int)MessageCmd.CMD_REVERT_GAME
         });
         NetManager.Send(json, false);
     }
@@ -599,7 +599,7 @@ public static partial class NetManager
         NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         NetManager.isReconnecting = false;
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
-        UnityEngine.Debug.LogError((object)("strUrl:" + text));
+        UnityEngine.Debug.LogError("strUrl:" + text);
 
         SocketMessenger.Connect(text, false);
         NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
@@ -627,10 +627,10 @@ public static partial class NetManager
 
     public static void RequestReconnectLogin()
     {
-        UnityEngine.Debug.LogError((object)("SendReconnectLogin" + UnityEngine.Time.realtimeSinceStartup));
+        UnityEngine.Debug.LogError("SendReconnectLogin" + UnityEngine.Time.realtimeSinceStartup);
 
         ClientProto.CS_CMD_RECONNECT_LOGIN cs_CMD_RECONNECT_LOGIN = new ClientProto.CS_CMD_RECONNECT_LOGIN();
-        cs_CMD_RECONNECT_LOGIN.cmd = 52;
+        cs_CMD_RECONNECT_LOGIN.cmd = (int)MessageCmd.CMD_RECONNECT_LOGIN;
         cs_CMD_RECONNECT_LOGIN.body = new ClientProto.CS_CMD_RECONNECT_LOGIN_body();
         cs_CMD_RECONNECT_LOGIN.body.gameid = "4";
         cs_CMD_RECONNECT_LOGIN.body.playerId = LMMonoSingleton<LoginManager>.GetInstance().GetAccountBaseInfo().id;
@@ -660,7 +660,7 @@ public static partial class NetManager
             {
                 if (UnityEngine.Time.realtimeSinceStartup > NetManager.reconnectLoginDeadline)
                 {
-                    UnityEngine.Debug.LogError((object)("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.LogError("goToLogin:" + NetManager.reconnectLoginDeadline + ":" + UnityEngine.Time.realtimeSinceStartup);
                     NetManager.waitReconnectLogin = false;
                     UIManager.HideUI(UIManager.UIPageType_Network);
                     UpdateManager.ChangeState("CStateLogin", false);
@@ -677,7 +677,7 @@ public static partial class NetManager
         {
             if (NetManager.GetConnectStatus() != ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.nextReconnectTime)
             {
-                NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+                NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
                 if (NetManager.reconnectCount > 2)
                 {
                     if (UpdateManager.CurState != "CStateLogin")
@@ -698,17 +698,17 @@ public static partial class NetManager
         }
         else
         {
-            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + 5f && UpdateManager.CurState != "CStateLogin")
+            if (NetManager.lastGetHeartBeatTime > 0f && UnityEngine.Time.realtimeSinceStartup > NetManager.lastGetHeartBeatTime + NetManager.HeartBeatTimeout && UpdateManager.CurState != "CStateLogin")
             {
                 if (UIManager.GetCurKey() != UIManager.UIPageType_Network)
                 {
                     UIManager.ShowUI(UIManager.UIPageType_Network, false);
                 }
-                UnityEngine.Debug.Log((object)("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log("lastGetHeartBeatTime" + NetManager.lastGetHeartBeatTime + ":" + UnityEngine.Time.realtimeSinceStartup);
                 NetManager.StartReconnect(true);
                 return;
             }
-            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + 2.5f)
+            if (NetManager.GetConnectStatus() == ConnectStatus.enConnectStatus_Connected && UnityEngine.Time.realtimeSinceStartup > NetManager.lastSendHeartBeatTime + NetManager.HeartBeatInterval)
             {
                 NetManager.lastSendHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
                 NetManager.SendHeartBeat();
@@ -737,7 +737,7 @@ public static partial class NetManager
         {
             if (flag)
             {
-                UnityEngine.Debug.LogError((object)("bSuccess:" + NetManager.lastGetHeartBeatTime));
+                UnityEngine.Debug.LogError("bSuccess:" + NetManager.lastGetHeartBeatTime);
                 NetManager.lastGetHeartBeatTime = Time.realtimeSinceStartup;
                 NetManager.nextReconnectTime = -1f;
                 NetManager.reconnectCount = 0;
@@ -791,7 +791,7 @@ public static partial class NetManager
         }
         else
         {
-            UnityEngine.Debug.LogError((object)"OnWebSocketRcvStringMsg rev null msg !!!!");
+            UnityEngine.Debug.LogError("OnWebSocketRcvStringMsg rev null msg !!!!");
         }
     }
 
@@ -802,20 +802,20 @@ public static partial class NetManager
 
     public static void Reconnect(bool firstConnect)
     {
-        UnityEngine.Debug.LogError((object)("StartReconnect:" + firstConnect));
+        UnityEngine.Debug.LogError("StartReconnect:" + firstConnect);
         NetManager.ignoreReceive = false;
         NetManager.Close();
         NetManager.isReconnecting = true;
         if (firstConnect)
         {
             NetManager.reconnectCount = 1;
-            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
             NetManager.ReStart();
         }
         else
         {
             NetManager.reconnectCount = 0;
-            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + 3f;
+            NetManager.nextReconnectTime = UnityEngine.Time.realtimeSinceStartup + NetManager.ReconnectInterval;
         }
     }
 
@@ -860,7 +860,7 @@ public static partial class NetManager
         NetManager.connectStatus = ConnectStatus.enConnectStatus_DisConnected;
         NetManager.isReconnecting = false;
         string text = "ws://" + NetManager.serverHost + ":" + NetManager.serverPort;
-        UnityEngine.Debug.LogError((object)("strUrl:" + text));
+        UnityEngine.Debug.LogError("strUrl:" + text);
 
         SocketMessenger.Connect(text, false);
         NetManager.connectStatus = ConnectStatus.enConnectStatus_Connecting;
@@ -880,7 +880,7 @@ public static partial class NetManager
         NetManager.lastGetHeartBeatTime = UnityEngine.Time.realtimeSinceStartup;
         if (string.IsNullOrEmpty(msg))
         {
-            UnityEngine.Debug.LogError((object)"OnWebSocketRcvStringMsg rev null msg !!!!");
+            UnityEngine.Debug.LogError("OnWebSocketRcvStringMsg rev null msg !!!!");
         }
         else
         {
@@ -1001,7 +1001,7 @@ public static partial class NetManager
     {
         string json = JsonUtility.ToJson(new ClientProto.CS_CMD_REVERT_GAME
         {
-            cmd = 51
+            cmd = (int)MessageCmd.CMD_REVERT_GAME
         });
         NetManager.Send(json, false);
     }

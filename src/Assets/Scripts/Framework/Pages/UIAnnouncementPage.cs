@@ -109,7 +109,7 @@ public class UIAnnouncementPage : MonoBehaviour
     {
         UIManager.ShowUI(UIManager.UIPageType_LockScreen, false);
         ClientProto.CS_CMD_RULES_NEWS cs_RulesAndNews = new ClientProto.CS_CMD_RULES_NEWS();
-        cs_RulesAndNews.cmd = 66;
+        cs_RulesAndNews.cmd = (int)MessageCmd.CMD_QUERY_RULES_NEWS;
         cs_RulesAndNews.body = new ClientProto.CS_CMD_RULES_NEWS_body();
         cs_RulesAndNews.body.isRules = true;
         string jsonValue = JsonUtility.ToJson(cs_RulesAndNews);
