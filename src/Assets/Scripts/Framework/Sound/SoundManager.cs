@@ -54,26 +54,26 @@ public partial class SoundManager : LMMonoSingleton<SoundManager>
 
 	public void ReleaseAll()
 	{
-		cab();
-		cac();
-		cad();
-		cae();
-		caf();
-		cag();
-		cah();
-		cao();
+		UnloadGroup0();
+		UnloadGroup1();
+		UnloadGroup2();
+		UnloadGroup3();
+		UnloadGroup4();
+		UnloadGroup5();
+		UnloadGroup6();
+		UnloadGroup7();
 	}
 
 	public void ClearAll()
 	{
-		cab();
-		cac();
-		cad();
-		cae();
-		caf();
-		cag();
-		cah();
-		cao();
+		UnloadGroup0();
+		UnloadGroup1();
+		UnloadGroup2();
+		UnloadGroup3();
+		UnloadGroup4();
+		UnloadGroup5();
+		UnloadGroup6();
+		UnloadGroup7();
 	}
 
 	private void OnDestroy()

@@ -26,12 +26,12 @@ public partial class SoundManager
 		}
 	}
 
-	private void cab() { UnloadGroup(0); }
-	private void cac() { UnloadGroup(1); }
-	private void cad() { UnloadGroup(2); }
-	private void cae() { UnloadGroup(3); }
-	private void caf() { UnloadGroup(4); }
-	private void cag() { UnloadGroup(5); }
-	private void cah() { UnloadGroup(6); }
-	private void cao() { UnloadGroup(7); }
+	private void UnloadGroup0() { UnloadGroup(0); }
+	private void UnloadGroup1() { UnloadGroup(1); }
+	private void UnloadGroup2() { UnloadGroup(2); }
+	private void UnloadGroup3() { UnloadGroup(3); }
+	private void UnloadGroup4() { UnloadGroup(4); }
+	private void UnloadGroup5() { UnloadGroup(5); }
+	private void UnloadGroup6() { UnloadGroup(6); }
+	private void UnloadGroup7() { UnloadGroup(7); }
 }
