@@ -42,17 +42,17 @@ public partial class Boot : LMMonoSingleton<Boot>
 		StartCoroutine(GetIpListPost("http://203.0.113.11/server.dat"));
     }
 
-    private static Boot _install;
+    private static Boot _instance;
 
 	private bool needChangeCanvasScaler = false;
 
     private string _deviceToken = string.Empty;
 
-    public static Boot Install { get { return _install; } }
+    public static Boot Instance { get { return _instance; } }
 
 	void Awake()
 	{
-		_install = this;
+		_instance = this;
 
         //虚拟分辨率和实际分辨率同比率情况下，按照大屏幕来处理，动态缩放
         if (Screen.width > Screen.height)
@@ -335,7 +335,7 @@ public partial class Boot : LMMonoSingleton<Boot>
 		public void OnTokenReceived(object sender, Firebase.Messaging.TokenReceivedEventArgs token)
 		{
 			deviceToken = token.Token;
-	        Debug.LogError("Token:" + token.Token + ":" + Boot.Install.deviceToken);
+	        Debug.LogError("Token:" + token.Token + ":" + Boot.Instance.deviceToken);
 		}
 
 		//recieve form firebase

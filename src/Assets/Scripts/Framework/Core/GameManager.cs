@@ -100,7 +100,7 @@ public class GameManager : LMMonoSingleton<GameManager>
         mEnterGameAction = action;
     }
 
-    public void SetValueTwo(string gameId)
+    public void SetEnterGameId(string gameId)
     {
         mEnterGameId = gameId;
     }

@@ -38,7 +38,7 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
     public static string[] NORMAL_APP_ID = new string[] { "com.psnwer.nsp" };
     public static string NORMAL_APP_LIVE_ID = "com.CalriTia.THGameLive";
 
-    static string[] UserInfo = new string[] {/*1   */ "com.spi.soer,com.qlxq.lxgk,com.fixbig.fix,com.fixbig.fix2",
+    static string[] SkinAppIds = new string[] {/*1   */ "com.spi.soer,com.qlxq.lxgk,com.fixbig.fix,com.fixbig.fix2",
                                     /*2   */"com.cjscm.bcwo,com.hunsan.pr,com.erskin.er,com.erskin.er2",
                                     /*3   */"com.acpae.oer,com.haixing.bucuo,com.haixing.bucuo2",
                                     /*4   */"com.mamin.sgcba,com.puset.bli,com.shangpin.hong,com.shangpin.hong2",
@@ -178,14 +178,14 @@ public sealed class LoginManager : LMMonoSingleton<LoginManager>
 
         if (e_SKIN == E_SKIN.None)
         {
-            if (UserInfo != null)
+            if (SkinAppIds != null)
             {
                 int getIdx = 0; ;
-                getIdx = Array.FindIndex(UserInfo, IsAppId);
-                if (0 <= getIdx && getIdx < UserInfo.Length)
+                getIdx = Array.FindIndex(SkinAppIds, IsAppId);
+                if (0 <= getIdx && getIdx < SkinAppIds.Length)
                 {
                     e_SKIN = (E_SKIN)(1 + getIdx);
-                    realAppId = UserInfo[getIdx].Split(new char[] { ',' })[0];
+                    realAppId = SkinAppIds[getIdx].Split(new char[] { ',' })[0];
                 }
             }
         }

@@ -622,7 +622,7 @@ public static partial class NetManager
 
     public static void BackToBoot()
     {
-        Boot.Install.ReconnectHandle();
+        Boot.Instance.ReconnectHandle();
     }
 
     public static void RequestReconnectLogin()
@@ -916,7 +916,7 @@ public static partial class NetManager
 
     public static void RestartBoot()
     {
-        Boot.Install.ReconnectHandle();
+        Boot.Instance.ReconnectHandle();
     }
 
     private static void HandleError(string error)

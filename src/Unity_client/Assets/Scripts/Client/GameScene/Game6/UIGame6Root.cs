@@ -1227,7 +1227,7 @@ public class UIGame6Root : MonoBehaviour
         if (type == enConfirmSelected.enMessageBoxType_OK)
         {
             LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SevenPage);
-            LMMonoSingleton<GameManager>.GetInstance().SetValueTwo(CurGameid);
+            LMMonoSingleton<GameManager>.GetInstance().SetEnterGameId(CurGameid);
             UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             string str = JsonUtility.ToJson(new ClientProto.CS_CMD_ROOM_BACKLOBBY()
             {
@@ -1323,7 +1323,7 @@ public class UIGame6Root : MonoBehaviour
         LMMonoSingleton<SoundManager>.GetInstance().PlaySoundByKey(PokerSound.SevenPoker_CLICK);
 
         LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_SevenPage);
-        LMMonoSingleton<GameManager>.GetInstance().SetValueTwo(CurGameid);
+        LMMonoSingleton<GameManager>.GetInstance().SetEnterGameId(CurGameid);
         OnShowMessageBox(enMessageBoxType.enMessageBoxType_OK_CACNEL, LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_NOTICE_TITLE), LMMonoSingleton<LocManager>.GetInstance().GetText(LocKey.KEY_ESCAPE_TABLE), OnShowMessageTips);
     }
 
