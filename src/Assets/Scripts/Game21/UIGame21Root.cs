@@ -230,7 +230,7 @@ namespace Game21
             LMMonoSingleton<GameManager>.GetInstance().SetEnterGameAction(enEnterGameAction.enFunc_BirdParty);
             UIManager.ShowUI(UIManager.UIPageType_Loading, false);
             var msgData = new CS_CMD_ROOM_BACKLOBBY();
-            msgData.cmd = (int)il.CMD_ROOM_BACKLOBBY;
+            msgData.cmd = (int)MessageCmd.CMD_ROOM_BACKLOBBY;
             var sMsgData = JsonUtility.ToJson(msgData);
 
             NetManager.Send(sMsgData, false);
@@ -289,7 +289,7 @@ namespace Game21
             var msgData = new CS_SUBS_BROAD_CHANGE_BET { bet = _iBetArray[rank] };
             var sMsgData = JsonUtility.ToJson(msgData);
             var subCmd = (int)EnMessageSubId.SUBS_BROAD_CHANGE_BET;
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 
@@ -937,7 +937,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START { LineCount = 0, iBet = _curBetCount, bIsAuto = false };
             var subCmd = (int)EnMessageSubId.SUBS_GAME_START;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
             _fAutoNextTime = -1f;
             return true;
@@ -954,7 +954,7 @@ namespace Game21
             var msgData = new CS_SUBS_GAME_START();
             var subCmd = (int)EnMessageSubId.SUBS_GAME_SMALLGAME_START;
             var sMsgData = JsonUtility.ToJson(msgData);
-            UIManager.SendGameMessage(il.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
+            UIManager.SendGameMessage(MessageCmd.CMD_GAME_MESSAGE, GameId, subCmd, sMsgData);
             AddLogicSeq();
         }
 

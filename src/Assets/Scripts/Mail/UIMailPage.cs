@@ -162,9 +162,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        NetManager.AddCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
-        NetManager.AddCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
-        NetManager.AddCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_READ_MAIL, RecvReadMail);
+        NetManager.AddCmdCallback(MessageCmd.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.AddListener(OnCloseButtonClick);
         mInboxButton.onClick.AddListener(OnInboxButtonClick);
@@ -181,9 +181,9 @@ public class UIMailPage : MonoBehaviour
     /// </summary>
     void OnDisable()
     {
-        NetManager.RemoveCmdCallback(il.CMD_QUERY_MAILBOX, RecvQueryMail);
-        NetManager.RemoveCmdCallback(il.CMD_READ_MAIL, RecvReadMail);
-        NetManager.RemoveCmdCallback(il.CMD_SEND_MAIL, RecvSendMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_QUERY_MAILBOX, RecvQueryMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_READ_MAIL, RecvReadMail);
+        NetManager.RemoveCmdCallback(MessageCmd.CMD_SEND_MAIL, RecvSendMail);
 
         mBackButton.onClick.RemoveListener(OnCloseButtonClick);
         mInboxButton.onClick.RemoveListener(OnInboxButtonClick);
@@ -215,7 +215,7 @@ public class UIMailPage : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
 
         ClientProto.CS_CMD_QUERY_MAILBOX cs = new ClientProto.CS_CMD_QUERY_MAILBOX();
-        cs.cmd = (int)il.CMD_QUERY_MAILBOX;
+        cs.cmd = (int)MessageCmd.CMD_QUERY_MAILBOX;
         cs.body = new ClientProto.CS_CMD_QUERY_MAILBOX_body();
         cs.body.isInBox = isInbox;
         string jsonString = JsonUtility.ToJson(cs);
@@ -228,7 +228,7 @@ public class UIMailPage : MonoBehaviour
     private void ReadMail(string mailId, bool read)
     {
         ClientProto.CS_CMD_READ_MAIL cs = new ClientProto.CS_CMD_READ_MAIL();
-        cs.cmd = (int)il.CMD_READ_MAIL;
+        cs.cmd = (int)MessageCmd.CMD_READ_MAIL;
         cs.body = new ClientProto.CS_CMD_READ_MAIL_body();
         cs.body.isRead = read;
         cs.body.mailId = mailId;

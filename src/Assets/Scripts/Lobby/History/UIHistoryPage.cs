@@ -348,7 +348,7 @@ public class UIHistoryPage : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         string json = JsonUtility.ToJson(new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
                         {
-                            cmd = (int)il.CMD_QUERY_GAMEHISTORY,
+                            cmd = (int)MessageCmd.CMD_QUERY_GAMEHISTORY,
                             gameid = "4"
                         });
         NetManager.Send(json, false);
@@ -366,7 +366,7 @@ public class UIHistoryPage : MonoBehaviour
         UIManager.ShowUI(UIManager.UIPageType_Loading, false);
         var request = new ClientProto.CS_CMD_QUERY_GAMEHISTORY()
         {
-            cmd = (int)il.CMD_QUERY_GAMEHISTORY,
+            cmd = (int)MessageCmd.CMD_QUERY_GAMEHISTORY,
             gameid = "4"
         };
         NetManager.Send(JsonUtility.ToJson(request), false);

@@ -196,7 +196,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
     private void PurchaseSubsAddChipOk(int evt, System.Object param)
     {
         //检查Product商品信息
-        ep pkg = (ep)param;
+        SC_SUBS_ADD_CHIPS pkg = (SC_SUBS_ADD_CHIPS)param;
         LoginManager.GetInstance().ShowTotalHistoryRechargeMoney(pkg.TotalHistoryRechargeMoney);
         if (LoginManager.GetInstance().IsAppStoreAudit())
         {
@@ -317,7 +317,7 @@ public class UIStorePage : MonoBehaviour, IStoreListener
         //IAP结账成功->发送服务器结账信息
         CS_SUBS_ADD_CHIPS cs = new CS_SUBS_ADD_CHIPS
         {
-            cmd = (int)il.CMD_SUBS_ADD_CHIPS,
+            cmd = (int)MessageCmd.CMD_SUBS_ADD_CHIPS,
             productId = args.purchasedProduct.definition.id,
             receipt = args.purchasedProduct.receipt,
             transactionID = args.purchasedProduct.transactionID
