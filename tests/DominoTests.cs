@@ -38,11 +38,11 @@ public class DominoTests
         "\"winners\":[{\"iChairId\":2,\"winJetton\":400,\"totalJetton\":5180,\"feeJetton\":20}]}";
 
     // The hand up to the last tile, on entering; the show-down when the player asks to see the last tile.
-    static string Hand(string upTo)
+    static string Hand(string upTo, string pot = Pot)
     {
         string script = Enter(7, true) + Msg("91", 3, Deal);
         if (upTo == "deal") return script;
-        script += string.Concat(Bets.Split('|').Select(b => Msg("91", 4, b))) + Msg("91", 5, Pot) + Msg("91", 6, LastCard);
+        script += string.Concat(Bets.Split('|').Select(b => Msg("91", 4, b))) + Msg("91", 5, pot) + Msg("91", 6, LastCard);
         return script + Msg("9:16", 16, "{\"chair\":2,\"card\":11}") + Msg("9:16", 7, ShowDown);
     }
 
@@ -182,6 +182,14 @@ public class DominoTests
             Assert.Equal("000,000,000", Text3D("Table3D/PotCount"));
             Assert.Equal("QIUQIU", Client.Text("PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/mResultText"));
             Assert.Equal("+400", Client.Text("PlayerInfo_0 (0)/mUIGame4PlayerPokerGame/mWinText"));
+        }
+        // with two pots the bets go to the first and the second shows its own heap
+        using (var client = AtTable(Hand("last", "{\"pots\":[300,100]}")))
+        {
+            Assert.Equal(new long[] { 300, 100 }, new[] { 0, 1 }.Select(i => Chips("Table3D/Pots/Pot" + i)));
+            Assert.Equal(new[] { "300", "100" }, new[] { 0, 1 }.Select(i => Text3D("Table3D/Pots/Pot" + i + "/Label")));
+            Assert.Equal("000,000,400", Text3D("Table3D/PotCount"));
+            Assert.Equal(0, Chips("Seat0/Bet"));
         }
     }
 

@@ -226,13 +226,20 @@ public class RootForPointGame : TableRoot<RootForPointGame>
         }
     }
 
-    // The round's bets go to the pots; the table shows their total.
+    // The round's bets go to the first pot and each later pot shows its heap; the table shows their total.
     private void OnPot(long[] pots)
     {
         long total = 0;
         for (int i = 0; i < pots.Length; i++)
         {
-            m_Controller.CollectBetsToPot(i, pots[i], true, null);
+            if (i == 0)
+            {
+                m_Controller.CollectBetsToPot(i, pots[i], true, null);
+            }
+            else
+            {
+                m_Controller.ShowPotChips(i, pots[i]);
+            }
             total += pots[i];
         }
         m_Controller.ShowPoolCount(total);
